@@ -1,0 +1,26 @@
+using System;
+using VelleNix;
+
+namespace LORRIRIA.PrivateLabel
+{
+    /// <summary>
+    /// Pairs a default name with a labeling function that may rename a device and returns a bool.
+    /// </summary>
+    public sealed class DeviceLabelingInfo
+    {
+        /// <summary>
+        /// Gets the default name.
+        /// </summary>
+        /// <value>
+        /// The default name.
+        /// </value>
+        public string DefaultName { get; private set; }
+        /// <summary>
+        /// Gets the labeling function.
+        /// </summary>
+        /// <value>
+        /// The labeling function.
+        /// </value>
+        public Func<Device, bool> Label { get; private set; }
+    }
+}

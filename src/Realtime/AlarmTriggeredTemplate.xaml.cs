@@ -1,0 +1,9 @@
+using System.Windows.Controls;
+using System.Windows;
+
+namespace LORRIRIA.Realtime
+{
+    public partial class AlarmTriggeredTemplate : UserControl
+    {
+    }
+}

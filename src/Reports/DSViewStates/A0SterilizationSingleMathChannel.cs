@@ -1,0 +1,23 @@
+using LORRIRIA.Resources;
+
+namespace LORRIRIA.Reports.DSViewStates
+{
+    [System.Serializable]
+    public class A0SterilizationSingleMathChannel : SterilizationSingleMathChannel
+    {
+        protected override void SetTitle()
+        {
+            Title = DataViewRes.A0SterilizationMathChannelTitle;
+        }
+
+        protected override void InitializeSterilizationValues()
+        {
+            // A0 parameters: a 65 °C minimum temperature, an 80 °C reference temperature, a
+            // z-value of 10, and 600 reference seconds.
+            Tmin = 65;
+            Tref = 80;
+            ZValue = 10;
+            trefSeconds = 600;
+        }
+    }
+}

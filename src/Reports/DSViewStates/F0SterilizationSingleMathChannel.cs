@@ -1,0 +1,21 @@
+using System;
+
+namespace LORRIRIA.Reports.DSViewStates
+{
+    [Serializable]
+    public class F0SterilizationSingleMathChannel : SterilizationSingleMathChannel
+    {
+        protected override void SetTitle() { Title = Localization.F_Sub_0; }
+
+        protected override void InitializeSterilizationValues()
+        {
+            Tmin = 100;
+            // Reference temperature in degrees Celsius, the value paired with a z-value of 10 in
+            // this preset.
+            Tref = 121.11111111111;
+            ZValue = 10.0;
+            trefSeconds = 60; 
+        }
+
+    }
+}

@@ -1,0 +1,22 @@
+using System;
+
+namespace LORRIRIA.Reports.DSViewStates
+{
+    [Serializable]
+    public class FhSterilizationSingleMathChannel : SterilizationSingleMathChannel
+    {
+        protected override void SetTitle() { Title = Localization.F_Sub_H; }
+
+        /// <summary>
+        /// Same minimum and reference time as the other presets; only Tref and ZValue differ.
+        /// </summary>
+        protected override void InitializeSterilizationValues()
+        {
+            Tmin = 100;
+            Tref = 170;
+            ZValue = 20.0;
+            trefSeconds = 60;
+        }
+
+    }
+}

@@ -1,0 +1,18 @@
+using System.Windows.Controls;
+
+namespace LORRIRIA.Reports
+{
+    /// <summary>
+    /// Interaction logic for TimeMarkerCollectionPropertyPanel.xaml
+    /// </summary>
+    public partial class TimeMarkerCollectionPropertyPanel : UserControl
+    {
+        /// <summary>
+        /// Code-behind only loads the XAML; the panel declares no content of its own.
+        /// </summary>
+        public TimeMarkerCollectionPropertyPanel()
+        {
+            InitializeComponent();
+        }
+    }
+}
