@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.IO;
-using VelleNix.Device;
 using VelleNix.Units;
 using Microsoft.Win32;
 using LORRIRIA;

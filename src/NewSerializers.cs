@@ -3,7 +3,6 @@ using System.ServiceModel;
 using System;
 using VelleNix;
 using VelleNix.Units;
-using VelleNix.Device;
 using System.Data.SqlClient;
 
 #region Surrogate Classes (3)

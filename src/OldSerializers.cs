@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.Serialization;
-using VelleNix.Device;
 using VelleNix.Units;
 using LORRIRIA.Helper_Classes;
 using LORRIRIA.Reports.Alarms;

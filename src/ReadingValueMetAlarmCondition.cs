@@ -1,5 +1,4 @@
 using VelleNix;
-using VelleNix.Device;
 using VelleNix.Units;
 using LORRIRIA.Reports;
 using System;

@@ -1,5 +1,4 @@
 using MTCommon.Extensions;
-using LORRIRIA.Helpers;
 using LORRIRIA.Properties;
 using System;
 using LORRIRIA.Interfaces;

@@ -5,7 +5,6 @@ using System.Text;
 using CircularDependencyTool;
 
 using VelleNix;
-using VelleNix.Device;
 using VelleNix.Exceptions;
 using VelleNix.Units;
 

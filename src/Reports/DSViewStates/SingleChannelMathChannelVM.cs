@@ -1,5 +1,4 @@
 using VelleNix;
-using VelleNix.Device;
 using System.ComponentModel;
 
 namespace LORRIRIA.Reports.DSViewStates

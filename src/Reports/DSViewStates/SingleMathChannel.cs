@@ -1,4 +1,3 @@
-using VelleNix.Device;
 using System;
 using System.Linq;
 

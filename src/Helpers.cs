@@ -1,0 +1,34 @@
+using System.Globalization;
+
+namespace LORRIRIA
+{
+    /// <summary>
+    /// Shared helpers of the program.
+    /// </summary>
+    public static class Helpers
+    {
+        /// <summary>
+        /// The date format of dates shown without their time: the user's short date pattern.
+        /// </summary>
+        public static string GetShortDateFormat()
+        {
+            return CultureInfo.CurrentCulture.DateTimeFormat.ShortDatePattern;
+        }
+
+        /// <summary>
+        /// The format of a time of day, with seconds: the user's long time pattern.
+        /// </summary>
+        public static string GetTimeFormat()
+        {
+            return CultureInfo.CurrentCulture.DateTimeFormat.LongTimePattern;
+        }
+
+        /// <summary>
+        /// The format of a date with its time.
+        /// </summary>
+        public static string GetDateTimeFormat()
+        {
+            return GetShortDateFormat() + " " + GetTimeFormat();
+        }
+    }
+}
