@@ -47,7 +47,7 @@ namespace LORRIRIA
 
             // A temperature channel with CanBeDisabled true is still locked if any channel on the
             // same device has a thermocouple; non-temperature channels only need CanBeDisabled.
-            return channel.CanBeDisabled && (channel.SensorUnit.Type != Units.UnitType.TEMPERATURE || !device.Channels.Any(a => a.HasThermocouple));
+            return channel.CanBeDisabled && (channel.SensorUnit.Type != VelleNix.Units.UnitType.Temperature || !device.Channels.Any(a => a.HasThermocouple));
         }
 
         /// <summary>

@@ -1,4 +1,6 @@
+using System;
 using System.Collections.ObjectModel;
+using System.Threading;
 using VelleNix;
 using VelleNix.Communications;
 
@@ -17,6 +19,27 @@ static class DeviceRegistry
             return (dev as MiWiDevice).IsMine;
         else
             return true;
+    }
+
+    /// <summary>
+    /// Starts looking for loggers and keeps the registry current as they come and go. The
+    /// collections change on the thread that started the search.
+    /// </summary>
+    internal static void Start()
+    {
+        SynchronizationContext context = SynchronizationContext.Current;
+        Action<Action> onStartingThread = action =>
+        {
+            if (context == null || SynchronizationContext.Current == context)
+                action();
+            else
+                context.Post(_ => action(), null);
+        };
+        CommManager.DeviceConnected += (s, e) => onStartingThread(() => devices.Add(e.Device));
+        CommManager.DeviceDisconnected += (s, e) => onStartingThread(() => devices.Remove(e.Device));
+        foreach (ICOMStreamProvider provider in CommManager.Providers)
+            comStreamProviders.Add(provider);
+        CommManager.StartCOMSearch();
     }
     #endregion
 }

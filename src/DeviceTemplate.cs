@@ -42,6 +42,10 @@ namespace LORRIRIA
         }
 
         #region Constructor
+        public DevTemplate()
+        {
+        }
+
         /// <summary>
         /// Deserializes a device template.
         /// </summary>

@@ -28,9 +28,8 @@ namespace LORRIRIA
                 return "--";
 
             var calDate = device.CalibrationDate;
-            // This compares the raw date without UTC conversion, unlike the last-calibration
-            // converter.
-            if (calDate == VelleNix.Extensions.MTEPOCH)
+            // Compared after converting to UTC, as the last-calibration converter does.
+            if (calDate.ToUniversalTime() == VelleNix.Extensions.MTEPOCH)
                 return Properties.Resources.Required;
 
             // The next due date is one year after calibration, so 2 March gives 2 March of the

@@ -11,6 +11,14 @@ namespace LORRIRIA
     /// </summary>
     public partial class DirectCommunicationDialog : Window
     {   
+        /// <summary>
+        /// Shows the packets sent to the device.
+        /// </summary>
+        public DirectCommunicationDialog(Device device)
+        {
+            InitializeComponent();
+            lstPackets.ItemsSource = device.Packets;
+        }
 
         /// <summary>
         /// Hooks up only after rendering so ItemsSource is already bound; a source set later is

@@ -1,8 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
-using LORRIRIA.Configuration;
-using LORRIRIA.Email.EmailActionHelpers;
 using LORRIRIA.Properties;
 
 
@@ -29,6 +27,11 @@ namespace LORRIRIA
         
         public static readonly DependencyProperty TextFormatProperty =
             DependencyProperty.Register("TextFormat", typeof(string), typeof(EditableText), new PropertyMetadata("{0}"));
+
+        public EditableText()
+        {
+            InitializeComponent();
+        }
 
         #region Accessors
         /// <summary>

@@ -1,4 +1,6 @@
+using System;
 using System.Globalization;
+using System.Net.NetworkInformation;
 
 namespace LORRIRIA
 {
@@ -7,6 +9,23 @@ namespace LORRIRIA
     /// </summary>
     public static class Helpers
     {
+        /// <summary>
+        /// The maker's network domain.
+        /// </summary>
+        private const string MakerDomain = "vellenix.com";
+
+        /// <summary>
+        /// Whether this computer is in the maker's network.
+        /// </summary>
+        public static bool IsNetworkInternal
+        {
+            get
+            {
+                string domain = IPGlobalProperties.GetIPGlobalProperties().DomainName ?? string.Empty;
+                return domain.Equals(MakerDomain, StringComparison.OrdinalIgnoreCase) || domain.EndsWith("." + MakerDomain, StringComparison.OrdinalIgnoreCase);
+            }
+        }
+
         /// <summary>
         /// The date format of dates shown without their time: the user's short date pattern.
         /// </summary>

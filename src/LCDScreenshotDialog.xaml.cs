@@ -1,6 +1,7 @@
 using ActiproSoftware.Windows.Controls.Editors;
 using VelleNix;
 using System;
+using System.Collections.Generic;
 using System.ComponentModel;
 using System.Threading;
 using System.Windows;
@@ -24,6 +25,16 @@ namespace LORRIRIA
         private int defaultHeight = 212;
         private int defaultWidth = 404;
         private int refreshTime = 5;
+        /// <summary>
+        /// The window's size once loaded, with the image at its default size; resizing scales the
+        /// image by the window's size against it.
+        /// </summary>
+        private double loadedHeight;
+        private double loadedWidth;
+        /// <summary>
+        /// Buttons pressed while multi-press is on, sent together by Send.
+        /// </summary>
+        private readonly List<byte> pendingCommands = new List<byte>();
 
 
         public LCDScreenshotDialog(VelleNix.Device device)
@@ -31,6 +42,7 @@ namespace LORRIRIA
             InitializeComponent();
 
             this.currentDevice = device as VelleNix.Device_2000Series;
+            Loaded += (s, e) => { loadedHeight = ActualHeight; loadedWidth = ActualWidth; };
             LoadImage();
 
 
@@ -57,19 +69,50 @@ namespace LORRIRIA
                 MessageBox.Show(LORRIRIA.Properties.Resources.UnableToGenerateDisplay);
                 return;
             }
-            bm.GetHbitmap();
-            this.Dispatcher.Invoke(new Action(() => { this.imgScreenshot.Source = Imaging.CreateBitmapSourceFromHBitmap(bm.GetHbitmap(), IntPtr.Zero, Int32Rect.Empty, BitmapSizeOptions.FromEmptyOptions()); })
-                );          
+            this.Dispatcher.Invoke(new Action(() =>
+            {
+                // The bitmap handle is a GDI object of its own, freed once the image is copied.
+                IntPtr hBitmap = bm.GetHbitmap();
+                try
+                {
+                    this.imgScreenshot.Source = Imaging.CreateBitmapSourceFromHBitmap(hBitmap, IntPtr.Zero, Int32Rect.Empty, BitmapSizeOptions.FromEmptyOptions());
+                }
+                finally
+                {
+                    NativeMethods.DeleteObject(hBitmap);
+                    bm.Dispose();
+                }
+            }));
 
 
         }
         private void btnUI_Click(object sender, RoutedEventArgs e)
         {
             // Each button's Tag holds its LCDButton, and its byte value is the command sent. The
-            // screen is then reloaded to show the result.
+            // screen is then reloaded to show the result. With multi-press on, the press waits
+            // for Send.
+            if (cbEnableMultiPress.IsChecked == true)
+            {
+                pendingCommands.Add((byte)(LCDButton)((Button)sender).Tag);
+                return;
+            }
             currentDevice.SendUICommand((byte)(LCDButton)((Button)sender).Tag);
             LoadImage();
         }
+        private void cbEnableMultiPress_Click(object sender, RoutedEventArgs e)
+        {
+            pendingCommands.Clear();
+            btnSendMultiCommand.IsEnabled = cbEnableMultiPress.IsChecked == true;
+        }
+
+        private void btnSendMultiCommand_Click(object sender, RoutedEventArgs e)
+        {
+            foreach (byte command in pendingCommands)
+                currentDevice.SendUICommand(command);
+            pendingCommands.Clear();
+            LoadImage();
+        }
+
         private void btn11_Click(object sender, RoutedEventArgs e)
         {
 
@@ -95,7 +138,7 @@ namespace LORRIRIA
 
             // The larger ratio is applied to both sides so the 404:212 shape is kept. A factor of
             // 1.5 gives 606 x 318.
-            var scaleFactor = Math.Max(e.NewSize.Height / this.MinHeight, e.NewSize.Width / this.MinWidth);
+            var scaleFactor = Math.Max(e.NewSize.Height / this.loadedHeight, e.NewSize.Width / this.loadedWidth);
 
 
             this.imgScreenshot.Width = this.border.Width = this.defaultWidth * scaleFactor;

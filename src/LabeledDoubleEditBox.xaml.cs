@@ -18,6 +18,11 @@ namespace LORRIRIA
         public static readonly DependencyProperty MaximumProperty = DependencyProperty.Register(StringLookup.A(1974726376), typeof(double), typeof(LabeledDoubleEditBox), new PropertyMetadata(DoubleEditBox.MaximumProperty.DefaultMetadata.DefaultValue));
         public static readonly DependencyProperty SmallChangeProperty = DependencyProperty.Register(StringLookup.A(1974706206), typeof(double), typeof(LabeledDoubleEditBox), new PropertyMetadata(DoubleEditBox.SmallChangeProperty.DefaultMetadata.DefaultValue));
 
+        public LabeledDoubleEditBox()
+        {
+            InitializeComponent();
+        }
+
         public SpinnerVisibility SpinnerVisibility
         {
             get { return (SpinnerVisibility)GetValue(SpinnerVisibilityProperty); }

@@ -16,6 +16,11 @@ namespace LORRIRIA
 			BindsTwoWayByDefault = true
 		});
 
+        public LabeledInt32EditBox()
+        {
+            InitializeComponent();
+        }
+
         public string Label
         {
             get { return (string)GetValue(LabelProperty); }

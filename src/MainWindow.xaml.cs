@@ -1,15 +1,78 @@
+using System.Linq;
 using System.Windows;
+using System.Windows.Controls;
+using LORRIRIA.Wizards;
+using VelleNix;
 
 namespace LORRIRIA
 {
     /// <summary>
-    /// The program's main window.
+    /// The program's main window: the connected loggers and what can be done with them.
     /// </summary>
     public partial class MainWindow : Window
     {
         public MainWindow()
         {
             InitializeComponent();
+            lstDevices.ItemsSource = DeviceRegistry.devices;
+        }
+
+        private Device SelectedDevice
+        {
+            get { return lstDevices.SelectedItem as Device; }
+        }
+
+        private void lstDevices_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            Device device = SelectedDevice;
+            pnlDevice.DataContext = device;
+            bool connected = device != null && device.COMConnected;
+            btnLCD.IsEnabled = connected && device is Device_2000Series;
+            btnCommunication.IsEnabled = connected;
+            btnCalibrate.IsEnabled = connected && device.Features.RequiresCalibration;
+            btnSaveTemplate.IsEnabled = device != null;
+            lstTemplates.ItemsSource = device == null ? null : DeviceTemplate.GetTemplates(device);
+        }
+
+        /// <summary>
+        /// Selects the connected logger of the model, serial number and ID asked for.
+        /// </summary>
+        private void SelectDevice_Click(object sender, RoutedEventArgs e)
+        {
+            var dialog = new DeviceSelectionDialog { Owner = this };
+            if (dialog.ShowDialog() != true)
+                return;
+            Device match = DeviceRegistry.devices.FirstOrDefault(d => d.ModelInformation.Model == dialog.Model
+                && (!dialog.UseSerial || d.SerialNumber == dialog.Serial)
+                && (!dialog.UseID || d.ID == dialog.ID));
+            if (match == null)
+                MessageBox.Show(this, Properties.Resources.NoMatchingDevice, Properties.Resources.SelectModel);
+            else
+                lstDevices.SelectedItem = match;
+        }
+
+        private void LCD_Click(object sender, RoutedEventArgs e)
+        {
+            new LCDScreenshotDialog(SelectedDevice) { Owner = this }.Show();
+        }
+
+        private void Communication_Click(object sender, RoutedEventArgs e)
+        {
+            new DirectCommunicationDialog(SelectedDevice) { Owner = this }.Show();
+        }
+
+        private void Calibrate_Click(object sender, RoutedEventArgs e)
+        {
+            if (new CalibrationWizard(SelectedDevice) { Owner = this }.ShowDialog() == true)
+                lstDevices.Items.Refresh();
+        }
+
+        private void SaveTemplate_Click(object sender, RoutedEventArgs e)
+        {
+            if (string.IsNullOrWhiteSpace(txtTemplateName.Text))
+                return;
+            DeviceTemplate.SaveTemplate(SelectedDevice, txtTemplateName.Text.Trim());
+            lstTemplates.ItemsSource = DeviceTemplate.GetTemplates(SelectedDevice);
         }
     }
 }

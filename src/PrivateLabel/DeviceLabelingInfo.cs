@@ -8,6 +8,12 @@ namespace LORRIRIA.PrivateLabel
     /// </summary>
     public sealed class DeviceLabelingInfo
     {
+        public DeviceLabelingInfo(string defaultName, Func<Device, bool> label)
+        {
+            DefaultName = defaultName;
+            Label = label;
+        }
+
         /// <summary>
         /// Gets the default name.
         /// </summary>

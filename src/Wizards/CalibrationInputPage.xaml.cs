@@ -18,6 +18,11 @@ namespace LORRIRIA.Wizards
     {
         #region Initialization
 
+        public CalibrationInputPage()
+        {
+            InitializeComponent();
+        }
+
         /// <summary>
         /// Loads the channel at wizard.CurrentIndex into the page. It runs on every channel change,
         /// because the page stays selected while the index moves through the channels.
@@ -34,6 +39,9 @@ namespace LORRIRIA.Wizards
             // Hidden rather than Collapsed keeps the grid layout steady when a unit has only one
             // conversion.
             comboUnit.Visibility = comboUnit.Items.Count > 1 ? Visibility.Visible : Visibility.Hidden;
+            comboTempUnits.ItemsSource = Unit.GetUnitsByType(VelleNix.Units.UnitType.Temperature);
+            comboTempUnits.SelectedItem = calibrationModel.Setting.AmbientTemperatureUnit;
+            txtAmbient.Value = calibrationModel.Setting.AmbientTemperature;
             Caption = string.Format(WizardRes.DefineCalibrationForChannelFormat, calibrationModel.ChannelNumber, string.IsNullOrWhiteSpace(calibrationModel.ReferenceChannel.Name) ? calibrationModel.ReferenceChannel.Description : calibrationModel.ReferenceChannel.Name);
             DataContext = calibrationModel;
         }
@@ -154,7 +162,23 @@ namespace LORRIRIA.Wizards
 
         private void Input_Error(object sender, ValidationErrorEventArgs e)
         {
-            NextButtonEnabled = BackButtonEnabled = false;
+            // A removed error re-enables Next and Back once none of the four inputs has one left.
+            NextButtonEnabled = BackButtonEnabled = e.Action == ValidationErrorEventAction.Removed && !Validation.GetHasError(txtExpectedLow) && !Validation.GetHasError(txtExpectedHigh) && !Validation.GetHasError(txtActualLow) && !Validation.GetHasError(txtActualHigh);
+        }
+
+        /// <summary>
+        /// A unit picked in the list converts the channel's values into it, at the ambient
+        /// temperature entered.
+        /// </summary>
+        private void comboUnit_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            var calibrationModel = DataContext as CalibrationModel;
+            var unit = comboUnit.SelectedItem as Unit;
+            if (calibrationModel == null || unit == null || unit == calibrationModel.Setting.Unit)
+                return;
+            calibrationModel.Setting.AmbientTemperature = txtAmbient.Value.GetValueOrDefault();
+            calibrationModel.Setting.AmbientTemperatureUnit = comboTempUnits.SelectedItem as Temperature;
+            calibrationModel.Setting.ConvertScaleUnit(unit);
         }
     }
 }

@@ -135,10 +135,12 @@ namespace LORRIRIA.Wizards
             }
             else
             {
-                _expectedScale.Low = _unit.Convert(_expectedScale.Low, toUnit);
-                _expectedScale.High = _unit.Convert(_expectedScale.High, toUnit);
-                _actualScale.Low = _unit.Convert(_actualScale.Low, toUnit);
-                _actualScale.High = _unit.Convert(_actualScale.High, toUnit);
+                // Back from a thermocouple voltage to a temperature takes the same thermocouple
+                // and ambient compensation; any other pair converts plainly.
+                _expectedScale.Low = _unit.Convert(_expectedScale.Low, toUnit, TemperatureConversionMethod.Thermocouple, ThermocoupleType, AmbientTemperature, AmbientTemperatureUnit);
+                _expectedScale.High = _unit.Convert(_expectedScale.High, toUnit, TemperatureConversionMethod.Thermocouple, ThermocoupleType, AmbientTemperature, AmbientTemperatureUnit);
+                _actualScale.Low = _unit.Convert(_actualScale.Low, toUnit, TemperatureConversionMethod.Thermocouple, ThermocoupleType, AmbientTemperature, AmbientTemperatureUnit);
+                _actualScale.High = _unit.Convert(_actualScale.High, toUnit, TemperatureConversionMethod.Thermocouple, ThermocoupleType, AmbientTemperature, AmbientTemperatureUnit);
             }
             // Unit is set only after the conversions, because they read _unit as the source unit.
             Unit = toUnit;

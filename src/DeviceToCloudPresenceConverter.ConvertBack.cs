@@ -1,0 +1,16 @@
+using System;
+using System.Globalization;
+
+namespace LORRIRIA
+{
+    public sealed partial class DeviceToCloudPresenceConverter
+    {
+        /// <summary>
+        /// One-way only: the text can't be turned back into a device.
+        /// </summary>
+        public object[] ConvertBack(object value, Type[] targetTypes, object parameter, CultureInfo culture)
+        {
+            throw new NotSupportedException();
+        }
+    }
+}

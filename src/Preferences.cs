@@ -1,0 +1,23 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using VelleNix.Units;
+
+namespace LORRIRIA
+{
+    /// <summary>
+    /// The user's preferences.
+    /// </summary>
+    public static class Preferences
+    {
+        /// <summary>
+        /// The folder of the user's preference files.
+        /// </summary>
+        public static string PrefDir { get; } = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "LORRIRIA");
+
+        /// <summary>
+        /// The engineering units the user has defined.
+        /// </summary>
+        public static List<EngineeringUnit> EngineeringUnits { get; } = new List<EngineeringUnit>();
+    }
+}

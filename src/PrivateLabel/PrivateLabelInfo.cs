@@ -1,0 +1,61 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using VelleNix;
+
+namespace LORRIRIA.PrivateLabel
+{
+    /// <summary>
+    /// The labels under which the program presents itself and the loggers it supports; a
+    /// private-label build overrides them.
+    /// </summary>
+    public class PrivateLabelInfo
+    {
+        private Dictionary<Device.DeviceModel, DeviceLabelingInfo> _deviceLabeling;
+
+        /// <summary>
+        /// The name of the program's file, without its extension.
+        /// </summary>
+        public virtual string ExeName
+        {
+            get { return "LORRIRIA"; }
+        }
+
+        public virtual string CompanyCode
+        {
+            get { return string.Empty; }
+        }
+
+        /// <summary>
+        /// The supported models and the name each is shown under.
+        /// </summary>
+        public Dictionary<Device.DeviceModel, string> GetSupportedDevicesList()
+        {
+            if (_deviceLabeling == null)
+            {
+                var labels = new Hashtable();
+                PopulateDeviceLabeling(labels);
+                _deviceLabeling = labels.Keys.Cast<Device.DeviceModel>().OrderBy(m => m).ToDictionary(m => m, m => (DeviceLabelingInfo)labels[m]);
+            }
+            return _deviceLabeling.ToDictionary(l => l.Key, l => l.Value.DefaultName);
+        }
+
+        protected virtual void PopulateInterfaceLabels(IDictionary labels)
+        {
+        }
+
+        /// <summary>
+        /// Every model that logs readings, under the name the device gives itself.
+        /// </summary>
+        protected virtual void PopulateDeviceLabeling(IDictionary labels)
+        {
+            foreach (Device.DeviceModel model in Enum.GetValues(typeof(Device.DeviceModel)))
+            {
+                Device device = Device.CreateVirtualDevice(model);
+                if (device.Channels.Count > 0)
+                    labels.Add(model, new DeviceLabelingInfo(device.Name, d => false));
+            }
+        }
+    }
+}

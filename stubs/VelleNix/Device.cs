@@ -1,0 +1,445 @@
+// Stand-in for VelleNix.Device (the VelleNix device SDK, not available): a data logger, its model,
+// channels, configuration and logging state. A device made from stored bytes is virtual: it keeps
+// the configuration but talks to no logger. A connected device answers from its own state; the
+// one connected logger of this stand-in is SimulatedLogger (see there).
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.ComponentModel;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using VelleNix.Channels;
+using VelleNix.Configuration;
+using VelleNix.ModelInformation;
+using VelleNix.Units;
+
+namespace VelleNix
+{
+    public class Device : INotifyPropertyChanged
+    {
+        public enum DeviceModel
+        {
+            VelleNixDataLogger = 1,
+            DorreDexDataLogger = 2,
+            RFC1000_24 = 256
+        }
+
+        /// <summary>The readings a logger's memory holds.</summary>
+        internal const int MemoryCapacity = 16000;
+
+        private const byte ConfigurationVersion = 1;
+
+        // Command bytes of the packets a logger is sent.
+        internal const byte CommandStart = 0x10, CommandStop = 0x11, CommandStartRealtime = 0x12,
+            CommandReadDisplay = 0x20, CommandUserInterface = 0x21, CommandWriteCalibration = 0x30;
+
+        private readonly DeviceModelInformation _modelInformation;
+        private readonly DeviceFeatures _features;
+        private readonly List<Channel> _channels;
+        private readonly object _busy = new object();
+        private readonly SynchronizationContext _context = SynchronizationContext.Current;
+        private string _name;
+        private string _description;
+        private string _id = string.Empty;
+        private int _readingRateSeconds = 60;
+        private bool _isWrapEnabled;
+        private bool _isCloudEnabled;
+        private ThermocoupleTypes _thermocoupleType;
+        private DateTime _calibrationDate = Extensions.MTEPOCH;
+        private DateTime? _loggingStart;
+        private DateTime? _loggingStop;
+        private int _packetNumber;
+
+        internal Device(DeviceModelInformation modelInformation)
+        {
+            _modelInformation = modelInformation;
+            switch (modelInformation.Model)
+            {
+                case DeviceModel.VelleNixDataLogger:
+                    _name = "VelleNix";
+                    _description = "Temperature and thermocouple data logger";
+                    _features = new DeviceFeatures(true, TriggerType.None);
+                    _thermocoupleType = ThermocoupleTypes.K;
+                    _channels = new List<Channel>
+                    {
+                        new Channel("Temperature", "Internal temperature", TemperatureC.Instance, TemperatureC.Instance, true),
+                        new ThermocoupleChannel(this, "Thermocouple", "Thermocouple input")
+                    };
+                    break;
+                case DeviceModel.DorreDexDataLogger:
+                    _name = "DorreDexPC";
+                    _description = "Temperature and humidity data logger";
+                    _features = new DeviceFeatures(true, TriggerType.None);
+                    _channels = new List<Channel>
+                    {
+                        new Channel("Temperature", "Internal temperature", TemperatureC.Instance, TemperatureC.Instance, false),
+                        new Channel("Humidity", "Relative humidity", HumidityRH.Instance, HumidityRH.Instance, true)
+                    };
+                    break;
+                default:
+                    _name = "RFC1000";
+                    _description = "Wireless manager";
+                    _features = new DeviceFeatures(false, TriggerType.None);
+                    _channels = new List<Channel>();
+                    break;
+            }
+            Packets = new ObservableCollection<Packet>();
+        }
+
+        public event PropertyChangedEventHandler PropertyChanged;
+
+        #region Creation
+
+        internal static Device Create(DeviceModelInformation modelInformation)
+        {
+            return modelInformation.Model == DeviceModel.VelleNixDataLogger ? new Device_2000Series(modelInformation) : new Device(modelInformation);
+        }
+
+        /// <summary>
+        /// A virtual device of the model, with its default configuration.
+        /// </summary>
+        public static Device CreateVirtualDevice(DeviceModel model)
+        {
+            return Create(new DeviceModelInformation(model, new ModelRevision(1, 0), string.Empty));
+        }
+
+        /// <summary>
+        /// A virtual device rebuilt from a logger's model information and configuration bytes.
+        /// </summary>
+        public static Device CreateVirtualDevice(byte[] modelInformation, byte[] configuration)
+        {
+            Device device = Create(DeviceModelInformation.FromBytes(modelInformation));
+            device.ApplyConfiguration(configuration);
+            return device;
+        }
+
+        #endregion
+
+        #region Identity
+
+        public DeviceModelInformation ModelInformation
+        {
+            get { return _modelInformation; }
+        }
+
+        /// <summary>The model information bytes.</summary>
+        public byte[] ModelInfo
+        {
+            get { return _modelInformation.Bytes; }
+        }
+
+        public string Name
+        {
+            get { return _name; }
+        }
+
+        internal string Description
+        {
+            get { return _description; }
+        }
+
+        public void SetName(string name)
+        {
+            _name = name;
+            OnPropertyChanged(nameof(Name));
+        }
+
+        public void SetDescription(string description)
+        {
+            _description = description;
+            OnPropertyChanged(nameof(Description));
+        }
+
+        public string SerialNumber
+        {
+            get { return _modelInformation.SerialNumber; }
+            set
+            {
+                _modelInformation.SerialNumber = value;
+                OnPropertyChanged(nameof(SerialNumber));
+            }
+        }
+
+        /// <summary>The user's name for this logger.</summary>
+        public string ID
+        {
+            get { return _id; }
+            protected set
+            {
+                _id = value ?? string.Empty;
+                OnPropertyChanged(nameof(ID));
+            }
+        }
+
+        public DeviceFeatures Features
+        {
+            get { return _features; }
+        }
+
+        public IList<Channel> Channels
+        {
+            get { return _channels; }
+        }
+
+        public ThermocoupleTypes ThermocoupleType
+        {
+            get { return _thermocoupleType; }
+        }
+
+        /// <summary>
+        /// The last calibration, in local time; MTEPOCH when the logger was never calibrated.
+        /// </summary>
+        public DateTime CalibrationDate
+        {
+            get { return _calibrationDate.ToLocalTime(); }
+        }
+
+        /// <summary>
+        /// Whether this program may work with the logger; a wireless logger may belong to another.
+        /// </summary>
+        public bool IsMine()
+        {
+            return IsMineCore;
+        }
+
+        protected virtual bool IsMineCore
+        {
+            get { return true; }
+        }
+
+        public bool IsCloudEnabled()
+        {
+            return _isCloudEnabled;
+        }
+
+        /// <summary>Whether a logger is connected to this device object.</summary>
+        public bool COMConnected { get; internal set; }
+
+        /// <summary>The packets sent to the logger, oldest first.</summary>
+        public ObservableCollection<Packet> Packets { get; }
+
+        #endregion
+
+        #region Configuration
+
+        /// <summary>
+        /// The configuration bytes: ID, reading rate, wrap, cloud, calibration date, thermocouple
+        /// type, and for each channel its enabled state and calibration.
+        /// </summary>
+        public byte[] Configuration
+        {
+            get
+            {
+                using (var stream = new MemoryStream())
+                using (var writer = new BinaryWriter(stream))
+                {
+                    writer.Write(ConfigurationVersion);
+                    writer.Write(_id);
+                    writer.Write(_readingRateSeconds);
+                    writer.Write(_isWrapEnabled);
+                    writer.Write(_isCloudEnabled);
+                    writer.Write(_calibrationDate.Ticks);
+                    writer.Write((byte)_thermocoupleType);
+                    writer.Write(_channels.Count);
+                    foreach (Channel channel in _channels)
+                    {
+                        writer.Write(channel.Enabled);
+                        writer.Write(channel.Gain);
+                        writer.Write(channel.Offset);
+                        writer.Write(channel.CalibrationUnit == channel.DisplayUnit ? -1 : (int)channel.CalibrationUnit.Base);
+                    }
+                    writer.Flush();
+                    return stream.ToArray();
+                }
+            }
+        }
+
+        private void ApplyConfiguration(byte[] configuration)
+        {
+            if (configuration == null)
+                throw new ArgumentNullException(nameof(configuration));
+            using (var reader = new BinaryReader(new MemoryStream(configuration)))
+            {
+                if (reader.ReadByte() != ConfigurationVersion)
+                    throw new InvalidDataException("The configuration is of an unknown version.");
+                _id = reader.ReadString();
+                _readingRateSeconds = reader.ReadInt32();
+                _isWrapEnabled = reader.ReadBoolean();
+                _isCloudEnabled = reader.ReadBoolean();
+                _calibrationDate = new DateTime(reader.ReadInt64(), DateTimeKind.Utc);
+                _thermocoupleType = (ThermocoupleTypes)reader.ReadByte();
+                if (reader.ReadInt32() != _channels.Count)
+                    throw new InvalidDataException("The configuration is not of this model.");
+                foreach (Channel channel in _channels)
+                {
+                    channel.Enabled = reader.ReadBoolean();
+                    double gain = reader.ReadDouble(), offset = reader.ReadDouble();
+                    int unitBase = reader.ReadInt32();
+                    channel.SetCalibration(gain, offset, unitBase < 0 ? null : Unit.GetUnitFromBase((UnitBase)unitBase));
+                }
+            }
+        }
+
+        /// <summary>
+        /// Writes a channel's calibration to the logger: a reading r of the uncalibrated channel,
+        /// in the given unit, is gain * t + offset for the true value t.
+        /// </summary>
+        public void SetCalibration(int channelIndex, double gain, double offset, Unit unit)
+        {
+            lock (_busy)
+            {
+                Channel channel = _channels[channelIndex];
+                SendPacket(CommandWriteCalibration, new[] { (byte)channelIndex }.Concat(BitConverter.GetBytes(gain)).Concat(BitConverter.GetBytes(offset)).ToArray());
+                channel.SetCalibration(gain, offset, unit);
+                _calibrationDate = DateTime.UtcNow;
+            }
+            OnPropertyChanged(nameof(CalibrationDate));
+        }
+
+        #endregion
+
+        #region Logging
+
+        internal int ReadingRateSeconds
+        {
+            get { return _readingRateSeconds; }
+        }
+
+        public bool IsWrapEnabled
+        {
+            get { return _isWrapEnabled; }
+        }
+
+        internal bool IsLogging
+        {
+            get { return _loggingStart.HasValue && !_loggingStop.HasValue; }
+        }
+
+        /// <summary>The readings taken since the last start, as many as the memory holds.</summary>
+        public int Readings
+        {
+            get
+            {
+                long taken = ReadingsTaken;
+                return (int)Math.Min(taken, MemoryCapacity);
+            }
+        }
+
+        /// <summary>How often the memory was overwritten from its start.</summary>
+        public int Wraps
+        {
+            get { return _isWrapEnabled && ReadingsTaken > 0 ? (int)((ReadingsTaken - 1) / MemoryCapacity) : 0; }
+        }
+
+        public int TriggerCount
+        {
+            get { return 0; }
+        }
+
+        private long ReadingsTaken
+        {
+            get
+            {
+                if (!_loggingStart.HasValue)
+                    return 0;
+                DateTime end = _loggingStop ?? DateTime.UtcNow;
+                long taken = (long)((end - _loggingStart.Value).TotalSeconds / _readingRateSeconds) + 1;
+                return _isWrapEnabled ? taken : Math.Min(taken, MemoryCapacity);
+            }
+        }
+
+        /// <summary>Waits while the logger is busy with a command.</summary>
+        public void WaitUntilNotBusy()
+        {
+            lock (_busy)
+            {
+            }
+        }
+
+        /// <summary>Clears the logger's memory and starts logging at its reading rate.</summary>
+        public void Start()
+        {
+            lock (_busy)
+            {
+                SendPacket(CommandStart, BitConverter.GetBytes(_readingRateSeconds));
+                _loggingStart = DateTime.UtcNow;
+                _loggingStop = null;
+            }
+            OnPropertyChanged(nameof(IsLogging));
+        }
+
+        /// <summary>Stops logging; the readings stay in memory.</summary>
+        public void Stop()
+        {
+            lock (_busy)
+            {
+                SendPacket(CommandStop, new byte[0]);
+                if (IsLogging)
+                    _loggingStop = DateTime.UtcNow;
+            }
+            OnPropertyChanged(nameof(IsLogging));
+        }
+
+        /// <summary>Starts logging in real time, one reading every given number of seconds.</summary>
+        public void StartRealtime(int seconds)
+        {
+            if (seconds <= 0)
+                throw new ArgumentOutOfRangeException(nameof(seconds), seconds, "The reading rate must be at least one second.");
+            lock (_busy)
+            {
+                SendPacket(CommandStartRealtime, BitConverter.GetBytes(seconds));
+                _readingRateSeconds = seconds;
+                _loggingStart = DateTime.UtcNow;
+                _loggingStop = null;
+            }
+            OnPropertyChanged(nameof(IsLogging));
+        }
+
+        /// <summary>
+        /// The channels' calibrated values at the time, in their display units; NaN for a
+        /// disabled channel.
+        /// </summary>
+        internal double[] GetCurrentValues()
+        {
+            DateTime now = DateTime.UtcNow;
+            double coldJunction = _channels.Count > 0 && _channels[0].SensorUnit is Temperature ? _channels[0].SensorUnit.Convert(ReadSensor(0, now), TemperatureC.Instance) : 25.0;
+            return _channels.Select((c, i) => c.Enabled ? c.Calibrate(ReadSensor(i, now), coldJunction) : double.NaN).ToArray();
+        }
+
+        /// <summary>
+        /// The uncalibrated value of the channel's sensor at the time, in its sensor unit.
+        /// </summary>
+        protected virtual double ReadSensor(int channelIndex, DateTime time)
+        {
+            throw new InvalidOperationException("No logger is connected to this device.");
+        }
+
+        #endregion
+
+        /// <summary>
+        /// Sends a command to the logger and records the packet.
+        /// </summary>
+        internal void SendPacket(byte command, byte[] payload)
+        {
+            if (!COMConnected)
+                throw new InvalidOperationException("No logger is connected to this device.");
+            byte[] data = new[] { command }.Concat(payload).ToArray();
+            var packet = new Packet { PackNumber = Interlocked.Increment(ref _packetNumber), PackData = data, PackDataCheck = Packet.Checksum(data) };
+            if (_context == null || SynchronizationContext.Current == _context)
+                Packets.Add(packet);
+            else
+                _context.Post(_ => Packets.Add(packet), null);
+        }
+
+        protected void OnPropertyChanged(string propertyName)
+        {
+            PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
+        }
+
+        public override string ToString()
+        {
+            return string.IsNullOrEmpty(SerialNumber) ? Name : Name + " " + SerialNumber;
+        }
+    }
+}
