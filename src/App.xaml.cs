@@ -1,10 +1,12 @@
 using System.Windows;
+using LORRIRIA.Security;
 using VelleNix.Communications;
 
 namespace LORRIRIA
 {
     /// <summary>
-    /// The program: starts looking for loggers and shows the main window.
+    /// The program: starts looking for loggers, has the user log in when security is on, and
+    /// shows the main window.
     /// </summary>
     public partial class App : Application
     {
@@ -12,6 +14,23 @@ namespace LORRIRIA
         {
             base.OnStartup(e);
             DeviceRegistry.Start();
+
+            if (Secure.IsEnabled)
+            {
+                bool loggedIn = false;
+                var login = new LoginWindow();
+                login.LoginSuccessful += (s, a) => loggedIn = true;
+                login.ShowDialog();
+                if (!loggedIn)
+                {
+                    Shutdown();
+                    return;
+                }
+            }
+
+            ShutdownMode = ShutdownMode.OnMainWindowClose;
+            MainWindow = new MainWindow();
+            MainWindow.Show();
         }
 
         protected override void OnExit(ExitEventArgs e)

@@ -15,6 +15,11 @@ namespace LORRIRIA
         private const string MakerDomain = "vellenix.com";
 
         /// <summary>
+        /// The program's data folder, shared by all the computer's users.
+        /// </summary>
+        public static string DataFolder { get; } = System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), "LORRIRIA");
+
+        /// <summary>
         /// Whether this computer is in the maker's network.
         /// </summary>
         public static bool IsNetworkInternal

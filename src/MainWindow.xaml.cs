@@ -1,6 +1,7 @@
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
+using LORRIRIA.Security;
 using LORRIRIA.Wizards;
 using VelleNix;
 
@@ -65,6 +66,37 @@ namespace LORRIRIA
         {
             if (new CalibrationWizard(SelectedDevice) { Owner = this }.ShowDialog() == true)
                 lstDevices.Items.Refresh();
+        }
+
+        private void SecurityMenu_SubmenuOpened(object sender, RoutedEventArgs e)
+        {
+            bool loggedIn = Secure.IsEnabled && Secure.CurrentUser != null;
+            miEnableSecurity.IsEnabled = !Secure.IsEnabled;
+            miAccount.IsEnabled = miChangePassword.IsEnabled = loggedIn;
+        }
+
+        /// <summary>
+        /// Sets up the administrator's account, which switches security on.
+        /// </summary>
+        private void EnableSecurity_Click(object sender, RoutedEventArgs e)
+        {
+            var dialog = new AccountSetupDialog { Owner = this };
+            dialog.txtUsername.Text = Secure.AdminUsername;
+            if (dialog.ShowDialog() == true)
+                Secure.EnableSecurity(dialog.Password, dialog.FirstName, dialog.LastName, dialog.Email);
+        }
+
+        private void Account_Click(object sender, RoutedEventArgs e)
+        {
+            if (new AccountSetupDialog(Secure.CurrentUser) { Owner = this }.ShowDialog() == true)
+                Secure.SaveChanges();
+        }
+
+        private void ChangePassword_Click(object sender, RoutedEventArgs e)
+        {
+            var prompt = new UserPasswordDialog { Owner = this };
+            if (prompt.ShowDialog() == true)
+                Secure.UpdateCurrentUserPassword(prompt.Password);
         }
 
         private void SaveTemplate_Click(object sender, RoutedEventArgs e)

@@ -30,6 +30,27 @@ namespace LORRIRIA.Helper_Classes
                 return CreateFormatter(binary).Deserialize(stream);
         }
 
+        /// <summary>
+        /// The object in binary, to store in a database.
+        /// </summary>
+        public static byte[] SerializeToDB(object obj)
+        {
+            using (var stream = new MemoryStream())
+            {
+                CreateFormatter(true).Serialize(stream, obj);
+                return stream.ToArray();
+            }
+        }
+
+        /// <summary>
+        /// The object that binary from a database holds.
+        /// </summary>
+        public static object DeserializeFromDB(byte[] data)
+        {
+            using (var stream = new MemoryStream(data))
+                return CreateFormatter(true).Deserialize(stream);
+        }
+
         private static IFormatter CreateFormatter(bool binary)
         {
             var context = new StreamingContext(StreamingContextStates.File);

@@ -20,6 +20,11 @@ namespace LORRIRIA.Security
         /// </summary>
         private User editUser = null;
 
+        public AccountSetupDialog()
+        {
+            InitializeComponent();
+        }
+
         /// <summary>
         /// Editing an existing account hides the password fields, so OK_Click skips every password
         /// rule and only checks the e-mail and saves the names.

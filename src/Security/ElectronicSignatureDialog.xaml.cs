@@ -7,6 +7,11 @@ namespace LORRIRIA.Security
     /// </summary>
     public partial class ElectronicSignatureDialog
     {
+        public ElectronicSignatureDialog()
+        {
+            InitializeComponent();
+        }
+
         public Signature Signature { get; private set; }
 
         /// <summary>

@@ -7,6 +7,11 @@ namespace LORRIRIA.Security
 {
 	public class SecureEntities : ObjectContext
 	{
+		public SecureEntities()
+			: base(SecurityDatabase.SecureConnection(), "SecureEntities")
+		{
+		}
+
 		private ObjectSet<Group> _Groups;
 
 		private ObjectSet<User> _Users;

@@ -124,6 +124,21 @@ namespace LORRIRIA.Security
         /// This is the constructor the formatter calls, and it is the only constructor, so a
         /// Signature can only be obtained by deserializing a blob.
         /// </summary>
+        /// <summary>
+        /// The current user's signature, made now, accepting or rejecting the changes.
+        /// </summary>
+        public Signature(bool changesAccepted, String comment)
+        {
+            User user = Secure.CurrentUser;
+            this.UserName = user.Username;
+            this.FirstName = user.FirstName;
+            this.LastName = user.LastName;
+            this.UserID = user.UserID;
+            this.Comment = comment;
+            this.SignTime = DateTime.Now;
+            this.ChangesAccepted = changesAccepted;
+        }
+
         private Signature(SerializationInfo info, StreamingContext context)
         {
             // Walking the stored entries, instead of reading each key directly, lets a blob that

@@ -5,6 +5,11 @@ namespace LORRIRIA.Security.Audit
         private System.Data.Objects.ObjectSet<AuditTrailEntry> _AuditTrailEntries;
         private System.Data.Objects.ObjectSet<Property> _Properties;
 
+        public AuditTrailEntities()
+            : base(SecurityDatabase.AuditTrailConnection(), "AuditTrailEntities")
+        {
+        }
+
         /// <summary>
         /// Created on first access and cached, so every later call returns the same ObjectSet for
         /// this context.

@@ -10,5 +10,22 @@ namespace MTCommon.Extensions
         /// The smallest date, marked as UTC: stands for "no date".
         /// </summary>
         public static DateTime MinValueUTC { get; } = DateTime.SpecifyKind(DateTime.MinValue, DateTimeKind.Utc);
+
+        /// <summary>
+        /// The date as a number to store: the binary form of its UTC time.
+        /// </summary>
+        public static long ToUTCBinary(this DateTime date)
+        {
+            return date.ToUniversalTime().ToBinary();
+        }
+
+        /// <summary>
+        /// The date a stored number stands for, in local time.
+        /// </summary>
+        public static DateTime FromUTCBinary(this long value)
+        {
+            DateTime date = DateTime.FromBinary(value);
+            return date == DateTime.MinValue ? date : DateTime.SpecifyKind(date, DateTimeKind.Utc).ToLocalTime();
+        }
     }
 }

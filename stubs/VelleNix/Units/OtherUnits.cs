@@ -1,6 +1,6 @@
-// Stand-in for the humidity, pressure, lethality and unitless units of VelleNix.Units (the
-// VelleNix device SDK, not available). Pressure's reference is the absolute pascal: a gauge
-// pressure is one standard atmosphere (101325 Pa) below the absolute one.
+// Stand-in for the humidity, resistance, lethality, pulse, state and unitless units of
+// VelleNix.Units (the VelleNix device SDK, not available). Absolute humidity is a kind apart from
+// relative humidity: the two convert into each other only with a temperature.
 using System;
 
 namespace VelleNix.Units
@@ -22,6 +22,22 @@ namespace VelleNix.Units
     }
 
     [Serializable]
+    public sealed class HumidityA : Unit
+    {
+        public static HumidityA Instance { get; } = new HumidityA();
+
+        private HumidityA() : base(UnitBase.HumidityA, UnitType.Humidity, Kind.AbsoluteHumidity, "g/m³", "Absolute humidity", 1.0, 0.0) { }
+    }
+
+    [Serializable]
+    public sealed class TempOhms : Unit
+    {
+        public static TempOhms Instance { get; } = new TempOhms();
+
+        private TempOhms() : base(UnitBase.TempOhms, UnitType.Resistance, Kind.Resistance, "Ω", "Ohms", 1.0, 0.0) { }
+    }
+
+    [Serializable]
     public sealed class Lethality : Unit
     {
         public static Lethality Instance { get; } = new Lethality();
@@ -30,45 +46,18 @@ namespace VelleNix.Units
     }
 
     [Serializable]
-    public abstract class PressureUnit : Unit
+    public sealed class Pulse : Unit
     {
-        internal const double StandardAtmosphere = 101325.0;
+        public static Pulse Instance { get; } = new Pulse();
 
-        internal PressureUnit(UnitBase unitBase, bool absolute, string label, string description, double pascals)
-            : base(unitBase, absolute ? UnitType.Absolute : UnitType.Pressure, Kind.Pressure, label, description, pascals, absolute ? 0.0 : StandardAtmosphere)
-        {
-        }
+        private Pulse() : base(UnitBase.Pulse, UnitType.Pulse, Kind.Pulse, "pulses", "Pulses", 1.0, 0.0) { }
     }
 
     [Serializable]
-    public sealed class PascalsA : PressureUnit
+    public sealed class State : Unit
     {
-        public static PascalsA Instance { get; } = new PascalsA();
+        public static State Instance { get; } = new State();
 
-        private PascalsA() : base(UnitBase.PascalsA, true, "Pa(a)", "Pascals absolute", 1.0) { }
-    }
-
-    [Serializable]
-    public sealed class PascalsG : PressureUnit
-    {
-        public static PascalsG Instance { get; } = new PascalsG();
-
-        private PascalsG() : base(UnitBase.PascalsG, false, "Pa(g)", "Pascals gauge", 1.0) { }
-    }
-
-    [Serializable]
-    public sealed class AtmospheresA : PressureUnit
-    {
-        public static AtmospheresA Instance { get; } = new AtmospheresA();
-
-        private AtmospheresA() : base(UnitBase.AtmospheresA, true, "atm(a)", "Atmospheres absolute", StandardAtmosphere) { }
-    }
-
-    [Serializable]
-    public sealed class AtmospheresG : PressureUnit
-    {
-        public static AtmospheresG Instance { get; } = new AtmospheresG();
-
-        private AtmospheresG() : base(UnitBase.AtmospheresG, false, "atm(g)", "Atmospheres gauge", StandardAtmosphere) { }
+        private State() : base(UnitBase.State, UnitType.State, Kind.State, "state", "State (0 or 1)", 1.0, 0.0) { }
     }
 }

@@ -46,4 +46,12 @@ namespace VelleNix.Units
 
         private TemperatureK() : base(UnitBase.TemperatureK, "K", "Kelvin", 1.0, 0.0) { }
     }
+
+    [Serializable]
+    public sealed class TemperatureR : Temperature
+    {
+        public static TemperatureR Instance { get; } = new TemperatureR();
+
+        private TemperatureR() : base(UnitBase.TemperatureR, "°R", "Rankine", 5.0 / 9.0, 0.0) { }
+    }
 }

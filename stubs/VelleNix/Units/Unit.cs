@@ -1,7 +1,8 @@
 // Stand-in for VelleNix.Units.Unit (the VelleNix device SDK, not available). A unit belongs to a
 // kind of quantity; units of one kind convert exactly through the kind's reference unit
-// (reference = value * scale + offset). Thermocouple voltages and temperatures convert into each
-// other only with a thermocouple type and a cold-junction temperature.
+// (reference = value * scale + offset, or a unit's own formula where it isn't linear, as for an
+// altitude). Thermocouple voltages and temperatures convert into each other only with a
+// thermocouple type and a cold-junction temperature.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -20,7 +21,17 @@ namespace VelleNix.Units
             ThermocoupleVoltage,
             Humidity,
             Pressure,
-            Lethality
+            Lethality,
+            DewPoint,
+            AbsoluteHumidity,
+            Voltage,
+            Current,
+            WaterLevel,
+            Acceleration,
+            Resistance,
+            pH,
+            Pulse,
+            State
         }
 
         private static Unit[] allUnits;
@@ -79,10 +90,25 @@ namespace VelleNix.Units
                 return allUnits ?? (allUnits = new Unit[]
                 {
                     None.Instance,
-                    TemperatureC.Instance, TemperatureF.Instance, TemperatureK.Instance,
+                    TemperatureC.Instance, TemperatureF.Instance, TemperatureK.Instance, TemperatureR.Instance,
+                    DewPointDegreesC.Instance, DewPointDegreesF.Instance, DewPointDegreesK.Instance, DewPointDegreesR.Instance,
                     TCVolts.Instance, TCMillivolts.Instance, TCMicrovolts.Instance,
-                    HumidityRH.Instance,
+                    Volts.Instance, Millivolts.Instance, Microvolts.Instance,
+                    Amperes.Instance, Milliamperes.Instance, Microamperes.Instance,
+                    HumidityRH.Instance, HumidityA.Instance,
                     PascalsA.Instance, PascalsG.Instance, AtmospheresA.Instance, AtmospheresG.Instance,
+                    PSIA.Instance, PSIG.Instance, BarA.Instance, BarG.Instance, MillibarA.Instance, MillibarG.Instance,
+                    TorrsA.Instance, TorrsG.Instance, KilopascalsA.Instance, KilopascalsG.Instance,
+                    MegapascalsA.Instance, MegapascalsG.Instance,
+                    MillimetersMercuryA.Instance, MillimetersMercuryG.Instance, InchesMercuryA.Instance, InchesMercuryG.Instance,
+                    InchesWaterA.Instance, InchesWaterG.Instance, MetersWaterA.Instance, MetersWaterG.Instance,
+                    AltitudeFeet.Instance, AltitudeMeters.Instance,
+                    WaterPSI.Instance, WaterMils.Instance, WaterInches.Instance, WaterFeet.Instance,
+                    WaterMillimeters.Instance, WaterCentimeters.Instance, WaterMeters.Instance,
+                    Gravities.Instance, Microgravities.Instance,
+                    TempOhms.Instance,
+                    pH.Instance, pHVolts.Instance, pHMillivolts.Instance,
+                    Pulse.Instance, State.Instance,
                     Lethality.Instance
                 });
             }

@@ -13,6 +13,17 @@ namespace VelleNix.Units
         Absolute,
         Atmosphere = Absolute,
         Voltage,
-        Lethality
+        Lethality,
+        DewPoint,
+        Current,
+        /// <summary>Altitude in the standard atmosphere, standing for an absolute pressure.</summary>
+        Altitude,
+        /// <summary>The depth of a column of water.</summary>
+        WaterLevel,
+        Acceleration,
+        Resistance,
+        pH,
+        Pulse,
+        State
     }
 }
