@@ -15,6 +15,16 @@ namespace LORRIRIA.Reports.Grid
     {
         private BindingEvaluator _eval = new BindingEvaluator();
 
+        public PropertyDescription(string name, string heading, Func<object, object> fetcher)
+            : this(name, heading, fetcher, null, null, null)
+        {
+        }
+
+        public PropertyDescription(string name, string heading, Func<object, object> fetcher, string stringFormat, System.Windows.Data.IValueConverter converter)
+            : this(name, heading, fetcher, stringFormat, converter, null)
+        {
+        }
+
         public PropertyDescription(string name, string heading, Func<object, object> fetcher, string stringFormat, System.Windows.Data.IValueConverter converter, Object converterParameter)
         {
             Name = name;
