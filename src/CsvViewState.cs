@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.IO;
+using VelleNix;
 using VelleNix.Units;
 using Microsoft.Win32;
 using LORRIRIA;

@@ -1,6 +1,8 @@
 using System;
 using System.Globalization;
 using System.Net.NetworkInformation;
+using System.Windows;
+using System.Windows.Media;
 
 namespace LORRIRIA
 {
@@ -29,6 +31,20 @@ namespace LORRIRIA
                 string domain = IPGlobalProperties.GetIPGlobalProperties().DomainName ?? string.Empty;
                 return domain.Equals(MakerDomain, StringComparison.OrdinalIgnoreCase) || domain.EndsWith("." + MakerDomain, StringComparison.OrdinalIgnoreCase);
             }
+        }
+
+        /// <summary>
+        /// The nearest element of the type that holds the element, or null.
+        /// </summary>
+        public static T FindParent<T>(DependencyObject element) where T : DependencyObject
+        {
+            DependencyObject parent = element;
+            do
+            {
+                parent = parent is Visual ? VisualTreeHelper.GetParent(parent) : LogicalTreeHelper.GetParent(parent);
+            }
+            while (parent != null && !(parent is T));
+            return (T)parent;
         }
 
         /// <summary>

@@ -1,6 +1,9 @@
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
+using LORRIRIA.Files;
+using LORRIRIA.Reports.Grid;
+using LORRIRIA.Reports.Grid.Models;
 using LORRIRIA.Security;
 using LORRIRIA.Wizards;
 using VelleNix;
@@ -12,10 +15,13 @@ namespace LORRIRIA
     /// </summary>
     public partial class MainWindow : Window
     {
+        private readonly MainWindowViewModel _viewModel = new MainWindowViewModel { ReportVMs = new AddManyObservableCollection<ReportViewModel>() };
+
         public MainWindow()
         {
             InitializeComponent();
             lstDevices.ItemsSource = DeviceRegistry.devices;
+            DataContext = _viewModel;
         }
 
         private Device SelectedDevice
@@ -31,6 +37,7 @@ namespace LORRIRIA
             btnLCD.IsEnabled = connected && device is Device_2000Series;
             btnCommunication.IsEnabled = connected;
             btnCalibrate.IsEnabled = connected && device.Features.RequiresCalibration;
+            btnDownload.IsEnabled = connected;
             btnSaveTemplate.IsEnabled = device != null;
             lstTemplates.ItemsSource = device == null ? null : DeviceTemplate.GetTemplates(device);
         }
@@ -66,6 +73,27 @@ namespace LORRIRIA
         {
             if (new CalibrationWizard(SelectedDevice) { Owner = this }.ShowDialog() == true)
                 lstDevices.Items.Refresh();
+        }
+
+        /// <summary>
+        /// Downloads the logger's readings and opens them in a grid report.
+        /// </summary>
+        private void Download_Click(object sender, RoutedEventArgs e)
+        {
+            var report = new MTGrid();
+            report.AddDataset(SelectedDevice.Download());
+            var reportVM = new ReportViewModel(report);
+            _viewModel.ReportVMs.Add(reportVM);
+            tabReports.SelectedItem = reportVM;
+        }
+
+        private void CloseReport_Click(object sender, RoutedEventArgs e)
+        {
+            var reportVM = tabReports.SelectedItem as ReportViewModel;
+            if (reportVM == null)
+                return;
+            _viewModel.ReportVMs.Remove(reportVM);
+            reportVM.Report.Dispose();
         }
 
         private void SecurityMenu_SubmenuOpened(object sender, RoutedEventArgs e)

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using LORRIRIA.Reports;
 using VelleNix.Units;
 
 namespace LORRIRIA
@@ -19,5 +20,10 @@ namespace LORRIRIA
         /// The engineering units the user has defined.
         /// </summary>
         public static List<EngineeringUnit> EngineeringUnits { get; } = new List<EngineeringUnit>();
+
+        /// <summary>
+        /// The cooling flags new reports start with.
+        /// </summary>
+        public static CoolingFlagCollection CoolingFlags { get; set; } = new CoolingFlagCollection(TemperatureC.Instance);
     }
 }

@@ -110,6 +110,7 @@ namespace LORRIRIA.Reports
                     }
 
                     grid.ItemsSource = visibleFlags;
+                    this.Visibility = Visibility.Visible;
                     return;
                 }
             }

@@ -29,6 +29,11 @@ namespace LORRIRIA.Reports
 
         private bool _editingDefault;
 
+        public CoolingFlagsDialog()
+        {
+            InitializeComponent();
+        }
+
         public bool EditingDefault
         {
             get

@@ -9,7 +9,6 @@ using LORRIRIA.Reports.DSViewStates;
 using LORRIRIA.Reports.Grid;
 using LORRIRIA.Reports.Grid.Models;
 using LORRIRIA.Properties;
-using LORRIRIA.Reports.Tree.Nodes;
 
 namespace LORRIRIA.Reports
 {

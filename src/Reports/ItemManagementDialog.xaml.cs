@@ -13,6 +13,11 @@ namespace LORRIRIA.Reports
     /// </summary>
     public partial class ItemManagementDialog : MTControls.IconlessWindow
     {
+        public ItemManagementDialog()
+        {
+            InitializeComponent();
+        }
+
         /// <summary>
         /// With AddOnLoad set, the add flow runs at once, with this window as its owner, before
         /// focus moves to the first list entry.

@@ -5,16 +5,9 @@ using System.Linq.Expressions;
 using ActiproSoftware.Windows;
 using ActiproSoftware.Windows.Controls.DataGrid;
 using LORRIRIA.Properties;
-using LORRIRIA.PropertyContext;
-using LORRIRIA.Reports.ManagementItems;
-using LORRIRIA.GlobalDB;
 using MTCommon;
 using LORRIRIA.Helper_Classes;
 using MTCommon.Extensions;
-using LORRIRIA.Reports.ReportViews;
-using LORRIRIA.DerivedClasses.RobustnessCategories;
-using LORRIRIA.Database;
-using LORRIRIA.DerivedClasses.Density_Charting;
 
 namespace LORRIRIA.Reports
 {

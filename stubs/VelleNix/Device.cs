@@ -25,6 +25,45 @@ namespace VelleNix
             RFC1000_24 = 256
         }
 
+        /// <summary>What a model is, where it differs from the others of its family.</summary>
+        public enum SpecialDeviceType
+        {
+            None,
+            VelleNix4RTDExtCh2
+        }
+
+        /// <summary>A reading: its time and a value of each channel.</summary>
+        public sealed class ReadingValue
+        {
+            public ReadingValue(DateTime time, IList<ReadingData> channelValues)
+            {
+                Time = time;
+                ChannelValues = channelValues;
+            }
+
+            public DateTime Time { get; }
+
+            public IList<ReadingData> ChannelValues { get; }
+        }
+
+        /// <summary>A reading rate.</summary>
+        public sealed class ReadingRateInfo
+        {
+            public ReadingRateInfo(double seconds)
+            {
+                Seconds = seconds;
+            }
+
+            /// <summary>The time between readings, in seconds.</summary>
+            public double Seconds { get; }
+
+            public override string ToString()
+            {
+                TimeSpan rate = TimeSpan.FromSeconds(Seconds);
+                return rate.TotalHours >= 1 ? rate.TotalHours + " h" : rate.TotalMinutes >= 1 ? rate.TotalMinutes + " min" : Seconds + " s";
+            }
+        }
+
         /// <summary>The readings a logger's memory holds.</summary>
         internal const int MemoryCapacity = 16000;
 
@@ -32,7 +71,7 @@ namespace VelleNix
 
         // Command bytes of the packets a logger is sent.
         internal const byte CommandStart = 0x10, CommandStop = 0x11, CommandStartRealtime = 0x12,
-            CommandReadDisplay = 0x20, CommandUserInterface = 0x21, CommandWriteCalibration = 0x30;
+            CommandReadDisplay = 0x20, CommandUserInterface = 0x21, CommandWriteCalibration = 0x30, CommandDownload = 0x40;
 
         private readonly DeviceModelInformation _modelInformation;
         private readonly DeviceFeatures _features;
@@ -306,6 +345,17 @@ namespace VelleNix
             get { return _readingRateSeconds; }
         }
 
+        public ReadingRateInfo ReadingRate
+        {
+            get { return new ReadingRateInfo(_readingRateSeconds); }
+        }
+
+        /// <summary>Whether the channel's readings are shown in an engineering unit.</summary>
+        public bool IsEngineeringUnitEnabled(int channelIndex)
+        {
+            return _channels[channelIndex].EngineeringUnit != null;
+        }
+
         public bool IsWrapEnabled
         {
             get { return _isWrapEnabled; }
@@ -347,6 +397,26 @@ namespace VelleNix
                 long taken = (long)((end - _loggingStart.Value).TotalSeconds / _readingRateSeconds) + 1;
                 return _isWrapEnabled ? taken : Math.Min(taken, MemoryCapacity);
             }
+        }
+
+        /// <summary>
+        /// Reads the readings in the logger's memory, oldest first, each channel in its display
+        /// unit.
+        /// </summary>
+        public Dataset Download()
+        {
+            var readings = new List<ReadingValue>();
+            lock (_busy)
+            {
+                SendPacket(CommandDownload, new byte[0]);
+                if (_loggingStart.HasValue)
+                {
+                    long taken = ReadingsTaken;
+                    for (long i = Math.Max(0, taken - MemoryCapacity); i < taken; i++)
+                        readings.Add(TakeReading(_loggingStart.Value.AddSeconds(i * _readingRateSeconds)));
+                }
+            }
+            return new Dataset(this, ReadingRate, readings, false);
         }
 
         /// <summary>Waits while the logger is busy with a command.</summary>
@@ -402,9 +472,17 @@ namespace VelleNix
         /// </summary>
         internal double[] GetCurrentValues()
         {
-            DateTime now = DateTime.UtcNow;
-            double coldJunction = _channels.Count > 0 && _channels[0].SensorUnit is Temperature ? _channels[0].SensorUnit.Convert(ReadSensor(0, now), TemperatureC.Instance) : 25.0;
-            return _channels.Select((c, i) => c.Enabled ? c.Calibrate(ReadSensor(i, now), coldJunction) : double.NaN).ToArray();
+            return TakeReading(DateTime.UtcNow).ChannelValues.Select((v, i) => _channels[i].Enabled ? v.Value : double.NaN).ToArray();
+        }
+
+        /// <summary>
+        /// The reading the channels give at the time (UTC); the reading's time is local.
+        /// </summary>
+        private ReadingValue TakeReading(DateTime time)
+        {
+            double coldJunction = _channels.Count > 0 && _channels[0].SensorUnit is Temperature ? _channels[0].SensorUnit.Convert(ReadSensor(0, time), TemperatureC.Instance) : 25.0;
+            var values = _channels.Select((c, i) => c.Enabled ? new ReadingData(c.Calibrate(ReadSensor(i, time), coldJunction), ReadingStatus.Normal) : new ReadingData(double.NaN, ReadingStatus.SensorError)).ToList();
+            return new ReadingValue(time.ToLocalTime(), values);
         }
 
         /// <summary>

@@ -35,5 +35,10 @@ namespace VelleNix
         public bool RequiresCalibration { get; }
 
         public TriggerFeatures TriggerFeatures { get; }
+
+        public Device.SpecialDeviceType DeviceType
+        {
+            get { return Device.SpecialDeviceType.None; }
+        }
     }
 }

@@ -14,6 +14,14 @@ namespace VelleNix
         /// </summary>
         public static readonly DateTime MTEPOCH = new DateTime(2000, 1, 1, 0, 0, 0, DateTimeKind.Utc);
 
+        /// <summary>
+        /// The local time of the clock that read the date at the given offset from UTC.
+        /// </summary>
+        public static DateTime ToActualLocalTime(this DateTime date, TimeSpan offset)
+        {
+            return new DateTimeOffset(DateTime.SpecifyKind(date, DateTimeKind.Unspecified), offset).LocalDateTime;
+        }
+
         public static bool ListAny<T>(this IEnumerable<T> list)
         {
             return list != null && list.Any();

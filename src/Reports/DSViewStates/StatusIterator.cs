@@ -63,9 +63,7 @@ namespace LORRIRIA.Reports.DSViewStates
 
         public void CopyTo(ReadingStatus[] array, int arrayIndex)
         {
-            // Copies until the destination array is full, not until Count, so an array longer than
-            // the list needs Count to cover it.
-            for (int i = 0; i < array.Length - arrayIndex; i++)
+            for (int i = 0; i < Count; i++)
                 array[i + arrayIndex] = this[i];
         }
 

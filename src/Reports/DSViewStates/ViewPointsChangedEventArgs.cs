@@ -12,6 +12,12 @@ namespace LORRIRIA.Reports.DSViewStates
         private IList<DBox> _AddedPoints;
         private bool _PointsAdded;
 
+        public ViewPointsChangedEventArgs(IList<DBox> addedPoints, bool pointsAdded)
+        {
+            AddedPoints = addedPoints;
+            PointsAdded = pointsAdded;
+        }
+
         public IList<DBox> AddedPoints
         {
             get { return _AddedPoints; }

@@ -8,7 +8,6 @@ using MTCommon;
 using MTControls.Helpers;
 using LORRIRIA.Helper_Classes;
 using LORRIRIA.Reports.DSViewStates;
-using LORRIRIA.Reports.Grid.Controls;
 
 namespace LORRIRIA.Reports.Grid
 {
@@ -66,6 +65,7 @@ namespace LORRIRIA.Reports.Grid
         /// <param name="isVisible">if set to <c>true</c> this range will be visible.</param>
         public DateRangeViewModel(DataViewChildrenCollection children, DateTime start, DateTime end, bool isVisible)
         {
+            _children = children;
             _StartDate = start;
             _EndDate = end;
             _Visible = isVisible;

@@ -50,6 +50,9 @@ namespace VelleNix.Channels
             }
         }
 
+        /// <summary>The engineering unit the channel is shown in; null when it has none.</summary>
+        public EngineeringUnit EngineeringUnit { get; }
+
         public virtual bool HasThermocouple
         {
             get { return false; }

@@ -11,6 +11,9 @@ namespace VelleNix.Units
     [Serializable]
     public class EngineeringUnit : Unit, ISerializable
     {
+        /// <summary>Every engineering unit made, so units can list those they convert to.</summary>
+        private static readonly List<WeakReference> known = new List<WeakReference>();
+
         private readonly Unit _referenceUnit;
         private readonly double _gain;
         private readonly double _offset;
@@ -21,6 +24,34 @@ namespace VelleNix.Units
             _referenceUnit = (Unit)info.GetValue("ReferenceUnit", typeof(Unit));
             _gain = info.GetDouble("Gain");
             _offset = info.GetDouble("Offset");
+            Register(this);
+        }
+
+        internal EngineeringUnit(string label, string description, Unit referenceUnit, double gain, double offset)
+            : base(UnitBase.None, UnitType.None, Kind.None, label, description, 1.0, 0.0)
+        {
+            _referenceUnit = referenceUnit;
+            _gain = gain;
+            _offset = offset;
+        }
+
+        private static void Register(EngineeringUnit unit)
+        {
+            lock (known)
+            {
+                known.RemoveAll(w => !w.IsAlive);
+                known.Add(new WeakReference(unit));
+            }
+        }
+
+        /// <summary>The engineering units in use.</summary>
+        internal static IList<EngineeringUnit> Known
+        {
+            get
+            {
+                lock (known)
+                    return known.Select(w => w.Target as EngineeringUnit).Where(u => u != null).Distinct().ToList();
+            }
         }
 
         public Unit ReferenceUnit
@@ -80,6 +111,16 @@ namespace VelleNix.Units
         }
 
         /// <summary>
+        /// Whether the other unit scales the same reference unit the same way, and, when asked,
+        /// under the same label.
+        /// </summary>
+        public bool IsSimilar(EngineeringUnit other, bool compareLabels)
+        {
+            return other != null && Equals(other._referenceUnit, _referenceUnit) && other._gain == _gain && other._offset == _offset
+                && (!compareLabels || other.Label == Label);
+        }
+
+        /// <summary>
         /// Engineering units are equal when they scale the same reference unit the same way under
         /// the same label.
         /// </summary>
@@ -97,11 +138,14 @@ namespace VelleNix.Units
     }
 
     /// <summary>
-    /// An engineering unit of a rate: so much of the reference unit per period.
+    /// A rate: so much of a quantity unit per period. Rates of one quantity convert into each
+    /// other by their periods.
     /// </summary>
     [Serializable]
     public class RateUnit : EngineeringUnit
     {
+        private static readonly TimeSpan[] periods = { TimeSpan.FromSeconds(1), TimeSpan.FromMinutes(1), TimeSpan.FromHours(1) };
+
         private readonly TimeSpan _period;
 
         public RateUnit(SerializationInfo info, StreamingContext context)
@@ -110,9 +154,54 @@ namespace VelleNix.Units
             _period = (TimeSpan)info.GetValue("Period", typeof(TimeSpan));
         }
 
+        private RateUnit(Unit quantity, TimeSpan period)
+            : base(quantity.Label + "/" + PeriodLabel(period), quantity.Description + " per " + PeriodLabel(period), quantity, 1.0, 0.0)
+        {
+            _period = period;
+        }
+
         public TimeSpan Period
         {
             get { return _period; }
+        }
+
+        /// <summary>The quantity of which this is a rate.</summary>
+        public Unit RateReferenceUnit
+        {
+            get { return ReferenceUnit; }
+        }
+
+        public override UnitType Type
+        {
+            get { return UnitType.Flow; }
+        }
+
+        /// <summary>The rates of the unit: per second, per minute and per hour.</summary>
+        public static IList<RateUnit> GetRateUnits(Unit quantity)
+        {
+            return periods.Select(p => new RateUnit(quantity, p)).ToList();
+        }
+
+        public override IList<Unit> AllConversions
+        {
+            get { return new Unit[] { this }.Concat(GetRateUnits(ReferenceUnit).Where(r => r._period != _period)).ToList(); }
+        }
+
+        /// <summary>
+        /// Converts into another rate of the same quantity; so much per period converts into the
+        /// quantity as the amount of one period.
+        /// </summary>
+        public override double Convert(double value, Unit to)
+        {
+            var rate = to as RateUnit;
+            if (rate != null && Equals(rate.ReferenceUnit, ReferenceUnit))
+                return value * rate._period.TotalSeconds / _period.TotalSeconds;
+            return base.Convert(value, to);
+        }
+
+        private static string PeriodLabel(TimeSpan period)
+        {
+            return period.TotalHours >= 1 ? "h" : period.TotalMinutes >= 1 ? "min" : "s";
         }
 
         public override void GetObjectData(SerializationInfo info, StreamingContext context)

@@ -24,6 +24,8 @@ namespace VelleNix.Units
         Resistance,
         pH,
         Pulse,
-        State
+        State,
+        /// <summary>A rate of flow, so much per period.</summary>
+        Flow
     }
 }

@@ -9,14 +9,9 @@ using System.Diagnostics;
 using System.Linq;
 using System.Windows;
 using VelleNix;
-using VelleNix.FDA;
 using VelleNix.Units;
 using MTControls.Helpers;
 using LORRIRIA.Reports.DSViewStates;
-using LORRIRIA.Reports.Grid.Controls;
-using LORRIRIA.Reports.Rendering.Elements.Renderable;
-using LORRIRIA.Reports.Rendering.ViewStates;
-using Microsoft.Research.DynamicDataDisplay.Navigation;
 using LORRIRIA.Helper_Classes;
 using MTCommon;
 
@@ -44,6 +39,18 @@ namespace LORRIRIA.Reports.Grid.Models
         private static readonly string UnitAssemblyName = typeof(VelleNix.Units.Unit).Assembly.GetName().Name;
 
         #endregion Fields
+
+        /// <summary>
+        /// Follows the units of the report's views as they come and go.
+        /// </summary>
+        public ReportUnitViewModel(DataViewChildrenCollection report)
+        {
+            _report = report;
+            _rPotentialUnits = new Collection<VelleNix.Units.Unit>();
+            _PotentialUnitCommands = new ObjectCollection();
+            _report.CollectionChanged += _providers_CollectionChanged;
+            AddProviders(_report);
+        }
 
         #region Properties
 

@@ -1,0 +1,12 @@
+namespace LORRIRIA.Reports.Alarms
+{
+    /// <summary>
+    /// The alarm a reading is in.
+    /// </summary>
+    public enum AlarmTypes
+    {
+        None,
+        High,
+        Low
+    }
+}
