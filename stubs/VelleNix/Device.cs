@@ -427,6 +427,13 @@ namespace VelleNix
             }
         }
 
+        /// <summary>Takes the logger as logging since the time (UTC).</summary>
+        internal void LoggingSince(DateTime start)
+        {
+            _loggingStart = start;
+            _loggingStop = null;
+        }
+
         /// <summary>Clears the logger's memory and starts logging at its reading rate.</summary>
         public void Start()
         {

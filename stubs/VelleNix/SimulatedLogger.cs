@@ -2,7 +2,8 @@
 // place of the hardware. It is a VelleNix data logger whose sensors follow slow cycles of the
 // clock: the internal temperature swings around 21 °C over ten minutes, the type K thermocouple
 // around 150 °C over half an hour, its voltage measured against the internal temperature as cold
-// junction. Everything else (logging, readings, display, calibration) is the device's own state.
+// junction. It is found logging, started an hour before it was found; everything else (logging,
+// readings, display, calibration) is the device's own state.
 using System;
 using VelleNix.Configuration;
 using VelleNix.ModelInformation;
@@ -16,6 +17,7 @@ namespace VelleNix
             : base(new DeviceModelInformation(DeviceModel.VelleNixDataLogger, new ModelRevision(2, 1), serialNumber))
         {
             ID = id;
+            LoggingSince(DateTime.UtcNow.AddHours(-1));
         }
 
         protected override double ReadSensor(int channelIndex, DateTime time)
