@@ -1,6 +1,6 @@
 // Stand-in for Actipro's ActiproSoftware.Windows.Controls.Editors.Int32EditBox: a text box that
 // edits a nullable int. On Enter or lost focus the text is parsed (current culture), clamped to
-// [Minimum, Maximum] and written to Value; Up/Down step Value by one; ValueChanged is raised on
+// [Minimum, int.MaxValue] and written to Value; Up/Down step Value by one; ValueChanged is raised on
 // every change of Value.
 using System;
 using System.Globalization;
@@ -18,9 +18,6 @@ namespace ActiproSoftware.Windows.Controls.Editors
 
         public static readonly DependencyProperty MinimumProperty = DependencyProperty.Register(
             "Minimum", typeof(int), typeof(Int32EditBox), new PropertyMetadata(int.MinValue));
-
-        public static readonly DependencyProperty MaximumProperty = DependencyProperty.Register(
-            "Maximum", typeof(int), typeof(Int32EditBox), new PropertyMetadata(int.MaxValue));
 
         public event EventHandler ValueChanged;
 
@@ -41,12 +38,6 @@ namespace ActiproSoftware.Windows.Controls.Editors
             set { SetValue(MinimumProperty, value); }
         }
 
-        public int Maximum
-        {
-            get { return (int)GetValue(MaximumProperty); }
-            set { SetValue(MaximumProperty, value); }
-        }
-
         private static void OnValueChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
             var box = (Int32EditBox)d;
@@ -65,7 +56,7 @@ namespace ActiproSoftware.Windows.Controls.Editors
 
         private int Clamp(long value)
         {
-            return (int)Math.Max(Minimum, Math.Min(Maximum, value));
+            return (int)Math.Max(Minimum, Math.Min(int.MaxValue, value));
         }
 
         /// <summary>Parses the text into Value; empty text gives null, bad text restores the shown value.</summary>

@@ -160,11 +160,6 @@ namespace VelleNix.Units
             _period = period;
         }
 
-        public TimeSpan Period
-        {
-            get { return _period; }
-        }
-
         /// <summary>The quantity of which this is a rate.</summary>
         public Unit RateReferenceUnit
         {
