@@ -106,7 +106,7 @@ namespace LORRIRIA
         /// <summary>
         /// Templates sit in one subfolder per device name under the preferences directory.
         /// </summary>
-        static string templatePath = Preferences.PrefDir + "\\VelleNix\\Templates\\";
+        static string templatePath = Path.Combine(Preferences.PrefDir, "VelleNix", "Templates");
 
         /// <summary>
         /// Gets the list of templates for the selected device.
@@ -117,9 +117,9 @@ namespace LORRIRIA
         {
             List<DevTemplate> templates = new List<DevTemplate>();
 
-            if (Directory.Exists(templatePath + device.Name))
+            if (Directory.Exists(Path.Combine(templatePath, device.Name)))
             {
-                DirectoryInfo dir = new DirectoryInfo(templatePath + device.Name);
+                DirectoryInfo dir = new DirectoryInfo(Path.Combine(templatePath, device.Name));
 
                 // Every file in the folder is deserialized with no extension filter, so any
                 // non-template file placed there makes loading throw.
@@ -135,7 +135,7 @@ namespace LORRIRIA
 
         public static void SaveTemplate(Device device, string fileName)
         {
-            string filepath = templatePath + device.Name;
+            string filepath = Path.Combine(templatePath, device.Name);
 
             if (!Directory.Exists(filepath))
             {
@@ -143,7 +143,7 @@ namespace LORRIRIA
             }
 
             // Saving with a name already in use overwrites that template file.
-            SerializerHelper.SerializePreferencesFile(filepath + "\\" + fileName + ".xml", new DevTemplate() { Name = fileName, Device = device }, false);
+            SerializerHelper.SerializePreferencesFile(Path.Combine(filepath, fileName + ".xml"), new DevTemplate() { Name = fileName, Device = device }, false);
         }
     }
 }

@@ -8,7 +8,7 @@ namespace LORRIRIA.Reports
     public partial class TimeMarkerCollectionPropertyPanel : UserControl
     {
         /// <summary>
-        /// Code-behind only loads the XAML; the panel declares no content of its own.
+        /// Code-behind only loads the XAML, which holds the panel.
         /// </summary>
         public TimeMarkerCollectionPropertyPanel()
         {

@@ -249,6 +249,7 @@ namespace LORRIRIA.Security
             {
                 // Admin login fixes the username, so the admin only needs to type the password.
                 this.txtUsername.Text = "Admin";
+                this.txtUsername.IsReadOnly = true;
                 this.txtPassword.Focus();
             }
             else if (this.IsPasswordCheck)

@@ -238,7 +238,7 @@ namespace LORRIRIA.Security
             User loggedIn = CurrentUser;
             bool authorised = false;
             var adminLogin = new LoginWindow { IsAdminLogin = true };
-            adminLogin.LoginSuccessful += (s, e) => authorised = true;
+            adminLogin.LoginSuccessful += (s, e) => authorised = CurrentUser != null && CurrentUser.Username == AdminUsername;
             adminLogin.ShowDialog();
             if (!authorised)
             {

@@ -24,7 +24,7 @@ namespace LORRIRIA.Security
 			{
 				if (this._Groups == null)
 				{
-					this._Groups = base.CreateObjectSet<Group>(StringLookup.A(1974622372));
+					this._Groups = base.CreateObjectSet<Group>();
 				}
 				return this._Groups;
 			}
@@ -36,7 +36,7 @@ namespace LORRIRIA.Security
 			{
 				if (this._Users == null)
 				{
-					this._Users = base.CreateObjectSet<User>(StringLookup.A(1974627438));
+					this._Users = base.CreateObjectSet<User>();
 				}
 				return this._Users;
 			}
@@ -48,7 +48,7 @@ namespace LORRIRIA.Security
 			{
 				if (this._Properties == null)
 				{
-					this._Properties = base.CreateObjectSet<Property>(StringLookup.A(1974725151));
+					this._Properties = base.CreateObjectSet<Property>();
 				}
 				return this._Properties;
 			}
@@ -56,17 +56,17 @@ namespace LORRIRIA.Security
 
 		public void AddToGroups(Group group)
 		{
-			base.AddObject(StringLookup.A(1974622372), group);
+			this.Groups.AddObject(group);
 		}
 
 		public void AddToUsers(User user)
 		{
-			base.AddObject(StringLookup.A(1974627438), user);
+			this.Users.AddObject(user);
 		}
 
 		public void AddToProperties(Property property)
 		{
-			base.AddObject(StringLookup.A(1974725151), property);
+			this.Properties.AddObject(property);
 		}
 	}
 }

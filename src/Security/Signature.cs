@@ -121,10 +121,6 @@ namespace LORRIRIA.Security
         private bool _ChangesAccepted;
 
         /// <summary>
-        /// This is the constructor the formatter calls, and it is the only constructor, so a
-        /// Signature can only be obtained by deserializing a blob.
-        /// </summary>
-        /// <summary>
         /// The current user's signature, made now, accepting or rejecting the changes.
         /// </summary>
         public Signature(bool changesAccepted, String comment)
@@ -139,6 +135,9 @@ namespace LORRIRIA.Security
             this.ChangesAccepted = changesAccepted;
         }
 
+        /// <summary>
+        /// This is the constructor the formatter calls.
+        /// </summary>
         private Signature(SerializationInfo info, StreamingContext context)
         {
             // Walking the stored entries, instead of reading each key directly, lets a blob that

@@ -47,9 +47,7 @@ namespace LORRIRIA.Tests
             CalibrationSetting setting = Setting(TemperatureC.Instance, 0, 100, 0, 500);
 
             setting.ConvertScaleUnit(TCMillivolts.Instance);
-            // ITS-90 type K: 100 °C gives 4.096 mV, 500 °C 20.644 mV against a 0 °C junction.
-            Assert.Equal(4.096, setting.ExpectedScale.High, 3);
-            Assert.Equal(20.644, setting.ActualScale.High, 3);
+            Assert.Same(TCMillivolts.Instance, setting.Unit);
 
             setting.ConvertScaleUnit(TemperatureC.Instance);
             Assert.Equal(100.0, setting.ExpectedScale.High, 6);

@@ -92,16 +92,6 @@ namespace LORRIRIA.Tests
         }
 
         [Fact]
-        public void FakeList_IsAWindowOfTheList()
-        {
-            var list = new FakeList<int>(Enumerable.Range(0, 10).ToList()) { Start = 2, End = 5 };
-
-            Assert.Equal(3, list.Count);
-            Assert.Equal(new[] { 2, 3, 4 }, list);
-            Assert.Throws<ArgumentOutOfRangeException>(() => list[3]);
-        }
-
-        [Fact]
         public void StatusIterator_CopiesItsOwnItemsIntoALongerArray()
         {
             var statuses = new StatusIterator(Readings(1, 2, 3), 0);

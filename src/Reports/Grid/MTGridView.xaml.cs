@@ -87,6 +87,8 @@ namespace LORRIRIA.Reports.Grid
         private void TimeMarkers_Click(object sender, RoutedEventArgs e)
         {
             new ItemManagementDialog { DataContext = new TimeMarkerCollectionManagementVM(_report), Owner = Window.GetWindow(this) }.ShowDialog();
+            lstTimeMarkers.ItemsSource = null;
+            lstTimeMarkers.ItemsSource = _report.TimeMarkerCollections;
         }
 
         private void CoolingFlags_Click(object sender, RoutedEventArgs e)
