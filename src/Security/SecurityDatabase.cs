@@ -50,7 +50,7 @@ namespace LORRIRIA.Security
         /// Makes the file and its tables where they are missing, and gives the connection string
         /// of the model over it.
         /// </summary>
-        private static string Open(string path, string schema, string model)
+        internal static string Open(string path, string schema, string model)
         {
             Directory.CreateDirectory(Path.GetDirectoryName(path));
             var store = new SQLiteConnectionStringBuilder { DataSource = path, ForeignKeys = true };

@@ -1,0 +1,10 @@
+namespace LORRIRIA.Database
+{
+    public partial class MTDBEntities
+    {
+        public MTDBEntities()
+            : base(MTDBDatabase.Connection(), "MTDBEntities")
+        {
+        }
+    }
+}
