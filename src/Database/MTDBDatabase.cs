@@ -11,7 +11,7 @@ namespace LORRIRIA.Database
     internal static class MTDBDatabase
     {
         // Directory rows of every kind share one table; DirectoryType names the entity type. A root's
-        // ParentID is 0, so it references no row.
+        // ParentID is not positive, so ParentID carries no REFERENCES.
         private const string Schema =
             "CREATE TABLE IF NOT EXISTS Property (PropertyID INTEGER PRIMARY KEY AUTOINCREMENT, PropertyName TEXT NOT NULL, PropertyValue TEXT NOT NULL);" +
             "CREATE TABLE IF NOT EXISTS Directory (DirectoryID INTEGER PRIMARY KEY AUTOINCREMENT, ParentID INTEGER NOT NULL, Name TEXT NOT NULL, " +
