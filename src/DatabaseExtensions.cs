@@ -150,7 +150,7 @@ internal static class DatabaseExtensions
         // Items are joined with the current UI culture's list separator plus a space, e.g. "120
         // readings, 3 triggers" where the separator is a comma.
         string joinStr = WPFLocalizeExtension.Engine.LocalizeDictionary.Instance.Culture.TextInfo.ListSeparator + " ";
-        return string.Format( "[{0}]{1}{2}{3}[{4}]", dataset.StartTime.FromUTCBinary(), dataset.Serial, dataset.User_DeviceID, string.Join( joinStr, readingFormatter ) );
+        return string.Format( "[{0}]{1}{2}[{3}]", dataset.StartTime.FromUTCBinary(), dataset.Serial, dataset.User_DeviceID, string.Join( joinStr, readingFormatter ) );
 
     }
 

@@ -76,12 +76,15 @@ namespace LORRIRIA
         }
 
         /// <summary>
-        /// Downloads the logger's readings and opens them in a grid report.
+        /// Downloads the logger's readings, keeps them in the database and opens them in a grid
+        /// report.
         /// </summary>
         private void Download_Click(object sender, RoutedEventArgs e)
         {
             var report = new MTGrid();
-            report.AddDataset(SelectedDevice.Download());
+            Dataset dataset = SelectedDevice.Download();
+            DataStores.Dataset.Store(dataset);
+            report.AddDataset(dataset);
             var reportVM = new ReportViewModel(report);
             _viewModel.ReportVMs.Add(reportVM);
             tabReports.SelectedItem = reportVM;

@@ -1,7 +1,12 @@
+using System;
 using System.IO;
+using System.Linq;
 using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.Runtime.Serialization.Formatters.Soap;
+using LORRIRIA.Reports;
+using LORRIRIA.Reports.DSViewStates;
+using VelleNix;
 using VelleNix.Units;
 
 namespace LORRIRIA.Helper_Classes
@@ -31,15 +36,17 @@ namespace LORRIRIA.Helper_Classes
         }
 
         /// <summary>
-        /// The object in binary, to store in a database.
+        /// The object in binary, to store in a database. The view states of a report's children
+        /// are stored apart, each once, and the report's data holds their IDs.
         /// </summary>
         public static byte[] SerializeToDB(object obj)
         {
-            using (var stream = new MemoryStream())
-            {
-                CreateFormatter(true).Serialize(stream, obj);
-                return stream.ToArray();
-            }
+            return SerializeToDB(obj, DatabaseDestination.Instance);
+        }
+
+        internal static byte[] SerializeToDB(object obj, ISerializerDestination destination)
+        {
+            return Serialize(obj, CreateFormatter(true, new DataViewChildrenSurrogate(), destination));
         }
 
         /// <summary>
@@ -47,19 +54,93 @@ namespace LORRIRIA.Helper_Classes
         /// </summary>
         public static object DeserializeFromDB(byte[] data)
         {
-            using (var stream = new MemoryStream(data))
-                return CreateFormatter(true).Deserialize(stream);
+            return DeserializeFromDB(data, DatabaseDestination.Instance);
         }
 
-        private static IFormatter CreateFormatter(bool binary)
+        internal static object DeserializeFromDB(byte[] data, ISerializerDestination destination)
         {
-            var context = new StreamingContext(StreamingContextStates.File);
+            return Deserialize(data, CreateFormatter(true, new DataViewChildrenSurrogate(), destination));
+        }
+
+        /// <summary>
+        /// A children collection's time range alone, in binary: its view states are kept apart.
+        /// </summary>
+        internal static byte[] SerializeTimeRangeToDB(DataViewChildrenCollection children)
+        {
+            return Serialize(children, CreateFormatter(true, new DataViewChildrenTimeSurrogate(), null));
+        }
+
+        internal static DataViewChildrenCollection DeserializeTimeRangeFromDB(byte[] data)
+        {
+            return (DataViewChildrenCollection)Deserialize(data, CreateFormatter(true, new DataViewChildrenTimeSurrogate(), null));
+        }
+
+        /// <summary>
+        /// The object and all it holds in binary, to store in a file of its own.
+        /// </summary>
+        public static byte[] SerializeToFile(object obj)
+        {
+            return Serialize(obj, CreateFormatter(true));
+        }
+
+        /// <summary>
+        /// The object that binary from a file holds.
+        /// </summary>
+        public static object DeserializeFromFile(this byte[] data)
+        {
+            return Deserialize(data, CreateFormatter(true));
+        }
+
+        private static byte[] Serialize(object obj, IFormatter formatter)
+        {
+            using (var stream = new MemoryStream())
+            {
+                formatter.Serialize(stream, obj);
+                return stream.ToArray();
+            }
+        }
+
+        private static object Deserialize(byte[] data, IFormatter formatter)
+        {
+            using (var stream = new MemoryStream(data))
+                return formatter.Deserialize(stream);
+        }
+
+        /// <summary>
+        /// Units go by their base unit and devices by their model and configuration bytes; a
+        /// children collection, where a surrogate is given for it, through the destination.
+        /// </summary>
+        private static IFormatter CreateFormatter(bool binary, ISerializationSurrogate childrenSurrogate = null, ISerializerDestination destination = null)
+        {
+            var context = new StreamingContext(StreamingContextStates.File, destination);
             var selector = new UnitSurrogateSelector();
             selector.AddSurrogate(typeof(Unit), context, new UnitSurrogate());
+            foreach (Type deviceType in typeof(Device).Assembly.GetTypes().Where(t => typeof(Device).IsAssignableFrom(t)))
+                selector.AddSurrogate(deviceType, context, new DeviceSurrogate());
+            if (childrenSurrogate != null)
+                selector.AddSurrogate(typeof(DataViewChildrenCollection), context, childrenSurrogate);
             IFormatter formatter = binary ? (IFormatter)new BinaryFormatter() : new SoapFormatter();
             formatter.Context = context;
             formatter.SurrogateSelector = selector;
             return formatter;
+        }
+
+        /// <summary>
+        /// The database's view states, for the report data that refers to them.
+        /// </summary>
+        private sealed class DatabaseDestination : ISerializerDestination
+        {
+            internal static readonly DatabaseDestination Instance = new DatabaseDestination();
+
+            public long StoreObject(ViewStateBase viewState)
+            {
+                return DataStores.DataView.Store(viewState);
+            }
+
+            public ViewStateBase FetchDSVS(long id)
+            {
+                return DataStores.DataView.Fetch(id);
+            }
         }
     }
 }

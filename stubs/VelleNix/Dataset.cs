@@ -23,6 +23,7 @@ namespace VelleNix
 
     public delegate void DataPointsAddedEventHandler(Dataset sender, DataPointsAddedEventArgs e);
 
+    [Serializable]
     public class Dataset
     {
         private readonly List<Device.ReadingValue> _readings;
@@ -36,6 +37,7 @@ namespace VelleNix
             DownloadTime = DateTime.Now;
         }
 
+        [field: NonSerialized]
         public event DataPointsAddedEventHandler DataPointsAdded;
 
         public Device Device { get; }

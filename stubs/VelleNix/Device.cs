@@ -33,6 +33,7 @@ namespace VelleNix
         }
 
         /// <summary>A reading: its time and a value of each channel.</summary>
+        [Serializable]
         public sealed class ReadingValue
         {
             public ReadingValue(DateTime time, IList<ReadingData> channelValues)
@@ -47,6 +48,7 @@ namespace VelleNix
         }
 
         /// <summary>A reading rate.</summary>
+        [Serializable]
         public sealed class ReadingRateInfo
         {
             public ReadingRateInfo(double seconds)
@@ -227,6 +229,11 @@ namespace VelleNix
         }
 
         /// <summary>
+        /// The time zone the logger keeps its clock in: the computer's, where it was set up.
+        /// </summary>
+        public string TimeZone { get; } = TimeZoneInfo.Local.Id;
+
+        /// <summary>
         /// The last calibration, in local time; MTEPOCH when the logger was never calibrated.
         /// </summary>
         public DateTime CalibrationDate
@@ -354,6 +361,12 @@ namespace VelleNix
         public bool IsEngineeringUnitEnabled(int channelIndex)
         {
             return _channels[channelIndex].EngineeringUnit != null;
+        }
+
+        /// <summary>Whether the logger asks for a password; the stand-in's loggers have none.</summary>
+        public bool IsPasswordSet
+        {
+            get { return false; }
         }
 
         public bool IsWrapEnabled

@@ -1,0 +1,1 @@
+namespace LORRIRIA.Reports { public class MTReportCollection { } }

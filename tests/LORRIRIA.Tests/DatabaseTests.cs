@@ -1,0 +1,80 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using LORRIRIA.Database;
+using LORRIRIA.Helper_Classes;
+using LORRIRIA.Reports;
+using LORRIRIA.Reports.DSViewStates;
+using MTCommon.Extensions;
+using Xunit;
+
+namespace LORRIRIA.Tests
+{
+    public class DatabaseTests
+    {
+        /// <summary>Keeps the view states a serializer hands it, as the database would.</summary>
+        private sealed class MemoryDestination : ISerializerDestination
+        {
+            public readonly List<ViewStateBase> Stored = new List<ViewStateBase>();
+
+            public long StoreObject(ViewStateBase viewState)
+            {
+                Stored.Add(viewState);
+                return Stored.Count;
+            }
+
+            public ViewStateBase FetchDSVS(long id)
+            {
+                return Stored[(int)id - 1];
+            }
+        }
+
+        [Fact]
+        public void DownloadedDataset_ComesBackFromItsDatabaseDataOnAVirtualDevice()
+        {
+            VelleNix.Dataset download = ConnectedLogger.Instance.Download();
+
+            var back = (VelleNix.Dataset)SerializerHelper.DeserializeFromDB(SerializerHelper.SerializeToDB(download));
+
+            Assert.NotSame(download.Device, back.Device);
+            Assert.Equal(download.Device.SerialNumber, back.Device.SerialNumber);
+            Assert.Equal(download.Device.Configuration, back.Device.Configuration);
+            Assert.Equal(download.Readings.Select(r => r.ChannelValues[0].Value), back.Readings.Select(r => r.ChannelValues[0].Value));
+        }
+
+        [Fact]
+        public void ChildrenCollection_KeepsItsViewStatesApartAndItsTimeRange()
+        {
+            VelleNix.Dataset download = ConnectedLogger.Instance.Download();
+            var children = new DataViewChildrenCollection();
+            children.AddMany(new ViewStateBase[] { new Reports.DatasetViewState(download, 0), new Reports.DatasetViewState(download, 1) });
+            children.StartTime = download.StartTime;
+            children.EndTime = download.EndTime;
+            var destination = new MemoryDestination();
+
+            var back = (DataViewChildrenCollection)SerializerHelper.DeserializeFromDB(SerializerHelper.SerializeToDB(children, destination), destination);
+
+            Assert.Equal(children.ToArray(), destination.Stored);
+            Assert.Equal(children.ToArray(), back.ToArray());
+            Assert.Equal(children.EndTime, back.EndTime);
+            DataViewChildrenCollection range = SerializerHelper.DeserializeTimeRangeFromDB(SerializerHelper.SerializeTimeRangeToDB(children));
+            Assert.Empty(range);
+            Assert.Equal(children.EndTime, range.EndTime);
+        }
+
+        [Fact]
+        public void FullString_NamesStartSerialIdReadingsAndTriggers()
+        {
+            var start = new DateTime(2026, 1, 2, 3, 4, 5, DateTimeKind.Utc);
+            var row = new Dataset { StartTime = start.ToUTCBinary(), Serial = "S1", User_DeviceID = "Bench", Readings = 10 };
+            string prefix = "[" + start.ToUTCBinary().FromUTCBinary() + "]S1Bench[10 readings";
+
+            Assert.Equal(prefix + "]", row.GetFullString());
+            row.Triggers = 1;
+            Assert.StartsWith(prefix, row.GetFullString());
+            Assert.EndsWith(" 1 trigger]", row.GetFullString());
+            row.Triggers = 3;
+            Assert.EndsWith(" 3 triggers]", row.GetFullString());
+        }
+    }
+}
