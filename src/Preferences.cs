@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using LORRIRIA.Reports;
+using LORRIRIA.Reports.Statistics.StatTypes;
 using VelleNix.Units;
 
 namespace LORRIRIA
@@ -25,5 +26,10 @@ namespace LORRIRIA
         /// The cooling flags new reports start with.
         /// </summary>
         public static CoolingFlagCollection CoolingFlags { get; set; } = new CoolingFlagCollection(TemperatureC.Instance);
+
+        /// <summary>
+        /// The statistics new statistics reports start with.
+        /// </summary>
+        public static List<Statistic> DefaultStatistics { get; set; } = new List<Statistic>();
     }
 }

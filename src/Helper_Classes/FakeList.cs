@@ -1,5 +1,4 @@
 using System;
-using System.Collections;
 using System.Collections.Generic;
 
 namespace LORRIRIA.Helper_Classes
@@ -8,7 +7,7 @@ namespace LORRIRIA.Helper_Classes
     /// A window [Start, End) over a list, read as a list of its own: item 0 is the list's item
     /// Start.
     /// </summary>
-    public class FakeList<T> : IReadOnlyList<T>
+    public class FakeList<T> : ReadOnlyList<T>
     {
         private readonly IList<T> _source;
 
@@ -24,12 +23,12 @@ namespace LORRIRIA.Helper_Classes
         /// <summary>The item of the list just after the window.</summary>
         public int End { get; set; }
 
-        public int Count
+        public override int Count
         {
             get { return Math.Max(0, End - Start); }
         }
 
-        public T this[int index]
+        public override T this[int index]
         {
             get
             {
@@ -37,17 +36,6 @@ namespace LORRIRIA.Helper_Classes
                     throw new ArgumentOutOfRangeException(nameof(index));
                 return _source[Start + index];
             }
-        }
-
-        public IEnumerator<T> GetEnumerator()
-        {
-            for (int i = 0; i < Count; i++)
-                yield return this[i];
-        }
-
-        IEnumerator IEnumerable.GetEnumerator()
-        {
-            return GetEnumerator();
         }
     }
 }

@@ -1,5 +1,4 @@
 using System;
-using System.Collections;
 using System.Collections.Generic;
 
 namespace LORRIRIA.Helper_Classes
@@ -8,7 +7,7 @@ namespace LORRIRIA.Helper_Classes
     /// A read-only list as long as a given length, whose items are the values kept by index, or the
     /// default where none is kept.
     /// </summary>
-    public class IteratorHelper<T> : IList<T>
+    public class IteratorHelper<T> : ReadOnlyList<T>
     {
         private readonly IDictionary<int, T> _values;
         private readonly Func<int> _length;
@@ -19,7 +18,7 @@ namespace LORRIRIA.Helper_Classes
             _length = length;
         }
 
-        public T this[int index]
+        public override T this[int index]
         {
             get
             {
@@ -27,59 +26,11 @@ namespace LORRIRIA.Helper_Classes
                     throw new ArgumentOutOfRangeException(nameof(index));
                 return _values.TryGetValue(index, out T value) ? value : default(T);
             }
-            set { throw new NotSupportedException(); }
         }
 
-        public int Count
+        public override int Count
         {
             get { return _length(); }
         }
-
-        public bool IsReadOnly
-        {
-            get { return true; }
-        }
-
-        public int IndexOf(T item)
-        {
-            for (int i = 0; i < Count; i++)
-            {
-                if (EqualityComparer<T>.Default.Equals(this[i], item))
-                    return i;
-            }
-            return -1;
-        }
-
-        public bool Contains(T item)
-        {
-            return IndexOf(item) >= 0;
-        }
-
-        public void CopyTo(T[] array, int arrayIndex)
-        {
-            for (int i = 0; i < Count; i++)
-                array[arrayIndex + i] = this[i];
-        }
-
-        public IEnumerator<T> GetEnumerator()
-        {
-            for (int i = 0; i < Count; i++)
-                yield return this[i];
-        }
-
-        IEnumerator IEnumerable.GetEnumerator()
-        {
-            return GetEnumerator();
-        }
-
-        public void Add(T item) { throw new NotSupportedException(); }
-
-        public void Clear() { throw new NotSupportedException(); }
-
-        public void Insert(int index, T item) { throw new NotSupportedException(); }
-
-        public bool Remove(T item) { throw new NotSupportedException(); }
-
-        public void RemoveAt(int index) { throw new NotSupportedException(); }
     }
 }

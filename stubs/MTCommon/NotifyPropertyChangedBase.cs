@@ -2,6 +2,7 @@
 // the base of the view models and serializable report parts that raise PropertyChanged.
 using System;
 using System.ComponentModel;
+using System.Linq.Expressions;
 
 namespace MTCommon
 {
@@ -14,6 +15,14 @@ namespace MTCommon
         protected virtual void OnPropertyChanged(string propertyName)
         {
             PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
+        }
+
+        /// <summary>
+        /// Raises PropertyChanged for the property the expression reads, e.g. () => Values.
+        /// </summary>
+        protected void OnPropertyChanged<T>(Expression<Func<T>> property)
+        {
+            OnPropertyChanged(((MemberExpression)property.Body).Member.Name);
         }
     }
 }

@@ -1,4 +1,4 @@
-using LORRIRIA.Resources;
+using LORRIRIA.Properties;
 
 namespace LORRIRIA.Reports.DSViewStates
 {
@@ -13,11 +13,11 @@ namespace LORRIRIA.Reports.DSViewStates
         protected override void InitializeSterilizationValues()
         {
             // A0 parameters: a 65 °C minimum temperature, an 80 °C reference temperature, a
-            // z-value of 10, and 600 reference seconds.
+            // z-value of 10, counted per second.
             Tmin = 65;
             Tref = 80;
-            ZValue = 10;
-            trefSeconds = 600;
+            Z = 10;
+            trefSeconds = 1;
         }
     }
 }

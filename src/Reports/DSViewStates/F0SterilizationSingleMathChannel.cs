@@ -13,7 +13,7 @@ namespace LORRIRIA.Reports.DSViewStates
             // Reference temperature in degrees Celsius, the value paired with a z-value of 10 in
             // this preset.
             Tref = 121.11111111111;
-            ZValue = 10.0;
+            Z = 10.0;
             trefSeconds = 60; 
         }
 

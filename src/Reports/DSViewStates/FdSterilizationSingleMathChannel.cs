@@ -15,7 +15,7 @@ namespace LORRIRIA.Reports.DSViewStates
         {
             Tmin = 100;
             Tref = 250;
-            ZValue = 46.4;
+            Z = 46.4;
             trefSeconds = 60;
         }
 

@@ -8,13 +8,13 @@ namespace LORRIRIA.Reports.DSViewStates
         protected override void SetTitle() { Title = Localization.F_Sub_H; }
 
         /// <summary>
-        /// Same minimum and reference time as the other presets; only Tref and ZValue differ.
+        /// Same minimum and reference time as the other presets; only Tref and Z differ.
         /// </summary>
         protected override void InitializeSterilizationValues()
         {
             Tmin = 100;
             Tref = 170;
-            ZValue = 20.0;
+            Z = 20.0;
             trefSeconds = 60;
         }
 

@@ -41,16 +41,16 @@ namespace LORRIRIA.Reports.DSViewStates
 
         public HumidityRatioMathChannel()
         {
+            // Three slots, one per input index (dry bulb, wet bulb, pressure), each starting
+            // unassigned with channel index -1.
+            _Datasets.AddMany(Enumerable.Repeat<Dataset>(null, 3));
+            channelIndices.AddRange(Enumerable.Repeat(DefaultChannelIndex, 3));
             // A fixed pressure of one standard atmosphere, kept in pascals, is the default until a
             // pressure channel is chosen.
             TemperatureSource = TemperatureSource.Channels;
             PressureSource    = PressureSource.Value;
             PressureUnit      = PascalsA.Instance;
             PressureValue     = AtmospheresA.Instance.Convert(1, PressureUnit);
-            // Three slots, one per input index (dry bulb, wet bulb, pressure), each starting
-            // unassigned with channel index -1.
-            _Datasets.AddMany(Enumerable.Repeat<Dataset>(null, 3));
-            channelIndices.AddRange(Enumerable.Repeat(DefaultChannelIndex, 3));
         }
 
         protected HumidityRatioMathChannel(SerializationInfo info, StreamingContext context) : base(info, context)
@@ -258,11 +258,9 @@ namespace LORRIRIA.Reports.DSViewStates
                 if (PressureSource == PressureSource.Channel)
                 {
                     var pressureUnit = GetUnit(PressureIndex);
-                    // Absolute-type channel readings are converted to gauge pascals and then one
-                    // atmosphere is added, so the library receives an absolute pressure in
-                    // pascals.
-                    if (pressureUnit.Type == UnitType.Absolute)
-                        pressure = pressureUnit.Convert(pressure, PascalsG.Instance) + AtmospheresG.Instance.Convert(1, PascalsG.Instance);
+                    // Channel readings, gauge or absolute, are converted to absolute pascals, which
+                    // the library receives.
+                    pressure = pressureUnit.Convert(pressure, PascalsA.Instance);
                 }
             }
 

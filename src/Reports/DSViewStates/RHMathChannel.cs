@@ -2,10 +2,7 @@ using System;
 using System.Linq;
 using System.Text;
 
-using CircularDependencyTool;
-
 using VelleNix;
-using VelleNix.Exceptions;
 using VelleNix.Units;
 
 namespace LORRIRIA.Reports.DSViewStates

@@ -6,7 +6,7 @@ namespace LORRIRIA.Reports.DSViewStates
     /// <summary>
     /// View model for a math channel that takes exactly one source channel.
     /// </summary>
-    public class SingleChannelMathChannelVM : MathChannelVM<SingleMathChannel>
+    public partial class SingleChannelMathChannelVM : MathChannelVM<SingleMathChannel>
     {
         private DatasetViewState _selectedChannel;
         public DatasetViewState SelectedChannel

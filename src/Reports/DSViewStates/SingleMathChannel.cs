@@ -8,7 +8,7 @@ namespace LORRIRIA.Reports.DSViewStates
     /// Base for math channels fed by a single dataset channel; only the first registered dataset
     /// and index are used.
     /// </summary>
-    public abstract class SingleMathChannel : ViewStateMathChannel
+    public abstract partial class SingleMathChannel : ViewStateMathChannel
     {
         public override int MaxAllowedChannels { get { return 1; } }
 

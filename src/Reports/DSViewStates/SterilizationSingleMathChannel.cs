@@ -1,6 +1,5 @@
 using VelleNix;
 using VelleNix.Properties;
-using VelleNix.Translation;
 using VelleNix.Units;
 using System;
 using System.Linq;
@@ -11,7 +10,7 @@ namespace LORRIRIA.Reports.DSViewStates
     /// <summary>
     /// Accumulates sterilization lethality (F value) over time from one temperature channel.
     /// </summary>
-    public abstract class SterilizationSingleMathChannel : SingleMathChannel
+    public abstract partial class SterilizationSingleMathChannel : SingleMathChannel
     {
         protected SterilizationSingleMathChannel(SerializationInfo info, System.Runtime.Serialization.StreamingContext ctx)
             : base(info, ctx)

@@ -138,11 +138,40 @@ namespace LORRIRIA.Reports.DSViewStates
         }
 
         /// <summary>
-        /// Sets the precision and resolution the unit calls for.
+        /// Sets the precision and resolution the unit calls for: its round digits.
         /// </summary>
         protected virtual void UpdatePrecisionResolution()
         {
+            var digits = new re(Unit == null ? DefaultPrecision : Unit.RoundDigits);
+            Precision = digits.fdh();
+            Resolution = digits.dml();
             ValueStringFormat = GetValueStringFormat(Precision);
+        }
+
+        /// <summary>
+        /// The precision and resolution of a number of round digits: 2 gives 2 decimals and a
+        /// resolution of 0.01.
+        /// </summary>
+        public class re
+        {
+            private readonly int _roundDigits;
+
+            public re(int roundDigits)
+            {
+                _roundDigits = roundDigits;
+            }
+
+            /// <summary>The precision: the decimal places.</summary>
+            public int fdh()
+            {
+                return Math.Max(0, _roundDigits);
+            }
+
+            /// <summary>The resolution: the step of the last decimal place.</summary>
+            public double dml()
+            {
+                return Math.Pow(10, -fdh());
+            }
         }
 
         #endregion
@@ -247,7 +276,7 @@ namespace LORRIRIA.Reports.DSViewStates
             }
         }
 
-        public string Description
+        public virtual string Description
         {
             get { return _description; }
             protected set

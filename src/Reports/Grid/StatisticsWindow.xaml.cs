@@ -1,6 +1,4 @@
 using VelleNix.Units;
-using VelleNix.Utilities;
-using LORRIRIA.DataConverters;
 using LORRIRIA.Reports;
 using LORRIRIA.Reports.Statistics;
 using System;

@@ -2,7 +2,6 @@ using ActiproSoftware.Windows.Controls.DataGrid;
 using LORRIRIA.Reports;
 using System.Windows.Controls;
 using LORRIRIA.Properties;
-using ActiproSoftware.Windows.Controls.DataGrid.Contrib;
 
 namespace LORRIRIA.Reports.PrintTemplates
 {

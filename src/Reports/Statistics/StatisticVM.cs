@@ -6,7 +6,7 @@ namespace LORRIRIA.Reports.Statistics
     /// <summary>
     /// This View Model represents one of the statistics the user has chosen in the StatisticsPreview window.
     /// </summary>
-    public class StatisticVM : ViewModelBase<Statistic>
+    public partial class StatisticVM : ViewModelBase<Statistic>
     {
         #region Public Methods
 

@@ -14,7 +14,7 @@ namespace LORRIRIA.Reports.Statistics
     /// <summary>
     /// View Model for managing StatisticsWindow
     /// </summary>
-    public class StatisticsManagementVM : ReportItemManagementVM<Statistic, MTStatisticsView>
+    public partial class StatisticsManagementVM : ReportItemManagementVM<Statistic, MTStatisticsView>
     {
         #region Properties
 

@@ -36,6 +36,12 @@ namespace VelleNix.Channels
 
         public bool CanBeDisabled { get; }
 
+        /// <summary>The step of the channel's readings in its display unit.</summary>
+        public double Resolution
+        {
+            get { return Math.Pow(10, -DisplayUnit.RoundDigits); }
+        }
+
         public bool Enabled
         {
             get { return _enabled; }

@@ -75,6 +75,12 @@ namespace VelleNix.Units
             get { return _description; }
         }
 
+        /// <summary>The decimal places values of the unit are shown and rounded to.</summary>
+        public virtual int RoundDigits
+        {
+            get { return 2; }
+        }
+
         protected internal virtual Kind UnitKind
         {
             get { return _kind; }
@@ -182,6 +188,22 @@ namespace VelleNix.Units
                     return TemperatureC.Instance.Convert(celsius, to);
                 }
             }
+            return Convert(value, to);
+        }
+
+        /// <summary>
+        /// Converts a value into the other unit at a temperature: a relative humidity and an
+        /// absolute humidity convert into each other through the saturation vapour pressure at
+        /// that temperature (Magnus formula), water vapour taken as an ideal gas.
+        /// </summary>
+        public double Convert(double value, Unit to, double temperature, Unit temperatureUnit)
+        {
+            double celsius = temperatureUnit.Convert(temperature, TemperatureC.Instance);
+            double saturatedGramsPerCubicMetre = 611.2 * Math.Exp(17.62 * celsius / (243.12 + celsius)) * 18.015 / (8.31446 * (celsius + 273.15));
+            if (this is HumidityRH && to is HumidityA)
+                return value / 100.0 * saturatedGramsPerCubicMetre;
+            if (this is HumidityA && to is HumidityRH)
+                return value / saturatedGramsPerCubicMetre * 100.0;
             return Convert(value, to);
         }
 

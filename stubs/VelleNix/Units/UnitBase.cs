@@ -65,6 +65,7 @@ namespace VelleNix.Units
         pHVolts,
         pHMillivolts,
         Pulse,
-        State
+        State,
+        Concentration
     }
 }

@@ -17,6 +17,14 @@ namespace VelleNix.Units
         }
 
         /// <summary>
+        /// The unit's label, or an empty text for no unit.
+        /// </summary>
+        public static string GetLabelOrDefault(this Unit unit)
+        {
+            return unit == null ? string.Empty : unit.Label;
+        }
+
+        /// <summary>
         /// The units the unit converts to, with the rates of each of them.
         /// </summary>
         public static IList<Unit> AllConversionsWithRateUnits(this Unit unit)

@@ -5,6 +5,17 @@ namespace LORRIRIA.Reports.Statistics.StatTypes
     [Serializable]
     public class A0Statistic : SterilizationStatistic
     {
+        /// <summary>
+        /// Starts from the A0 preset: 65 °C minimum, 80 °C reference, z 10, per second.
+        /// </summary>
+        public A0Statistic()
+        {
+            Tmin = 65;
+            Tref = 80;
+            Z = 10;
+            trefSeconds = 1;
+        }
+
         #region Properties
 
         protected override string NameResource
@@ -15,6 +26,12 @@ namespace LORRIRIA.Reports.Statistics.StatTypes
         protected override string DescriptionResource
         {
             get { return "Sterilisationsäquivalent"; }
+        }
+
+        /// <summary>A0 is counted in seconds.</summary>
+        protected override string UnitLabel
+        {
+            get { return LORRIRIA.Properties.Resources.SecondAbbreviation; }
         }
 
         #endregion

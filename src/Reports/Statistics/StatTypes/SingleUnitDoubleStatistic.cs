@@ -1,6 +1,5 @@
 using VelleNix.Units;
 using LORRIRIA.Helper_Classes;
-using LORRIRIA.PortableCE;
 using System;
 using System.Linq;
 using System.Text;

@@ -1,7 +1,6 @@
 using MTCommon;
 using MTCommon.Extensions;
 using LORRIRIA.Reports.DSViewStates;
-using LORRIRIA.Reports.Module;
 using System;
 using System.Collections.Generic;
 using System.Text;

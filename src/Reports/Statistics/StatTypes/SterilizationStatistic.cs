@@ -1,4 +1,3 @@
-using VelleNix.Reports;
 using VelleNix.Units;
 using System;
 using System.Linq;

@@ -41,9 +41,8 @@ namespace LORRIRIA.Reports.Statistics.StatTypes
             {
                 if (set.ViewState.Values[i].Value >= localThreshold)
                 {
-                    // The elapsed time is measured from the date range start, not from the first
-                    // reading.
-                    return set.ViewState.Time[i].ToUniversalTime() - set.DateRange.StartDate.ToUniversalTime();
+                    // The elapsed time is measured from the first reading of the range.
+                    return set.ViewState.Time[i].ToUniversalTime() - set.ViewState.Time[set.StartIndex].ToUniversalTime();
                 }
             }
 

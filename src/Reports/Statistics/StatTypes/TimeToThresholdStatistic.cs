@@ -1,4 +1,5 @@
 using LORRIRIA.Helper_Classes;
+using VelleNix.Units;
 using System;
 using System.Linq;
 using System.Text;
@@ -15,6 +16,9 @@ namespace LORRIRIA.Reports.Statistics.StatTypes
             if (this.Unit == null || (
                 !this.Unit.ConversionTypes.Contains(set.ViewState.Unit.Type) &&
                 !this.Unit.AllConversionsEU().Contains(set.ViewState.Unit)))
+                return "--";
+
+            if (set.Values.Count == 0)
                 return "--";
 
             // Elapsed time adds up the gaps between successive readings, so the first reading

@@ -1,0 +1,20 @@
+using System;
+
+namespace LORRIRIA.Reports.Statistics.StatTypes
+{
+    /// <summary>
+    /// The time a clipped range spans.
+    /// </summary>
+    public static class DurationStatistic
+    {
+        /// <summary>
+        /// The time from the range's first reading to its last; zero for an empty range.
+        /// </summary>
+        public static TimeSpan GetDuration(ClippedDatasetVM set)
+        {
+            if (set.EndIndex <= set.StartIndex)
+                return TimeSpan.Zero;
+            return set.ViewState.Time[set.EndIndex - 1].ToUniversalTime() - set.ViewState.Time[set.StartIndex].ToUniversalTime();
+        }
+    }
+}

@@ -1,0 +1,12 @@
+using LORRIRIA.Reports.Statistics.StatTypes;
+
+namespace LORRIRIA.Reports.Statistics
+{
+    public partial class StatisticVM
+    {
+        public StatisticVM(Statistic item)
+            : base(item)
+        {
+        }
+    }
+}
