@@ -1,9 +1,13 @@
+using System;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using LORRIRIA.Files;
+using LORRIRIA.Reports;
+using LORRIRIA.Reports.DSViewStates;
 using LORRIRIA.Reports.Grid;
 using LORRIRIA.Reports.Grid.Models;
+using LORRIRIA.Reports.Statistics;
 using LORRIRIA.Security;
 using LORRIRIA.Wizards;
 using VelleNix;
@@ -37,7 +41,7 @@ namespace LORRIRIA
             btnLCD.IsEnabled = connected && device is Device_2000Series;
             btnCommunication.IsEnabled = connected;
             btnCalibrate.IsEnabled = connected && device.Features.RequiresCalibration;
-            btnDownload.IsEnabled = connected;
+            btnDownload.IsEnabled = btnDownloadStatistics.IsEnabled = connected;
             btnSaveTemplate.IsEnabled = device != null;
             lstTemplates.ItemsSource = device == null ? null : DeviceTemplate.GetTemplates(device);
         }
@@ -80,11 +84,38 @@ namespace LORRIRIA
         /// </summary>
         private void Download_Click(object sender, RoutedEventArgs e)
         {
-            var report = new MTGrid();
+            OpenDownload(new MTGrid());
+        }
+
+        /// <summary>
+        /// Downloads the logger's readings and opens them in a statistics report.
+        /// </summary>
+        private void DownloadStatistics_Click(object sender, RoutedEventArgs e)
+        {
+            OpenDownload(new MTStatisticsView());
+        }
+
+        private void OpenDownload(MTReport report)
+        {
             report.AddDataset(SelectedDevice.Download());
             var reportVM = new ReportViewModel(report);
             _viewModel.ReportVMs.Add(reportVM);
             tabReports.SelectedItem = reportVM;
+        }
+
+        /// <summary>
+        /// Adds a math channel of the kind chosen to the selected report, once its inputs are
+        /// chosen among the report's channels.
+        /// </summary>
+        private void AddMathChannel_Click(object sender, RoutedEventArgs e)
+        {
+            var reportVM = tabReports.SelectedItem as ReportViewModel;
+            if (reportVM == null)
+                return;
+            var channel = (ViewStateMathChannel)Activator.CreateInstance((Type)((MenuItem)sender).Tag);
+            new MathChannelProperties(channel, reportVM.Report.Children.OfType<DatasetViewState>()) { Owner = this }.ShowDialog();
+            if (channel.Datasets.Any(d => d != null))
+                reportVM.Report.Children.Add(channel);
         }
 
         private void CloseReport_Click(object sender, RoutedEventArgs e)
