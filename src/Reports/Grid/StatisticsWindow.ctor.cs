@@ -26,29 +26,44 @@ namespace LORRIRIA.Reports.Grid
             StatGrid.Columns.Add(new DataGridTextColumn { Header = Properties.Resources.ChannelName, Binding = new Binding("Name") });
             StatGrid.ItemsSource = report.Rows;
             report.Statistics.CollectionChanged += Statistics_CollectionChanged;
-            BuildStatisticColumns();
-        }
-
-        /// <summary>
-        /// A column for each statistic after the two fixed ones, in the report's order.
-        /// </summary>
-        private void BuildStatisticColumns()
-        {
-            var report = (MTStatisticsView)DataContext;
-            while (StatGrid.Columns.Count > 2)
-                StatGrid.Columns.RemoveAt(2);
             foreach (Statistic statistic in report.Statistics)
-            {
-                var column = new DataGridTextColumn { Binding = new Binding("Stats[" + statistic.UniqueName + "].Result") };
-                BindingOperations.SetBinding(column, DataGridColumn.HeaderProperty, new Binding(statistic is SingleDoubleStatistic ? "FormattedName" : "Name") { Source = statistic });
-                StatGrid.Columns.Add(column);
-            }
+                AddStatisticColumn(statistic);
             colAdd.DisplayIndex = StatGrid.Columns.Count - 1;
         }
 
+        /// <summary>
+        /// A statistic's column, after the two fixed ones in the report's order, headed by its
+        /// name, with the threshold where it has one.
+        /// </summary>
+        private void AddStatisticColumn(Statistic statistic)
+        {
+            var column = new DataGridTextColumn { Binding = new Binding(ResultPath(statistic)) };
+            BindingOperations.SetBinding(column, DataGridColumn.HeaderProperty, new Binding(statistic is SingleDoubleStatistic ? "FormattedName" : "Name") { Source = statistic });
+            StatGrid.Columns.Add(column);
+        }
+
+        private static string ResultPath(Statistic statistic)
+        {
+            return "Stats[" + statistic.UniqueName + "].Result";
+        }
+
+        /// <summary>
+        /// Adds and removes the columns of the statistics added and removed; the others keep their
+        /// places. The add column stays last.
+        /// </summary>
         private void Statistics_CollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
         {
-            BuildStatisticColumns();
+            if (e.OldItems != null)
+            {
+                foreach (Statistic statistic in e.OldItems)
+                    StatGrid.Columns.Remove(StatGrid.Columns.OfType<DataGridTextColumn>().First(c => ((Binding)c.Binding).Path.Path == ResultPath(statistic)));
+            }
+            if (e.NewItems != null)
+            {
+                foreach (Statistic statistic in e.NewItems)
+                    AddStatisticColumn(statistic);
+            }
+            colAdd.DisplayIndex = StatGrid.Columns.Count - 1;
         }
     }
 }

@@ -19,7 +19,6 @@ namespace LORRIRIA.Reports.Statistics.StatTypes
                     return;
                 _threshold = value;
                 OnPropertyChanged("Threshold");
-                OnPropertyChanged("FormattedName");
                 OnCalculationChanged();
             }
         }
