@@ -14,7 +14,7 @@ namespace LORRIRIA
         public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {
             int wraps = (int)value;
-            return string.Format(culture, wraps == 1 ? Properties.Resources.WrapNumFormat : Properties.Resources.WrapsNumFormat, wraps);
+            return wraps == 1 ? Properties.Resources.WrapSingle : string.Format(culture, Properties.Resources.WrapsMultiFormat, wraps);
         }
 
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
