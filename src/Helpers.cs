@@ -70,5 +70,13 @@ namespace LORRIRIA
         {
             return GetShortDateFormat() + " " + GetTimeFormat();
         }
+
+        /// <summary>
+        /// Whether the functions meant for service staff are offered.
+        /// </summary>
+        public static bool IsAdvancedModeEnabled
+        {
+            get { return LORRIRIA.Properties.Settings.Default.AdvancedMode; }
+        }
     }
 }

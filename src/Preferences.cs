@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using LORRIRIA.Email;
+using LORRIRIA.Helper_Classes;
 using LORRIRIA.Reports;
 using VelleNix.Units;
 
@@ -25,5 +27,47 @@ namespace LORRIRIA
         /// The cooling flags new reports start with.
         /// </summary>
         public static CoolingFlagCollection CoolingFlags { get; set; } = new CoolingFlagCollection(TemperatureC.Instance);
+
+        private static EmailTestNotificationSettings emailTestSettings;
+        private static EmailTestInformation emailTestTimes;
+        private static List<Contact> contacts;
+
+        /// <summary>
+        /// The settings of the periodic e-mail test; saved when set.
+        /// </summary>
+        public static EmailTestNotificationSettings EmailTestSettings
+        {
+            get { return emailTestSettings ?? (emailTestSettings = Load<EmailTestNotificationSettings>("EmailTestSettings")); }
+            set { Save("EmailTestSettings", emailTestSettings = value); }
+        }
+
+        /// <summary>
+        /// When the e-mail test was last tried and last succeeded, and its last error; saved when set.
+        /// </summary>
+        public static EmailTestInformation EmailTestTimes
+        {
+            get { return emailTestTimes ?? (emailTestTimes = Load<EmailTestInformation>("EmailTestTimes")); }
+            set { Save("EmailTestTimes", emailTestTimes = value); }
+        }
+
+        /// <summary>
+        /// The user's e-mail contacts.
+        /// </summary>
+        public static List<Contact> Contacts
+        {
+            get { return contacts ?? (contacts = Load<List<Contact>>("Contacts")); }
+        }
+
+        private static T Load<T>(string name) where T : new()
+        {
+            string path = Path.Combine(PrefDir, name + ".bin");
+            return File.Exists(path) ? (T)SerializerHelper.DeserializePreferencesFile(path, true) : new T();
+        }
+
+        private static void Save(string name, object value)
+        {
+            Directory.CreateDirectory(PrefDir);
+            SerializerHelper.SerializePreferencesFile(Path.Combine(PrefDir, name + ".bin"), value, true);
+        }
     }
 }

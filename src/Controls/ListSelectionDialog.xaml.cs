@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
+using System.Windows.Controls;
 using System.Windows.Input;
 using MTControls;
 
@@ -11,10 +12,11 @@ namespace LORRIRIA.Controls
     /// </summary>
     public partial class ListSelectionDialog : IconlessWindow
     {
-        public ListSelectionDialog(IEnumerable<object> items, string title)
+        public ListSelectionDialog(IEnumerable<object> items, string title, bool singleSelection = false)
         {
             InitializeComponent();
             Title = title;
+            lstItems.SelectionMode = singleSelection ? SelectionMode.Single : SelectionMode.Extended;
             lstItems.ItemsSource = items.ToList();
         }
 

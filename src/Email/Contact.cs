@@ -59,6 +59,16 @@ namespace LORRIRIA.Email
             // Produces "Display (Email)".
             return string.Format("{0} ({1})", Display, Email);
         }
+
+        public override bool Equals(object obj)
+        {
+            return obj is Contact other && Equals(other);
+        }
+
+        public override int GetHashCode()
+        {
+            return Email.GetHashCode();
+        }
         #endregion Object Overrides
 
         #region IEquatable<Contact> Members

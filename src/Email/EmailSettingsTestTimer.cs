@@ -6,10 +6,8 @@ using System.Threading;
 using System.Security.Cryptography.X509Certificates;
 using LORRIRIA.Properties;
 using LORRIRIA.Helper_Classes;
-using LORRIRIA.Database;
 using System.Windows.Threading;
 using System.Windows;
-using LORRIRIA.Logger;
 using Microsoft.Exchange.WebServices.Data;
 
 namespace LORRIRIA.Email
@@ -20,7 +18,7 @@ namespace LORRIRIA.Email
     /// </summary>
     public static class EmailSettingsTestTimer
     {
-        public static EmailTestInformation EmailTestTimes { get; private set; }
+        public static EmailTestInformation EmailTestTimes { get { return Preferences.EmailTestTimes; } }
 
         const int TimerIntervalMilliseconds = 100;
 
@@ -30,7 +28,6 @@ namespace LORRIRIA.Email
 
         static EmailSettingsTestTimer()
         {
-            EmailTestTimes = Preferences.EmailTestTimes;
             // Created without a due time, so nothing runs until Start.
             _testTimer = new Timer(new TimerCallback(OnTimerElapsed));
         }

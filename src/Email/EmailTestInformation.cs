@@ -12,7 +12,7 @@ namespace LORRIRIA.Email
     /// bound views refresh when a test result is recorded.
     /// </summary>
     [Serializable]
-    public class EmailTestInformation : NotifyPropertyChangedBase, ISerializable
+    public partial class EmailTestInformation : NotifyPropertyChangedBase, ISerializable
     {
         /// <summary>
         /// These names are the keys in saved data and must stay stable across versions.

@@ -13,7 +13,7 @@ namespace LORRIRIA.Email
     /// It does not inherit from NotifyPropertyChangedBase since that may not be serializable and is thus a data bag.
     /// </summary>
     [Serializable]
-    public sealed class EmailTestNotificationSettings : ISerializable
+    public sealed partial class EmailTestNotificationSettings : ISerializable
     {
         #region Constants
         /// <summary>

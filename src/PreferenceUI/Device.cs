@@ -122,7 +122,7 @@ namespace LORRIRIA.PreferenceUI
             {
                 Title = LORRIRIA.Properties.Resources.ChooseAFirmwareUpgradeFile,
                 DereferenceLinks = true,
-                Filter = LORRIRIA.Properties.Resources.FirmwareFilesFileFilter + "(*.rf);hex)(*.hex"
+                Filter = LORRIRIA.Properties.Resources.FirmwareFilesFileFilter + "(*.rf)|*.rf"
             };
 
             // Advanced mode adds a HEX-only filter entry after the base firmware filter.

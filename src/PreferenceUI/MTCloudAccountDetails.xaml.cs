@@ -1,5 +1,4 @@
 using System.Windows.Controls;
-using VelleNix.Cloud;
 using LORRIRIA.Properties;
 
 namespace LORRIRIA.PreferenceUI

@@ -1,6 +1,5 @@
 using System.Windows.Controls;
 using VelleNix;
-using VelleNix.Cloud;
 
 namespace LORRIRIA.PreferenceUI
 {   

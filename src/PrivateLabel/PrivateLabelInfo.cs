@@ -13,6 +13,7 @@ namespace LORRIRIA.PrivateLabel
     public class PrivateLabelInfo
     {
         private Dictionary<Device.DeviceModel, DeviceLabelingInfo> _deviceLabeling;
+        private Hashtable _interfaceLabels;
 
         /// <summary>
         /// The name of the program's file, without its extension.
@@ -25,6 +26,27 @@ namespace LORRIRIA.PrivateLabel
         public virtual string CompanyCode
         {
             get { return string.Empty; }
+        }
+
+        /// <summary>
+        /// The name the program goes by.
+        /// </summary>
+        public virtual string SoftwareTitle
+        {
+            get { return "LORRIRIA"; }
+        }
+
+        /// <summary>
+        /// The label shown for the key; a key this label doesn't rename is shown as it is.
+        /// </summary>
+        public string GetInterfaceLabel(string key)
+        {
+            if (_interfaceLabels == null)
+            {
+                _interfaceLabels = new Hashtable();
+                PopulateInterfaceLabels(_interfaceLabels);
+            }
+            return _interfaceLabels.Contains(key) ? (string)_interfaceLabels[key] : key;
         }
 
         /// <summary>

@@ -19,7 +19,7 @@ namespace VelleNix.Communications
     public static class CommManager
     {
         private static readonly object sync = new object();
-        private static readonly List<DeviceProviderBase> providers = new List<DeviceProviderBase> { new SimulatedPort() };
+        private static readonly List<DeviceProviderBase> providers = new List<DeviceProviderBase> { new SimulatedPort(), new MiWiManager() };
         private static bool searching;
 
         public static event EventHandler<DeviceEventArgs> DeviceConnected;

@@ -1,0 +1,30 @@
+using System.Collections.Generic;
+
+/// <summary>
+/// The base of the ways e-mail leaves the program (SMTP, Exchange).
+/// </summary>
+internal abstract class MailSenderBase
+{
+}
+
+/// <summary>
+/// An e-mail to send: its recipients' addresses, subject and body, as plain text or HTML.
+/// </summary>
+internal sealed class OutgoingMail
+{
+    public OutgoingMail(IEnumerable<string> recipients, string subject, string body, bool isHtml)
+    {
+        Recipients = recipients;
+        Subject = subject;
+        Body = body;
+        IsHtml = isHtml;
+    }
+
+    public IEnumerable<string> Recipients { get; }
+
+    public string Subject { get; }
+
+    public string Body { get; }
+
+    public bool IsHtml { get; }
+}

@@ -1,0 +1,138 @@
+using System.Configuration;
+
+namespace LORRIRIA.Properties
+{
+    /// <summary>
+    /// The user's settings, kept by .NET's settings store.
+    /// </summary>
+    public sealed partial class Settings : ApplicationSettingsBase
+    {
+        public static Settings Default { get; } = (Settings)Synchronized(new Settings());
+
+        /// <summary>The address e-mail is sent from.</summary>
+        [UserScopedSetting, DefaultSettingValue("")]
+        public string MailFrom
+        {
+            get { return (string)this["MailFrom"]; }
+            set { this["MailFrom"] = value; }
+        }
+
+        /// <summary>Whether e-mail goes through an Exchange server instead of an SMTP server.</summary>
+        [UserScopedSetting, DefaultSettingValue("False")]
+        public bool MailUseExchange
+        {
+            get { return (bool)this["MailUseExchange"]; }
+            set { this["MailUseExchange"] = value; }
+        }
+
+        [UserScopedSetting, DefaultSettingValue("")]
+        public string SmtpHost
+        {
+            get { return (string)this["SmtpHost"]; }
+            set { this["SmtpHost"] = value; }
+        }
+
+        [UserScopedSetting, DefaultSettingValue("25")]
+        public int SmtpPort
+        {
+            get { return (int)this["SmtpPort"]; }
+            set { this["SmtpPort"] = value; }
+        }
+
+        [UserScopedSetting, DefaultSettingValue("False")]
+        public bool SmtpEnableSsl
+        {
+            get { return (bool)this["SmtpEnableSsl"]; }
+            set { this["SmtpEnableSsl"] = value; }
+        }
+
+        /// <summary>The address of the Exchange Web Services, e.g. https://mail.example.com/EWS/Exchange.asmx.</summary>
+        [UserScopedSetting, DefaultSettingValue("")]
+        public string ExchangeUrl
+        {
+            get { return (string)this["ExchangeUrl"]; }
+            set { this["ExchangeUrl"] = value; }
+        }
+
+        /// <summary>The user name of the mail server; blank sends without logging in.</summary>
+        [UserScopedSetting, DefaultSettingValue("")]
+        public string MailUserName
+        {
+            get { return (string)this["MailUserName"]; }
+            set { this["MailUserName"] = value; }
+        }
+
+        /// <summary>The password of the mail server, encrypted.</summary>
+        [UserScopedSetting, DefaultSettingValue("")]
+        public string MailPassword
+        {
+            get { return (string)this["MailPassword"]; }
+            set { this["MailPassword"] = value; }
+        }
+
+        /// <summary>Whether the functions meant for service staff are offered.</summary>
+        [UserScopedSetting, DefaultSettingValue("False")]
+        public bool AdvancedMode
+        {
+            get { return (bool)this["AdvancedMode"]; }
+            set { this["AdvancedMode"] = value; }
+        }
+
+        [UserScopedSetting, DefaultSettingValue("LORRIRIA")]
+        public string InteropServiceName
+        {
+            get { return (string)this["InteropServiceName"]; }
+            set { this["InteropServiceName"] = value; }
+        }
+
+        [UserScopedSetting, DefaultSettingValue("")]
+        public string InteropUserName
+        {
+            get { return (string)this["InteropUserName"]; }
+            set { this["InteropUserName"] = value; }
+        }
+
+        [UserScopedSetting, DefaultSettingValue("8080")]
+        public int InteropHTTPPort
+        {
+            get { return (int)this["InteropHTTPPort"]; }
+            set { this["InteropHTTPPort"] = value; }
+        }
+
+        [UserScopedSetting, DefaultSettingValue("False")]
+        public bool InteropUseHTTPS
+        {
+            get { return (bool)this["InteropUseHTTPS"]; }
+            set { this["InteropUseHTTPS"] = value; }
+        }
+
+        [UserScopedSetting, DefaultSettingValue("False")]
+        public bool InteropEnableHTTP
+        {
+            get { return (bool)this["InteropEnableHTTP"]; }
+            set { this["InteropEnableHTTP"] = value; }
+        }
+
+        [UserScopedSetting, DefaultSettingValue("False")]
+        public bool InteropEnableNamedPipes
+        {
+            get { return (bool)this["InteropEnableNamedPipes"]; }
+            set { this["InteropEnableNamedPipes"] = value; }
+        }
+
+        [UserScopedSetting, DefaultSettingValue("False")]
+        public bool InteropEnableMaster
+        {
+            get { return (bool)this["InteropEnableMaster"]; }
+            set { this["InteropEnableMaster"] = value; }
+        }
+
+        /// <summary>The key of the interop service's user, encrypted.</summary>
+        [UserScopedSetting, DefaultSettingValue("")]
+        public string InteropPassword
+        {
+            get { return (string)this["InteropPassword"]; }
+            set { this["InteropPassword"] = value; }
+        }
+    }
+}
