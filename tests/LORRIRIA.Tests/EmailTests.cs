@@ -1,0 +1,124 @@
+using System;
+using System.Linq;
+using System.Text;
+using LORRIRIA.Email;
+using LORRIRIA.Helper_Classes;
+using LORRIRIA.PreferenceUI;
+using LORRIRIA.Properties;
+using Xunit;
+
+namespace LORRIRIA.Tests
+{
+    public class EmailTests
+    {
+        private static readonly TimeSpan Wait = TimeSpan.FromSeconds(10);
+
+        private static SmtpListener UseListener()
+        {
+            var listener = new SmtpListener();
+            Settings.Default.MailUseExchange = false;
+            Settings.Default.SmtpHost = "127.0.0.1";
+            Settings.Default.SmtpPort = listener.Port;
+            Settings.Default.MailFrom = "lorriria@example.com";
+            Settings.Default.MailUserName = string.Empty;
+            Settings.Default.MailPassword = string.Empty;
+            return listener;
+        }
+
+        private static Contact NewContact(string email)
+        {
+            return new Contact { Display = email, Email = email };
+        }
+
+        [Fact]
+        public void Send_DeliversBySmtp_LoggingInOnlyWhenAUserNameIsSet()
+        {
+            using (var listener = UseListener())
+            {
+                EmailHelper.Send(new[] { "ann@example.com" }, "Alarm", "Channel 1 is high.", false);
+                Assert.True(listener.Mails.TryTake(out string mail, Wait));
+                Assert.Contains("RCPT TO:<ann@example.com>", mail);
+                Assert.Contains("Subject: Alarm", mail);
+                Assert.Contains("Channel 1 is high.", mail);
+                Assert.DoesNotContain("AUTH", mail);
+
+                Settings.Default.MailUserName = "ann";
+                Settings.Default.MailPassword = "secret".Encrypt();
+                EmailHelper.Send(new[] { "ann@example.com" }, "Alarm", "Channel 1 is high.", false);
+                Assert.True(listener.Mails.TryTake(out mail, Wait));
+                Assert.Contains("AUTH LOGIN", mail);
+                Assert.Contains(Convert.ToBase64String(Encoding.ASCII.GetBytes("secret")), mail);
+            }
+        }
+
+        [Fact]
+        public void TestTimer_SendsAfterItsInterval_AndRecordsTheOutcome()
+        {
+            var settings = new EmailTestNotificationSettings
+            {
+                IsAutoTestEnabled = true,
+                TestInterval = TimeSpan.FromMilliseconds(300),
+                Recipients = new[] { NewContact("ann@example.com") }
+            };
+            // Times loaded after the timer's class was set up, as when the preferences are read again.
+            System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(EmailSettingsTestTimer).TypeHandle);
+            Preferences.EmailTestTimes = new EmailTestInformation();
+            try
+            {
+                using (var listener = UseListener())
+                {
+                    Preferences.EmailTestSettings = settings;
+                    DateTime started = DateTime.UtcNow;
+                    EmailSettingsTestTimer.Start();
+
+                    Assert.True(listener.Mails.TryTake(out string mail, Wait));
+                    Assert.Contains("RCPT TO:<ann@example.com>", mail);
+                    Assert.Contains("Subject: " + OptionsRes.TestEmail, mail);
+                    System.Threading.Thread.Sleep(100);
+                    EmailTestInformation times = EmailSettingsTestTimer.EmailTestTimes;
+                    Assert.True(times.LastSuccessfulTestUtc >= started.AddMilliseconds(300));
+                    Assert.Equal(times.LastTestAttemptUtc, times.LastSuccessfulTestUtc);
+                    Assert.Null(times.ExceptionMessage);
+                }
+
+                // No server listens any more: the next attempt records its error.
+                DateTime lastSuccess = EmailSettingsTestTimer.EmailTestTimes.LastSuccessfulTestUtc;
+                DateTime deadline = DateTime.UtcNow + Wait;
+                while (EmailSettingsTestTimer.EmailTestTimes.ExceptionMessage == null && DateTime.UtcNow < deadline)
+                    System.Threading.Thread.Sleep(50);
+                Assert.NotNull(EmailSettingsTestTimer.EmailTestTimes.ExceptionMessage);
+                Assert.Equal(lastSuccess, EmailSettingsTestTimer.EmailTestTimes.LastSuccessfulTestUtc);
+            }
+            finally
+            {
+                EmailSettingsTestTimer.Stop();
+                settings.IsAutoTestEnabled = false;
+                Preferences.EmailTestSettings = settings;
+            }
+        }
+
+        [Fact]
+        public void SettingsPage_SavesAndLoads_AndOffersOnlyContactsNotListed()
+        {
+            Contact ann = NewContact("ann@example.com"), bob = NewContact("bob@example.com");
+            Preferences.Contacts.Clear();
+            Preferences.Contacts.AddRange(new[] { ann, bob });
+            var page = new EmailTestNotificationSettingsVM(null)
+            {
+                TestIntervalType = EmailTestIntervalType.Hours,
+                TestIntervalAmount = 3
+            };
+            // A recipient is another instance than the contact, as once the settings are read from the file.
+            page.Recipients.Add(NewContact("ann@example.com"));
+            page.SaveChanges();
+            Assert.Equal(TimeSpan.FromHours(3), Preferences.EmailTestSettings.TestInterval);
+
+            var loaded = new EmailTestNotificationSettingsVM(null);
+            loaded.LoadSettings();
+
+            Assert.Equal(3, loaded.TestIntervalAmount);
+            Assert.Equal(EmailTestIntervalType.Hours, loaded.TestIntervalType);
+            Assert.Equal(new[] { bob }, Preferences.Contacts.Except(loaded.Recipients));
+        }
+    }
+}
