@@ -1,4 +1,6 @@
 using System.Windows;
+using ActiproSoftware.Windows.Themes;
+using LORRIRIA.Email;
 using LORRIRIA.Security;
 using VelleNix.Communications;
 
@@ -13,7 +15,10 @@ namespace LORRIRIA
         protected override void OnStartup(StartupEventArgs e)
         {
             base.OnStartup(e);
+            ThemeManager.RegisterThemeCatalog(new CustomThemeCatalog());
             DeviceRegistry.Start();
+            if (Preferences.EmailTestSettings.IsAutoTestEnabled)
+                EmailSettingsTestTimer.Start();
 
             if (Secure.IsEnabled)
             {

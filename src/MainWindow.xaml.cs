@@ -134,5 +134,10 @@ namespace LORRIRIA
             DeviceTemplate.SaveTemplate(SelectedDevice, txtTemplateName.Text.Trim());
             lstTemplates.ItemsSource = DeviceTemplate.GetTemplates(SelectedDevice);
         }
+
+        private void Preferences_Click(object sender, RoutedEventArgs e)
+        {
+            new PreferenceUI.PreferencesWindow { Owner = this }.ShowDialog();
+        }
     }
 }
