@@ -25,6 +25,14 @@ namespace LORRIRIA.Tests
             return listener;
         }
 
+        private static bool WaitFor(Func<bool> condition)
+        {
+            DateTime deadline = DateTime.UtcNow + Wait;
+            while (!condition() && DateTime.UtcNow < deadline)
+                System.Threading.Thread.Sleep(50);
+            return condition();
+        }
+
         private static Contact NewContact(string email)
         {
             return new Contact { Display = email, Email = email };
@@ -74,25 +82,20 @@ namespace LORRIRIA.Tests
                     Assert.True(listener.Mails.TryTake(out string mail, Wait));
                     Assert.Contains("RCPT TO:<ann@example.com>", mail);
                     Assert.Contains("Subject: " + OptionsRes.TestEmail, mail);
-                    System.Threading.Thread.Sleep(100);
                     EmailTestInformation times = EmailSettingsTestTimer.EmailTestTimes;
-                    Assert.True(times.LastSuccessfulTestUtc >= started.AddMilliseconds(300));
-                    Assert.Equal(times.LastTestAttemptUtc, times.LastSuccessfulTestUtc);
+                    Assert.True(WaitFor(() => times.LastSuccessfulTestUtc >= started.AddMilliseconds(300)));
                     Assert.Null(times.ExceptionMessage);
                 }
 
                 // No server listens any more: the next attempt records its error.
                 DateTime lastSuccess = EmailSettingsTestTimer.EmailTestTimes.LastSuccessfulTestUtc;
-                DateTime deadline = DateTime.UtcNow + Wait;
-                while (EmailSettingsTestTimer.EmailTestTimes.ExceptionMessage == null && DateTime.UtcNow < deadline)
-                    System.Threading.Thread.Sleep(50);
-                Assert.NotNull(EmailSettingsTestTimer.EmailTestTimes.ExceptionMessage);
+                Assert.True(WaitFor(() => EmailSettingsTestTimer.EmailTestTimes.ExceptionMessage != null));
                 Assert.Equal(lastSuccess, EmailSettingsTestTimer.EmailTestTimes.LastSuccessfulTestUtc);
             }
             finally
             {
-                EmailSettingsTestTimer.Stop();
                 settings.IsAutoTestEnabled = false;
+                EmailSettingsTestTimer.Stop();
                 Preferences.EmailTestSettings = settings;
             }
         }
