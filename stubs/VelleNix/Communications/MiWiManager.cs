@@ -9,6 +9,7 @@ namespace VelleNix.Communications
 {
     public sealed class MiWiManager : DeviceProviderBase
     {
+        /// <summary>The firmware image last written, record by record.</summary>
         private readonly List<byte[]> _flash = new List<byte[]>();
 
         public override string HardwareName
@@ -33,12 +34,6 @@ namespace VelleNix.Communications
 
         /// <summary>Whether the base station waits in its bootloader for a firmware image.</summary>
         internal bool InBootloader { get; private set; }
-
-        /// <summary>The firmware image last written, record by record.</summary>
-        internal IReadOnlyList<byte[]> Flash
-        {
-            get { return _flash; }
-        }
 
         /// <summary>Restarts the base station into its bootloader.</summary>
         public void ResetRFC101A()
