@@ -10,6 +10,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Data;
+using LORRIRIA.Helper_Classes;
 using System.Windows.Input;
 using System.Windows.Media;
 

@@ -44,7 +44,7 @@ namespace LORRIRIA
                 if (System.Windows.Data.CollectionViewSource.GetDefaultView(this.grid.ItemsSource) != null)
                 {
                     this.grid.Items.SortDescriptions.Clear();
-                    this.grid.Items.SortDescriptions.Add(new SortDescription("DateStored", ListSortDirection.Descending));
+                    this.grid.Items.SortDescriptions.Add(new SortDescription("DownloadTime", ListSortDirection.Descending));
                 }
             }
         }

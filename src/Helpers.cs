@@ -1,8 +1,10 @@
 using System;
 using System.Globalization;
+using System.Linq;
 using System.Net.NetworkInformation;
 using System.Windows;
 using System.Windows.Media;
+using System.Windows.Media.Imaging;
 
 namespace LORRIRIA
 {
@@ -36,7 +38,7 @@ namespace LORRIRIA
         /// <summary>
         /// The nearest element of the type that holds the element, or null.
         /// </summary>
-        public static T FindParent<T>(DependencyObject element) where T : DependencyObject
+        public static T FindParent<T>(this DependencyObject element) where T : DependencyObject
         {
             DependencyObject parent = element;
             do
@@ -45,6 +47,30 @@ namespace LORRIRIA
             }
             while (parent != null && !(parent is T));
             return (T)parent;
+        }
+
+        /// <summary>
+        /// The first element of the type inside the element's visual tree, or null.
+        /// </summary>
+        public static T FindChild<T>(this DependencyObject element) where T : DependencyObject
+        {
+            for (int i = 0; i < VisualTreeHelper.GetChildrenCount(element); i++)
+            {
+                DependencyObject child = VisualTreeHelper.GetChild(element, i);
+                T found = child as T ?? child.FindChild<T>();
+                if (found != null)
+                    return found;
+            }
+            return null;
+        }
+
+        /// <summary>
+        /// The image of the icon file whose size is nearest <paramref name="size"/> pixels.
+        /// </summary>
+        public static ImageSource GetAutoSizeIcon(Uri uri, int size)
+        {
+            var decoder = BitmapDecoder.Create(uri, BitmapCreateOptions.None, BitmapCacheOption.OnLoad);
+            return decoder.Frames.OrderBy(a => Math.Abs(a.PixelWidth - size)).First();
         }
 
         /// <summary>

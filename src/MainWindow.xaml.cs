@@ -1,7 +1,15 @@
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Collections.Specialized;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Input;
+using ActiproSoftware.Windows.Controls.Docking;
+using LORRIRIA.Database;
+using LORRIRIA.DirectoryClasses;
 using LORRIRIA.Files;
+using LORRIRIA.Reports;
 using LORRIRIA.Reports.Grid;
 using LORRIRIA.Reports.Grid.Models;
 using LORRIRIA.Security;
@@ -17,11 +25,65 @@ namespace LORRIRIA
     {
         private readonly MainWindowViewModel _viewModel = new MainWindowViewModel { ReportVMs = new AddManyObservableCollection<ReportViewModel>() };
 
+        private DSDirectoryViewModel _datasetFolder;
+        private DirectoryViewModel _reportFolder;
+
+        /// <summary>
+        /// A document window for each open report, as the explorer's "Add to current report"
+        /// follows them.
+        /// </summary>
+        internal readonly DockSite dockSite = new DockSite();
+
         public MainWindow()
         {
             InitializeComponent();
             lstDevices.ItemsSource = DeviceRegistry.devices;
             DataContext = _viewModel;
+            _viewModel.ReportVMs.CollectionChanged += ReportVMs_CollectionChanged;
+
+            tvDatasets.ItemsSource = DSDirectoryViewModel.Create(MTDB.DatasetHiddenRoot, null).Children;
+            var reportFolders = new ObservableCollection<DirectoryViewModel>(RPTDirectoryViewModel.Create(MTDB.ReportHiddenRoot, null).Children);
+            reportFolders.Add(new RPTCollectionFileDirectoryViewModel(null));
+            tvReports.ItemsSource = reportFolders;
+
+            datasetGrid.grid.ContextMenu = new ContextMenu { ItemContainerStyle = (Style)FindResource("CommandMenuItem") };
+            datasetGrid.grid.ContextMenuOpening += Grid_ContextMenuOpening;
+            datasetGrid.grid.SelectionChanged += datasetGrid_SelectionChanged;
+        }
+
+        /// <summary>The reports open in the main window.</summary>
+        public static IEnumerable<MTReport> OpenReports
+        {
+            get
+            {
+                var window = Application.Current.MainWindow as MainWindow;
+                return window == null ? Enumerable.Empty<MTReport>() : window.dockSite.DocumentWindows.Select(a => ((ReportViewModel)a.DataContext).Report);
+            }
+        }
+
+        private void ReportVMs_CollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
+        {
+            dockSite.DocumentWindows.Clear();
+            foreach (ReportViewModel reportVM in _viewModel.ReportVMs)
+                dockSite.DocumentWindows.Add(new DocumentWindow { Title = reportVM.Report.Title, DataContext = reportVM });
+        }
+
+        /// <summary>
+        /// Opens the datasets together in a new grid report.
+        /// </summary>
+        internal void OpenDatasets(IEnumerable<VelleNix.Dataset> datasets)
+        {
+            var report = new MTGrid();
+            foreach (VelleNix.Dataset dataset in datasets)
+                report.AddDataset(dataset);
+            OpenReport(report);
+        }
+
+        internal void OpenReport(MTReport report)
+        {
+            var reportVM = new ReportViewModel(report);
+            _viewModel.ReportVMs.Add(reportVM);
+            tabReports.SelectedItem = reportVM;
         }
 
         private Device SelectedDevice
@@ -80,11 +142,7 @@ namespace LORRIRIA
         /// </summary>
         private void Download_Click(object sender, RoutedEventArgs e)
         {
-            var report = new MTGrid();
-            report.AddDataset(SelectedDevice.Download());
-            var reportVM = new ReportViewModel(report);
-            _viewModel.ReportVMs.Add(reportVM);
-            tabReports.SelectedItem = reportVM;
+            OpenDatasets(new[] { SelectedDevice.Download() });
         }
 
         private void CloseReport_Click(object sender, RoutedEventArgs e)
@@ -134,5 +192,128 @@ namespace LORRIRIA
             DeviceTemplate.SaveTemplate(SelectedDevice, txtTemplateName.Text.Trim());
             lstTemplates.ItemsSource = DeviceTemplate.GetTemplates(SelectedDevice);
         }
+    
+        #region Explorer
+
+        private void tvDatasets_SelectedItemChanged(object sender, RoutedPropertyChangedEventArgs<object> e)
+        {
+            _datasetFolder = e.NewValue as DSDirectoryViewModel;
+            datasetGrid.grid.ItemsSource = _datasetFolder == null ? null : _datasetFolder.Datasets;
+        }
+
+        private void datasetGrid_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            if (_datasetFolder == null)
+                return;
+            _datasetFolder.SelectedSets.Clear();
+            foreach (DatasetPreviewViewModel set in datasetGrid.grid.SelectedItems)
+                _datasetFolder.SelectedSets.Add(set);
+        }
+
+        private void tvReports_SelectedItemChanged(object sender, RoutedPropertyChangedEventArgs<object> e)
+        {
+            _reportFolder = e.NewValue as DirectoryViewModel;
+            var folder = _reportFolder as RPTDirectoryViewModel;
+            var collection = _reportFolder as ReportCollectionViewModel;
+            gridReports.ItemsSource = folder != null ? folder.Reports : collection != null ? (System.Collections.IEnumerable)collection.Reports : null;
+        }
+
+        private void gridReports_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            var folder = _reportFolder as RPTDirectoryViewModel;
+            if (folder == null)
+                return;
+            folder.SelectedSets.Clear();
+            foreach (object row in gridReports.SelectedItems)
+                folder.SelectedSets.Add(row);
+        }
+
+        private void gridReports_MouseDoubleClick(object sender, MouseButtonEventArgs e)
+        {
+            var dbRow = gridReports.SelectedItem as ReportDBPreviewViewModel;
+            var fileRow = gridReports.SelectedItem as ReportFilePreviewViewModel;
+            if (dbRow != null)
+                OpenReport(MTDB.LoadReport(dbRow.Report));
+            else if (fileRow != null)
+                OpenReport(fileRow.Report.GetReport());
+        }
+
+        /// <summary>
+        /// A row's context menu holds the commands of its folder.
+        /// </summary>
+        private void Grid_ContextMenuOpening(object sender, ContextMenuEventArgs e)
+        {
+            var grid = (DataGrid)sender;
+            var set = grid.SelectedItem as DatasetPreviewViewModel;
+            var report = grid.SelectedItem as ReportDBPreviewViewModel;
+            grid.ContextMenu.ItemsSource = set != null ? set.CommandsVM : report != null ? report.CommandsVM : null;
+        }
+
+        private void SearchDatasets_Click(object sender, RoutedEventArgs e)
+        {
+            var results = ((IEnumerable<DirectoryViewModel>)tvDatasets.ItemsSource).OfType<DSSearchResultsViewModel>().First();
+            results.SearchSets = new ObservableCollection<DatasetPreviewViewModel>(MTDB.SearchDatasets(txtSearchDatasets.Text).Select(a => new DatasetPreviewViewModel(a, results.ChildCommands)));
+            results.IsSelected = true;
+            datasetGrid.grid.ItemsSource = results.Datasets;
+        }
+
+        private void SearchReports_Click(object sender, RoutedEventArgs e)
+        {
+            var results = ((IEnumerable<DirectoryViewModel>)tvReports.ItemsSource).OfType<RPTSearchResultsViewModel>().First();
+            results.SearchReports = new ObservableCollection<ReportDBPreviewViewModel>(MTDB.SearchReports(txtSearchReports.Text).Select(a => new ReportDBPreviewViewModel(a, results.ChildCommands)));
+            results.IsSelected = true;
+            gridReports.ItemsSource = results.Reports;
+        }
+
+        private void FolderName_LostFocus(object sender, RoutedEventArgs e)
+        {
+            ((DirectoryViewModel)((FrameworkElement)sender).DataContext).IsInEditMode = false;
+        }
+
+        /// <summary>
+        /// Dragging a folder of the tree starts moving it.
+        /// </summary>
+        private void Tree_PreviewMouseMove(object sender, MouseEventArgs e)
+        {
+            var folder = ((TreeView)sender).SelectedItem as DBDirectoryViewModel;
+            if (e.LeftButton != MouseButtonState.Pressed || folder == null || folder.IsReadOnly || folder.IsInEditMode
+                || ((DependencyObject)e.OriginalSource).FindParent<TreeViewItem>() == null)
+                return;
+            DragDrop.DoDragDrop((DependencyObject)sender, new DataObject(typeof(DirectoryViewModel), folder), DragDropEffects.Move);
+        }
+
+        /// <summary>
+        /// A folder, or the selected rows of the dataset or report list, dropped on a folder move
+        /// there; reports dropped on a collection are copied into it.
+        /// </summary>
+        private void Tree_Drop(object sender, DragEventArgs e)
+        {
+            var item = ((DependencyObject)e.OriginalSource).FindParent<TreeViewItem>();
+            var target = item == null ? null : item.DataContext as DirectoryViewModel;
+            if (target == null)
+                return;
+
+            var folder = e.Data.GetData(typeof(DirectoryViewModel)) as DirectoryViewModel;
+            if (folder != null)
+            {
+                if (target.CanCopyHere(folder))
+                    target.CopyFolderHere(folder);
+                return;
+            }
+
+            object[] rows = e.Data.GetData(typeof(DatasetPreviewViewModel)) as object[] ?? e.Data.GetData(typeof(ReportDBPreviewViewModel)) as object[];
+            if (rows == null)
+                return;
+            if (target is ICollectionViewModel)
+            {
+                target.CopyObjectsHere(rows);
+                return;
+            }
+            ICommand move = rows[0] is DatasetPreviewViewModel ? _datasetFolder.MoveCommand : ((RPTDirectoryViewModel)_reportFolder).MoveCommand;
+            if (target.CanCopyHere(rows[0]) && move.CanExecute(null))
+                move.Execute(target);
+        }
+
+        #endregion
     }
 }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Collections.ObjectModel;
 using System.IO;
 using LORRIRIA.Reports;
 using VelleNix.Units;
@@ -25,5 +26,17 @@ namespace LORRIRIA
         /// The cooling flags new reports start with.
         /// </summary>
         public static CoolingFlagCollection CoolingFlags { get; set; } = new CoolingFlagCollection(TemperatureC.Instance);
+
+        private static ObservableCollection<ColumnInfo> datasetGridColumnInfo = new ObservableCollection<ColumnInfo>();
+
+        /// <summary>
+        /// The columns of the dataset grid as the user left them; empty until the user changes
+        /// one, never null.
+        /// </summary>
+        public static ObservableCollection<ColumnInfo> DatasetGridColumnInfo
+        {
+            get { return datasetGridColumnInfo; }
+            set { datasetGridColumnInfo = value ?? new ObservableCollection<ColumnInfo>(); }
+        }
     }
 }

@@ -8,7 +8,6 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using System.ComponentModel;
 using System.Windows;
-using LORRIRIA.Helper_Classes.LocalizationHelpers;
 using LORRIRIA.Security;
 using MTC.Security.LicenseValidation;
 using System.Windows.Threading;

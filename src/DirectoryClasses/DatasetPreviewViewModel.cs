@@ -5,7 +5,6 @@ using System.ComponentModel;
 using System.Windows;
 using System.Windows.Media;
 using System.Windows.Media.Imaging;
-using Auth;
 namespace LORRIRIA.DirectoryClasses
 {
     /// <summary>

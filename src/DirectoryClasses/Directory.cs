@@ -147,7 +147,7 @@ namespace LORRIRIA.DirectoryClasses
         }
 
         /// <summary>
-        /// Restoring the selection checks MoveDeleteReports, not MoveDeleteDatasets, and needs at
+        /// Restoring the selection needs MoveDeleteDatasets permission, as emptying does, and at
         /// least one selected set.
         /// </summary>
         private bool CanRestore(object a)
@@ -155,7 +155,7 @@ namespace LORRIRIA.DirectoryClasses
             if (Secure.IsTrialExpired)
                 return false;
 
-            if (!Secure.CurrentUserHasPermission(UserPermissions.MoveDeleteReports))
+            if (!Secure.CurrentUserHasPermission(UserPermissions.MoveDeleteDatasets))
                 return false;
 
             return SelectedSets.Count > 0;

@@ -2,20 +2,13 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 
-using LORRIRIA.WPF.Applicationish;
 using LORRIRIA.Database;
-using LORRIRIA.DeviceComm.Manager;
 using LORRIRIA.Security;
 using System.Windows;
 using LORRIRIA.Helper_Classes;
 using LORRIRIA.Properties;
-using LORRIRIA.DeviceComm.RecorderDownload;
 using MTControls.Helpers;
-using LORRIRIA.Security.CloudServices;
-using MT.Cloud.Common;
 using System.Collections.ObjectModel;
-using LORRIRIA.Logger;
-using MT.Common.Units;
 
 namespace LORRIRIA.DirectoryClasses
 {

@@ -51,6 +51,16 @@ namespace LORRIRIA.Helper_Classes
                 return CreateFormatter(true).Deserialize(stream);
         }
 
+        /// <summary>
+        /// The object in binary, to write to a file.
+        /// </summary>
+        public static byte[] SerializeToFile(object obj) => SerializeToDB(obj);
+
+        /// <summary>
+        /// The object that binary read from a file holds.
+        /// </summary>
+        public static object DeserializeFromFile(this byte[] data) => DeserializeFromDB(data);
+
         private static IFormatter CreateFormatter(bool binary)
         {
             var context = new StreamingContext(StreamingContextStates.File);

@@ -276,6 +276,9 @@ namespace LORRIRIA.Reports
 
         public bool IsDisposed { get; private set; }
 
+        /// <summary>Where the report was last saved: the database unless it went to a file.</summary>
+        public SaveDestination LastSaveDestination { get; set; }
+
         private static string CurrentUsername
         {
             get { return Secure.CurrentUser != null ? Secure.CurrentUser.Username : Environment.UserName; }

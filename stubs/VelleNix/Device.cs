@@ -211,6 +211,12 @@ namespace VelleNix
             }
         }
 
+        /// <summary>The time zone the logger keeps its clock in: the computer's that set it.</summary>
+        public string TimeZone
+        {
+            get { return TimeZoneInfo.Local.Id; }
+        }
+
         public DeviceFeatures Features
         {
             get { return _features; }

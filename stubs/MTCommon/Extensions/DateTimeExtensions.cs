@@ -1,6 +1,7 @@
 // Stand-in for MTCommon.Extensions.DateTimeExtensions (the maker's shared library, not
 // available).
 using System;
+using System.Globalization;
 
 namespace MTCommon.Extensions
 {
@@ -26,6 +27,28 @@ namespace MTCommon.Extensions
         {
             DateTime date = DateTime.FromBinary(value);
             return date == DateTime.MinValue ? date : DateTime.SpecifyKind(date, DateTimeKind.Utc).ToLocalTime();
+        }
+
+        /// <summary>
+        /// Whether the date falls in the current week (weeks start on the culture's first day).
+        /// </summary>
+        public static bool IsDuringThisWeek(this DateTime date)
+        {
+            return StartOfWeek(date) == StartOfWeek(DateTime.Now);
+        }
+
+        /// <summary>
+        /// Whether the date falls in the week before the current one.
+        /// </summary>
+        public static bool IsDuringLastWeek(this DateTime date)
+        {
+            return StartOfWeek(date) == StartOfWeek(DateTime.Now).AddDays(-7);
+        }
+
+        private static DateTime StartOfWeek(DateTime date)
+        {
+            int daysIntoWeek = (7 + (int)date.DayOfWeek - (int)CultureInfo.CurrentCulture.DateTimeFormat.FirstDayOfWeek) % 7;
+            return date.Date.AddDays(-daysIntoWeek);
         }
     }
 }

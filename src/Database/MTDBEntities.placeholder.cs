@@ -1,0 +1,1 @@
+namespace LORRIRIA.Database { public partial class MTDBEntities { public MTDBEntities() : base("name=MTDBEntities") { } } }

@@ -1,0 +1,12 @@
+using LORRIRIA.Reports;
+
+namespace LORRIRIA.DirectoryClasses
+{
+    /// <summary>
+    /// A tree node that stands for a report collection file.
+    /// </summary>
+    public interface ICollectionViewModel
+    {
+        MTReportCollection Collection { get; }
+    }
+}

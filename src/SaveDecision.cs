@@ -1,0 +1,11 @@
+namespace LORRIRIA
+{
+    /// <summary>
+    /// Where the user chose to save a report.
+    /// </summary>
+    public enum SaveDecision
+    {
+        SaveToDB,
+        SaveToFile
+    }
+}
