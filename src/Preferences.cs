@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Collections.ObjectModel;
 using System.IO;
 using LORRIRIA.Email;
 using LORRIRIA.Helper_Classes;
@@ -74,6 +75,18 @@ namespace LORRIRIA
         {
             Directory.CreateDirectory(PrefDir);
             SerializerHelper.SerializePreferencesFile(Path.Combine(PrefDir, name + ".bin"), value, true);
+        }
+
+        private static ObservableCollection<ColumnInfo> datasetGridColumnInfo = new ObservableCollection<ColumnInfo>();
+
+        /// <summary>
+        /// The columns of the dataset grid as the user left them; empty until the user changes
+        /// one, never null.
+        /// </summary>
+        public static ObservableCollection<ColumnInfo> DatasetGridColumnInfo
+        {
+            get { return datasetGridColumnInfo; }
+            set { datasetGridColumnInfo = value ?? new ObservableCollection<ColumnInfo>(); }
         }
     }
 }

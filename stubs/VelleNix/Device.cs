@@ -213,6 +213,12 @@ namespace VelleNix
             }
         }
 
+        /// <summary>The time zone the logger keeps its clock in: the computer's that set it.</summary>
+        public string TimeZone
+        {
+            get { return TimeZoneInfo.Local.Id; }
+        }
+
         public DeviceFeatures Features
         {
             get { return _features; }
@@ -227,11 +233,6 @@ namespace VelleNix
         {
             get { return _thermocoupleType; }
         }
-
-        /// <summary>
-        /// The time zone the logger keeps its clock in: the computer's, where it was set up.
-        /// </summary>
-        public string TimeZone { get; } = TimeZoneInfo.Local.Id;
 
         /// <summary>
         /// The last calibration, in local time; MTEPOCH when the logger was never calibrated.

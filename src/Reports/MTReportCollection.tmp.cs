@@ -1,1 +1,0 @@
-namespace LORRIRIA.Reports { public class MTReportCollection { } }
