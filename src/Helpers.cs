@@ -36,12 +36,18 @@ namespace LORRIRIA
         /// <summary>
         /// The nearest element of the type that holds the element, or null.
         /// </summary>
+        /// <summary>The element's parent: in the visual tree, or else in the logical tree.</summary>
+        public static DependencyObject GetParentObject(DependencyObject element)
+        {
+            return element is Visual ? VisualTreeHelper.GetParent(element) : LogicalTreeHelper.GetParent(element);
+        }
+
         public static T FindParent<T>(DependencyObject element) where T : DependencyObject
         {
             DependencyObject parent = element;
             do
             {
-                parent = parent is Visual ? VisualTreeHelper.GetParent(parent) : LogicalTreeHelper.GetParent(parent);
+                parent = GetParentObject(parent);
             }
             while (parent != null && !(parent is T));
             return (T)parent;

@@ -1,3 +1,4 @@
+using System.Linq;
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -25,5 +26,13 @@ namespace LORRIRIA
         /// The cooling flags new reports start with.
         /// </summary>
         public static CoolingFlagCollection CoolingFlags { get; set; } = new CoolingFlagCollection(TemperatureC.Instance);
+
+        private static List<UnitPreference> units;
+
+        /// <summary>The choices for each type of unit; made when first asked for.</summary>
+        public static List<UnitPreference> Units
+        {
+            get { return units ?? (units = Enum.GetValues(typeof(UnitType)).Cast<UnitType>().Distinct().Where(t => t != UnitType.None).Select(t => new UnitPreference(t)).ToList()); }
+        }
     }
 }

@@ -7,7 +7,7 @@ namespace LORRIRIA
     /// <summary>
     /// Holds a live dataset with its planned end time.
     /// </summary>
-    public class RealtimeDataset
+    public partial class RealtimeDataset
     {
 
         private Dataset set;

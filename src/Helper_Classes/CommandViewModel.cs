@@ -15,9 +15,28 @@ namespace LORRIRIA.Helper_Classes
             Text = text;
         }
 
+        /// <summary>A command with what it acts on, which its menu item passes to it.</summary>
+        public CommandViewModel(ICommand command, string text, object parameter)
+            : this(command, text)
+        {
+            Parameter = parameter;
+        }
+
         public ICommand Command { get; set; }
 
-        public string Text { get; }
+        public string Text { get; set; }
+
+        /// <summary>What the command acts on.</summary>
+        public object Parameter { get; }
+
+        /// <summary>What the entry stands for: its parameter.</summary>
+        public object Tag
+        {
+            get { return Parameter; }
+        }
+
+        /// <summary>The entries of the command's submenu.</summary>
+        public virtual ObservableCollection<CommandViewModel> ChildCommands { get; set; } = new ObservableCollection<CommandViewModel>();
     }
 
     /// <summary>

@@ -8,7 +8,7 @@ namespace LORRIRIA.Reports
     /// Annotations are serialized along with the report, so every field must stay serializable.
     /// </summary>
     [Serializable]
-    public class GraphAnnotation : NotifyPropertyChangedBase
+    public partial class GraphAnnotation : NotifyPropertyChangedBase
     {
         private string _annotationText;
 

@@ -20,7 +20,10 @@ namespace LORRIRIA.Reports
     public abstract class MTReport : ModificationAndNotifyPropertyBase, ISerializable, IDisposable
     {
         /// <summary>The version reports are stored in.</summary>
-        public const int DeserializationVersion = 1;
+        private const int CurrentVersion = 9;
+
+        /// <summary>The name of the assembly the graph's texts are looked up in.</summary>
+        protected static readonly string GraphAssemblyName = typeof(MTReport).Assembly.GetName().Name;
 
         protected string _title;
         private string _comment = string.Empty;
@@ -49,6 +52,7 @@ namespace LORRIRIA.Reports
 
         protected MTReport(SerializationInfo info, StreamingContext context)
         {
+            DeserializationVersion = info.GetInt32("Version");
             _title = info.GetString("Title");
             _comment = info.GetString("Comment");
             _createdDate = info.GetDateTime("CreatedDate");
@@ -66,7 +70,7 @@ namespace LORRIRIA.Reports
 
         public virtual void GetObjectData(SerializationInfo info, StreamingContext context)
         {
-            info.AddValue("Version", DeserializationVersion);
+            info.AddValue("Version", CurrentVersion);
             info.AddValue("Title", _title);
             info.AddValue("Comment", _comment);
             info.AddValue("CreatedDate", _createdDate);
@@ -97,12 +101,15 @@ namespace LORRIRIA.Reports
 
         #region Properties
 
+        /// <summary>The version the report was stored in; the current one for a new report.</summary>
+        public int DeserializationVersion { get; } = CurrentVersion;
+
         /// <summary>
         /// The title: the user's, or else the report's own.
         /// </summary>
         public string Title
         {
-            get { return string.IsNullOrWhiteSpace(_title) ? UserDefaultTitle : _title; }
+            get { return UserDefaultTitle ? DefaultTitle : _title; }
             set
             {
                 if (_title == value)
@@ -112,10 +119,16 @@ namespace LORRIRIA.Reports
             }
         }
 
+        /// <summary>Whether the report has no title of the user's, and so shows its own.</summary>
+        public bool UserDefaultTitle
+        {
+            get { return string.IsNullOrWhiteSpace(_title); }
+        }
+
         /// <summary>
         /// The title a report has until the user gives it one: its first dataset's logger.
         /// </summary>
-        public virtual string UserDefaultTitle
+        public virtual string DefaultTitle
         {
             get
             {
@@ -476,6 +489,23 @@ namespace LORRIRIA.Reports
         public static string GetTimeBaseString(double seconds)
         {
             return new string('F', Math.Max(1, GetNumberofSigDigits(seconds)));
+        }
+
+        /// <summary>
+        /// The format of times at the fastest of the reading rates: hours, minutes and seconds,
+        /// with the fraction of a second that rate needs, e.g. "HH:mm:ss.F" for 0.5 s.
+        /// </summary>
+        public static string GetTimeBaseString(IEnumerable<double> readingRates)
+        {
+            double[] rates = readingRates.ToArray();
+            int digits = rates.Length == 0 ? 0 : GetNumberofSigDigits(rates.Min());
+            return digits == 0 ? "HH:mm:ss" : "HH:mm:ss." + new string('F', digits);
+        }
+
+        /// <summary>The time in the format given, with its date in the short date format.</summary>
+        public static string GetTimeString(DateTime time, string timeBaseString, IFormatProvider provider)
+        {
+            return time.ToString(Helpers.GetShortDateFormat() + " " + timeBaseString, provider ?? CultureInfo.CurrentCulture);
         }
 
         #endregion

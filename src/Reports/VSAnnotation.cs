@@ -7,7 +7,7 @@ namespace LORRIRIA.Reports
     /// Serializable annotation carrying an index and text, with a database key for storage.
     /// </summary>
     [Serializable]
-    public class VSAnnotation : NotifyPropertyChangedBase, VelleNix.IHaveDatabaseKey
+    public partial class VSAnnotation : NotifyPropertyChangedBase, VelleNix.IHaveDatabaseKey
     {
         private string _annotationText;
         private int _Index;

@@ -16,5 +16,11 @@ namespace MTCommon
         public double Minimum { get; }
 
         public double Maximum { get; }
+
+        /// <summary>The span from the minimum to the maximum.</summary>
+        public double ValRange
+        {
+            get { return Maximum - Minimum; }
+        }
     }
 }

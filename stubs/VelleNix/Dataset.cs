@@ -40,6 +40,18 @@ namespace VelleNix
 
         public Device Device { get; }
 
+        /// <summary>The logger that took the readings, which its serial number names.</summary>
+        public Device SerialNumber
+        {
+            get { return Device; }
+        }
+
+        /// <summary>The logger's channels.</summary>
+        public IList<Channels.Channel> Channels
+        {
+            get { return Device.Channels; }
+        }
+
         public Device.ReadingRateInfo ReadingRate { get; }
 
         public bool IsRealtime { get; }

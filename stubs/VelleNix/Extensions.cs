@@ -22,6 +22,12 @@ namespace VelleNix
             return new DateTimeOffset(DateTime.SpecifyKind(date, DateTimeKind.Unspecified), offset).LocalDateTime;
         }
 
+        /// <summary>Whether the number is a place in a list of the given length.</summary>
+        public static bool IsValidArrayIndex(this int index, int count)
+        {
+            return index >= 0 && index < count;
+        }
+
         public static bool ListAny<T>(this IEnumerable<T> list)
         {
             return list != null && list.Any();

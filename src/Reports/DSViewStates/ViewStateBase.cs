@@ -33,6 +33,8 @@ namespace LORRIRIA.Reports.DSViewStates
         private string _name = string.Empty;
         private string _description = string.Empty;
         private string _title;
+        private int _selectedIndex = -1;
+        private AnnotationDictionary _annotations;
 
         [field: NonSerialized]
         public event EventHandler<ViewPointsChangedEventArgs> ViewPointsChanged;
@@ -55,6 +57,25 @@ namespace LORRIRIA.Reports.DSViewStates
 
         /// <summary>The time of each value.</summary>
         public abstract IList<DateTime> Time { get; }
+
+        /// <summary>The notes on the readings, keyed by the reading's place.</summary>
+        public AnnotationDictionary Annotations
+        {
+            get { return _annotations ?? (_annotations = new AnnotationDictionary()); }
+        }
+
+        /// <summary>The place of the reading selected on the graph; -1 for none.</summary>
+        public int SelectedIndex
+        {
+            get { return _selectedIndex; }
+            set
+            {
+                if (_selectedIndex == value)
+                    return;
+                _selectedIndex = value;
+                OnPropertyChanged(nameof(SelectedIndex));
+            }
+        }
 
         /// <summary>The status of each value.</summary>
         public abstract IList<ReadingStatus> Status { get; }
@@ -128,6 +149,12 @@ namespace LORRIRIA.Reports.DSViewStates
         /// <summary>
         /// Whether the values may be shown in the unit: a unit the base unit converts to.
         /// </summary>
+        /// <summary>What the view's values measure: the type of its base unit.</summary>
+        public UnitType ValueType
+        {
+            get { return ViewBaseUnit == null ? UnitType.None : ViewBaseUnit.Type; }
+        }
+
         protected virtual bool ValidateUnit(Unit unit)
         {
             return ViewBaseUnit == null || ViewBaseUnit.AllConversionsEU().Contains(unit);

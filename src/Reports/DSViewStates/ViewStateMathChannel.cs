@@ -17,5 +17,8 @@ namespace LORRIRIA.Reports.DSViewStates
         {
             get { return _Datasets; }
         }
+
+        /// <summary>Whether the channel is changing its unit.</summary>
+        public bool IsUnitChanging { get; protected set; }
     }
 }

@@ -753,6 +753,11 @@ namespace LORRIRIA.Reports.Graph
 	/// </summary>
 	public class GraphRangeChangedEventArgs : EventArgs
 	{
+		public GraphRangeChangedEventArgs(Unit unit)
+		{
+			Unit = unit;
+		}
+
 		/// <summary>
 		/// The unit associated with this range change.
 		/// </summary>

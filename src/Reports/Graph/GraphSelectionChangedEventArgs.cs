@@ -7,6 +7,11 @@ namespace LORRIRIA.Reports.Graph
 	/// </summary>
 	public class GraphSelectionChangedEventArgs : EventArgs
 	{
+		public GraphSelectionChangedEventArgs(int index)
+		{
+			Index = index;
+		}
+
 		/// <summary>
 		/// The selection index for this graph event.
 		/// </summary>
@@ -16,7 +21,6 @@ namespace LORRIRIA.Reports.Graph
 		/// </summary>
 		public int Index
 		{
-			// Index is only set inside this class, so it stays at its default of 0.
 			get { return _index; }
 			private set { _index = value; }
 		}

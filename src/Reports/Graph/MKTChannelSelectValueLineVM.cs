@@ -8,7 +8,7 @@ namespace LORRIRIA.Reports.Graph
     /// <summary>
     /// View model for selecting a channel in the Mean Kinetic Temperature line
     /// </summary>
-    public sealed class MKTChannelSelectValueLineVM : SingleChannelSelectValueLineVM
+    public sealed partial class MKTChannelSelectValueLineVM : SingleChannelSelectValueLineVM
     {
         protected override bool FilterItem(ViewStateBase channel)
         {

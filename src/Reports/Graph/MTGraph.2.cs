@@ -1,13 +1,8 @@
-using VelleNix.Units.Dimension;
 using MTCommon.Extensions;
 using Microsoft.Research.DynamicDataDisplay;
-using Microsoft.Research.DynamicDataDisplay.Charts.Axes;
 using Microsoft.Research.DynamicDataDisplay.Charts.Navigation;
-using Microsoft.Research.DynamicDataDisplay.Charts.Shapes;
 using MTControls.Helpers;
 using LORRIRIA.Helper_Classes;
-using LORRIRIA.MultiUnits;
-using LORRIRIA.Reports.Graph.GraphElements;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;

@@ -11,8 +11,6 @@ using VelleNix;
 using VelleNix.Units;
 using Microsoft.Research.DynamicDataDisplay;
 using Microsoft.Research.DynamicDataDisplay.Charts;
-using Microsoft.Research.DynamicDataDisplay.Charts.Axes;
-using Microsoft.Research.DynamicDataDisplay.Charts.Shapes;
 using Microsoft.Research.DynamicDataDisplay.ViewportConstraints;
 
 namespace LORRIRIA.Reports.Graph
@@ -29,7 +27,7 @@ namespace LORRIRIA.Reports.Graph
             // even when no view model matches it.
             annotation.PropertyChanged -= new PropertyChangedEventHandler(annotation_PropertyChanged);
 
-            var model = annotationVMs.FirstOrDefault(v => v.model == annotation);
+            var model = annotationVMs.FirstOrDefault(v => v.Annotation == annotation);
             if (model == null) return;
             annotationVMs.Remove(model);
 
@@ -143,7 +141,7 @@ namespace LORRIRIA.Reports.Graph
                 var newMin = gainOffset.Normalise(min);
                 var newMax = gainOffset.Normalise(max);
                 // Only the first axis of this base type is rescaled.
-                var correspondingAxis = axes.FirstOrDefault(a => a.Axis.UnitType.BaseUnitType == baseUnitType);
+                var correspondingAxis = axes.FirstOrDefault(a => a.BaseUnit.BaseUnitType == baseUnitType);
                 if (correspondingAxis != null) {
                     // DataRect is a struct, so the edited copy has to be assigned back to Visible
                     // to take effect.

@@ -6,17 +6,13 @@ namespace LORRIRIA.Reports.Graph
 	using VelleNix.Units;
 	using Microsoft.Research.DynamicDataDisplay;
 	using Microsoft.Research.DynamicDataDisplay.Charts;
-	using Microsoft.Research.DynamicDataDisplay.Charts.Axes;
 	using Microsoft.Research.DynamicDataDisplay.Charts.Navigation;
-	using Microsoft.Research.DynamicDataDisplay.Filters;
 	using Microsoft.Research.DynamicDataDisplay.Navigation;
 	using Microsoft.Research.DynamicDataDisplay.ViewportConstraints;
-	using MT.Cloud.DB;
 	using MTControls;
 	using MTCommon;
 	using LORRIRIA.Reports.DSViewStates;
 	using LORRIRIA.Security;
-	using PsychroLib;
 	using System;
 	using System.Collections.Generic;
 	using System.Data;

@@ -12,22 +12,14 @@ namespace LORRIRIA.Reports.Graph
     using System.Windows.Media;
     using Microsoft.Research.DynamicDataDisplay;
     using Microsoft.Research.DynamicDataDisplay.Charts;
-    using Microsoft.Research.DynamicDataDisplay.Charts.Axes;
     using Microsoft.Research.DynamicDataDisplay.Charts.Navigation;
     using Microsoft.Research.DynamicDataDisplay.DataSources;
     using Microsoft.Research.DynamicDataDisplay.Navigation;
-    using LORRIRIA.ChartControls;
-    using LORRIRIA.Reports.Common;
     using LORRIRIA.Reports.DSViewStates;
-    using LORRIRIA.Reports.GlobalAlarming;
     using LORRIRIA.Reports.Grid.Models;
-    using LORRIRIA.Reports.Settings;
-    using LORRIRIA.Reports.Utilities;
     using LORRIRIA.Security;
-    using Helpers = LORRIRIA.ChartControls.Helpers;
     using System.Windows.Controls;
     using System.Printing;
-    using LORRIRIA.Reports.InteropCode;
 
     public partial class MTGraph : MTReport
     {
@@ -661,7 +653,7 @@ namespace LORRIRIA.Reports.Graph
                     // dataset with the same serial number and channel name, and that dataset has
                     // an alarm status other than NoStatus.
                     if (Providers.Any(a => (a.View is DatasetViewState) && realTimeDatasets.Any(b => ((DatasetViewState)a.View).Dataset.SerialNumber.SerialNumber == b.Dataset.SerialNumber.SerialNumber &&
-                           b.AlarmInfo.State != AlarmStatus.NoStatus && ((DatasetViewState)a.View).Dataset.Channels[((DatasetViewState)a.View).Channel].Name == b.Dataset.Channels[b.Channel].Name)))
+                           b.AlarmInfo.State != AlarmStatus.NoStatus && ((DatasetViewState)a.View).Dataset.Channels[((DatasetViewState)a.View).ChannelIndex].Name == b.Dataset.Channels[b.Channel].Name)))
                     {
                         return !Secure.IsTrialExpired;
                     }

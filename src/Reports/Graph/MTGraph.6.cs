@@ -3,17 +3,7 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 
-using LORRIRIA.Arguments;
-using LORRIRIA.Arguments.Datasets;
 using LORRIRIA.Helper_Classes;
-using LORRIRIA.Dataset_Interaction;
-using LORRIRIA.DS;
-using LORRIRIA.DSViewStates;
-using LORRIRIA.Events;
-using LORRIRIA.Reports.Documentation;
-using LORRIRIA.UI_Controls;
-using LORRIRIA.UI_Controls.Graph;
-using LORRIRIA.UI_Controls.Graph.Shapes;
 
 namespace LORRIRIA.Reports.Graph
 {

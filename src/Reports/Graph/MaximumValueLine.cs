@@ -11,7 +11,7 @@ namespace LORRIRIA.Reports.Graph
     /// Represents a maximum value of all channels present in the graph
     /// </summary>
     [Serializable]
-    public sealed class MaximumValueLine : MultiChannelCalculatedValueLine
+    public sealed partial class MaximumValueLine : MultiChannelCalculatedValueLine
     {
         public override string Name
         {

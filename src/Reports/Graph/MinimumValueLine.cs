@@ -11,7 +11,7 @@ namespace LORRIRIA.Reports.Graph
     /// Represents a minimum value of all channels present in the graph
     /// </summary>
     [Serializable]
-    public sealed class MinimumValueLine : MultiChannelCalculatedValueLine
+    public sealed partial class MinimumValueLine : MultiChannelCalculatedValueLine
     {
         public override string Name
         {

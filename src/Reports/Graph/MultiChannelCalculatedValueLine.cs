@@ -9,15 +9,12 @@ using Microsoft.Research.DynamicDataDisplay;
 using VelleNix.Units;
 using VelleNix;
 using LORRIRIA.Reports.DSViewStates;
-using MTS.Core.Controls;
-using VelleNix.Models;
-using LORRIRIA.BusinessLayer.Controls;
 using System.Windows;
 using LORRIRIA.Helper_Classes;
 
 namespace LORRIRIA.Reports.Graph
 {
-	public abstract class MultiChannelCalculatedValueLine : CalculatedValueLine
+	public abstract partial class MultiChannelCalculatedValueLine : CalculatedValueLine
 	{
 		readonly ObservableCollection<DataGraphProvider> _channels = new ObservableCollection<DataGraphProvider>();
 		IEnumerable<ViewStateBase> _tempChannels = null;

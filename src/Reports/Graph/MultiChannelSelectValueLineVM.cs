@@ -2,7 +2,6 @@ using VelleNix.Units;
 using System;
 using System.Collections.ObjectModel;
 using System.Linq;
-using VelleNix.Graphing;
 using MTControls.Helpers;
 using MTControls.ViewModels;
 

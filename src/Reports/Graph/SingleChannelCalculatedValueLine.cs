@@ -1,6 +1,5 @@
 using System.Linq;
 using System.Runtime.Serialization;
-using VelleNix.Graphing;
 using LORRIRIA.Helper_Classes;
 
 namespace LORRIRIA.Reports.Graph
@@ -9,7 +8,7 @@ namespace LORRIRIA.Reports.Graph
     /// Calculated value line built on one channel; the channel is restored from a stored serial
     /// number and resolved only once the line is attached to a report.
     /// </summary>
-    public abstract class SingleChannelCalculatedValueLine : CalculatedValueLine
+    public abstract partial class SingleChannelCalculatedValueLine : CalculatedValueLine
     {
         private DSViewStates.ViewStateBase _tempChannel;
         private DataGraphProvider _channel;

@@ -1,4 +1,3 @@
-using VelleNix.Graphing;
 using MTControls.ViewModels;
 
 namespace LORRIRIA.Reports.Graph
@@ -6,7 +5,7 @@ namespace LORRIRIA.Reports.Graph
     /// <summary>
     /// Edits a calculated value line that takes exactly one channel.
     /// </summary>
-    public class SingleChannelSelectValueLineVM : ChannelSelectValueLineVM
+    public partial class SingleChannelSelectValueLineVM : ChannelSelectValueLineVM
     {
         private SelectedItemVM2<DataGraphProvider> _selectedChannel;
 

@@ -5,7 +5,6 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using VelleNix;
-using VelleNix.Graphing;
 using LORRIRIA.Helper_Classes;
 using LORRIRIA.Properties;
 

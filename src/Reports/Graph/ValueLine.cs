@@ -3,8 +3,6 @@ using System.ComponentModel;
 using System.Runtime.Serialization;
 using System.Windows.Controls;
 using System.Windows.Media;
-using VelleNix.Extensions;
-using VelleNix.Reports;
 using VelleNix.Units;
 using LORRIRIA.Properties;
 using LORRIRIA.Reports.DSViewStates;

@@ -7,7 +7,7 @@ namespace LORRIRIA.Reports.Graph
     /// <summary>
     /// Handles the manipulation of a <see cref="MTGraph"/>'s value line management.
     /// </summary>
-    public sealed class ValueLinePropertiesVM : ReportItemManagementVM<ValueLine, MTGraph>
+    public sealed partial class ValueLinePropertiesVM : ReportItemManagementVM<ValueLine, MTGraph>
     {
         /// <summary>
         /// Gets the dialog title.

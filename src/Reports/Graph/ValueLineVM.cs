@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using VelleNix.Extensions;
 using MTControls.ViewModels;
 using LORRIRIA.Properties;
 

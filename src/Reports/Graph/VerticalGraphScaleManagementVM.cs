@@ -1,7 +1,8 @@
 using System.Collections.ObjectModel;
 using System.Linq;
 using Microsoft.Research.DynamicDataDisplay;
-using VelleNix.Extensions;
+using VelleNix;
+using VelleNix.Units;
 using MTCommon;
 using System.Windows;
 

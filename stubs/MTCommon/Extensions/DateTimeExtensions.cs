@@ -27,5 +27,13 @@ namespace MTCommon.Extensions
             DateTime date = DateTime.FromBinary(value);
             return date == DateTime.MinValue ? date : DateTime.SpecifyKind(date, DateTimeKind.Utc).ToLocalTime();
         }
+
+        /// <summary>
+        /// The local time of the clock that read the date at the given offset from UTC.
+        /// </summary>
+        public static DateTime ToActualLocalTime(this DateTime date, TimeSpan offset)
+        {
+            return new DateTimeOffset(DateTime.SpecifyKind(date, DateTimeKind.Unspecified), offset).LocalDateTime;
+        }
     }
 }

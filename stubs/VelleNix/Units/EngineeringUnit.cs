@@ -160,6 +160,12 @@ namespace VelleNix.Units
             _period = period;
         }
 
+        /// <summary>A rate like this one, of its own.</summary>
+        public RateUnit Clone()
+        {
+            return new RateUnit(ReferenceUnit, _period);
+        }
+
         /// <summary>The quantity of which this is a rate.</summary>
         public Unit RateReferenceUnit
         {

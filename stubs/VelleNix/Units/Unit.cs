@@ -65,6 +65,31 @@ namespace VelleNix.Units
             get { return _type; }
         }
 
+        /// <summary>The type of the unit's base unit.</summary>
+        public UnitType BaseUnitType
+        {
+            get { return GetUnitFromBase(Base).Type; }
+        }
+
+        /// <summary>The colour values of the unit's type are drawn in.</summary>
+        public virtual System.Drawing.Color Color
+        {
+            get
+            {
+                switch (Type)
+                {
+                    case UnitType.Temperature: return System.Drawing.Color.Red;
+                    case UnitType.Humidity: return System.Drawing.Color.Blue;
+                    case UnitType.DewPoint: return System.Drawing.Color.Teal;
+                    case UnitType.Pressure:
+                    case UnitType.Absolute: return System.Drawing.Color.Green;
+                    case UnitType.Voltage:
+                    case UnitType.Current: return System.Drawing.Color.DarkOrange;
+                    default: return System.Drawing.Color.Black;
+                }
+            }
+        }
+
         public virtual string Label
         {
             get { return _label; }

@@ -7,6 +7,12 @@ namespace VelleNix.Units
 {
     public static class UnitExtensions
     {
+        /// <summary>Whether the two are the same unit; no unit matches no unit.</summary>
+        public static bool Matches(this Unit unit, Unit other)
+        {
+            return Equals(unit, other);
+        }
+
         /// <summary>
         /// The units the unit converts to and the engineering units in use that scale one of them.
         /// </summary>

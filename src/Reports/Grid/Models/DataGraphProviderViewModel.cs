@@ -2,7 +2,6 @@ using MTControls.Helpers;
 using LORRIRIA;
 using LORRIRIA.Files;
 using LORRIRIA.Helper_Classes;
-using LORRIRIA.Models;
 using LORRIRIA.Reports;
 using LORRIRIA.Reports.Graph;
 using System;
@@ -17,7 +16,7 @@ namespace LORRIRIA.Reports.Grid.Models {
     /// Shows one line colour and thickness shared by all selected series. Transparent and null mean
     /// the selected series disagree.
     /// </summary>
-    public class DataGraphProviderViewModel : MTCommon.NotifyPropertyChangedBase {
+    public partial class DataGraphProviderViewModel : MTCommon.NotifyPropertyChangedBase {
 
         private LORRIRIA.Reports.Graph.MTGraph _report { get; set; }
         private ICommand _moarColors { get; set; }

@@ -1,0 +1,59 @@
+using System.Collections.ObjectModel;
+using Microsoft.Research.DynamicDataDisplay;
+using Microsoft.Research.DynamicDataDisplay.Charts;
+using Microsoft.Research.DynamicDataDisplay.Charts.Navigation;
+using MTCommon;
+using VelleNix.Units;
+
+namespace LORRIRIA.Reports.Graph
+{
+    /// <summary>
+    /// One vertical axis of a graph: the plotter its series draw on, the axis, its title and
+    /// navigation strip, the unit it shows and the series on it.
+    /// </summary>
+    public class AxisInfo : NotifyPropertyChangedBase
+    {
+        private Unit _displayUnit;
+
+        public AxisInfo(Unit baseUnit, Unit displayUnit, DependentPlotter plotter, NumericAxis axis, VerticalAxisTitle title, AxisNavigation navigation)
+        {
+            BaseUnit = baseUnit;
+            _displayUnit = displayUnit;
+            Plotter = plotter;
+            Axis = axis;
+            Title = title;
+            Navigation = navigation;
+            Providers = new ObservableCollection<DataGraphProvider>();
+        }
+
+        public Unit BaseUnit { get; private set; }
+
+        public Unit DisplayUnit
+        {
+            get { return _displayUnit; }
+            set
+            {
+                if (_displayUnit == value)
+                    return;
+                _displayUnit = value;
+                OnPropertyChanged("DisplayUnit");
+            }
+        }
+
+        public DependentPlotter Plotter { get; private set; }
+
+        public NumericAxis Axis { get; private set; }
+
+        public VerticalAxisTitle Title { get; private set; }
+
+        public AxisNavigation Navigation { get; private set; }
+
+        public ObservableCollection<DataGraphProvider> Providers { get; private set; }
+
+        /// <summary>The axis's ticks, on its unit's normalised scale.</summary>
+        public MTNumericTicksProvider TicksProvider
+        {
+            get { return Axis.AxisControl.TicksProvider as MTNumericTicksProvider; }
+        }
+    }
+}

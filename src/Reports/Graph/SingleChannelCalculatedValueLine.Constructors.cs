@@ -1,0 +1,9 @@
+namespace LORRIRIA.Reports.Graph
+{
+    public abstract partial class SingleChannelCalculatedValueLine
+    {
+        protected SingleChannelCalculatedValueLine()
+        {
+        }
+    }
+}

@@ -1,0 +1,10 @@
+namespace LORRIRIA.Reports.Graph
+{
+    public sealed partial class ValueLinePropertiesVM
+    {
+        public ValueLinePropertiesVM(MTGraph report)
+            : base(report, "Name")
+        {
+        }
+    }
+}

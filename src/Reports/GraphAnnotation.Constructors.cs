@@ -1,0 +1,10 @@
+namespace LORRIRIA.Reports
+{
+    public partial class GraphAnnotation
+    {
+        public GraphAnnotation()
+            : this(string.Empty)
+        {
+        }
+    }
+}

@@ -1,0 +1,92 @@
+// Stand-in for MTControls.ViewModels.SelectedItemVM2, SelectedItemCollectionVM2 and
+// SelectedItemChangedEventArgs (the maker's control library, not available): items to select
+// from a list, which tells when one is selected or deselected.
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Linq;
+using MTCommon;
+
+namespace MTControls.ViewModels
+{
+    public class SelectedItemVM2<T> : NotifyPropertyChangedBase
+    {
+        private bool _isSelected;
+
+        public SelectedItemVM2(T item)
+        {
+            Item = item;
+        }
+
+        public T Item { get; private set; }
+
+        public bool IsSelected
+        {
+            get { return _isSelected; }
+            set
+            {
+                if (_isSelected == value)
+                    return;
+                _isSelected = value;
+                OnPropertyChanged("IsSelected");
+            }
+        }
+    }
+
+    public class SelectedItemChangedEventArgs<T> : EventArgs
+    {
+        public SelectedItemChangedEventArgs(T item)
+        {
+            Item = item;
+        }
+
+        /// <summary>The item selected or deselected.</summary>
+        public T Item { get; private set; }
+    }
+
+    public class SelectedItemCollectionVM2<T>
+    {
+        private readonly ObservableCollection<SelectedItemVM2<T>> _items = new ObservableCollection<SelectedItemVM2<T>>();
+
+        public SelectedItemCollectionVM2(IEnumerable<T> items)
+            : this(items.Select(i => new SelectedItemVM2<T>(i)))
+        {
+        }
+
+        public SelectedItemCollectionVM2(IEnumerable<SelectedItemVM2<T>> items)
+        {
+            foreach (SelectedItemVM2<T> item in items)
+            {
+                _items.Add(item);
+                item.PropertyChanged += (s, e) =>
+                {
+                    if (e.PropertyName == "IsSelected")
+                        SelectedItemChanged?.Invoke(this, new SelectedItemChangedEventArgs<SelectedItemVM2<T>>((SelectedItemVM2<T>)s));
+                };
+            }
+        }
+
+        public event EventHandler<SelectedItemChangedEventArgs<SelectedItemVM2<T>>> SelectedItemChanged;
+
+        public ObservableCollection<SelectedItemVM2<T>> Items
+        {
+            get { return _items; }
+        }
+
+        public IEnumerable<SelectedItemVM2<T>> SelectedItemVMs
+        {
+            get { return _items.Where(i => i.IsSelected); }
+        }
+
+        public IEnumerable<T> SelectedItems
+        {
+            get { return SelectedItemVMs.Select(i => i.Item); }
+        }
+
+        public void DeselectAll()
+        {
+            foreach (SelectedItemVM2<T> item in _items)
+                item.IsSelected = false;
+        }
+    }
+}
