@@ -2,6 +2,8 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using LORRIRIA.Files;
+using LORRIRIA.Reports;
+using LORRIRIA.Reports.Graph;
 using LORRIRIA.Reports.Grid;
 using LORRIRIA.Reports.Grid.Models;
 using LORRIRIA.Security;
@@ -37,7 +39,7 @@ namespace LORRIRIA
             btnLCD.IsEnabled = connected && device is Device_2000Series;
             btnCommunication.IsEnabled = connected;
             btnCalibrate.IsEnabled = connected && device.Features.RequiresCalibration;
-            btnDownload.IsEnabled = connected;
+            btnDownload.IsEnabled = btnDownloadGraph.IsEnabled = connected;
             btnSaveTemplate.IsEnabled = device != null;
             lstTemplates.ItemsSource = device == null ? null : DeviceTemplate.GetTemplates(device);
         }
@@ -82,6 +84,34 @@ namespace LORRIRIA
         {
             var report = new MTGrid();
             report.AddDataset(SelectedDevice.Download());
+            OpenReport(report);
+        }
+
+        /// <summary>
+        /// Downloads the logger's readings and opens them in a graph report.
+        /// </summary>
+        private void DownloadGraph_Click(object sender, RoutedEventArgs e)
+        {
+            OpenReport(new MTGraph(SelectedDevice.Download()));
+        }
+
+        private void NewGraph_Click(object sender, RoutedEventArgs e)
+        {
+            OpenReport(new MTGraph());
+        }
+
+        /// <summary>
+        /// Opens the channels of the selected report in a graph report.
+        /// </summary>
+        private void GraphOfReport_Click(object sender, RoutedEventArgs e)
+        {
+            var reportVM = tabReports.SelectedItem as ReportViewModel;
+            if (reportVM != null)
+                OpenReport(new MTGraph(reportVM.Report));
+        }
+
+        private void OpenReport(MTReport report)
+        {
             var reportVM = new ReportViewModel(report);
             _viewModel.ReportVMs.Add(reportVM);
             tabReports.SelectedItem = reportVM;

@@ -20,7 +20,7 @@ internal sealed class TypeNameBinder : SerializationBinder
         string oldAssemblyFullName = oldAssemblyName.ToString();
 
         // Handle version mismatch
-        var versionReplacer = new System.Text.RegularExpressions.Regex( @",\s*Version.*(?=(,|\]))" );
+        var versionReplacer = new System.Text.RegularExpressions.Regex( @",\s*Version=[^,\]]*" );
         if( versionReplacer.IsMatch( typeName ) )
             typeName = versionReplacer.Replace( typeName, @", Version=" + oldAssemblyName.Version.ToString() );
 

@@ -173,6 +173,7 @@ namespace LORRIRIA.Reports
             {
                 if (_children == value)
                     return;
+                bool replacing = _children != null;
                 if (_children != null)
                 {
                     _children.CollectionChanged -= Children_CollectionChanged;
@@ -185,6 +186,9 @@ namespace LORRIRIA.Reports
                     _children.CollectionChanged += Children_CollectionChanged;
                     foreach (ViewStateBase view in _children)
                         view.PropertyChanged += View_PropertyChanged;
+                    // A report given another report's views shows them, as it shows views added.
+                    if (replacing && _children.Count > 0)
+                        ViewStateAdded(_children.ToList());
                 }
                 OnPropertyChanged(nameof(Children));
             }
@@ -215,6 +219,7 @@ namespace LORRIRIA.Reports
             {
                 if (_timeMarkerCollections == value)
                     return;
+                bool replacing = _timeMarkerCollections != null;
                 if (_timeMarkerCollections != null)
                 {
                     _timeMarkerCollections.CollectionChanged -= TimeMarkerCollections_CollectionChanged;
@@ -226,7 +231,13 @@ namespace LORRIRIA.Reports
                 {
                     _timeMarkerCollections.CollectionChanged += TimeMarkerCollections_CollectionChanged;
                     foreach (TimeMarkerCollection collection in _timeMarkerCollections)
+                    {
                         collection.Markers.CollectionChanged += Markers_CollectionChanged;
+                        // Another report's markers are shown, as markers added are.
+                        if (replacing)
+                            foreach (TimeMarker marker in collection.Markers)
+                                ProcessAddTimeMarker(marker);
+                    }
                 }
                 OnPropertyChanged(nameof(TimeMarkerCollections));
             }

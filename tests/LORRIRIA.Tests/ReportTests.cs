@@ -16,7 +16,7 @@ namespace LORRIRIA.Tests
         private static readonly DateTime Start = new DateTime(2026, 5, 4, 10, 0, 0, DateTimeKind.Local);
 
         /// <summary>A DorreDex logger's readings a minute apart: temperature, then humidity.</summary>
-        private static Dataset Readings(params double[] temperatures)
+        internal static Dataset Readings(params double[] temperatures)
         {
             Device device = Device.CreateVirtualDevice(Device.DeviceModel.DorreDexDataLogger);
             var readings = temperatures.Select((t, i) => new Device.ReadingValue(Start.AddMinutes(i), new List<ReadingData> { new ReadingData(t, ReadingStatus.Normal), new ReadingData(50, ReadingStatus.Normal) })).ToList();

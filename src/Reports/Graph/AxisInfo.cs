@@ -15,14 +15,17 @@ namespace LORRIRIA.Reports.Graph
     {
         private Unit _displayUnit;
 
+        // The chart parts are held untyped, so the class holds no WPF element itself.
+        private readonly object _plotter, _axis, _title, _navigation;
+
         public AxisInfo(Unit baseUnit, Unit displayUnit, DependentPlotter plotter, NumericAxis axis, VerticalAxisTitle title, AxisNavigation navigation)
         {
             BaseUnit = baseUnit;
             _displayUnit = displayUnit;
-            Plotter = plotter;
-            Axis = axis;
-            Title = title;
-            Navigation = navigation;
+            _plotter = plotter;
+            _axis = axis;
+            _title = title;
+            _navigation = navigation;
             Providers = new ObservableCollection<DataGraphProvider>();
         }
 
@@ -40,13 +43,25 @@ namespace LORRIRIA.Reports.Graph
             }
         }
 
-        public DependentPlotter Plotter { get; private set; }
+        public DependentPlotter Plotter
+        {
+            get { return (DependentPlotter)_plotter; }
+        }
 
-        public NumericAxis Axis { get; private set; }
+        public NumericAxis Axis
+        {
+            get { return (NumericAxis)_axis; }
+        }
 
-        public VerticalAxisTitle Title { get; private set; }
+        public VerticalAxisTitle Title
+        {
+            get { return (VerticalAxisTitle)_title; }
+        }
 
-        public AxisNavigation Navigation { get; private set; }
+        public AxisNavigation Navigation
+        {
+            get { return (AxisNavigation)_navigation; }
+        }
 
         public ObservableCollection<DataGraphProvider> Providers { get; private set; }
 

@@ -20,13 +20,12 @@ namespace LORRIRIA.Reports.Graph
     [Serializable]
     public class DataGraphProvider : DatasetNormalisedView, ISerializable, IReportModifications
     {
-        private Color _lineColor = Colors.Black;
+        // Kept packed, so the class holds no WPF value and loads where WPF does not.
+        private int _lineColor = unchecked((int)0x000000FF);
         private double _lineThickness = 1;
         [NonSerialized] private MTGraph _parentGraph;
-        [NonSerialized] private ChartPlotter _plotter;
         [NonSerialized] private NormalisedDataSource _dataSeries;
-        [NonSerialized] private LineGraph _line;
-        [NonSerialized] private List<Annotation> _annotations;
+        [NonSerialized] private ChartParts _chart;
 
         public DataGraphProvider(MTGraph parentGraph, ViewStateBase view)
             : base(view)
@@ -37,14 +36,14 @@ namespace LORRIRIA.Reports.Graph
         protected DataGraphProvider(SerializationInfo info, StreamingContext context)
             : base((ViewStateBase)info.GetValue("View", typeof(ViewStateBase)))
         {
-            _lineColor = ColorHelper.FromRgba32(info.GetInt32("LineColor"));
+            _lineColor = info.GetInt32("LineColor");
             _lineThickness = info.GetDouble("LineThickness");
         }
 
         public virtual void GetObjectData(SerializationInfo info, StreamingContext context)
         {
             info.AddValue("View", View, typeof(ViewStateBase));
-            info.AddValue("LineColor", ColorHelper.ToRgba32(_lineColor));
+            info.AddValue("LineColor", _lineColor);
             info.AddValue("LineThickness", _lineThickness);
         }
 
@@ -72,18 +71,24 @@ namespace LORRIRIA.Reports.Graph
                 if (_parentGraph == value)
                     return;
                 _parentGraph = value;
-                if (value == null)
-                    return;
-                _dataSeries = new NormalisedDataSource(this);
-                _line = new LineGraph(_dataSeries) { Stroke = LineBrush, StrokeThickness = _lineThickness };
-                _line.MouseLeftButtonDown += Line_MouseLeftButtonDown;
-                _annotations = new List<Annotation>();
-                View.PropertyChanged += View_PropertyChanged;
-                View.ViewPointsChanged += View_ViewPointsChanged;
-                View.Annotations.CollectionChanged += Annotations_CollectionChanged;
-                value.Normaliser.Changed += Normaliser_Changed;
-                value.Normaliser.GetGainOffset(this);
+                if (value != null)
+                    Attach(value);
             }
+        }
+
+        /// <summary>Makes the line and registers it with the graph's normaliser.</summary>
+        private void Attach(MTGraph value)
+        {
+            _dataSeries = new NormalisedDataSource(this);
+            _chart = new ChartParts();
+            _chart.Line = new LineGraph(_dataSeries) { Stroke = LineBrush, StrokeThickness = _lineThickness };
+            _chart.Line.MouseLeftButtonDown += Line_MouseLeftButtonDown;
+            _chart.Annotations = new List<Annotation>();
+            View.PropertyChanged += View_PropertyChanged;
+            View.ViewPointsChanged += View_ViewPointsChanged;
+            View.Annotations.CollectionChanged += Annotations_CollectionChanged;
+            value.Normaliser.Changed += Normaliser_Changed;
+            value.Normaliser.GetGainOffset(this);
         }
 
         /// <summary>The line's points: times in UTC ticks, values normalised.</summary>
@@ -95,25 +100,25 @@ namespace LORRIRIA.Reports.Graph
         /// <summary>The plotter of the line's axis; the line moves with it.</summary>
         public ChartPlotter Plotter
         {
-            get { return _plotter; }
+            get { return _chart == null ? null : _chart.Plotter; }
             set
             {
-                if (_plotter == value)
+                if (_chart.Plotter == value)
                     return;
-                if (_plotter != null)
+                if (_chart.Plotter != null)
                 {
-                    _plotter.Children.Remove(_line);
-                    foreach (Annotation annotation in _annotations)
-                        _plotter.Children.Remove(annotation);
+                    _chart.Plotter.Children.Remove(_chart.Line);
+                    foreach (Annotation annotation in _chart.Annotations)
+                        _chart.Plotter.Children.Remove(annotation);
                 }
-                _plotter = value;
-                if (_plotter != null)
+                _chart.Plotter = value;
+                if (_chart.Plotter != null)
                 {
-                    _line.Visibility = Visible ? Visibility.Visible : Visibility.Collapsed;
-                    _plotter.Children.Add(_line);
-                    foreach (Annotation annotation in _annotations)
-                        _plotter.Children.Add(annotation);
-                    if (_annotations.Count == 0)
+                    _chart.Line.Visibility = Visible ? Visibility.Visible : Visibility.Collapsed;
+                    _chart.Plotter.Children.Add(_chart.Line);
+                    foreach (Annotation annotation in _chart.Annotations)
+                        _chart.Plotter.Children.Add(annotation);
+                    if (_chart.Annotations.Count == 0)
                         AddAnnotations(View.Annotations.Values);
                 }
                 OnPropertyChanged("Plotter");
@@ -128,14 +133,14 @@ namespace LORRIRIA.Reports.Graph
 
         public Color LineColor
         {
-            get { return _lineColor; }
+            get { return ColorHelper.FromRgba32(_lineColor); }
             set
             {
-                if (_lineColor == value)
+                if (LineColor == value)
                     return;
-                _lineColor = value;
-                if (_line != null)
-                    _line.Stroke = LineBrush;
+                _lineColor = ColorHelper.ToRgba32(value);
+                if (_chart != null)
+                    _chart.Line.Stroke = LineBrush;
                 Modified = true;
                 OnPropertyChanged("LineColor");
                 OnPropertyChanged("LineBrush");
@@ -145,7 +150,7 @@ namespace LORRIRIA.Reports.Graph
 
         public SolidColorBrush LineBrush
         {
-            get { return new SolidColorBrush(_lineColor); }
+            get { return new SolidColorBrush(LineColor); }
         }
 
         public double LineThickness
@@ -156,8 +161,8 @@ namespace LORRIRIA.Reports.Graph
                 if (_lineThickness == value)
                     return;
                 _lineThickness = value;
-                if (_line != null)
-                    _line.StrokeThickness = value;
+                if (_chart != null)
+                    _chart.Line.StrokeThickness = value;
                 Modified = true;
                 OnPropertyChanged("LineThickness");
                 OnPropertyChanged("VisualParams");
@@ -167,7 +172,7 @@ namespace LORRIRIA.Reports.Graph
         /// <summary>The rectangle that holds the whole line.</summary>
         public DataRect ZoomBox
         {
-            get { return _line == null ? new DataRect() : _line.DataBounds; }
+            get { return _chart == null ? new DataRect() : _chart.Line.DataBounds; }
         }
 
         /// <summary>Registers the view's current unit and range with the normaliser again.</summary>
@@ -190,14 +195,19 @@ namespace LORRIRIA.Reports.Graph
         /// </summary>
         public int IndexAbsoluteToRelative(int index, out LineGraph line)
         {
-            line = _line;
+            line = _chart == null ? null : _chart.Line;
             return index;
         }
 
         /// <summary>Takes the line off the graph and the normaliser.</summary>
         public void Detach()
         {
-            Plotter = null;
+            if (Plotter != null)
+            {
+                _chart.Plotter.Children.Remove(_chart.Line);
+                foreach (Annotation annotation in _chart.Annotations)
+                    _chart.Plotter.Children.Remove(annotation);
+            }
             if (_parentGraph == null)
                 return;
             View.PropertyChanged -= View_PropertyChanged;
@@ -205,7 +215,7 @@ namespace LORRIRIA.Reports.Graph
             View.Annotations.CollectionChanged -= Annotations_CollectionChanged;
             _parentGraph.Normaliser.Changed -= Normaliser_Changed;
             _parentGraph.Normaliser.DeRegisterDataGraph(this);
-            _annotations.Clear();
+            _chart.Annotations.Clear();
             _parentGraph = null;
         }
 
@@ -214,8 +224,8 @@ namespace LORRIRIA.Reports.Graph
             switch (e.PropertyName)
             {
                 case "Visible":
-                    if (_line != null)
-                        _line.Visibility = Visible ? Visibility.Visible : Visibility.Collapsed;
+                    if (_chart != null)
+                        _chart.Line.Visibility = Visible ? Visibility.Visible : Visibility.Collapsed;
                     OnPropertyChanged("Visible");
                     break;
                 case "Unit":
@@ -242,9 +252,9 @@ namespace LORRIRIA.Reports.Graph
         /// <summary>A click on the line selects the reading nearest the mouse.</summary>
         private void Line_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
-            if (_plotter == null)
+            if (_chart.Plotter == null)
                 return;
-            Point data = _plotter.Transform.ScreenToData(e.GetPosition(_plotter.CentralGrid));
+            Point data = _chart.Plotter.Transform.ScreenToData(e.GetPosition(_chart.Plotter.CentralGrid));
             int index = _dataSeries.NearestIndex(data.X);
             View.SelectedIndex = index;
             GraphSelectionChanged?.Invoke(this, new GraphSelectionChangedEventArgs(index));
@@ -257,12 +267,12 @@ namespace LORRIRIA.Reports.Graph
             {
                 foreach (KeyValuePair<int, DGPAnnotation> pair in e.OldItems)
                 {
-                    Annotation annotation = _annotations.FirstOrDefault(a => ((DGPAnnotationViewModel)a.DataContext).DGPAnnotation == pair.Value);
+                    Annotation annotation = _chart.Annotations.FirstOrDefault(a => ((DGPAnnotationViewModel)a.DataContext).DGPAnnotation == pair.Value);
                     if (annotation == null)
                         continue;
-                    _annotations.Remove(annotation);
-                    if (_plotter != null)
-                        _plotter.Children.Remove(annotation);
+                    _chart.Annotations.Remove(annotation);
+                    if (_chart.Plotter != null)
+                        _chart.Plotter.Children.Remove(annotation);
                 }
             }
             if (e.NewItems != null)
@@ -271,14 +281,24 @@ namespace LORRIRIA.Reports.Graph
 
         private void AddAnnotations(IEnumerable<DGPAnnotation> annotations)
         {
-            if (_plotter == null)
+            if (_chart.Plotter == null)
                 return;
             foreach (DGPAnnotation note in annotations.ToArray())
             {
                 var annotation = new Annotation(new DGPAnnotationViewModel(this, note, note.VSAnnotation.Index, _parentGraph.IsReadOnly));
-                _annotations.Add(annotation);
-                _plotter.Children.Add(annotation);
+                _chart.Annotations.Add(annotation);
+                _chart.Plotter.Children.Add(annotation);
             }
+        }
+
+        /// <summary>
+        /// The line's parts on the chart, held apart so the provider holds no WPF element itself.
+        /// </summary>
+        private sealed class ChartParts
+        {
+            public ChartPlotter Plotter;
+            public LineGraph Line;
+            public List<Annotation> Annotations;
         }
 
         /// <summary>The view's readings as plotted points: UTC ticks against normalised values.</summary>

@@ -82,15 +82,22 @@ namespace LORRIRIA.Reports.Graph
             OnPropertyChanged("Value");
         }
 
-        /// <summary>A new line takes the unit of the graph's first series.</summary>
+        /// <summary>
+        /// A new line takes the unit of the graph's first series; a line draws on the axis of a
+        /// series of its unit.
+        /// </summary>
         protected override void ProcessReportAttached()
         {
             base.ProcessReportAttached();
+            var view = Report.Children.FirstOrDefault(a => Unit == null || a.ViewBaseUnit.AllConversionsEU().Contains(Unit));
+            if (view == null)
+                return;
             if (Unit == null)
             {
-                BaseUnit = Report.Children.Select(a => a.Unit).FirstOrDefault();
-                Unit = BaseUnit;
+                BaseUnit = view.ViewBaseUnit;
+                Unit = view.Unit;
             }
+            Plotter = Report.GetPlotterFromBaseUnit(view.ViewBaseUnit, view.Unit) ?? Plotter;
         }
 
         protected override int GetPrecision()

@@ -351,7 +351,7 @@ namespace LORRIRIA.Reports.Graph
 					return;
 
 				_labelPosition = value;
-				OnPropertyChanged("LineBrush");
+				OnPropertyChanged("LabelPosition");
 				UpdateLabelPlacement();
 			}
 		}

@@ -72,7 +72,7 @@ namespace LORRIRIA.Reports.Graph
 			// Axes alternate sides: each new axis goes opposite the last placed one, so after a
 			// Right axis the next is Left.
 			AxisPlacement newPlacement = lastPlacement == AxisPlacement.Right ? AxisPlacement.Left : AxisPlacement.Right;
-			AxisInfo info = axes.FirstOrDefault(a => a.Providers.Contains(graph) && a.Plotter.Visibility == Visibility.Visible);
+			AxisInfo info = axes.FirstOrDefault(a => a.Providers.Contains(graph)) ?? axes.FirstOrDefault(a => MatchesUnits(a, graph.View.ViewBaseUnit, graph.View.Unit));
 
 			// Didn't find a currently visible axis using this graph, might be because we switched back
 			// from the options view, so we should make some axes which are visible, to be visible
@@ -149,7 +149,7 @@ namespace LORRIRIA.Reports.Graph
 			var navigation = new AxisNavigation() { };
 
 			// Set the ticks provider
-			axis.LabelProvider.SetCustomFormatter(VerticalAxisCustomFormatter);
+			axis.LabelProvider.SetCustomFormatter(tick => GetAxisValueMappingString(titleProvider, tick.Tick));
 
 			axis.Foreground = graph.LineBrush;
 			axis.AxisControl.TicksProvider = titleProvider;
@@ -246,6 +246,7 @@ namespace LORRIRIA.Reports.Graph
 			title.SetBinding(DefaultContextMenu.PlotterContextMenuProperty, bind);
 			axis.PreviewMouseRightButtonUp += axis_PreviewMouseRightButtonUp;
 			title.PreviewMouseRightButtonUp += newTitle_PreviewMouseRightButtonUp;
+			navigation.PreviewMouseRightButtonUp += nav_PreviewMouseRightButtonUp;
 
 			// Auto size
 			if (Chart.Viewport.IsFittedToView)
@@ -346,7 +347,7 @@ namespace LORRIRIA.Reports.Graph
 		private void newTitle_PreviewMouseRightButtonUp(object sender, MouseButtonEventArgs e)
 		{
 			// Only do stuff when right-clicking over a vertical axis
-			AxisInfo axis = this.axes.FirstOrDefault(a => a.Title.Name.Contains("" + sender.GetHashCode()));
+			AxisInfo axis = this.axes.FirstOrDefault(a => a.Title == sender);
 			if (axis != null)
 			{
 				this.SetContextMenu(axis);
@@ -357,7 +358,7 @@ namespace LORRIRIA.Reports.Graph
 		private void axis_PreviewMouseRightButtonUp(object sender, MouseButtonEventArgs e)
 		{
 			// Only do stuff when right-clicking over a vertical axis
-			AxisInfo axis = this.axes.FirstOrDefault(a => a.Axis.Name.Contains("" + sender.GetHashCode()));
+			AxisInfo axis = this.axes.FirstOrDefault(a => a.Axis == sender);
 			if (axis != null)
 			{
 				this.SetContextMenu(axis);
@@ -479,21 +480,11 @@ namespace LORRIRIA.Reports.Graph
 			}
 		}
 
-		private string VerticalAxisCustomFormatter(LabelTickInfo<double> tick)
+		private string GetAxisValueMappingString(MTNumericTicksProvider ticks, double value)
 		{
-			return GetAxisValueMappingString(tick.Tick);
-		}
-
-		private string GetAxisValueMappingString(double value)
-		{
-			if (SelectedGraph == null)
-			{
-				return string.Empty;
-			}
-
-			// Every vertical axis is labelled through the selected graph's Denormalise, not its
-			// own graph's. With no selected graph, labels are empty.
-			return string.Format("{0:F2}", SelectedGraph.Denormalise(value));
+			// Each vertical axis is labelled in its own unit, through the gain and offset of its
+			// own ticks.
+			return string.Format("{0:F2}", value / ticks.Gain - ticks.Offset);
 		}
 
 		private string GetCursorValueMappingString(double value)
@@ -513,19 +504,19 @@ namespace LORRIRIA.Reports.Graph
 			string timeDateString = "{0} | {1}";
 			if (Properties.Settings.Default.ShowTimeZone)
 			{
-				timeDateString += " (" + TimeZone.CurrentTimeZone.StandardName + ")";
+				timeDateString += " ('" + TimeZone.CurrentTimeZone.StandardName + "')";
 			}
 			// The interval text is built from the reading rates of all datasets.
 			timeBaseString = MTReport.GetTimeBaseString(Children.Datasets.Select(a => a.ReadingRate.Seconds));
 			string TimeBaseString = timeBaseString;
-			// Every horizontal label shows this same text, for example "<interval> | <date format>
-			// (<zone>)", whatever the tick value.
+			// Every horizontal label shows its tick's local time in this format, for example
+			// "<time> | <date> (<zone>)".
 			string TimeDateString = string.Format(timeDateString, TimeBaseString, Helpers.GetShortDateFormat());
 			((HorizontalAxis)(_chart.MainHorizontalAxis)).LabelProvider.CustomFormatter = (a =>
 			{
-				return TimeDateString;
+				return new DateTime((long)a.Tick, DateTimeKind.Utc).ToLocalTime().ToString(TimeDateString);
 			});
-			_chart.MouseCursor.XTextMapping = (a => MTReport.GetTimeString(DateTime.FromOADate(a), TimeBaseString, null));
+			_chart.MouseCursor.XTextMapping = (a => MTReport.GetTimeString(new DateTime((long)a, DateTimeKind.Utc).ToLocalTime(), TimeBaseString, null));
 		}
 
 		internal void ForceUpdateTimeLabels()

@@ -71,9 +71,9 @@ namespace LORRIRIA.Reports.Graph
                     haxis.LabelProvider.CustomFormatter =
                         delegate (LabelTickInfo<double> labelTicksInfo)
                         {
-                            // Tick values are OLE Automation dates, so they are turned back into
+                            // Tick values are UTC ticks, so they are turned back into local
                             // DateTime before formatting.
-                            return DateTime.FromOADate(labelTicksInfo.Tick).ToString(timeDateTime);
+                            return new DateTime((long)labelTicksInfo.Tick, DateTimeKind.Utc).ToLocalTime().ToString(timeDateTime);
                         };
                     // Returning here stops the grow check below from running in the same call that
                     // just switched to the small format.
@@ -91,7 +91,7 @@ namespace LORRIRIA.Reports.Graph
                 haxis.LabelProvider.CustomFormatter =
                     delegate (LabelTickInfo<double> labelTicksInfo)
                     {
-                        return DateTime.FromOADate(labelTicksInfo.Tick).ToString(timeDateTime);
+                        return new DateTime((long)labelTicksInfo.Tick, DateTimeKind.Utc).ToLocalTime().ToString(timeDateTime);
                     };
             }
         }
@@ -236,14 +236,15 @@ namespace LORRIRIA.Reports.Graph
 
             Providers.Remove(p);
 
-            // The provider is taken off its axis's list before the axis removal is asked for.
+            // The axis removal is asked for while the provider is still on its axis's list, which
+            // is how the axis is found; a shared axis then keeps its other providers.
+            RemoveVerticalAxis(p, false);
+
             var axisInfo = axes.FirstOrDefault(a => a.Plotter == p.Plotter);
             if (axisInfo != null)
             {
                 axisInfo.Providers.Remove(p);
             }
-
-            RemoveVerticalAxis(p, false);
 
             var viewState = p.View as DatasetViewState;
             if (viewState != null)

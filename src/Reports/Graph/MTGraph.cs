@@ -39,6 +39,7 @@ namespace LORRIRIA.Reports.Graph
         {
             InitializeDefaultGraph();
             FinalizeInit();
+            _isInitializing = false;
         }
 
         #region Serialization

@@ -62,9 +62,7 @@ namespace LORRIRIA.Reports.Graph
                     return;
                 }
                 _ActivationEnergy = value;
-                // The notification uses the field name, so bindings to "ActivationEnergy" receive
-                // no update from it.
-                OnPropertyChanged("_ActivationEnergy");
+                OnPropertyChanged("ActivationEnergy");
                 // A new energy changes the result, so the line value is recalculated.
                 OnCalculationChanged();
             }
@@ -84,7 +82,7 @@ namespace LORRIRIA.Reports.Graph
                     return;
                 }
                 _GasConstant = value;
-                OnPropertyChanged("_GasConstant");
+                OnPropertyChanged("GasConstant");
                 OnCalculationChanged();
             }
         }

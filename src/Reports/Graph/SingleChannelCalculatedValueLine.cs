@@ -96,7 +96,7 @@ namespace LORRIRIA.Reports.Graph
         {
             base.GetObjectData(info, context);
             // DataChannel
-            long tempDSVSNum = (context.Context as ISerializerDestination).StoreObject(this.Channel.View);
+            long tempDSVSNum = this.Channel == null ? -1 : (context.Context as ISerializerDestination).StoreObject(this.Channel.View);
             info.AddValue("ChannelSerialNumber", tempDSVSNum);
         }
     }

@@ -228,6 +228,27 @@ namespace LORRIRIA.Reports.Graph
             base.Refresh();
         }
         
+        /// <summary>
+        /// The line takes its marker's settings and follows its changes, the report's datasets
+        /// and the chart's focus.
+        /// </summary>
+        protected override void ProcessReportAttached()
+        {
+            RecalculatePrecision();
+            _marker.PropertyChanged += marker_PropertyChanged;
+            Report.Children.CollectionChanged += Children_CollectionChanged;
+            Report.Chart.GotFocus += Chart_GotFocus;
+            foreach (string name in new[] { "Time", "IsVisible", "Brush", "Thickness", "DisplayTime", "DisplayLabel", "AllowDragging", "LabelPosition", "Label" })
+                marker_PropertyChanged(_marker, new PropertyChangedEventArgs(name));
+        }
+
+        protected override void ProcessReportDetached()
+        {
+            _marker.PropertyChanged -= marker_PropertyChanged;
+            Report.Children.CollectionChanged -= Children_CollectionChanged;
+            Report.Chart.GotFocus -= Chart_GotFocus;
+        }
+
         void Chart_GotFocus(object sender, RoutedEventArgs e)
         {
             UpdateLabelPlacement();

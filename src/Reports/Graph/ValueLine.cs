@@ -142,6 +142,7 @@ namespace LORRIRIA.Reports.Graph
 
                 _canBeVisible = value;
                 OnPropertyChanged("CanBeVisible");
+                OnPropertyChanged("IsVisible");
                 // Changing CanBeVisible can change IsVisible, so the label is placed again right
                 // away instead of waiting for another change.
                 UpdateLabelPlacement();

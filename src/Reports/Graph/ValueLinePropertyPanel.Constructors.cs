@@ -1,0 +1,10 @@
+namespace LORRIRIA.Reports.Graph
+{
+    public partial class ValueLinePropertyPanel
+    {
+        public ValueLinePropertyPanel()
+        {
+            InitializeComponent();
+        }
+    }
+}
