@@ -113,7 +113,6 @@ namespace Microsoft.Research.DynamicDataDisplay
         public DependentPlotter()
             : base(true)
         {
-            Children.Add(AxisGrid);
         }
 
         public ViewportConjunctionMode ConjunctionMode { get; set; }

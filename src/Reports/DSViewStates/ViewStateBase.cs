@@ -4,6 +4,7 @@ using System.Collections.ObjectModel;
 using System.Globalization;
 using System.Linq;
 using LORRIRIA.Reports.Alarms;
+using MTCommon.Extensions;
 using VelleNix.Units;
 using VelleNix;
 
@@ -130,6 +131,7 @@ namespace LORRIRIA.Reports.DSViewStates
                 OnUnitChanged();
                 Modified = true;
                 OnPropertyChanged(nameof(Unit));
+                OnPropertyChanged(nameof(Label));
             }
         }
 
@@ -149,6 +151,12 @@ namespace LORRIRIA.Reports.DSViewStates
         /// <summary>
         /// Whether the values may be shown in the unit: a unit the base unit converts to.
         /// </summary>
+        /// <summary>What the view's values measure and their unit, e.g. "Temperature (°C)".</summary>
+        public string Label
+        {
+            get { return string.Format("{0} ({1})", ValueType.GetDescription(), Unit == null ? string.Empty : Unit.Label); }
+        }
+
         /// <summary>What the view's values measure: the type of its base unit.</summary>
         public UnitType ValueType
         {

@@ -1,4 +1,6 @@
 using System.Collections.ObjectModel;
+using System.Linq;
+using LORRIRIA.Reports.DSViewStates;
 using Microsoft.Research.DynamicDataDisplay;
 using Microsoft.Research.DynamicDataDisplay.Charts;
 using Microsoft.Research.DynamicDataDisplay.Charts.Navigation;
@@ -27,6 +29,13 @@ namespace LORRIRIA.Reports.Graph
             _title = title;
             _navigation = navigation;
             Providers = new ObservableCollection<DataGraphProvider>();
+            Providers.CollectionChanged += (s, e) => OnPropertyChanged("BaseViewState");
+        }
+
+        /// <summary>The view the axis is titled after: its first series'.</summary>
+        public ViewStateBase BaseViewState
+        {
+            get { return Providers.Select(p => p.View).FirstOrDefault(); }
         }
 
         public Unit BaseUnit { get; private set; }

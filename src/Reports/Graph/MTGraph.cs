@@ -709,6 +709,8 @@ namespace LORRIRIA.Reports.Graph
             // The chart must exist before BackgroundBrush is set below, because that setter writes
             // to _chart.CentralGrid.
             _chart = new ChartPlotter();
+            // The autoscroll restriction finds the graph through the chart's data context.
+            _chart.DataContext = this;
             _chart.Loaded += _chart_Loaded;
 
             _cursor = _chart.MouseCursor;
