@@ -18,7 +18,10 @@ namespace LORRIRIA
             Name = unitType.GetDescription();
             Subitems = Unit.AllUnits.Where(u => u.Type == unitType).Cast<object>().ToList();
             Max = 100;
-            Color = Brushes.Black;
+            // Lines start in the colour of the type's units.
+            Unit first = Subitems.OfType<Unit>().FirstOrDefault();
+            System.Drawing.Color color = first == null ? System.Drawing.Color.Black : first.Color;
+            Color = new SolidColorBrush(System.Windows.Media.Color.FromRgb(color.R, color.G, color.B));
         }
 
         public UnitType UnitType { get; private set; }
@@ -38,6 +41,7 @@ namespace LORRIRIA
 
         public double Max { get; set; }
 
+        /// <summary>The colour lines of the type are drawn in.</summary>
         public SolidColorBrush Color { get; set; }
 
         /// <summary>The chosen unit; none when the choice is not a unit.</summary>
