@@ -148,23 +148,15 @@ namespace Microsoft.Research.DynamicDataDisplay
 
         private static void SetTimeRange(Viewport2D target, DataRect source)
         {
-            if (target._syncing)
-                return;
             DataRect rect = target.Visible;
-            if (rect.XMin == source.XMin && rect.Width == source.Width)
+            if (target._syncing || (rect.XMin == source.XMin && rect.Width == source.Width))
                 return;
             rect.XMin = source.XMin;
             rect.Width = source.Width;
-            target._syncing = target._fitting = target.IsFittedToView;
-            try
-            {
-                target.Visible = rect;
-                target.SyncTimeRange();
-            }
-            finally
-            {
-                target._syncing = target._fitting = false;
-            }
+            // Following another plotter's time range keeps a fitted view fitted.
+            bool fitted = target.IsFittedToView;
+            target.Visible = rect;
+            target.IsFittedToView = fitted;
         }
     }
 
