@@ -12,6 +12,7 @@ using LORRIRIA.DirectoryClasses;
 using LORRIRIA.Files;
 using LORRIRIA.Reports;
 using LORRIRIA.Reports.DSViewStates;
+using LORRIRIA.Reports.Graph;
 using LORRIRIA.Reports.Grid;
 using LORRIRIA.Reports.Grid.Models;
 using LORRIRIA.Reports.Statistics;
@@ -102,7 +103,7 @@ namespace LORRIRIA
             btnLCD.IsEnabled = connected && device is Device_2000Series;
             btnCommunication.IsEnabled = connected;
             btnCalibrate.IsEnabled = connected && device.Features.RequiresCalibration;
-            btnDownload.IsEnabled = btnDownloadStatistics.IsEnabled = connected;
+            btnDownload.IsEnabled = btnDownloadStatistics.IsEnabled = btnDownloadGraph.IsEnabled = connected;
             btnSaveTemplate.IsEnabled = device != null;
             lstTemplates.ItemsSource = device == null ? null : DeviceTemplate.GetTemplates(device);
         }
@@ -157,15 +158,22 @@ namespace LORRIRIA
         }
 
         /// <summary>
-        /// Downloads the logger's readings, keeps them in the database and opens them in the
-        /// report.
+        /// Downloads the logger's readings and opens them in the report.
         /// </summary>
         private void OpenDownload(MTReport report)
         {
+            report.AddDataset(DownloadToDatabase());
+            OpenReport(report);
+        }
+
+        /// <summary>
+        /// Downloads the logger's readings and keeps them in the database.
+        /// </summary>
+        private VelleNix.Dataset DownloadToDatabase()
+        {
             VelleNix.Dataset dataset = SelectedDevice.Download();
             DataStores.Dataset.Store(dataset);
-            report.AddDataset(dataset);
-            OpenReport(report);
+            return dataset;
         }
 
         /// <summary>
@@ -181,6 +189,29 @@ namespace LORRIRIA
             new MathChannelProperties(channel, reportVM.Report.Children.OfType<Reports.DatasetViewState>()) { Owner = this }.ShowDialog();
             if (channel.Datasets.Any(d => d != null))
                 reportVM.Report.Children.Add(channel);
+        }
+
+        /// <summary>
+        /// Downloads the logger's readings and opens them in a graph report.
+        /// </summary>
+        private void DownloadGraph_Click(object sender, RoutedEventArgs e)
+        {
+            OpenReport(new MTGraph(DownloadToDatabase()));
+        }
+
+        private void NewGraph_Click(object sender, RoutedEventArgs e)
+        {
+            OpenReport(new MTGraph());
+        }
+
+        /// <summary>
+        /// Opens the channels of the selected report in a graph report.
+        /// </summary>
+        private void GraphOfReport_Click(object sender, RoutedEventArgs e)
+        {
+            var reportVM = tabReports.SelectedItem as ReportViewModel;
+            if (reportVM != null)
+                OpenReport(new MTGraph(reportVM.Report));
         }
 
         private void CloseReport_Click(object sender, RoutedEventArgs e)

@@ -1,3 +1,4 @@
+using System.Linq;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -87,6 +88,14 @@ namespace LORRIRIA
         {
             get { return datasetGridColumnInfo; }
             set { datasetGridColumnInfo = value ?? new ObservableCollection<ColumnInfo>(); }
+        }
+
+        private static List<UnitPreference> units;
+
+        /// <summary>The choices for each type of unit; made when first asked for.</summary>
+        public static List<UnitPreference> Units
+        {
+            get { return units ?? (units = Enum.GetValues(typeof(UnitType)).Cast<UnitType>().Distinct().Where(t => t != UnitType.None).Select(t => new UnitPreference(t)).ToList()); }
         }
     }
 }

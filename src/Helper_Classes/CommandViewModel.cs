@@ -19,6 +19,7 @@ namespace LORRIRIA.Helper_Classes
             Text = text;
         }
 
+        /// <summary>A command with what it acts on, which its menu item passes to it.</summary>
         public CommandViewModel(ICommand command, string text, object parameter)
             : this(command, text)
         {
@@ -49,6 +50,12 @@ namespace LORRIRIA.Helper_Classes
                 _childCommands = value;
                 OnPropertyChanged("ChildCommands");
             }
+        }
+
+        /// <summary>What the entry stands for: its parameter.</summary>
+        public object Tag
+        {
+            get { return Parameter; }
         }
     }
 

@@ -1,4 +1,8 @@
+using System;
 using System.ComponentModel;
+using System.Linq;
+using System.Resources;
+using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Data;
 using MTCommon;
@@ -13,6 +17,26 @@ namespace LORRIRIA.Helper_Classes
     /// </summary>
     public static class LocalizationHelpers
     {
+        /// <summary>
+        /// Sets the element's tool tip to the text of the key among the resources of the named
+        /// assembly. An assembly or key not found leaves the tool tip as it is.
+        /// </summary>
+        public static void BindLocalizedStringToObject(FrameworkElement element, string key, string assemblyName)
+        {
+            var assembly = AppDomain.CurrentDomain.GetAssemblies().FirstOrDefault(a => a.GetName().Name == assemblyName);
+            if (assembly == null || assembly.GetManifestResourceInfo(assemblyName + ".Properties.Resources.resources") == null)
+                return;
+            var resources = new ResourceManager(assemblyName + ".Properties.Resources", assembly);
+            Action apply = () =>
+            {
+                string text = resources.GetString(key, LocalizeDictionary.Instance.Culture);
+                if (text != null)
+                    element.ToolTip = text;
+            };
+            apply();
+            LocalizeDictionary.Instance.PropertyChanged += (s, e) => apply();
+        }
+
         /// <summary>
         /// Keeps the command's text at the resource <paramref name="key"/>. The group names where
         /// the key belongs (a menu group, an assembly); the program's strings all live in

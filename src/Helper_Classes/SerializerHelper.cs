@@ -108,7 +108,8 @@ namespace LORRIRIA.Helper_Classes
 
         /// <summary>
         /// Units go by their base unit and devices by their model and configuration bytes; a
-        /// children collection, where a surrogate is given for it, through the destination.
+        /// children collection, where a surrogate is given for it, through the destination. Types
+        /// stored by older versions bind to the versions loaded now.
         /// </summary>
         private static IFormatter CreateFormatter(bool binary, ISerializationSurrogate childrenSurrogate = null, ISerializerDestination destination = null)
         {
@@ -122,6 +123,7 @@ namespace LORRIRIA.Helper_Classes
             IFormatter formatter = binary ? (IFormatter)new BinaryFormatter() : new SoapFormatter();
             formatter.Context = context;
             formatter.SurrogateSelector = selector;
+            formatter.Binder = new TypeNameBinder();
             return formatter;
         }
 

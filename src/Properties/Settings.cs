@@ -134,5 +134,23 @@ namespace LORRIRIA.Properties
             get { return (string)this["InteropPassword"]; }
             set { this["InteropPassword"] = value; }
         }
+
+        /// <summary>The background colour of the graph's plot.</summary>
+        [UserScopedSetting]
+        [DefaultSettingValue("White")]
+        public System.Drawing.Color GridBG
+        {
+            get { return (System.Drawing.Color)this["GridBG"]; }
+            set { this["GridBG"] = value; }
+        }
+
+        /// <summary>Whether times show their time zone.</summary>
+        [UserScopedSetting]
+        [DefaultSettingValue("False")]
+        public bool ShowTimeZone
+        {
+            get { return (bool)this["ShowTimeZone"]; }
+            set { this["ShowTimeZone"] = value; }
+        }
     }
 }

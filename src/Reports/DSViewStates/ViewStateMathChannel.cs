@@ -163,5 +163,8 @@ namespace LORRIRIA.Reports.DSViewStates
         {
             OnDataPointAdded(sender, e);
         }
+
+        /// <summary>Whether the channel is changing its unit.</summary>
+        public bool IsUnitChanging { get; protected set; }
     }
 }

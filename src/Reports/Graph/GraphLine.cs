@@ -351,7 +351,7 @@ namespace LORRIRIA.Reports.Graph
 					return;
 
 				_labelPosition = value;
-				OnPropertyChanged("LineBrush");
+				OnPropertyChanged("LabelPosition");
 				UpdateLabelPlacement();
 			}
 		}
@@ -753,6 +753,11 @@ namespace LORRIRIA.Reports.Graph
 	/// </summary>
 	public class GraphRangeChangedEventArgs : EventArgs
 	{
+		public GraphRangeChangedEventArgs(Unit unit)
+		{
+			Unit = unit;
+		}
+
 		/// <summary>
 		/// The unit associated with this range change.
 		/// </summary>

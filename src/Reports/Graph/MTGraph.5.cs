@@ -12,22 +12,14 @@ namespace LORRIRIA.Reports.Graph
     using System.Windows.Media;
     using Microsoft.Research.DynamicDataDisplay;
     using Microsoft.Research.DynamicDataDisplay.Charts;
-    using Microsoft.Research.DynamicDataDisplay.Charts.Axes;
     using Microsoft.Research.DynamicDataDisplay.Charts.Navigation;
     using Microsoft.Research.DynamicDataDisplay.DataSources;
     using Microsoft.Research.DynamicDataDisplay.Navigation;
-    using LORRIRIA.ChartControls;
-    using LORRIRIA.Reports.Common;
     using LORRIRIA.Reports.DSViewStates;
-    using LORRIRIA.Reports.GlobalAlarming;
     using LORRIRIA.Reports.Grid.Models;
-    using LORRIRIA.Reports.Settings;
-    using LORRIRIA.Reports.Utilities;
     using LORRIRIA.Security;
-    using Helpers = LORRIRIA.ChartControls.Helpers;
     using System.Windows.Controls;
     using System.Printing;
-    using LORRIRIA.Reports.InteropCode;
 
     public partial class MTGraph : MTReport
     {
@@ -79,9 +71,9 @@ namespace LORRIRIA.Reports.Graph
                     haxis.LabelProvider.CustomFormatter =
                         delegate (LabelTickInfo<double> labelTicksInfo)
                         {
-                            // Tick values are OLE Automation dates, so they are turned back into
+                            // Tick values are UTC ticks, so they are turned back into local
                             // DateTime before formatting.
-                            return DateTime.FromOADate(labelTicksInfo.Tick).ToString(timeDateTime);
+                            return new DateTime((long)labelTicksInfo.Tick, DateTimeKind.Utc).ToLocalTime().ToString(timeDateTime);
                         };
                     // Returning here stops the grow check below from running in the same call that
                     // just switched to the small format.
@@ -99,7 +91,7 @@ namespace LORRIRIA.Reports.Graph
                 haxis.LabelProvider.CustomFormatter =
                     delegate (LabelTickInfo<double> labelTicksInfo)
                     {
-                        return DateTime.FromOADate(labelTicksInfo.Tick).ToString(timeDateTime);
+                        return new DateTime((long)labelTicksInfo.Tick, DateTimeKind.Utc).ToLocalTime().ToString(timeDateTime);
                     };
             }
         }
@@ -244,14 +236,15 @@ namespace LORRIRIA.Reports.Graph
 
             Providers.Remove(p);
 
-            // The provider is taken off its axis's list before the axis removal is asked for.
+            // The axis removal is asked for while the provider is still on its axis's list, which
+            // is how the axis is found; a shared axis then keeps its other providers.
+            RemoveVerticalAxis(p, false);
+
             var axisInfo = axes.FirstOrDefault(a => a.Plotter == p.Plotter);
             if (axisInfo != null)
             {
                 axisInfo.Providers.Remove(p);
             }
-
-            RemoveVerticalAxis(p, false);
 
             var viewState = p.View as DatasetViewState;
             if (viewState != null)
@@ -661,7 +654,7 @@ namespace LORRIRIA.Reports.Graph
                     // dataset with the same serial number and channel name, and that dataset has
                     // an alarm status other than NoStatus.
                     if (Providers.Any(a => (a.View is DatasetViewState) && realTimeDatasets.Any(b => ((DatasetViewState)a.View).Dataset.SerialNumber.SerialNumber == b.Dataset.SerialNumber.SerialNumber &&
-                           b.AlarmInfo.State != AlarmStatus.NoStatus && ((DatasetViewState)a.View).Dataset.Channels[((DatasetViewState)a.View).Channel].Name == b.Dataset.Channels[b.Channel].Name)))
+                           b.AlarmInfo.State != AlarmStatus.NoStatus && ((DatasetViewState)a.View).Dataset.Channels[((DatasetViewState)a.View).ChannelIndex].Name == b.Dataset.Channels[b.Channel].Name)))
                     {
                         return !Secure.IsTrialExpired;
                     }

@@ -13,11 +13,8 @@ using VelleNix.Units;
 using Microsoft.Research.DynamicDataDisplay;
 using Microsoft.Research.DynamicDataDisplay.Charts;
 using Microsoft.Research.DynamicDataDisplay.Charts.Navigation;
-using Microsoft.Research.DynamicDataDisplay.Filters;
 using Microsoft.Research.DynamicDataDisplay.Navigation;
 using Microsoft.Research.DynamicDataDisplay.ViewportConstraints;
-using MT.Cloud.Common.Utilities;
-using MT.Cloud.Common.Utilities.Enums;
 using MTControls;
 using LORRIRIA.Helper_Classes;
 using LORRIRIA.Reports.Grid.Models;
@@ -42,6 +39,7 @@ namespace LORRIRIA.Reports.Graph
         {
             InitializeDefaultGraph();
             FinalizeInit();
+            _isInitializing = false;
         }
 
         #region Serialization
@@ -711,6 +709,8 @@ namespace LORRIRIA.Reports.Graph
             // The chart must exist before BackgroundBrush is set below, because that setter writes
             // to _chart.CentralGrid.
             _chart = new ChartPlotter();
+            // The autoscroll restriction finds the graph through the chart's data context.
+            _chart.DataContext = this;
             _chart.Loaded += _chart_Loaded;
 
             _cursor = _chart.MouseCursor;

@@ -3,8 +3,6 @@ using System.ComponentModel;
 using System.Runtime.Serialization;
 using System.Windows.Controls;
 using System.Windows.Media;
-using VelleNix.Extensions;
-using VelleNix.Reports;
 using VelleNix.Units;
 using LORRIRIA.Properties;
 using LORRIRIA.Reports.DSViewStates;
@@ -144,6 +142,7 @@ namespace LORRIRIA.Reports.Graph
 
                 _canBeVisible = value;
                 OnPropertyChanged("CanBeVisible");
+                OnPropertyChanged("IsVisible");
                 // Changing CanBeVisible can change IsVisible, so the label is placed again right
                 // away instead of waiting for another change.
                 UpdateLabelPlacement();

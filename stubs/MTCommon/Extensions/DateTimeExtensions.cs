@@ -50,5 +50,13 @@ namespace MTCommon.Extensions
             int daysIntoWeek = (7 + (int)date.DayOfWeek - (int)CultureInfo.CurrentCulture.DateTimeFormat.FirstDayOfWeek) % 7;
             return date.Date.AddDays(-daysIntoWeek);
         }
+
+        /// <summary>
+        /// The local time of the clock that read the date at the given offset from UTC.
+        /// </summary>
+        public static DateTime ToActualLocalTime(this DateTime date, TimeSpan offset)
+        {
+            return new DateTimeOffset(DateTime.SpecifyKind(date, DateTimeKind.Unspecified), offset).LocalDateTime;
+        }
     }
 }

@@ -35,5 +35,22 @@ namespace MTCommon.Extensions
             var attribute = (DescriptionAttribute)Attribute.GetCustomAttribute(value.GetType().GetField(value.ToString()), typeof(DescriptionAttribute));
             return attribute == null ? value.ToString() : attribute.Description;
         }
+
+        /// <summary>The first item of each key, in order.</summary>
+        public static IEnumerable<T> DistinctBy<T, TKey>(this IEnumerable<T> items, Func<T, TKey> key)
+        {
+            var seen = new HashSet<TKey>();
+            foreach (T item in items)
+            {
+                if (seen.Add(key(item)))
+                    yield return item;
+            }
+        }
+
+        /// <summary>The value, held between the two bounds.</summary>
+        public static double Clamp(this double value, double min, double max)
+        {
+            return value < min ? min : value > max ? max : value;
+        }
     }
 }
