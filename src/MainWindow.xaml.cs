@@ -61,7 +61,7 @@ namespace LORRIRIA
             get
             {
                 var window = Application.Current.MainWindow as MainWindow;
-                return window == null ? Enumerable.Empty<MTReport>() : window.dockSite.DocumentWindows.Select(a => ((ReportViewModel)a.DataContext).Report);
+                return window == null ? Enumerable.Empty<MTReport>() : window.dockSite.DocumentWindows.Select(a => ((ReportWindow)a).ReportItem);
             }
         }
 
@@ -69,7 +69,7 @@ namespace LORRIRIA
         {
             dockSite.DocumentWindows.Clear();
             foreach (ReportViewModel reportVM in _viewModel.ReportVMs)
-                dockSite.DocumentWindows.Add(new DocumentWindow { Title = reportVM.Report.Title, DataContext = reportVM });
+                dockSite.DocumentWindows.Add(reportVM.Window);
         }
 
         /// <summary>

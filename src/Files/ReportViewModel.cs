@@ -1,4 +1,5 @@
 using LORRIRIA.Reports;
+using LORRIRIA.Reports.Grid;
 using MTCommon;
 
 namespace LORRIRIA.Files
@@ -8,11 +9,21 @@ namespace LORRIRIA.Files
     /// </summary>
     public class ReportViewModel : NotifyPropertyChangedBase
     {
+        private ReportWindow _window;
+
         public ReportViewModel(MTReport report)
         {
             Report = report;
         }
 
         public MTReport Report { get; }
+
+        /// <summary>
+        /// The window that shows the report, made once.
+        /// </summary>
+        public ReportWindow Window
+        {
+            get { return _window ?? (_window = new ReportWindow(Report) { DataContext = Report }); }
+        }
     }
 }

@@ -21,6 +21,7 @@ namespace LORRIRIA.Reports
     {
         #region Private Fields
 
+        [NonSerialized]
         private ReportUnitViewModel _UnitView;
 
         private DateRangeViewModel _dateRangeViewModel;

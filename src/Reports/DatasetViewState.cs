@@ -12,6 +12,7 @@ namespace LORRIRIA.Reports
     /// <summary>
     /// A channel of a dataset in a report.
     /// </summary>
+    [Serializable]
     public class DatasetViewState : ViewStateBase
     {
         private readonly Dataset _dataset;
@@ -102,6 +103,7 @@ namespace LORRIRIA.Reports
     /// <summary>
     /// A reading at which a channel falls to a cooling flag.
     /// </summary>
+    [Serializable]
     public sealed class CoolingFlagCrossing
     {
         public CoolingFlagCrossing(int flag, int index)

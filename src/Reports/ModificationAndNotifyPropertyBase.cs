@@ -6,6 +6,7 @@ namespace LORRIRIA.Reports
     /// <summary>
     /// Base for report settings that tracks unsaved changes; only derived classes can set Modified.
     /// </summary>
+    [System.Serializable]
     public abstract class ModificationAndNotifyPropertyBase : NotifyPropertyChangedBase, IReportModifications
     {
         private bool _modified;

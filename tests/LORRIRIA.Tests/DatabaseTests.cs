@@ -12,20 +12,20 @@ namespace LORRIRIA.Tests
 {
     public class DatabaseTests
     {
-        /// <summary>Keeps the view states a serializer hands it, as the database would.</summary>
+        /// <summary>Keeps the view states a serializer hands it in binary, as the database would.</summary>
         private sealed class MemoryDestination : ISerializerDestination
         {
-            public readonly List<ViewStateBase> Stored = new List<ViewStateBase>();
+            public readonly List<byte[]> Stored = new List<byte[]>();
 
             public long StoreObject(ViewStateBase viewState)
             {
-                Stored.Add(viewState);
+                Stored.Add(SerializerHelper.SerializeToDB(viewState, this));
                 return Stored.Count;
             }
 
             public ViewStateBase FetchDSVS(long id)
             {
-                return Stored[(int)id - 1];
+                return (ViewStateBase)SerializerHelper.DeserializeFromDB(Stored[(int)id - 1], this);
             }
         }
 
@@ -54,12 +54,30 @@ namespace LORRIRIA.Tests
 
             var back = (DataViewChildrenCollection)SerializerHelper.DeserializeFromDB(SerializerHelper.SerializeToDB(children, destination), destination);
 
-            Assert.Equal(children.ToArray(), destination.Stored);
-            Assert.Equal(children.ToArray(), back.ToArray());
+            Assert.Equal(2, destination.Stored.Count);
+            Assert.Equal(new[] { 0, 1 }, back.Cast<Reports.DatasetViewState>().Select(v => v.ChannelIndex));
+            Assert.Equal(download.Time, back[1].Time);
             Assert.Equal(children.EndTime, back.EndTime);
             DataViewChildrenCollection range = SerializerHelper.DeserializeTimeRangeFromDB(SerializerHelper.SerializeTimeRangeToDB(children));
             Assert.Empty(range);
             Assert.Equal(children.EndTime, range.EndTime);
+        }
+
+        [Fact]
+        public void ReportFile_ComesBackWithItsChannelsAndMathChannel()
+        {
+            VelleNix.Dataset download = ConnectedLogger.Instance.Download();
+            var report = new Reports.Grid.MTGrid();
+            report.AddDataset(download);
+            var lethality = new F0SterilizationSingleMathChannel();
+            lethality.AddDataset(download, 0);
+            report.Children.Add(lethality);
+
+            var back = (Reports.Grid.MTGrid)SerializerHelper.SerializeToFile(report).DeserializeFromFile();
+
+            Assert.Equal(report.Children.Count, back.Children.Count);
+            var backLethality = back.Children.OfType<F0SterilizationSingleMathChannel>().Single();
+            Assert.Equal(lethality.Values.Select(v => v.Value), backLethality.Values.Select(v => v.Value));
         }
 
         [Fact]
@@ -75,6 +93,28 @@ namespace LORRIRIA.Tests
             Assert.EndsWith(" 1 trigger]", row.GetFullString());
             row.Triggers = 3;
             Assert.EndsWith(" 3 triggers]", row.GetFullString());
+        }
+
+        [Fact]
+        public void ReportCollectionFile_KeepsItsRetitledHeader()
+        {
+            string path = System.IO.Path.GetTempFileName();
+            try
+            {
+                MTReportCollection collection = MTReportCollection.Create(path, "Freezers");
+                var header = (LORRIRIA.DirectoryClasses.PhantomReport)collection.GetReport(collection.Previews[0]);
+                header.Title = "Freezers North";
+                header.Save();
+
+                MTReportCollection again = MTReportCollection.Load(path);
+
+                Assert.Equal("Freezers North", again.Previews.Single().Title);
+                Assert.Equal("Freezers North", again.GetReport(again.Previews[0]).Title);
+            }
+            finally
+            {
+                System.IO.File.Delete(path);
+            }
         }
     }
 }

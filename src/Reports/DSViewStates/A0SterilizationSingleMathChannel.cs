@@ -5,6 +5,15 @@ namespace LORRIRIA.Reports.DSViewStates
     [System.Serializable]
     public class A0SterilizationSingleMathChannel : SterilizationSingleMathChannel
     {
+        public A0SterilizationSingleMathChannel()
+        {
+        }
+
+        protected A0SterilizationSingleMathChannel(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context)
+            : base(info, context)
+        {
+        }
+
         protected override void SetTitle()
         {
             Title = DataViewRes.A0SterilizationMathChannelTitle;

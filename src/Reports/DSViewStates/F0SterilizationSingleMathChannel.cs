@@ -5,6 +5,15 @@ namespace LORRIRIA.Reports.DSViewStates
     [Serializable]
     public class F0SterilizationSingleMathChannel : SterilizationSingleMathChannel
     {
+        public F0SterilizationSingleMathChannel()
+        {
+        }
+
+        protected F0SterilizationSingleMathChannel(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context)
+            : base(info, context)
+        {
+        }
+
         protected override void SetTitle() { Title = Localization.F_Sub_0; }
 
         protected override void InitializeSterilizationValues()

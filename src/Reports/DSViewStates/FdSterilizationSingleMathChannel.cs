@@ -5,6 +5,15 @@ namespace LORRIRIA.Reports.DSViewStates
     [Serializable]
     public class FdSterilizationSingleMathChannel : SterilizationSingleMathChannel
     {
+        public FdSterilizationSingleMathChannel()
+        {
+        }
+
+        protected FdSterilizationSingleMathChannel(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context)
+            : base(info, context)
+        {
+        }
+
         protected override void SetTitle() { Title = Localization.F_Sub_Devivo; }
 
         /// <summary>

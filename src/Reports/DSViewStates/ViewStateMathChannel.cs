@@ -15,8 +15,14 @@ namespace LORRIRIA.Reports.DSViewStates
     /// in.
     /// </summary>
     [Serializable]
-    public abstract class ViewStateMathChannel : ViewStateBase, ISerializable
+    public abstract class ViewStateMathChannel : ViewStateBase, ISerializable, IDeserializationCallback
     {
+        /// <summary>
+        /// Whether the channel is being read back: its inputs are whole only once reading ends.
+        /// </summary>
+        [NonSerialized]
+        private bool _isDeserializing;
+
         /// <summary>The datasets the channel is computed from.</summary>
         protected List<Dataset> _Datasets = new List<Dataset>();
 
@@ -48,6 +54,16 @@ namespace LORRIRIA.Reports.DSViewStates
                 if (dataset != null)
                     dataset.DataPointsAdded += set_DataPointAdded;
             }
+            _isDeserializing = true;
+        }
+
+        /// <summary>
+        /// Works the values out once the inputs are read back whole.
+        /// </summary>
+        public void OnDeserialization(object sender)
+        {
+            _isDeserializing = false;
+            Recalculate();
         }
 
         public virtual void GetObjectData(SerializationInfo info, StreamingContext context)
@@ -127,6 +143,8 @@ namespace LORRIRIA.Reports.DSViewStates
         /// </summary>
         public void Recalculate()
         {
+            if (_isDeserializing)
+                return;
             ClearAndRecalculate();
         }
 

@@ -22,6 +22,15 @@ namespace LORRIRIA.Reports.Grid
         }
 
         /// <summary>
+        /// The report's window; the report is set first, so that the window's content shows it.
+        /// </summary>
+        public ReportWindow(MTReport report)
+        {
+            ReportItem = report;
+            InitializeComponent();
+        }
+
+        /// <summary>
         /// Adds every dropped dataset to the report; the adorner is destroyed in finally so it goes
         /// away even if adding throws.
         /// </summary>
