@@ -2,6 +2,7 @@ using System.Windows;
 using ActiproSoftware.Windows.Themes;
 using LORRIRIA.Email;
 using LORRIRIA.Security;
+using LORRIRIA.UsageStatistics;
 using VelleNix.Communications;
 
 namespace LORRIRIA
@@ -16,6 +17,7 @@ namespace LORRIRIA
         {
             base.OnStartup(e);
             ThemeManager.RegisterThemeCatalog(new CustomThemeCatalog());
+            StatisticsManager.Start();
             DeviceRegistry.Start();
             if (Preferences.EmailTestSettings.IsAutoTestEnabled)
                 EmailSettingsTestTimer.Start();
@@ -41,6 +43,7 @@ namespace LORRIRIA
         protected override void OnExit(ExitEventArgs e)
         {
             CommManager.StopCOMSearch();
+            StatisticsManager.Stop();
             base.OnExit(e);
         }
     }

@@ -35,6 +35,11 @@ static class DeviceRegistry
             else
                 context.Post(_ => action(), null);
         };
+        CommManager.DeviceConnected += (s, e) => onStartingThread(() =>
+        {
+            LORRIRIA.PrivateLabel.PrivateLabel.LabelingInformation.LabelDevice(e.Device);
+            LORRIRIA.UsageStatistics.StatisticsManager.UsageStats?.AppendConnectionStatistics(e.Device);
+        });
         CommManager.DeviceConnected += (s, e) => onStartingThread(() => devices.Add(e.Device));
         CommManager.DeviceDisconnected += (s, e) => onStartingThread(() => devices.Remove(e.Device));
         foreach (ICOMStreamProvider provider in CommManager.Providers)

@@ -5,6 +5,7 @@ using System.Net.NetworkInformation;
 using System.Windows;
 using System.Windows.Media;
 using System.Windows.Media.Imaging;
+using Microsoft.Win32;
 
 namespace LORRIRIA
 {
@@ -33,6 +34,38 @@ namespace LORRIRIA
                 string domain = IPGlobalProperties.GetIPGlobalProperties().DomainName ?? string.Empty;
                 return domain.Equals(MakerDomain, StringComparison.OrdinalIgnoreCase) || domain.EndsWith("." + MakerDomain, StringComparison.OrdinalIgnoreCase);
             }
+        }
+
+        /// <summary>
+        /// Reads a value under HKEY_LOCAL_MACHINE; false when the key or value is missing, can't
+        /// be read or is of another type.
+        /// </summary>
+        public static bool TryGetHKLMValue<T>(string keyPath, string valueName, out T value)
+        {
+            value = default(T);
+            try
+            {
+                using (RegistryKey key = Registry.LocalMachine.OpenSubKey(keyPath))
+                {
+                    object read = key == null ? null : key.GetValue(valueName);
+                    if (!(read is T))
+                        return false;
+                    value = (T)read;
+                    return true;
+                }
+            }
+            catch (Exception ex) when (!ex.IsCriticalException())
+            {
+                return false;
+            }
+        }
+
+        /// <summary>
+        /// Opens the address in the user's web browser.
+        /// </summary>
+        public static void OpenBrowser(string url)
+        {
+            System.Diagnostics.Process.Start(url);
         }
 
         /// <summary>

@@ -41,6 +41,7 @@ namespace LORRIRIA
         public MainWindow()
         {
             InitializeComponent();
+            Title = PrivateLabel.PrivateLabel.LabelingInformation.SoftwareTitle;
             lstDevices.ItemsSource = DeviceRegistry.devices;
             DataContext = _viewModel;
             _viewModel.ReportVMs.CollectionChanged += ReportVMs_CollectionChanged;
@@ -173,6 +174,7 @@ namespace LORRIRIA
         {
             VelleNix.Dataset dataset = SelectedDevice.Download();
             DataStores.Dataset.Store(dataset);
+            UsageStatistics.StatisticsManager.UsageStats.AppendDownloadStatistics(dataset);
             return dataset;
         }
 

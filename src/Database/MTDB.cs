@@ -35,6 +35,30 @@ namespace LORRIRIA.Database
             Entities.SaveChanges();
         }
 
+        #region Usage statistics
+
+        private const string UsageStatisticsProperty = "UsageStatistics";
+
+        /// <summary>
+        /// The usage statistics kept in the database's properties, or null when none are kept.
+        /// </summary>
+        public static string LoadUsageStatistics()
+        {
+            Property property = Entities.Properties.FirstOrDefault(p => p.PropertyName == UsageStatisticsProperty);
+            return property == null ? null : property.PropertyValue;
+        }
+
+        public static void SaveUsageStatistics(string xml)
+        {
+            Property property = Entities.Properties.FirstOrDefault(p => p.PropertyName == UsageStatisticsProperty);
+            if (property == null)
+                Entities.Properties.AddObject(property = new Property { PropertyName = UsageStatisticsProperty });
+            property.PropertyValue = xml;
+            Save();
+        }
+
+        #endregion
+
         #region Special folders
 
         // Each tree has a hidden root that holds its root folder, its recycle bin and its search

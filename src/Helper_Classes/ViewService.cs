@@ -20,5 +20,11 @@ namespace LORRIRIA.Helper_Classes
             dialog.Owner = _window;
             return dialog.ShowDialog();
         }
+
+        /// <summary>Closes this window as a dialog with the result given.</summary>
+        public void Close(bool? dialogResult)
+        {
+            _window.DialogResult = dialogResult;
+        }
     }
 }

@@ -3,7 +3,7 @@ namespace LORRIRIA.PrivateLabel
     /// <summary>
     /// Helper class to represent an address.
     /// </summary>
-    public class Address
+    public partial class Address
     {
         #region Public Members
 

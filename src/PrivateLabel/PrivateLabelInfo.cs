@@ -33,7 +33,7 @@ namespace LORRIRIA.PrivateLabel
         /// </summary>
         public virtual string SoftwareTitle
         {
-            get { return "LORRIRIA"; }
+            get { return ExeName; }
         }
 
         /// <summary>
@@ -54,13 +54,39 @@ namespace LORRIRIA.PrivateLabel
         /// </summary>
         public Dictionary<Device.DeviceModel, string> GetSupportedDevicesList()
         {
-            if (_deviceLabeling == null)
+            return DeviceLabeling.ToDictionary(l => l.Key, l => l.Value.DefaultName);
+        }
+
+        /// <summary>
+        /// The name the model is shown under; a model this label doesn't support keeps its own name.
+        /// </summary>
+        public string GetDefaultDeviceName(Device.DeviceModel model)
+        {
+            DeviceLabelingInfo info;
+            return DeviceLabeling.TryGetValue(model, out info) ? info.DefaultName : model.ToString();
+        }
+
+        /// <summary>
+        /// Names the device as this label shows its model; true when the label renamed it.
+        /// </summary>
+        public bool LabelDevice(Device device)
+        {
+            DeviceLabelingInfo info;
+            return DeviceLabeling.TryGetValue(device.ModelInformation.Model, out info) && info.Label(device);
+        }
+
+        private Dictionary<Device.DeviceModel, DeviceLabelingInfo> DeviceLabeling
+        {
+            get
             {
-                var labels = new Hashtable();
-                PopulateDeviceLabeling(labels);
-                _deviceLabeling = labels.Keys.Cast<Device.DeviceModel>().OrderBy(m => m).ToDictionary(m => m, m => (DeviceLabelingInfo)labels[m]);
+                if (_deviceLabeling == null)
+                {
+                    var labels = new Hashtable();
+                    PopulateDeviceLabeling(labels);
+                    _deviceLabeling = labels.Keys.Cast<Device.DeviceModel>().OrderBy(m => m).ToDictionary(m => m, m => (DeviceLabelingInfo)labels[m]);
+                }
+                return _deviceLabeling;
             }
-            return _deviceLabeling.ToDictionary(l => l.Key, l => l.Value.DefaultName);
         }
 
         protected virtual void PopulateInterfaceLabels(IDictionary labels)

@@ -9,6 +9,22 @@ namespace LORRIRIA.Properties
     {
         public static Settings Default { get; } = (Settings)Synchronized(new Settings());
 
+        /// <summary>Whether the program counts how it is used and posts the counts.</summary>
+        [UserScopedSetting, DefaultSettingValue("True")]
+        public bool CollectUsageStatistics
+        {
+            get { return (bool)this["CollectUsageStatistics"]; }
+            set { this["CollectUsageStatistics"] = value; }
+        }
+
+        /// <summary>The address usage statistics are posted to.</summary>
+        [UserScopedSetting, DefaultSettingValue("http://localhost:8080/UsageStatistics")]
+        public string UsageStatisticsUrl
+        {
+            get { return (string)this["UsageStatisticsUrl"]; }
+            set { this["UsageStatisticsUrl"] = value; }
+        }
+
         /// <summary>The address e-mail is sent from.</summary>
         [UserScopedSetting, DefaultSettingValue("")]
         public string MailFrom

@@ -1,4 +1,5 @@
 using VelleNix;
+using MTDB = LORRIRIA.Database.MTDB;
 using LORRIRIA.ErrorReporting;
 using LORRIRIA.Helper_Classes;
 using LORRIRIA.Reports.Statistics.StatTypes;

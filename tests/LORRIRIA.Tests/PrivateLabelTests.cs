@@ -1,0 +1,67 @@
+using System;
+using System.Linq;
+using LORRIRIA.Cloud;
+using LORRIRIA.PrivateLabel;
+using VelleNix;
+using Xunit;
+
+namespace LORRIRIA.Tests
+{
+    public class PrivateLabelTests
+    {
+        [Fact]
+        public void DorreDexLabel_NamesItsModelsAndLabels_AndShowsKeysItDoesntDefineAsTheyAre()
+        {
+            PrivateLabelInfo label = DorreDexPrivateLabelInfo.Instance;
+
+            Assert.Equal("DorreDex Data Server", label.SoftwareTitle);
+            Assert.Equal(new[] { Device.DeviceModel.VelleNixDataLogger, Device.DeviceModel.DorreDexDataLogger }, label.GetSupportedDevicesList().Keys.ToArray());
+            Assert.Equal("DorreDexPC", label.GetDefaultDeviceName(Device.DeviceModel.DorreDexDataLogger));
+            Assert.Equal("Database Installation - DorreDex® Data Server", label.GetInterfaceLabel("(main)title"));
+            Assert.Equal("ThermoMaster", label.GetInterfaceLabel("ThermoMaster"));
+
+            Device device = Device.CreateVirtualDevice(Device.DeviceModel.DorreDexDataLogger);
+            Assert.True(label.LabelDevice(device));
+            Assert.Equal("DorreDexPC", device.Name);
+        }
+
+        [Fact]
+        public void OwnLabel_SupportsTheModelsThatLog_UnderTheirOwnNames()
+        {
+            // The test host isn't named after a private label.
+            PrivateLabelInfo label = PrivateLabel.PrivateLabel.LabelingInformation;
+            Device device = Device.CreateVirtualDevice(Device.DeviceModel.VelleNixDataLogger);
+            string name = device.Name;
+
+            Assert.Equal("LORRIRIA", label.SoftwareTitle);
+            Assert.DoesNotContain(Device.DeviceModel.RFC1000_24, label.GetSupportedDevicesList().Keys.ToArray());
+            Assert.Equal(name, label.GetDefaultDeviceName(Device.DeviceModel.VelleNixDataLogger));
+            Assert.False(label.LabelDevice(device));
+            Assert.Equal(name, device.Name);
+        }
+
+        [Fact]
+        public void Address_PrintsItsLines_LeavingOutEmptyParts()
+        {
+            Func<Address, string[]> lines = a => a.ToString().Split(new[] { "\r\n", "\n" }, StringSplitOptions.None);
+
+            Assert.Equal(new[] { "1 Main St", "Suite 2", "Springfield, IL 62701", "USA" }, lines(new Address("1 Main St", "Suite 2", "Springfield", "IL", "62701", "USA")));
+            Assert.Equal(new[] { "Springfield", "USA" }, lines(new Address(null, "", "Springfield", null, null, "USA")));
+            Assert.Equal(new[] { " 62701", "" }, lines(new Address(null, null, null, null, "62701", null)));
+            Assert.Equal(string.Empty, new Address(null, null, null, null, null, null).ToString());
+        }
+
+        [Fact]
+        public void CloudConfiguration_IsEnabledByAKey()
+        {
+            var configuration = new CloudConfiguration { Username = "ann" };
+            Assert.False(configuration.IsEnabled);
+            configuration.Key = " ";
+            Assert.False(configuration.IsEnabled);
+            configuration.Key = null;
+            Assert.False(configuration.IsEnabled);
+            configuration.Key = "k3y";
+            Assert.True(configuration.IsEnabled);
+        }
+    }
+}
