@@ -172,7 +172,12 @@ namespace LORRIRIA
         /// </summary>
         private VelleNix.Dataset DownloadToDatabase()
         {
-            VelleNix.Dataset dataset = SelectedDevice.Download();
+            return DownloadToDatabase(SelectedDevice);
+        }
+
+        private VelleNix.Dataset DownloadToDatabase(Device device)
+        {
+            VelleNix.Dataset dataset = device.Download();
             DataStores.Dataset.Store(dataset);
             UsageStatistics.StatisticsManager.UsageStats.AppendDownloadStatistics(dataset);
             return dataset;
@@ -267,6 +272,19 @@ namespace LORRIRIA
         private void Preferences_Click(object sender, RoutedEventArgs e)
         {
             new PreferenceUI.PreferencesWindow { Owner = this }.ShowDialog();
+        }
+
+        /// <summary>
+        /// Downloads the chosen loggers among those whose cloud behaviour is on into the database.
+        /// </summary>
+        private void CloudDownload_Click(object sender, RoutedEventArgs e)
+        {
+            var cloudDevices = DeviceRegistry.devices.Where(d => d.IsCloudEnabled()).ToList();
+            var dialog = new Cloud.CloudDownloadDialog(cloudDevices.Select(d => new Cloud.CloudDeviceVM(d, d.Readings))) { Owner = this };
+            if (dialog.ShowDialog() != true)
+                return;
+            foreach (Cloud.CloudDeviceVM chosen in dialog.ChosenDevices)
+                DownloadToDatabase(cloudDevices.First(d => d.SerialNumber == chosen.SerialNumber));
         }
     
         #region Explorer

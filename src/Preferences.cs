@@ -66,6 +66,17 @@ namespace LORRIRIA
             get { return contacts ?? (contacts = Load<List<Contact>>("Contacts")); }
         }
 
+        private static Cloud.CloudConfiguration cloudConfiguration;
+
+        /// <summary>
+        /// The cloud account and the server it is on; saved when set.
+        /// </summary>
+        public static Cloud.CloudConfiguration CloudConfiguration
+        {
+            get { return cloudConfiguration ?? (cloudConfiguration = Load<Cloud.CloudConfiguration>("CloudConfiguration")); }
+            set { Save("CloudConfiguration", cloudConfiguration = value); }
+        }
+
         private static T Load<T>(string name) where T : new()
         {
             string path = Path.Combine(PrefDir, name + ".bin");

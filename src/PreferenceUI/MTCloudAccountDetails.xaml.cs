@@ -1,4 +1,5 @@
 using System.Windows.Controls;
+using VelleNix.Cloud;
 using LORRIRIA.Properties;
 
 namespace LORRIRIA.PreferenceUI

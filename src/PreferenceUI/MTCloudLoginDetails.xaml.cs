@@ -1,5 +1,6 @@
 using System.Windows.Controls;
 using VelleNix;
+using VelleNix.Cloud;
 
 namespace LORRIRIA.PreferenceUI
 {   

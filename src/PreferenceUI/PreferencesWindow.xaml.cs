@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using System.Windows;
+using LORRIRIA.Cloud;
 using LORRIRIA.Helper_Classes;
 using LORRIRIA.Properties;
 using MTControls;
@@ -16,6 +17,14 @@ namespace LORRIRIA.PreferenceUI
     {
         private readonly EmailTestNotificationSettingsVM _emailTest;
         private readonly InteropVM _interop = new InteropVM();
+        private readonly CloudConfiguration _cloud = new CloudConfiguration
+        {
+            Username = Preferences.CloudConfiguration.Username,
+            Key = Preferences.CloudConfiguration.Key,
+            UseCustomServer = Preferences.CloudConfiguration.UseCustomServer,
+            CustomServerAndPort = Preferences.CloudConfiguration.CustomServerAndPort,
+            UnlimitedUploadRetries = Preferences.CloudConfiguration.UnlimitedUploadRetries
+        };
 
         public PreferencesWindow()
         {
@@ -25,6 +34,8 @@ namespace LORRIRIA.PreferenceUI
             _interop.LoadSettings();
             tabEmail.DataContext = _emailTest;
             tabInterop.DataContext = _interop;
+            tabCloud.DataContext = _cloud;
+            cloudLogin.DataContext = CloudService.Session;
             lstProviders.ItemsSource = DeviceRegistry.comStreamProviders.OfType<DeviceProviderBase>().Select(DeviceProviderVMFactory.GetVM).ToList();
         }
 
@@ -34,8 +45,24 @@ namespace LORRIRIA.PreferenceUI
                 Settings.Default.MailPassword = pwdMail.Password.Encrypt();
             _emailTest.SaveChanges();
             _interop.SaveChanges();
+            Preferences.CloudConfiguration = _cloud;
             Settings.Default.Save();
             DialogResult = true;
+        }
+
+        /// <summary>
+        /// Logs in to the cloud account as entered; when that fails, says so with a link to the
+        /// server.
+        /// </summary>
+        private void CloudLogIn_Click(object sender, RoutedEventArgs e)
+        {
+            if (CloudService.LogIn(_cloud))
+                return;
+            string server = CloudService.ServerAndPort(_cloud);
+            var message = new CloudAccountMessageBox { Owner = this };
+            message.DataContext = new CloudAccountMessageVM(new ViewService(message), Properties.Resources.CloudNotConnectedTitle,
+                string.Format(Properties.Resources.CloudNotConnectedFormat, server), "http://" + server, server);
+            message.ShowDialog();
         }
 
         protected override void OnClosed(EventArgs e)

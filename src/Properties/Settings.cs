@@ -17,6 +17,14 @@ namespace LORRIRIA.Properties
             set { this["CollectUsageStatistics"] = value; }
         }
 
+        /// <summary>The cloud server and its port, as host:port, when the account names none of its own.</summary>
+        [UserScopedSetting, DefaultSettingValue("localhost:8081")]
+        public string CloudServerAndPort
+        {
+            get { return (string)this["CloudServerAndPort"]; }
+            set { this["CloudServerAndPort"] = value; }
+        }
+
         /// <summary>The address usage statistics are posted to.</summary>
         [UserScopedSetting, DefaultSettingValue("http://localhost:8080/UsageStatistics")]
         public string UsageStatisticsUrl

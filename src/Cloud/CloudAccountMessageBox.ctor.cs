@@ -1,0 +1,10 @@
+namespace LORRIRIA.Cloud
+{
+    public partial class CloudAccountMessageBox
+    {
+        public CloudAccountMessageBox()
+        {
+            InitializeComponent();
+        }
+    }
+}
