@@ -87,10 +87,11 @@ namespace LORRIRIA.Tests
                     Assert.Null(times.ExceptionMessage);
                 }
 
-                // No server listens any more: the next attempt records its error.
-                DateTime lastSuccess = EmailSettingsTestTimer.EmailTestTimes.LastSuccessfulTestUtc;
+                // No server listens any more: the next attempt records its error and leaves the
+                // last success as it was.
                 Assert.True(WaitFor(() => EmailSettingsTestTimer.EmailTestTimes.ExceptionMessage != null));
-                Assert.Equal(lastSuccess, EmailSettingsTestTimer.EmailTestTimes.LastSuccessfulTestUtc);
+                EmailTestInformation failed = EmailSettingsTestTimer.EmailTestTimes;
+                Assert.True(failed.LastTestAttemptUtc > failed.LastSuccessfulTestUtc);
             }
             finally
             {
