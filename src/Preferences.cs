@@ -89,16 +89,16 @@ namespace LORRIRIA
             SerializerHelper.SerializePreferencesFile(Path.Combine(PrefDir, name + ".bin"), value, true);
         }
 
-        private static ObservableCollection<ColumnInfo> datasetGridColumnInfo = new ObservableCollection<ColumnInfo>();
+        private static ObservableCollection<ColumnInfo> datasetGridColumnInfo;
 
         /// <summary>
         /// The columns of the dataset grid as the user left them; empty until the user changes
-        /// one, never null.
+        /// one, never null; saved when set.
         /// </summary>
         public static ObservableCollection<ColumnInfo> DatasetGridColumnInfo
         {
-            get { return datasetGridColumnInfo; }
-            set { datasetGridColumnInfo = value ?? new ObservableCollection<ColumnInfo>(); }
+            get { return datasetGridColumnInfo ?? (datasetGridColumnInfo = Load<ObservableCollection<ColumnInfo>>("DatasetGridColumnInfo")); }
+            set { Save("DatasetGridColumnInfo", datasetGridColumnInfo = value ?? new ObservableCollection<ColumnInfo>()); }
         }
 
         private static List<UnitPreference> units;
