@@ -32,9 +32,15 @@ namespace LORRIRIA
         public static CoolingFlagCollection CoolingFlags { get; set; } = new CoolingFlagCollection(TemperatureC.Instance);
 
         /// <summary>
-        /// The statistics new statistics reports start with.
+        /// The statistics new statistics reports start with; saved when set.
         /// </summary>
-        public static List<Statistic> DefaultStatistics { get; set; } = new List<Statistic>();
+        public static List<Statistic> DefaultStatistics
+        {
+            get { return defaultStatistics ?? (defaultStatistics = Load<List<Statistic>>("DefaultStatistics")); }
+            set { Save("DefaultStatistics", defaultStatistics = value); }
+        }
+
+        private static List<Statistic> defaultStatistics;
 
         private static EmailTestNotificationSettings emailTestSettings;
         private static EmailTestInformation emailTestTimes;

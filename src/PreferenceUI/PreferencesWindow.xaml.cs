@@ -4,6 +4,8 @@ using System.Windows;
 using LORRIRIA.Cloud;
 using LORRIRIA.Helper_Classes;
 using LORRIRIA.Properties;
+using LORRIRIA.Reports;
+using LORRIRIA.Reports.Statistics;
 using MTControls;
 using VelleNix.Communications;
 
@@ -63,6 +65,17 @@ namespace LORRIRIA.PreferenceUI
             message.DataContext = new CloudAccountMessageVM(new ViewService(message), Properties.Resources.CloudNotConnectedTitle,
                 string.Format(Properties.Resources.CloudNotConnectedFormat, server), "http://" + server, server);
             message.ShowDialog();
+        }
+
+        /// <summary>
+        /// Manages the statistics new statistics reports start with; they are kept when the
+        /// dialog closes.
+        /// </summary>
+        private void DefaultStatistics_Click(object sender, RoutedEventArgs e)
+        {
+            var statistics = new DefaultStatisticsManagementVM();
+            new ItemManagementDialog { DataContext = statistics, Owner = this }.ShowDialog();
+            Preferences.DefaultStatistics = statistics.Items.Select(vm => vm.Item).ToList();
         }
 
         protected override void OnClosed(EventArgs e)
