@@ -18,6 +18,9 @@ namespace LORRIRIA
             base.OnStartup(e);
             ThemeManager.RegisterThemeCatalog(new CustomThemeCatalog());
             StatisticsManager.Start();
+            Helper_Classes.UITaskFactoryHelper.Start();
+            foreach (Workflows.WorkFlow workflow in Preferences.Workflows)
+                workflow.Start();
             DeviceRegistry.Start();
             if (Preferences.EmailTestSettings.IsAutoTestEnabled)
                 EmailSettingsTestTimer.Start();

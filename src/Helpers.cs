@@ -121,6 +121,14 @@ namespace LORRIRIA
         }
 
         /// <summary>
+        /// The format of a time of day without seconds: the user's short time pattern.
+        /// </summary>
+        public static string GetShortTimeFormat()
+        {
+            return CultureInfo.CurrentCulture.DateTimeFormat.ShortTimePattern;
+        }
+
+        /// <summary>
         /// The format of a time of day, with seconds: the user's long time pattern.
         /// </summary>
         public static string GetTimeFormat()

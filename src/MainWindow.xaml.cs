@@ -38,11 +38,15 @@ namespace LORRIRIA
         /// </summary>
         internal readonly DockSite dockSite = new DockSite();
 
+        /// <summary>The errors shown in the log at the bottom of the window, oldest first.</summary>
+        private readonly ObservableCollection<Helper_Classes.MTError> _log = new ObservableCollection<Helper_Classes.MTError>();
+
         public MainWindow()
         {
             InitializeComponent();
             Title = PrivateLabel.PrivateLabel.LabelingInformation.SoftwareTitle;
             lstDevices.ItemsSource = DeviceRegistry.devices;
+            lstLog.ItemsSource = _log;
             DataContext = _viewModel;
             _viewModel.ReportVMs.CollectionChanged += ReportVMs_CollectionChanged;
 
@@ -277,6 +281,18 @@ namespace LORRIRIA
         /// <summary>
         /// Downloads the chosen loggers among those whose cloud behaviour is on into the database.
         /// </summary>
+        /// <summary>Shows the error in the log.</summary>
+        internal void AppendLogError(Helper_Classes.MTError error)
+        {
+            _log.Add(error);
+            lstLog.ScrollIntoView(error);
+        }
+
+        private void Workflows_Click(object sender, RoutedEventArgs e)
+        {
+            new Workflows.WorkflowsWindow { Owner = this }.ShowDialog();
+        }
+
         private void CloudDownload_Click(object sender, RoutedEventArgs e)
         {
             var cloudDevices = DeviceRegistry.devices.Where(d => d.IsCloudEnabled()).ToList();

@@ -83,6 +83,17 @@ namespace LORRIRIA
             set { Save("CloudConfiguration", cloudConfiguration = value); }
         }
 
+        private static List<LORRIRIA.Workflows.WorkFlow> workflows;
+
+        /// <summary>
+        /// The user's workflows, started with the program; saved when set.
+        /// </summary>
+        public static List<LORRIRIA.Workflows.WorkFlow> Workflows
+        {
+            get { return workflows ?? (workflows = Load<List<LORRIRIA.Workflows.WorkFlow>>("Workflows")); }
+            set { Save("Workflows", workflows = value); }
+        }
+
         private static T Load<T>(string name) where T : new()
         {
             string path = Path.Combine(PrefDir, name + ".bin");

@@ -287,6 +287,26 @@ namespace LORRIRIA.Database
             return held.ToList();
         }
 
+        /// <summary>The dataset folder at the path, made when gone; the root folder when there is no path.</summary>
+        public static DSDirectory GetDatasetFolder(string path)
+        {
+            return (DSDirectory)FindOrMakeFolder(DatasetHiddenRoot, path, DatasetRoot);
+        }
+
+        /// <summary>The report folder at the path, made when gone; the root folder when there is no path.</summary>
+        public static RPTDirectory GetReportFolder(string path)
+        {
+            return (RPTDirectory)FindOrMakeFolder(ReportHiddenRoot, path, ReportRoot);
+        }
+
+        /// <summary>The paths of the folder and of all the folders below it.</summary>
+        public static IEnumerable<string> GetFolderPaths(Directory folder)
+        {
+            if (folder.CanLoadChildren())
+                folder.Children.Load();
+            return new[] { folder.GetFullDirectoryPath() }.Concat(folder.Children.ToList().SelectMany(GetFolderPaths));
+        }
+
         /// <summary>
         /// The folder at the path below the hidden root (as GetFullDirectoryPath writes it),
         /// making the folders on the way that are gone; the root folder when there is no path.

@@ -8,6 +8,11 @@ namespace LORRIRIA.Helper_Classes
     /// </summary>
     public static class EmailHelper
     {
+        public static void Send(string recipient, string subject, string body, bool isHtml)
+        {
+            Send(new[] { recipient }, subject, body, isHtml);
+        }
+
         public static void Send(IEnumerable<string> recipients, string subject, string body, bool isHtml)
         {
             Settings settings = Settings.Default;

@@ -30,6 +30,29 @@ namespace LORRIRIA.Helper_Classes
             return ConfirmDelete(permanent, () => MTDB.DeleteReports(list), () => MTDB.MoveReportsToRecycle(list));
         }
 
+        /// <summary>
+        /// Asks for a dataset folder of the database; gives whether one was chosen, and its path.
+        /// </summary>
+        public static bool PromptDatasetFolder(ViewService service, out string path)
+        {
+            return PromptFolder(service, MTDB.DatasetRoot, out path);
+        }
+
+        /// <summary>
+        /// Asks for a report folder of the database; gives whether one was chosen, and its path.
+        /// </summary>
+        public static bool PromptReportFolder(ViewService service, out string path)
+        {
+            return PromptFolder(service, MTDB.ReportRoot, out path);
+        }
+
+        private static bool PromptFolder(ViewService service, Directory root, out string path)
+        {
+            var dialog = new Controls.ListSelectionDialog(MTDB.GetFolderPaths(root), Properties.Resources.SelectFolder, true);
+            path = service.ShowDialog(dialog) == true ? (string)dialog.SelectedItems.First() : null;
+            return path != null;
+        }
+
         private static bool ConfirmDelete(bool permanent, Action delete, Action moveToRecycleBin)
         {
             string question = permanent ? Properties.Resources.PermDeleteConfirmation : Properties.Resources.MoveToRecycleBinConfirmation;

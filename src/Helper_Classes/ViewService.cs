@@ -1,4 +1,6 @@
+using System;
 using System.Windows;
+using System.Windows.Interop;
 
 namespace LORRIRIA.Helper_Classes
 {
@@ -12,6 +14,12 @@ namespace LORRIRIA.Helper_Classes
         public ViewService(Window window)
         {
             _window = window;
+        }
+
+        /// <summary>The handle of this window, for dialogs that are not WPF windows.</summary>
+        public IntPtr Handle
+        {
+            get { return new WindowInteropHelper(_window).Handle; }
         }
 
         /// <summary>Shows the dialog over this window and gives how it was closed.</summary>

@@ -11,6 +11,13 @@ namespace LORRIRIA.Workflows
     /// </summary>
     public class WorkFlowExecutionResult
     {
+        public WorkFlowExecutionResult(WorkFlow workFlow, IList<TriggerExecutionResult> triggers, DateTime triggerTime)
+        {
+            WorkFlow = workFlow;
+            Triggers = triggers;
+            TriggerTime = triggerTime;
+        }
+
         #region Public Properties
 
         /// <summary>

@@ -22,6 +22,10 @@ namespace LORRIRIA.Workflows
         private bool _IsFailureEmailEnabled;
         private IEnumerable<Contact> _EmailRecipients;
 
+        public WorkflowSettings()
+        {
+        }
+
         private WorkflowSettings(SerializationInfo info, StreamingContext context)
         {
             // Entries are matched by name, so a stream missing one leaves that setting at its

@@ -13,7 +13,7 @@ namespace LORRIRIA.Tests
     {
         private static readonly TimeSpan Wait = TimeSpan.FromSeconds(10);
 
-        private static SmtpListener UseListener()
+        internal static SmtpListener UseListener()
         {
             var listener = new SmtpListener();
             Settings.Default.MailUseExchange = false;

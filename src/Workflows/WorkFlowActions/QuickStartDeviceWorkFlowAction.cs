@@ -1,4 +1,5 @@
 using System;
+using System.Runtime.Serialization;
 using System.Windows.Threading;
 using Microsoft.VisualBasic.ApplicationServices;
 using LORRIRIA.Security;
@@ -14,6 +15,14 @@ namespace LORRIRIA.Workflows.WorkFlowActions
     [Serializable]
     public class QuickStartDeviceWorkFlowAction : MultipleDeviceWorkFlowAction
     {
+        public QuickStartDeviceWorkFlowAction()
+        {
+        }
+
+        protected QuickStartDeviceWorkFlowAction(SerializationInfo info, StreamingContext context) : base(info, context)
+        {
+        }
+
         #region Public Properties
 
         /// <summary>

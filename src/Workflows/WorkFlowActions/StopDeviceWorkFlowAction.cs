@@ -1,4 +1,5 @@
 using System;
+using System.Runtime.Serialization;
 using LORRIRIA.Security;
 using VelleNix;
 using LORRIRIA.Properties;
@@ -11,6 +12,14 @@ namespace LORRIRIA.Workflows.WorkFlowActions
     [Serializable]
     public class StopDeviceWorkFlowAction : MultipleDeviceWorkFlowAction
     {
+        public StopDeviceWorkFlowAction()
+        {
+        }
+
+        protected StopDeviceWorkFlowAction(SerializationInfo info, StreamingContext context) : base(info, context)
+        {
+        }
+
         #region Public Properties
 
         /// <summary>

@@ -1,10 +1,19 @@
 using System;
+using System.Runtime.Serialization;
 
 namespace LORRIRIA.Workflows.WorkFlowTargets
 {
     [Serializable]
     public class AllDevicesWorkFlowTarget : WorkFlowTarget, IEquatable<AllDevicesWorkFlowTarget>
     {
+        public AllDevicesWorkFlowTarget()
+        {
+        }
+
+        protected AllDevicesWorkFlowTarget(SerializationInfo info, StreamingContext context) : base(info, context)
+        {
+        }
+
         /// <summary>
         /// Matches every logger, so any rule with this target covers all devices.
         /// </summary>

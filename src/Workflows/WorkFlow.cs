@@ -1,0 +1,137 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading;
+using LORRIRIA.Workflows.WorkFlowActions;
+using LORRIRIA.Workflows.WorkFlowTriggers;
+using MTCommon;
+
+namespace LORRIRIA.Workflows
+{
+    /// <summary>
+    /// A named trigger and the actions it runs on the devices it names, kept in the preferences.
+    /// Each action is retried as the settings say; when it still fails, the rest are skipped and
+    /// the failure actions report it.
+    /// </summary>
+    [Serializable]
+    public class WorkFlow : NotifyPropertyChangedBase
+    {
+        /// <summary>How often a synchronous trigger is tested while the workflow runs.</summary>
+        private static readonly TimeSpan SyncTestInterval = TimeSpan.FromMinutes(1);
+
+        private string _name;
+
+        [NonSerialized]
+        private Timer _syncTimer;
+
+        public WorkFlow()
+        {
+            Trigger = new DeviceConnectedWorkFlowTrigger();
+            Actions = new List<WorkFlowAction>();
+            Settings = new WorkflowSettings();
+        }
+
+        public string Name
+        {
+            get { return _name; }
+            set
+            {
+                _name = value;
+                OnPropertyChanged("Name");
+            }
+        }
+
+        public WorkFlowTrigger Trigger { get; set; }
+
+        public List<WorkFlowAction> Actions { get; private set; }
+
+        public WorkflowSettings Settings { get; private set; }
+
+        /// <summary>The action that failed last, once its retries were spent.</summary>
+        [field: NonSerialized]
+        public WorkFlowAction LastFailedAction { get; private set; }
+
+        [field: NonSerialized]
+        public Exception LastException { get; private set; }
+
+        /// <summary>Starts listening to the trigger.</summary>
+        public void Start()
+        {
+            var asyncTrigger = Trigger as AsyncWorkFlowTrigger;
+            if (asyncTrigger != null)
+                asyncTrigger.Triggered += Trigger_Triggered;
+            else
+                _syncTimer = new Timer(a => TestSyncTrigger(), null, SyncTestInterval, SyncTestInterval);
+        }
+
+        public void Stop()
+        {
+            var asyncTrigger = Trigger as AsyncWorkFlowTrigger;
+            if (asyncTrigger != null)
+                asyncTrigger.Triggered -= Trigger_Triggered;
+            _syncTimer?.Dispose();
+            _syncTimer = null;
+        }
+
+        private void Trigger_Triggered(object sender, DeviceTriggerEventArgs e)
+        {
+            Execute(new TriggerExecutionResult(Trigger, new[] { e.Device }));
+        }
+
+        private void TestSyncTrigger()
+        {
+            var syncTrigger = (SyncWorkFlowTrigger)Trigger;
+            if (!syncTrigger.IsEnabled)
+                return;
+            TriggerExecutionResult result = syncTrigger.Test();
+            if (result.Devices.Any())
+                Execute(result);
+        }
+
+        private void Execute(TriggerExecutionResult trigger)
+        {
+            Execute(new WorkFlowExecutionResult(this, new List<TriggerExecutionResult> { trigger }, DateTime.Now));
+        }
+
+        /// <summary>
+        /// Runs the actions in order; an action that fails after its retries stops the run and is
+        /// reported through the failure actions.
+        /// </summary>
+        public void Execute(WorkFlowExecutionResult result)
+        {
+            int attempts = Settings.IsActionRetryEnabled ? Settings.ActionRetryCount + 1 : 1;
+            foreach (WorkFlowAction action in Actions.ToArray())
+            {
+                for (int attempt = 1; ; attempt++)
+                {
+                    try
+                    {
+                        action.Execute(result);
+                        break;
+                    }
+                    catch (Exception) when (attempt < attempts)
+                    {
+                    }
+                    catch (Exception ex)
+                    {
+                        LastFailedAction = action;
+                        LastException = ex;
+                        foreach (WorkflowFailureAction failureAction in FailureActions)
+                            failureAction.Execute(result);
+                        return;
+                    }
+                }
+            }
+        }
+
+        private IEnumerable<WorkflowFailureAction> FailureActions
+        {
+            get
+            {
+                yield return new NotificationWorkflowFailureAction();
+                if (Settings.IsFailureEmailEnabled)
+                    yield return new EmailWorkflowFailureAction();
+            }
+        }
+    }
+}

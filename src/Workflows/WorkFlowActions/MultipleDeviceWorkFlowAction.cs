@@ -1,0 +1,37 @@
+using System;
+using System.Runtime.Serialization;
+using System.Threading.Tasks;
+
+namespace LORRIRIA.Workflows.WorkFlowActions
+{
+    /// <summary>
+    /// An action done to all the devices at once; each device that fails is reported with its
+    /// error, together, once all are done.
+    /// </summary>
+    [Serializable]
+    public abstract class MultipleDeviceWorkFlowAction : DeviceWorkFlowAction
+    {
+        protected MultipleDeviceWorkFlowAction()
+        {
+        }
+
+        protected MultipleDeviceWorkFlowAction(SerializationInfo info, StreamingContext context) : base(info, context)
+        {
+        }
+
+        public override void Execute(WorkFlowExecutionResult result)
+        {
+            Parallel.ForEach(result.DistinctDevices, device =>
+            {
+                try
+                {
+                    Execute(device, result.WorkFlow);
+                }
+                catch (Exception ex)
+                {
+                    throw new DeviceWorkflowException(ex, device);
+                }
+            });
+        }
+    }
+}

@@ -1,0 +1,9 @@
+namespace LORRIRIA.Workflows.WorkFlowTargets
+{
+    public partial class SerialWorkFlowTarget
+    {
+        public SerialWorkFlowTarget()
+        {
+        }
+    }
+}
