@@ -19,18 +19,15 @@ namespace LORRIRIA.Workflows.VMs.WorkFlowActions
             : base(item, service)
         {
             InsertSubstitutionCommand = new RelayCommand(a => Text += ((EmailSub)a).Name);
-            Section section;
             try
             {
-                section = (Section)XamlReader.Parse(item.EmailText);
+                XamlReader.Parse(item.EmailText);
             }
             catch (XamlParseException)
             {
-                section = null;
-            }
-            // The built-in text is plain; it is kept as a section from here on.
-            if (section == null)
+                // The built-in text is plain; it is kept as a section from here on.
                 Text = item.EmailText;
+            }
         }
 
         private SendEmailWorkFlowAction Action
