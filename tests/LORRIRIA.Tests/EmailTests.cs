@@ -9,6 +9,7 @@ using Xunit;
 
 namespace LORRIRIA.Tests
 {
+    [Collection("Mail server settings")]
     public class EmailTests
     {
         private static readonly TimeSpan Wait = TimeSpan.FromSeconds(10);

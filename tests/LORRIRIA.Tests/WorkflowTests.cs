@@ -18,6 +18,7 @@ using Xunit;
 
 namespace LORRIRIA.Tests
 {
+    [Collection("Mail server settings")]
     public class WorkflowTests
     {
         private static readonly TimeSpan Wait = TimeSpan.FromSeconds(10);
