@@ -9,6 +9,7 @@ using System.Windows.Input;
 using ActiproSoftware.Windows.Controls.Docking;
 using LORRIRIA.Database;
 using LORRIRIA.DirectoryClasses;
+using LORRIRIA.Exporters;
 using LORRIRIA.Files;
 using LORRIRIA.Reports;
 using LORRIRIA.Reports.DSViewStates;
@@ -230,6 +231,42 @@ namespace LORRIRIA
             reportVM.Report.Dispose();
         }
 
+        /// <summary>The grid report of the selected tab, if it is one.</summary>
+        private MTGrid SelectedGrid
+        {
+            get { return (tabReports.SelectedItem as ReportViewModel)?.Report as MTGrid; }
+        }
+
+        /// <summary>
+        /// Exports the selected grid report to a workbook and opens it.
+        /// </summary>
+        private void ExportToExcel_Click(object sender, RoutedEventArgs e)
+        {
+            if (SelectedGrid != null)
+                new OpenXmlExporter { Grid = SelectedGrid }.Export();
+        }
+
+        /// <summary>
+        /// Exports the selected grid report to a workbook saved where the user chooses.
+        /// </summary>
+        private void SaveAsWorkbook_Click(object sender, RoutedEventArgs e)
+        {
+            if (SelectedGrid == null)
+                return;
+            var dialog = new Microsoft.Win32.SaveFileDialog { Filter = Properties.Resources.ExcelWorkbookFileFilter, FileName = SelectedGrid.Title };
+            if (dialog.ShowDialog(this) == true)
+                new OpenXmlExporter { Grid = SelectedGrid }.Save(dialog.FileName);
+        }
+
+        /// <summary>
+        /// Exports the selected grid report into a new workbook of Excel, driven by automation.
+        /// </summary>
+        private void ExportThroughExcel_Click(object sender, RoutedEventArgs e)
+        {
+            if (SelectedGrid != null)
+                new ExcelExporter { Grid = SelectedGrid }.Export();
+        }
+
         private void SecurityMenu_SubmenuOpened(object sender, RoutedEventArgs e)
         {
             bool loggedIn = Secure.IsEnabled && Secure.CurrentUser != null;
@@ -285,6 +322,20 @@ namespace LORRIRIA
                 return;
             foreach (Cloud.CloudDeviceVM chosen in dialog.ChosenDevices)
                 DownloadToDatabase(cloudDevices.First(d => d.SerialNumber == chosen.SerialNumber));
+        }
+
+        /// <summary>
+        /// Imports the readings of a PocketPC file into the database and opens them in a grid
+        /// report.
+        /// </summary>
+        private void ImportPocketPC_Click(object sender, RoutedEventArgs e)
+        {
+            var dialog = new Microsoft.Win32.OpenFileDialog { Filter = Properties.Resources.PocketPCFileFilter };
+            if (dialog.ShowDialog(this) != true)
+                return;
+            VelleNix.Dataset dataset = PocketPCXML.DeserializeToDataset(dialog.FileName);
+            DataStores.Dataset.Store(dataset);
+            OpenDatasets(new[] { dataset });
         }
     
         #region Explorer

@@ -153,14 +153,14 @@ namespace LORRIRIA.Exporters
 
         protected override void FreezeDescriptionRows()
         {
-            // Selecting row 19 and freezing keeps rows 1 to 18 fixed while scrolling. Freeze panes
+            // Selecting row 8 and freezing keeps rows 1 to 7 fixed while scrolling. Freeze panes
             // only applies in normal view, so other views are left unfrozen.
-            dynamic range = this.currentWorksheet.Range["A19", Type.Missing].EntireRow;
+            dynamic range = this.currentWorksheet.Range["A8", Type.Missing].EntireRow;
             range.Select();
             if (range.Application.ActiveWindow.View == XlWindowView.xlNormalView)
             { range.Application.ActiveWindow.FreezePanes = true; }
             // Moves the selection off the whole row to the first data cell.
-            this.currentWorksheet.Range["A20", Type.Missing].Select();
+            this.currentWorksheet.Range["A8", Type.Missing].Select();
         }
 
         protected override void SetFontStyleSelectedCells(DataExporter.FontStyles style)
@@ -279,7 +279,7 @@ namespace LORRIRIA.Exporters
             int prevStartRow = chartDataStartRow;
             // These format strings build the absolute cell references that are joined into the
             // series ranges below.
-            string cellFormat = "${0}$" + 0;
+            string cellFormat = "${{0}}${0}";
             string cellRangeSeparator = ":";
             Func<int, int, string> getCellRange = (a, b) =>
             {
@@ -318,7 +318,7 @@ namespace LORRIRIA.Exporters
             string fmtStringX = string.Join(",", ranges);
 
             //iterate selected channels and create x,y series.
-            string s = string.Format(fmtStringX, "{0}");
+            string s = string.Format(fmtStringX, "B");
             string newSeriesYValues = string.Empty;
 
             // Channel i sits in worksheet column predefinedColumns + 1 + i. With 3 predefined
@@ -347,8 +347,8 @@ namespace LORRIRIA.Exporters
                 newSeriesYValues = string.Format(fmtStringX, col);
 
                 // The series name joins the channel header with that column's header cell in row
-                // 18.
-                series.Name = dsList[i].ChannelHeaderText + "-" + this.currentWorksheet.Range[col + "18", Type.Missing].Value2;
+                // 7.
+                series.Name = dsList[i].ChannelHeaderText + "-" + this.currentWorksheet.Range[col + "7", Type.Missing].Value2;
                 series.Values = this.currentWorksheet.Range[newSeriesYValues, Type.Missing]; //Value Axis
                 series.XValues = this.currentWorksheet.Range[s, Type.Missing]; //Category Axis
                 this.currentChart.Refresh();

@@ -7,6 +7,7 @@ using System;
 using System.Diagnostics;
 using System.Drawing;
 using System.IO;
+using System.Linq;
 using System.Xml;
 using LORRIRIA.Properties;
 
@@ -31,7 +32,7 @@ namespace LORRIRIA.Exporters
             var tempDir = Path.GetTempPath();
             // Tick count makes each export's temp file name unique, so repeated exports don't
             // overwrite an earlier file that may still be open.
-            var fileName = "logmaster-export-" + DateTime.Now.Ticks;
+            var fileName = "logmaster-export-" + DateTime.Now.Ticks + ".xlsx";
             var filePath = Path.Combine(tempDir, fileName);
 
             try
@@ -271,19 +272,20 @@ namespace LORRIRIA.Exporters
             // predefined ones, and its X values come from column 2, both from row 8 to the last
             // used row. With predefinedColumns 2, channel 0 uses column 3. The series name joins
             // the channel header with the row 7 caption.
-            for (int i = 0; i < grid.Children.Count; i++)
+            var channels = grid.Children.Where(a => a.Visible).ToList();
+            for (int i = 0; i < channelCount; i++)
             {
                 col++;
                 chart
                     .Series.Add(
                         this.currentWorksheet.Cells[8, col, this.currentWorksheet.Dimension.Rows, col],
                         this.currentWorksheet.Cells[8, 2, this.currentWorksheet.Dimension.Rows, 2])
-                    .Header = grid.Children[i].ChannelHeaderText + " - " + this.currentWorksheet.Cells[7, col].Value;
+                    .Header = channels[i].ChannelHeaderText + " - " + this.currentWorksheet.Cells[7, col].Value;
             }
             chart.Legend.Font.Size = 9;
 
             //modify the chart's to format properly
-            XmlNode chartSpace = chart.ChartXml.DocumentElement.GetElementsByTagName("c:chartSpace")[0];
+            XmlNode chartSpace = chart.ChartXml.DocumentElement;
             // These are plain text replacements in the generated chart XML, so they must run after
             // every series is added. Each assignment reparses the whole chart space before the
             // next replacement reads it.

@@ -501,9 +501,36 @@ namespace VelleNix
         /// </summary>
         private ReadingValue TakeReading(DateTime time)
         {
-            double coldJunction = _channels.Count > 0 && _channels[0].SensorUnit is Temperature ? _channels[0].SensorUnit.Convert(ReadSensor(0, time), TemperatureC.Instance) : 25.0;
-            var values = _channels.Select((c, i) => c.Enabled ? new ReadingData(c.Calibrate(ReadSensor(i, time), coldJunction), ReadingStatus.Normal) : new ReadingData(double.NaN, ReadingStatus.SensorError)).ToList();
+            return ToReading(time, _channels.Select((c, i) => ReadSensor(i, time)).ToArray());
+        }
+
+        /// <summary>
+        /// The reading of the uncalibrated sensor values at the time (UTC), each calibrated by its
+        /// channel; the reading's time is local.
+        /// </summary>
+        private ReadingValue ToReading(DateTime time, double[] sensorValues)
+        {
+            double coldJunction = _channels.Count > 0 && _channels[0].SensorUnit is Temperature ? _channels[0].SensorUnit.Convert(sensorValues[0], TemperatureC.Instance) : 25.0;
+            var values = _channels.Select((c, i) => c.Enabled ? new ReadingData(c.Calibrate(sensorValues[i], coldJunction), ReadingStatus.Normal) : new ReadingData(double.NaN, ReadingStatus.SensorError)).ToList();
             return new ReadingValue(time.ToLocalTime(), values);
+        }
+
+        /// <summary>
+        /// The readings of a data stream read from a logger's memory: the time of the first
+        /// reading (UTC ticks, 8 bytes), then for each reading, one a reading rate after the
+        /// other, the uncalibrated value of each channel in its sensor unit (a 4-byte float).
+        /// </summary>
+        public Dataset TranslateDataToReading(byte[] dataStream, bool isRealtime)
+        {
+            var readings = new List<ReadingValue>();
+            using (var reader = new BinaryReader(new MemoryStream(dataStream)))
+            {
+                var start = new DateTime(reader.ReadInt64(), DateTimeKind.Utc);
+                int readingSize = 4 * _channels.Count;
+                for (int i = 0; readingSize > 0 && reader.BaseStream.Length - reader.BaseStream.Position >= readingSize; i++)
+                    readings.Add(ToReading(start.AddSeconds(i * _readingRateSeconds), _channels.Select(c => (double)reader.ReadSingle()).ToArray()));
+            }
+            return new Dataset(this, ReadingRate, readings, isRealtime);
         }
 
         /// <summary>

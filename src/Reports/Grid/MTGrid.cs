@@ -59,6 +59,9 @@ namespace LORRIRIA.Reports.Grid
             }
         }
 
+        /// <summary>The rows, by time, as the exporters read them.</summary>
+        public IList<MTGridRow> List => Rows;
+
         /// <summary>
         /// Builds the rows again from the channels and the markers.
         /// </summary>
