@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using System.Windows;
+using LORRIRIA.Printing;
 using LORRIRIA.Properties;
 using LORRIRIA.Reports;
 using LORRIRIA.Reports.DSViewStates;
@@ -60,7 +61,10 @@ namespace LORRIRIA.Exporters
             // A cell's number format writes the time of day's designator as AM/PM.
             string dateTimeFormat = Helpers.GetDateTimeFormat().Replace("tt", "AM/PM");
 
-            CreateWorkbook(1, suffix => Resources.DataSheetName + suffix);
+            CreateWorkbook(2, index => index == "1" ? Resources.DataSheetName : Resources.DeviceInformation);
+            SelectWorksheet(2);
+            WriteDeviceInformation();
+            SelectWorksheet(1);
             WriteDescription(channels, columnCount, dateTimeFormat);
 
             var rowOfTime = new Dictionary<DateTime, int>();
@@ -144,6 +148,42 @@ namespace LORRIRIA.Exporters
             SetFontStyleSelectedCells(FontStyles.Bold);
             SelectCellRange(Tuple.Create(CaptionRow, 1), Tuple.Create(1, columnCount));
             FormatSelectedCellsAsDataHeaders();
+        }
+
+        /// <summary>
+        /// The device information sheet: for each logger of the report, its name and serial
+        /// number, then a line of each of its settings and a heading of each of its channels.
+        /// </summary>
+        private void WriteDeviceInformation()
+        {
+            PopulateCell(1, 1, Resources.DeviceInformation);
+            SelectRow(1);
+            SetFontStyleSelectedCells(FontStyles.Bold);
+
+            int row = 3;
+            foreach (VelleNix.Device device in Grid.Children.Datasets.Select(d => d.Device))
+            {
+                PopulateCell(row, 1, device.ToString());
+                SelectCellRange(Tuple.Create(row, 1), Tuple.Create(1, 1));
+                SetFontStyleSelectedCells(FontStyles.Bold);
+                var lines = new List<GridListEntry>
+                {
+                    new PasswordGridEntry().GenerateEntry(device),
+                    new WraparoundGridEntry().GenerateEntry(device),
+                    new TriggerGridEntry().GenerateEntry(device),
+                    new LastCalibrationGridEntry().GenerateEntry(device),
+                    new NextCalibrationDueGridEntry().GenerateEntry(device)
+                };
+                lines.AddRange(device.Channels.Select((c, i) => new GridListEntry(c.ToHeadingFormat(i + 1), string.Empty)));
+                foreach (GridListEntry line in lines)
+                {
+                    row++;
+                    PopulateCell(row, 1, line.Name);
+                    PopulateCell(row, 2, line.Value);
+                }
+                row += 2;
+            }
+            AutofitAllColumns();
         }
 
         /// <summary>

@@ -26,16 +26,18 @@ namespace LORRIRIA.Tests
         /// is filled here through the exporter's steps as DataExporter calls them.
         /// </summary>
         [Fact]
-        public void Workbook_ChartsTheVisibleChannelsOnASheetBeforeTheData()
+        public void Workbook_ChartsTheVisibleChannelsOnASheetBeforeTheDataAndKeepsTheComments()
         {
             var grid = new MTGrid();
             grid.AddDataset(ReportTests.Readings(20, 21.5, 22));
             grid.Children[0].Visible = false;
             var exporter = new OpenXmlExporter();
-            typeof(OpenXmlExporter).GetField("pkg", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(exporter, new ExcelPackage());
+            var package = new ExcelPackage();
+            typeof(OpenXmlExporter).GetField("pkg", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(exporter, package);
             Action<string, object[]> step = (name, args) => typeof(OpenXmlExporter).GetMethod(name, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(exporter, args);
 
-            step("CreateWorkbook", new object[] { 1, (Func<string, string>)(suffix => "Data" + suffix) });
+            step("CreateWorkbook", new object[] { 2, (Func<string, string>)(index => index == "1" ? "Data" : "Devices") });
+            step("SelectWorksheet", new object[] { 1 });
             step("PopulateCell", new object[] { 1, 1, grid.Title });
             step("PopulateCell", new object[] { 7, 3, "%RH" });
             for (int i = 0; i < 3; i++)
@@ -46,12 +48,11 @@ namespace LORRIRIA.Tests
             step("AnnotateCell", new object[] { 9, 3, "Door open" });
             step("CreateChart", new object[] { "Chart" });
             step("AssignSelectedCellsToStandardChartSource", new object[] { grid, 1, 3, 2 });
-            var package = (ExcelPackage)typeof(OpenXmlExporter).GetField("pkg", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(exporter);
             package.SaveAs(new FileInfo(_path));
 
             using (var saved = new ExcelPackage(new FileInfo(_path)))
             {
-                Assert.Equal(new[] { "Chart", "Data" }, saved.Workbook.Worksheets.Select(s => s.Name));
+                Assert.Equal(new[] { "Chart", "Data", "Devices" }, saved.Workbook.Worksheets.Select(s => s.Name));
                 Assert.Equal("Door open", saved.Workbook.Worksheets["Data"].Cells[9, 3].Comment.Text);
                 ExcelChart chart = ((ExcelChartsheet)saved.Workbook.Worksheets["Chart"]).Chart;
                 ExcelChartSerie series = chart.Series.Cast<ExcelChartSerie>().Single();
