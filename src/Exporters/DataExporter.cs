@@ -51,7 +51,8 @@ namespace LORRIRIA.Exporters
         public abstract void Save(string filePath);
 
         /// <summary>
-        /// Fills the workbook: the data sheet first, then the chart sheet before it.
+        /// Fills the workbook: the device information sheet, the data sheet, then the chart sheet
+        /// before the data.
         /// </summary>
         protected void ExportInternal()
         {
