@@ -60,14 +60,13 @@ namespace LORRIRIA
             get { return _selectedCommentTemplate; }
             set
             {
-                // Clearing the selection to null would otherwise throw when reading Comments
-                // below.
                 if (Equals(_selectedCommentTemplate, value))
                     return;
                 _selectedCommentTemplate = value;
                 // Choosing a template overwrites any comments already typed; the user can edit
-                // them afterwards.
-                this.Comments = _selectedCommentTemplate.Comments;
+                // them afterwards. Clearing the selection leaves them.
+                if (_selectedCommentTemplate != null)
+                    this.Comments = _selectedCommentTemplate.Comments;
                 OnPropertyChanged("SelectedTemplate");
             }
         }

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Text;
 using VelleNix;
 using VelleNix.Channels;
-using VelleNix.Data;
 using LORRIRIA.Alarming;
 
 namespace LORRIRIA

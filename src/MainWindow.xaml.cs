@@ -53,6 +53,7 @@ namespace LORRIRIA
             datasetGrid.grid.ContextMenu = new ContextMenu { ItemContainerStyle = (Style)FindResource("CommandMenuItem") };
             datasetGrid.grid.ContextMenuOpening += Grid_ContextMenuOpening;
             datasetGrid.grid.SelectionChanged += datasetGrid_SelectionChanged;
+            InitializeAlarmLog();
         }
 
         /// <summary>The reports open in the main window.</summary>

@@ -97,5 +97,26 @@ namespace LORRIRIA
         {
             get { return units ?? (units = Enum.GetValues(typeof(UnitType)).Cast<UnitType>().Distinct().Where(t => t != UnitType.None).Select(t => new UnitPreference(t)).ToList()); }
         }
+
+        private static ObservableCollection<Alarming.AlarmRule> alarmRules;
+        private static ObservableCollection<AlarmAcknowledgementCommentTemplate> alarmCommentTemplates;
+
+        /// <summary>
+        /// The alarm rules checked on the readings logged in real time, in order; saved when set.
+        /// </summary>
+        public static ObservableCollection<Alarming.AlarmRule> AlarmRules
+        {
+            get { return alarmRules ?? (alarmRules = Load<ObservableCollection<Alarming.AlarmRule>>("AlarmRules")); }
+            set { Save("AlarmRules", alarmRules = value); }
+        }
+
+        /// <summary>
+        /// The comments an alarm's acknowledgement can start from; saved when set.
+        /// </summary>
+        public static ObservableCollection<AlarmAcknowledgementCommentTemplate> AlarmCommentTemplates
+        {
+            get { return alarmCommentTemplates ?? (alarmCommentTemplates = Load<ObservableCollection<AlarmAcknowledgementCommentTemplate>>("AlarmCommentTemplates")); }
+            set { Save("AlarmCommentTemplates", alarmCommentTemplates = value); }
+        }
     }
 }

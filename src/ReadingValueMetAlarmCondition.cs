@@ -1,6 +1,8 @@
 using VelleNix;
 using VelleNix.Units;
+using static VelleNix.Device;
 using LORRIRIA.Reports;
+using LORRIRIA.Reports.DSViewStates;
 using System;
 using System.Collections.Generic;
 using System.Runtime.Serialization;

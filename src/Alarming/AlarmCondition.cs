@@ -6,6 +6,7 @@ using System.Linq;
 using System.Runtime.Serialization;
 using System.Text;
 using SD = VelleNix;
+using VelleNix.Units;
 
 namespace LORRIRIA.Alarming
 {
@@ -122,9 +123,7 @@ namespace LORRIRIA.Alarming
             set
             {
                 _threshold = value;
-                // The event name is TempThreshold, not Threshold. It matches the serialization
-                // key, and bindings listening for Threshold will not see changes.
-                OnPropertyChanged("TempThreshold");
+                OnPropertyChanged("Threshold");
             }
         }
 

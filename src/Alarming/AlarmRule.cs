@@ -6,8 +6,8 @@ using System.Collections.ObjectModel;
 namespace LORRIRIA.Alarming
 {
     /// <summary>
-    /// A rule holds conditions, actions and a repeat setting. AllConditions likely chooses between
-    /// all conditions and any condition, but the code shown here does not evaluate it.
+    /// A rule holds conditions, actions and a repeat setting. AllConditions chooses between
+    /// all conditions and any condition (RealtimeAlarming evaluates it).
     /// </summary>
     [Serializable]
     public class AlarmRule : MTCommon.NotifyPropertyChangedBase, ICloneable

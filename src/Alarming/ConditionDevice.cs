@@ -1,7 +1,6 @@
 using MTCommon.Extensions;
 using LORRIRIA.Properties;
 using System;
-using LORRIRIA.Interfaces;
 using MTCommon;
 using VelleNix;
 using MTControls;

@@ -346,6 +346,25 @@ namespace LORRIRIA.Database
             return set.DatasetID;
         }
 
+        /// <summary>
+        /// The dataset folder at the path (as GetFullDirectoryPath writes it), made if it is gone.
+        /// </summary>
+        public static DSDirectory GetDatasetFolder(string path)
+        {
+            return (DSDirectory)FindOrMakeFolder(DatasetHiddenRoot, path, DatasetRoot);
+        }
+
+        /// <summary>
+        /// Keeps the readings a real-time dataset has taken since it was stored.
+        /// </summary>
+        public static void UpdateDatasetReadings(long id, VelleNix.Dataset dataset)
+        {
+            Dataset set = GetDatasetEntity(id);
+            set.DataReference.Load();
+            set.UpdateReadings(dataset);
+            Save();
+        }
+
         public static Dataset GetDatasetEntity(long id)
         {
             return Entities.Datasets.First(d => d.DatasetID == id);

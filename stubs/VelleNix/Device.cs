@@ -91,6 +91,7 @@ namespace VelleNix
         private DateTime? _loggingStart;
         private DateTime? _loggingStop;
         private int _packetNumber;
+        private Timer _realtimeTimer;
 
         internal Device(DeviceModelInformation modelInformation)
         {
@@ -121,7 +122,7 @@ namespace VelleNix
                 default:
                     _name = "RFC1000";
                     _description = "Wireless manager";
-                    _features = new DeviceFeatures(false, TriggerType.None);
+                    _features = new DeviceFeatures(false, TriggerType.None) { IsWireless = true };
                     _channels = new List<Channel>();
                     break;
             }
@@ -129,6 +130,11 @@ namespace VelleNix
         }
 
         public event PropertyChangedEventHandler PropertyChanged;
+
+        /// <summary>
+        /// Real-time logging started: the dataset the readings are added to as they come in.
+        /// </summary>
+        public event Action<Device, Dataset> RealtimeStarted;
 
         #region Creation
 
@@ -358,6 +364,12 @@ namespace VelleNix
             get { return new ReadingRateInfo(_readingRateSeconds); }
         }
 
+        /// <summary>The reading rates a wireless logger's network allows.</summary>
+        public IList<ReadingRateInfo> SupportedReadingRates
+        {
+            get { return new[] { 15, 30, 60, 300, 600, 900, 1800, 3600 }.Select(s => new ReadingRateInfo(s)).ToList(); }
+        }
+
         /// <summary>Whether the channel's readings are shown in an engineering unit.</summary>
         public bool IsEngineeringUnitEnabled(int channelIndex)
         {
@@ -466,6 +478,8 @@ namespace VelleNix
             lock (_busy)
             {
                 SendPacket(CommandStop, new byte[0]);
+                _realtimeTimer?.Dispose();
+                _realtimeTimer = null;
                 if (IsLogging)
                     _loggingStop = DateTime.UtcNow;
             }
@@ -483,6 +497,14 @@ namespace VelleNix
                 _readingRateSeconds = seconds;
                 _loggingStart = DateTime.UtcNow;
                 _loggingStop = null;
+                var dataset = new Dataset(this, ReadingRate, new List<ReadingValue>(), true);
+                OnContext(() => RealtimeStarted?.Invoke(this, dataset));
+                _realtimeTimer?.Dispose();
+                _realtimeTimer = new Timer(_ =>
+                {
+                    ReadingValue reading = TakeReading(DateTime.UtcNow);
+                    OnContext(() => dataset.AddReadings(new[] { reading }));
+                }, null, TimeSpan.FromSeconds(seconds), TimeSpan.FromSeconds(seconds));
             }
             OnPropertyChanged(nameof(IsLogging));
         }
@@ -525,10 +547,16 @@ namespace VelleNix
                 throw new InvalidOperationException("No logger is connected to this device.");
             byte[] data = new[] { command }.Concat(payload).ToArray();
             var packet = new Packet { PackNumber = Interlocked.Increment(ref _packetNumber), PackData = data, PackDataCheck = Packet.Checksum(data) };
+            OnContext(() => Packets.Add(packet));
+        }
+
+        /// <summary>Runs the action on the thread the device was made on.</summary>
+        private void OnContext(Action action)
+        {
             if (_context == null || SynchronizationContext.Current == _context)
-                Packets.Add(packet);
+                action();
             else
-                _context.Post(_ => Packets.Add(packet), null);
+                _context.Post(_ => action(), null);
         }
 
         protected void OnPropertyChanged(string propertyName)

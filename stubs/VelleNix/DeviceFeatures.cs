@@ -34,11 +34,30 @@ namespace VelleNix
 
         public bool RequiresCalibration { get; }
 
+        /// <summary>Whether the logger is reached wirelessly, at the rates its network allows.</summary>
+        public bool IsWireless { get; internal set; }
+
+        public RealTimeFeatures RealTime { get; } = new RealTimeFeatures();
+
         public TriggerFeatures TriggerFeatures { get; }
 
         public Device.SpecialDeviceType DeviceType
         {
             get { return Device.SpecialDeviceType.None; }
+        }
+    }
+
+    /// <summary>The reading rates a logger allows in real time, in seconds.</summary>
+    public sealed class RealTimeFeatures
+    {
+        public double MinInterval
+        {
+            get { return 1; }
+        }
+
+        public double MaxInterval
+        {
+            get { return 86400; }
         }
     }
 }

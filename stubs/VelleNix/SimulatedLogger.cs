@@ -2,9 +2,11 @@
 // place of the hardware. It is a VelleNix data logger whose sensors follow slow cycles of the
 // clock: the internal temperature swings around 21 °C over ten minutes, the type K thermocouple
 // around 150 °C over half an hour, its voltage measured against the internal temperature as cold
-// junction. It is found logging, started an hour before it was found; everything else (logging,
+// junction. Its internal temperature raises its own alarms above 22.5 °C and below 19.5 °C. It is
+// found logging, started an hour before it was found; everything else (logging,
 // readings, display, calibration) is the device's own state.
 using System;
+using VelleNix.Channels;
 using VelleNix.Configuration;
 using VelleNix.ModelInformation;
 using VelleNix.Units;
@@ -18,6 +20,8 @@ namespace VelleNix
         {
             ID = id;
             LoggingSince(DateTime.UtcNow.AddHours(-1));
+            Channels[0].AlarmSettingsConfigParameter = new AlarmSettingsParameter(true);
+            Channels[0].AlarmSettings = new AlarmSettings(true, 22.5, true, 19.5, TimeSpan.Zero);
         }
 
         protected override double ReadSensor(int channelIndex, DateTime time)

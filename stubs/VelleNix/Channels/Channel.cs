@@ -59,6 +59,12 @@ namespace VelleNix.Channels
         /// <summary>The engineering unit the channel is shown in; null when it has none.</summary>
         public EngineeringUnit EngineeringUnit { get; }
 
+        /// <summary>The alarms the logger raises on this channel; null when it has none.</summary>
+        public AlarmSettings AlarmSettings { get; internal set; }
+
+        /// <summary>How the channel is configured for alarms; null when it can't raise any.</summary>
+        public AlarmSettingsParameter AlarmSettingsConfigParameter { get; internal set; }
+
         public virtual bool HasThermocouple
         {
             get { return false; }

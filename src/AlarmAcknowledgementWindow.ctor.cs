@@ -1,0 +1,10 @@
+namespace LORRIRIA
+{
+    public partial class AlarmAcknowledgementWindow
+    {
+        public AlarmAcknowledgementWindow()
+        {
+            InitializeComponent();
+        }
+    }
+}

@@ -1,0 +1,10 @@
+namespace LORRIRIA.Realtime
+{
+    public partial class AlarmTriggeredTemplate
+    {
+        public AlarmTriggeredTemplate()
+        {
+            InitializeComponent();
+        }
+    }
+}
