@@ -71,6 +71,17 @@ namespace LORRIRIA
                     logged.StopTimer.Dispose();
                 RealtimeDatasets.Remove(logged);
             }
+
+            // With nothing logged, missing readings are no longer checked.
+            if (RealtimeDatasets.Count == 0 && noReadingsTimer != null)
+            {
+                using (var stopped = new ManualResetEvent(false))
+                {
+                    noReadingsTimer.Dispose(stopped);
+                    stopped.WaitOne();
+                }
+                noReadingsTimer = null;
+            }
         }
 
         /// <summary>
