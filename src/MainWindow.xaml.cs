@@ -9,6 +9,7 @@ using System.Windows.Input;
 using ActiproSoftware.Windows.Controls.Docking;
 using LORRIRIA.Database;
 using LORRIRIA.DirectoryClasses;
+using LORRIRIA.Exporters;
 using LORRIRIA.Files;
 using LORRIRIA.Reports;
 using LORRIRIA.Reports.DSViewStates;
@@ -41,6 +42,7 @@ namespace LORRIRIA
         public MainWindow()
         {
             InitializeComponent();
+            Title = PrivateLabel.PrivateLabel.LabelingInformation.SoftwareTitle;
             lstDevices.ItemsSource = DeviceRegistry.devices;
             DataContext = _viewModel;
             _viewModel.ReportVMs.CollectionChanged += ReportVMs_CollectionChanged;
@@ -62,7 +64,7 @@ namespace LORRIRIA
             get
             {
                 var window = Application.Current.MainWindow as MainWindow;
-                return window == null ? Enumerable.Empty<MTReport>() : window.dockSite.DocumentWindows.Select(a => ((ReportViewModel)a.DataContext).Report);
+                return window == null ? Enumerable.Empty<MTReport>() : window.dockSite.DocumentWindows.Select(a => ((ReportWindow)a).ReportItem);
             }
         }
 
@@ -70,7 +72,7 @@ namespace LORRIRIA
         {
             dockSite.DocumentWindows.Clear();
             foreach (ReportViewModel reportVM in _viewModel.ReportVMs)
-                dockSite.DocumentWindows.Add(new DocumentWindow { Title = reportVM.Report.Title, DataContext = reportVM });
+                dockSite.DocumentWindows.Add(reportVM.Window);
         }
 
         /// <summary>
@@ -172,8 +174,14 @@ namespace LORRIRIA
         /// </summary>
         private VelleNix.Dataset DownloadToDatabase()
         {
-            VelleNix.Dataset dataset = SelectedDevice.Download();
+            return DownloadToDatabase(SelectedDevice);
+        }
+
+        private VelleNix.Dataset DownloadToDatabase(Device device)
+        {
+            VelleNix.Dataset dataset = device.Download();
             DataStores.Dataset.Store(dataset);
+            UsageStatistics.StatisticsManager.UsageStats.AppendDownloadStatistics(dataset);
             return dataset;
         }
 
@@ -224,6 +232,42 @@ namespace LORRIRIA
             reportVM.Report.Dispose();
         }
 
+        /// <summary>The grid report of the selected tab, if it is one.</summary>
+        private MTGrid SelectedGrid
+        {
+            get { return (tabReports.SelectedItem as ReportViewModel)?.Report as MTGrid; }
+        }
+
+        /// <summary>
+        /// Exports the selected grid report to a workbook and opens it.
+        /// </summary>
+        private void ExportToExcel_Click(object sender, RoutedEventArgs e)
+        {
+            if (SelectedGrid != null)
+                new OpenXmlExporter { Grid = SelectedGrid }.Export();
+        }
+
+        /// <summary>
+        /// Exports the selected grid report to a workbook saved where the user chooses.
+        /// </summary>
+        private void SaveAsWorkbook_Click(object sender, RoutedEventArgs e)
+        {
+            if (SelectedGrid == null)
+                return;
+            var dialog = new Microsoft.Win32.SaveFileDialog { Filter = Properties.Resources.ExcelWorkbookFileFilter, FileName = SelectedGrid.Title };
+            if (dialog.ShowDialog(this) == true)
+                new OpenXmlExporter { Grid = SelectedGrid }.Save(dialog.FileName);
+        }
+
+        /// <summary>
+        /// Exports the selected grid report into a new workbook of Excel, driven by automation.
+        /// </summary>
+        private void ExportThroughExcel_Click(object sender, RoutedEventArgs e)
+        {
+            if (SelectedGrid != null)
+                new ExcelExporter { Grid = SelectedGrid }.Export();
+        }
+
         private void SecurityMenu_SubmenuOpened(object sender, RoutedEventArgs e)
         {
             bool loggedIn = Secure.IsEnabled && Secure.CurrentUser != null;
@@ -266,6 +310,33 @@ namespace LORRIRIA
         private void Preferences_Click(object sender, RoutedEventArgs e)
         {
             new PreferenceUI.PreferencesWindow { Owner = this }.ShowDialog();
+        }
+
+        /// <summary>
+        /// Downloads the chosen loggers among those whose cloud behaviour is on into the database.
+        /// </summary>
+        private void CloudDownload_Click(object sender, RoutedEventArgs e)
+        {
+            var cloudDevices = DeviceRegistry.devices.Where(d => d.IsCloudEnabled()).ToList();
+            var dialog = new Cloud.CloudDownloadDialog(cloudDevices.Select(d => new Cloud.CloudDeviceVM(d, d.Readings))) { Owner = this };
+            if (dialog.ShowDialog() != true)
+                return;
+            foreach (Cloud.CloudDeviceVM chosen in dialog.ChosenDevices)
+                DownloadToDatabase(cloudDevices.First(d => d.SerialNumber == chosen.SerialNumber));
+        }
+
+        /// <summary>
+        /// Imports the readings of a PocketPC file into the database and opens them in a grid
+        /// report.
+        /// </summary>
+        private void ImportPocketPC_Click(object sender, RoutedEventArgs e)
+        {
+            var dialog = new Microsoft.Win32.OpenFileDialog { Filter = Properties.Resources.PocketPCFileFilter };
+            if (dialog.ShowDialog(this) != true)
+                return;
+            VelleNix.Dataset dataset = PocketPCXML.DeserializeToDataset(dialog.FileName);
+            DataStores.Dataset.Store(dataset);
+            OpenDatasets(new[] { dataset });
         }
     
         #region Explorer

@@ -1,8 +1,11 @@
 using System;
 using System.Linq;
 using System.Windows;
+using LORRIRIA.Cloud;
 using LORRIRIA.Helper_Classes;
 using LORRIRIA.Properties;
+using LORRIRIA.Reports;
+using LORRIRIA.Reports.Statistics;
 using MTControls;
 using VelleNix.Communications;
 
@@ -16,6 +19,14 @@ namespace LORRIRIA.PreferenceUI
     {
         private readonly EmailTestNotificationSettingsVM _emailTest;
         private readonly InteropVM _interop = new InteropVM();
+        private readonly CloudConfiguration _cloud = new CloudConfiguration
+        {
+            Username = Preferences.CloudConfiguration.Username,
+            Key = Preferences.CloudConfiguration.Key,
+            UseCustomServer = Preferences.CloudConfiguration.UseCustomServer,
+            CustomServerAndPort = Preferences.CloudConfiguration.CustomServerAndPort,
+            UnlimitedUploadRetries = Preferences.CloudConfiguration.UnlimitedUploadRetries
+        };
 
         public PreferencesWindow()
         {
@@ -25,6 +36,8 @@ namespace LORRIRIA.PreferenceUI
             _interop.LoadSettings();
             tabEmail.DataContext = _emailTest;
             tabInterop.DataContext = _interop;
+            tabCloud.DataContext = _cloud;
+            cloudLogin.DataContext = CloudService.Session;
             lstProviders.ItemsSource = DeviceRegistry.comStreamProviders.OfType<DeviceProviderBase>().Select(DeviceProviderVMFactory.GetVM).ToList();
         }
 
@@ -34,8 +47,35 @@ namespace LORRIRIA.PreferenceUI
                 Settings.Default.MailPassword = pwdMail.Password.Encrypt();
             _emailTest.SaveChanges();
             _interop.SaveChanges();
+            Preferences.CloudConfiguration = _cloud;
             Settings.Default.Save();
             DialogResult = true;
+        }
+
+        /// <summary>
+        /// Logs in to the cloud account as entered; when that fails, says so with a link to the
+        /// server.
+        /// </summary>
+        private void CloudLogIn_Click(object sender, RoutedEventArgs e)
+        {
+            if (CloudService.LogIn(_cloud))
+                return;
+            string server = CloudService.ServerAndPort(_cloud);
+            var message = new CloudAccountMessageBox { Owner = this };
+            message.DataContext = new CloudAccountMessageVM(new ViewService(message), Properties.Resources.CloudNotConnectedTitle,
+                string.Format(Properties.Resources.CloudNotConnectedFormat, server), "http://" + server, server);
+            message.ShowDialog();
+        }
+
+        /// <summary>
+        /// Manages the statistics new statistics reports start with; they are kept when the
+        /// dialog closes.
+        /// </summary>
+        private void DefaultStatistics_Click(object sender, RoutedEventArgs e)
+        {
+            var statistics = new DefaultStatisticsManagementVM();
+            new ItemManagementDialog { DataContext = statistics, Owner = this }.ShowDialog();
+            Preferences.DefaultStatistics = statistics.Items.Select(vm => vm.Item).ToList();
         }
 
         protected override void OnClosed(EventArgs e)

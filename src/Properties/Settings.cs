@@ -9,6 +9,30 @@ namespace LORRIRIA.Properties
     {
         public static Settings Default { get; } = (Settings)Synchronized(new Settings());
 
+        /// <summary>Whether the program counts how it is used and posts the counts.</summary>
+        [UserScopedSetting, DefaultSettingValue("True")]
+        public bool CollectUsageStatistics
+        {
+            get { return (bool)this["CollectUsageStatistics"]; }
+            set { this["CollectUsageStatistics"] = value; }
+        }
+
+        /// <summary>The cloud server and its port, as host:port, when the account names none of its own.</summary>
+        [UserScopedSetting, DefaultSettingValue("localhost:8081")]
+        public string CloudServerAndPort
+        {
+            get { return (string)this["CloudServerAndPort"]; }
+            set { this["CloudServerAndPort"] = value; }
+        }
+
+        /// <summary>The address usage statistics are posted to.</summary>
+        [UserScopedSetting, DefaultSettingValue("http://localhost:8080/UsageStatistics")]
+        public string UsageStatisticsUrl
+        {
+            get { return (string)this["UsageStatisticsUrl"]; }
+            set { this["UsageStatisticsUrl"] = value; }
+        }
+
         /// <summary>The address e-mail is sent from.</summary>
         [UserScopedSetting, DefaultSettingValue("")]
         public string MailFrom

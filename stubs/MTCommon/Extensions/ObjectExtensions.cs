@@ -8,14 +8,15 @@ namespace MTCommon.Extensions
     public static class ObjectExtensions
     {
         /// <summary>
-        /// A copy of the serializable object and everything it holds, made by serializing it.
+        /// A copy of the object and of all it holds, made by serializing it; the object must be
+        /// serializable.
         /// </summary>
-        public static T DeepCopy<T>(this T obj)
+        public static T DeepCopy<T>(this T source)
         {
             var formatter = new BinaryFormatter();
             using (var stream = new MemoryStream())
             {
-                formatter.Serialize(stream, obj);
+                formatter.Serialize(stream, source);
                 stream.Position = 0;
                 return (T)formatter.Deserialize(stream);
             }
