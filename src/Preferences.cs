@@ -77,6 +77,17 @@ namespace LORRIRIA
             set { Save("CloudConfiguration", cloudConfiguration = value); }
         }
 
+        private static Printing.ReportPrintOptions reportPrintOptions;
+
+        /// <summary>
+        /// The print options of each type of report and whether a graph's legend prints; saved when set.
+        /// </summary>
+        public static Printing.ReportPrintOptions ReportPrintOptions
+        {
+            get { return reportPrintOptions ?? (reportPrintOptions = Load<Printing.ReportPrintOptions>("ReportPrintOptions")); }
+            set { Save("ReportPrintOptions", reportPrintOptions = value); }
+        }
+
         private static T Load<T>(string name) where T : new()
         {
             string path = Path.Combine(PrefDir, name + ".bin");

@@ -45,6 +45,9 @@ namespace LORRIRIA.Reports.Grid
             get { return _view ?? (_view = new MTGridView(this)); }
         }
 
+        /// <summary>Whether the grid shows an alarms column; its view has none.</summary>
+        public bool ColVisibleAlarms { get; set; }
+
         /// <summary>The rows, by time.</summary>
         public ObservableCollection<MTGridRow> Rows
         {

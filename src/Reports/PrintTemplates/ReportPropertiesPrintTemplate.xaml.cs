@@ -1,6 +1,4 @@
 using ActiproSoftware.Windows.Controls.DataGrid;
-using LORRIRIA.Derived_Classes.ReportBlocks;
-using LORRIRIA.PropertyContext;
 using System.Windows.Controls;
 using LORRIRIA.Helper_Classes;
 
