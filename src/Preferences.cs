@@ -32,9 +32,15 @@ namespace LORRIRIA
         public static CoolingFlagCollection CoolingFlags { get; set; } = new CoolingFlagCollection(TemperatureC.Instance);
 
         /// <summary>
-        /// The statistics new statistics reports start with.
+        /// The statistics new statistics reports start with; saved when set.
         /// </summary>
-        public static List<Statistic> DefaultStatistics { get; set; } = new List<Statistic>();
+        public static List<Statistic> DefaultStatistics
+        {
+            get { return defaultStatistics ?? (defaultStatistics = Load<List<Statistic>>("DefaultStatistics")); }
+            set { Save("DefaultStatistics", defaultStatistics = value); }
+        }
+
+        private static List<Statistic> defaultStatistics;
 
         private static EmailTestNotificationSettings emailTestSettings;
         private static EmailTestInformation emailTestTimes;
@@ -100,16 +106,16 @@ namespace LORRIRIA
             SerializerHelper.SerializePreferencesFile(Path.Combine(PrefDir, name + ".bin"), value, true);
         }
 
-        private static ObservableCollection<ColumnInfo> datasetGridColumnInfo = new ObservableCollection<ColumnInfo>();
+        private static ObservableCollection<ColumnInfo> datasetGridColumnInfo;
 
         /// <summary>
         /// The columns of the dataset grid as the user left them; empty until the user changes
-        /// one, never null.
+        /// one, never null; saved when set.
         /// </summary>
         public static ObservableCollection<ColumnInfo> DatasetGridColumnInfo
         {
-            get { return datasetGridColumnInfo; }
-            set { datasetGridColumnInfo = value ?? new ObservableCollection<ColumnInfo>(); }
+            get { return datasetGridColumnInfo ?? (datasetGridColumnInfo = Load<ObservableCollection<ColumnInfo>>("DatasetGridColumnInfo")); }
+            set { Save("DatasetGridColumnInfo", datasetGridColumnInfo = value ?? new ObservableCollection<ColumnInfo>()); }
         }
 
         private static List<UnitPreference> units;
