@@ -2,6 +2,10 @@ using System;
 using System.Linq;
 using VelleNix;
 
+// The tests share the simulated logger, the preferences and the settings, so they run one at a
+// time.
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
 namespace LORRIRIA.Tests
 {
     /// <summary>
