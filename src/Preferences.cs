@@ -94,6 +94,17 @@ namespace LORRIRIA
             set { Save("Workflows", workflows = value); }
         }
 
+        private static Printing.ReportPrintOptions reportPrintOptions;
+
+        /// <summary>
+        /// The print options of each type of report and whether a graph's legend prints; saved when set.
+        /// </summary>
+        public static Printing.ReportPrintOptions ReportPrintOptions
+        {
+            get { return reportPrintOptions ?? (reportPrintOptions = Load<Printing.ReportPrintOptions>("ReportPrintOptions")); }
+            set { Save("ReportPrintOptions", reportPrintOptions = value); }
+        }
+
         private static T Load<T>(string name) where T : new()
         {
             string path = Path.Combine(PrefDir, name + ".bin");
@@ -124,6 +135,27 @@ namespace LORRIRIA
         public static List<UnitPreference> Units
         {
             get { return units ?? (units = Enum.GetValues(typeof(UnitType)).Cast<UnitType>().Distinct().Where(t => t != UnitType.None).Select(t => new UnitPreference(t)).ToList()); }
+        }
+
+        private static ObservableCollection<Alarming.AlarmRule> alarmRules;
+        private static ObservableCollection<AlarmAcknowledgementCommentTemplate> alarmCommentTemplates;
+
+        /// <summary>
+        /// The alarm rules checked on the readings logged in real time, in order; saved when set.
+        /// </summary>
+        public static ObservableCollection<Alarming.AlarmRule> AlarmRules
+        {
+            get { return alarmRules ?? (alarmRules = Load<ObservableCollection<Alarming.AlarmRule>>("AlarmRules")); }
+            set { Save("AlarmRules", alarmRules = value); }
+        }
+
+        /// <summary>
+        /// The comments an alarm's acknowledgement can start from; saved when set.
+        /// </summary>
+        public static ObservableCollection<AlarmAcknowledgementCommentTemplate> AlarmCommentTemplates
+        {
+            get { return alarmCommentTemplates ?? (alarmCommentTemplates = Load<ObservableCollection<AlarmAcknowledgementCommentTemplate>>("AlarmCommentTemplates")); }
+            set { Save("AlarmCommentTemplates", alarmCommentTemplates = value); }
         }
     }
 }

@@ -287,12 +287,6 @@ namespace LORRIRIA.Database
             return held.ToList();
         }
 
-        /// <summary>The dataset folder at the path, made when gone; the root folder when there is no path.</summary>
-        public static DSDirectory GetDatasetFolder(string path)
-        {
-            return (DSDirectory)FindOrMakeFolder(DatasetHiddenRoot, path, DatasetRoot);
-        }
-
         /// <summary>The report folder at the path, made when gone; the root folder when there is no path.</summary>
         public static RPTDirectory GetReportFolder(string path)
         {
@@ -388,6 +382,25 @@ namespace LORRIRIA.Database
             set.Directory = folder as DSDirectory ?? DatasetRoot;
             Save();
             return set.DatasetID;
+        }
+
+        /// <summary>
+        /// The dataset folder at the path (as GetFullDirectoryPath writes it), made if it is gone.
+        /// </summary>
+        public static DSDirectory GetDatasetFolder(string path)
+        {
+            return (DSDirectory)FindOrMakeFolder(DatasetHiddenRoot, path, DatasetRoot);
+        }
+
+        /// <summary>
+        /// Keeps the readings a real-time dataset has taken since it was stored.
+        /// </summary>
+        public static void UpdateDatasetReadings(long id, VelleNix.Dataset dataset)
+        {
+            Dataset set = GetDatasetEntity(id);
+            set.DataReference.Load();
+            set.UpdateReadings(dataset);
+            Save();
         }
 
         public static Dataset GetDatasetEntity(long id)

@@ -45,6 +45,9 @@ namespace LORRIRIA.Reports.Grid
             get { return _view ?? (_view = new MTGridView(this)); }
         }
 
+        /// <summary>Whether the grid shows an alarms column; its view has none.</summary>
+        public bool ColVisibleAlarms { get; set; }
+
         /// <summary>The rows, by time.</summary>
         public ObservableCollection<MTGridRow> Rows
         {
@@ -58,6 +61,9 @@ namespace LORRIRIA.Reports.Grid
                 return _rows;
             }
         }
+
+        /// <summary>The rows, by time, as the exporters read them.</summary>
+        public IList<MTGridRow> List => Rows;
 
         /// <summary>
         /// Builds the rows again from the channels and the markers.
