@@ -43,6 +43,12 @@ namespace LORRIRIA
             MainWindow.Show();
         }
 
+        /// <summary>The main window.</summary>
+        public MainWindow PrimaryWindow
+        {
+            get { return (MainWindow)MainWindow; }
+        }
+
         protected override void OnExit(ExitEventArgs e)
         {
             CommManager.StopCOMSearch();

@@ -9,7 +9,6 @@ using LORRIRIA.Email;
 using LORRIRIA.Helper_Classes;
 using LORRIRIA.Properties;
 using LORRIRIA.Workflows.VMs;
-using LORRIRIA.Workflows.VMs.WorkFlowActions;
 using LORRIRIA.Workflows.WorkFlowActions;
 using LORRIRIA.Workflows.WorkFlowTargets;
 using MTControls;
@@ -33,7 +32,7 @@ namespace LORRIRIA.Workflows
             foreach (WorkFlow workflow in _workflows)
                 workflow.Stop();
             lstWorkflows.ItemsSource = _workflows;
-            cmbNewAction.ItemsSource = ActivatorHelper.Activate<WorkFlowAction>().Where(a => !(a is WorkflowFailureAction)).OrderBy(a => a).ToList();
+            cmbNewAction.ItemsSource = new WorkFlowActionVM(null, _viewService).AvailableActions;
             Closed += (s, e) =>
             {
                 Preferences.Workflows = _workflows.ToList();
@@ -116,10 +115,10 @@ namespace LORRIRIA.Workflows
 
         private void AddAction_Click(object sender, RoutedEventArgs e)
         {
-            var action = cmbNewAction.SelectedItem as WorkFlowAction;
-            if (action == null)
+            var editor = cmbNewAction.SelectedItem as WorkflowActionPropertiesVM;
+            if (editor == null)
                 return;
-            WorkFlowAction newAction = action.Clone();
+            WorkFlowAction newAction = editor.Item.Clone();
             SelectedWorkflow.Actions.Add(newAction);
             lstActions.Items.Refresh();
             lstActions.SelectedItem = newAction;
@@ -137,22 +136,7 @@ namespace LORRIRIA.Workflows
         private void lstActions_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
             var action = lstActions.SelectedItem as WorkFlowAction;
-            ccActionEditor.Content = action == null ? null : ActionEditor(action);
-        }
-
-        /// <summary>
-        /// The editor page of the action. WorkFlowActionVM.GetActionPropertiesVM gives these pages,
-        /// the real-time start's among them, once it joins with the real-time logging.
-        /// </summary>
-        private WorkflowActionPropertiesVM ActionEditor(WorkFlowAction action)
-        {
-            if (action is DownloadDeviceWorkFlowAction)
-                return new DownloadDeviceWorkFlowActionVM((DownloadDeviceWorkFlowAction)action, _viewService);
-            if (action is SendEmailWorkFlowAction)
-                return new SendEmailWorkFlowActionVM((SendEmailWorkFlowAction)action, _viewService);
-            if (action is CreateReportWorkFlowAction)
-                return new CreateReportWorkFlowActionVM((CreateReportWorkFlowAction)action, _viewService);
-            return new GenericWorkFlowActionVM(action, _viewService);
+            ccActionEditor.Content = action == null ? null : new WorkFlowActionVM(action, _viewService).SelectedAction;
         }
     }
 }

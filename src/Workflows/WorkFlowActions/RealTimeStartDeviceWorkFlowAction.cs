@@ -5,12 +5,10 @@ using System.Runtime.Serialization;
 using System.Windows;
 using System.Windows.Threading;
 using VelleNix;
-using MTCommon.MT_DependencyInjection;
 using LORRIRIA.Helper_Classes;
 using LORRIRIA.Security;
 using LORRIRIA.UsageStatistics;
 using LORRIRIA.Properties;
-using LORRIRIA.Persistence.ApplicationData;
 
 namespace LORRIRIA.Workflows.WorkFlowActions
 {
