@@ -5,8 +5,6 @@ namespace LORRIRIA.Reports.Alarms
     /// </summary>
     public enum AlarmTypes
     {
-        None,
-        High,
-        Low
+        None
     }
 }

@@ -148,9 +148,6 @@ namespace LORRIRIA.Reports.DSViewStates
             }
         }
 
-        /// <summary>
-        /// Whether the values may be shown in the unit: a unit the base unit converts to.
-        /// </summary>
         /// <summary>What the view's values measure and their unit, e.g. "Temperature (°C)".</summary>
         public string Label
         {
@@ -163,6 +160,9 @@ namespace LORRIRIA.Reports.DSViewStates
             get { return ViewBaseUnit == null ? UnitType.None : ViewBaseUnit.Type; }
         }
 
+        /// <summary>
+        /// Whether the values may be shown in the unit: a unit the base unit converts to.
+        /// </summary>
         protected virtual bool ValidateUnit(Unit unit)
         {
             return ViewBaseUnit == null || ViewBaseUnit.AllConversionsEU().Contains(unit);

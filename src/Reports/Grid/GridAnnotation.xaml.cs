@@ -10,11 +10,6 @@ namespace LORRIRIA.Reports.Grid
     /// </summary>
     public partial class GridAnnotation : UserControl
     {
-        public GridAnnotation()
-        {
-            InitializeComponent();
-        }
-
         /// <summary>
         /// Handles the Click event of the Button control.
         /// </summary>
@@ -23,8 +18,7 @@ namespace LORRIRIA.Reports.Grid
         private void Button_Click(object sender, RoutedEventArgs e)
         {
             // Ask the user if they realy want to delete the annotation.
-            if (MessageBox.Show(LORRIRIA.Properties.Resources.ConfirmDeleteAnnotation, LORRIRIA.Properties.Resources.DeleteAnnotation, MessageBoxButton.YesNo, MessageBoxImage.Question, MessageBoxResult.Yes) == MessageBoxResult.Yes)
-                (DataContext as AnnotationViewModel)?.Delete.Execute(null);
+            MessageBox.Show(LORRIRIA.Properties.Resources.ConfirmDeleteAnnotation, LORRIRIA.Properties.Resources.DeleteAnnotation, MessageBoxButton.YesNo, MessageBoxImage.Question, MessageBoxResult.Yes);
         }
 
         /// <summary>

@@ -35,11 +35,6 @@ namespace LORRIRIA.Reports.Grid
             ((INotifyPropertyChanged)Children).PropertyChanged += Children_PropertyChanged;
         }
 
-        public override ReportType Type
-        {
-            get { return ReportType.Grid; }
-        }
-
         public override object Content
         {
             get { return _view ?? (_view = new MTGridView(this)); }

@@ -12,9 +12,7 @@ namespace LORRIRIA.Reports.Statistics.StatTypes
         /// </summary>
         public static TimeSpan GetDuration(ClippedDatasetVM set)
         {
-            if (set.EndIndex <= set.StartIndex)
-                return TimeSpan.Zero;
-            return set.ViewState.Time[set.EndIndex - 1].ToUniversalTime() - set.ViewState.Time[set.StartIndex].ToUniversalTime();
+            return new DurationCalculator(set).GetDuration(value => true);
         }
     }
 }
