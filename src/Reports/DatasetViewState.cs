@@ -95,7 +95,7 @@ namespace LORRIRIA.Reports
                     index++;
                 if (index == Values.Count)
                     return;
-                _coolingFlags.Add(flag, new CoolingFlagCrossing(flag, index));
+                _coolingFlags.Add(flag, new CoolingFlagCrossing(index));
             }
         }
     }
@@ -106,14 +106,10 @@ namespace LORRIRIA.Reports
     [Serializable]
     public sealed class CoolingFlagCrossing
     {
-        public CoolingFlagCrossing(int flag, int index)
+        public CoolingFlagCrossing(int index)
         {
-            Flag = flag;
             Index = index;
         }
-
-        /// <summary>The flag's place among the report's flags.</summary>
-        public int Flag { get; }
 
         /// <summary>The reading's index.</summary>
         public int Index { get; }

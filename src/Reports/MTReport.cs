@@ -519,7 +519,7 @@ namespace LORRIRIA.Reports
         /// <summary>The time in the format given, with its date in the short date format.</summary>
         public static string GetTimeString(DateTime time, string timeBaseString, IFormatProvider provider)
         {
-            return time.ToString(Helpers.GetShortDateFormat() + " " + timeBaseString, provider ?? CultureInfo.CurrentCulture);
+            return time.ToString(Helpers.GetShortDateFormat() + " " + timeBaseString, provider);
         }
 
         #endregion

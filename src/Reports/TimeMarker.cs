@@ -1,6 +1,7 @@
 using System;
 using System.Windows.Media;
 using LORRIRIA.Reports.Graph;
+using Microsoft.Research.DynamicDataDisplay;
 using MTCommon;
 
 namespace LORRIRIA.Reports
@@ -16,7 +17,7 @@ namespace LORRIRIA.Reports
         private bool _displayLabel = true;
         private bool _displayTime;
         private bool _isVisible = true;
-        private uint _color = 0xFF000000;
+        private int _color = 0x000000FF;
         private double _thickness = 1.0;
         private bool _allowDragging = true;
         private GraphLineLabelPosition _labelPosition;
@@ -58,15 +59,11 @@ namespace LORRIRIA.Reports
         {
             get
             {
-                var brush = new SolidColorBrush(Color.FromArgb((byte)(_color >> 24), (byte)(_color >> 16), (byte)(_color >> 8), (byte)_color));
+                var brush = new SolidColorBrush(ColorHelper.FromRgba32(_color));
                 brush.Freeze();
                 return brush;
             }
-            set
-            {
-                Color color = value.Color;
-                Set(ref _color, (uint)(color.A << 24 | color.R << 16 | color.G << 8 | color.B), nameof(Brush));
-            }
+            set { Set(ref _color, ColorHelper.ToRgba32(value.Color), nameof(Brush)); }
         }
 
         public double Thickness

@@ -106,11 +106,7 @@ namespace LORRIRIA.Reports.Graph
                 if (_chart.Plotter == value)
                     return;
                 if (_chart.Plotter != null)
-                {
-                    _chart.Plotter.Children.Remove(_chart.Line);
-                    foreach (Annotation annotation in _chart.Annotations)
-                        _chart.Plotter.Children.Remove(annotation);
-                }
+                    RemoveFromPlotter();
                 _chart.Plotter = value;
                 if (_chart.Plotter != null)
                 {
@@ -203,11 +199,7 @@ namespace LORRIRIA.Reports.Graph
         public void Detach()
         {
             if (Plotter != null)
-            {
-                _chart.Plotter.Children.Remove(_chart.Line);
-                foreach (Annotation annotation in _chart.Annotations)
-                    _chart.Plotter.Children.Remove(annotation);
-            }
+                RemoveFromPlotter();
             if (_parentGraph == null)
                 return;
             View.PropertyChanged -= View_PropertyChanged;
@@ -217,6 +209,13 @@ namespace LORRIRIA.Reports.Graph
             _parentGraph.Normaliser.DeRegisterDataGraph(this);
             _chart.Annotations.Clear();
             _parentGraph = null;
+        }
+
+        private void RemoveFromPlotter()
+        {
+            _chart.Plotter.Children.Remove(_chart.Line);
+            foreach (Annotation annotation in _chart.Annotations)
+                _chart.Plotter.Children.Remove(annotation);
         }
 
         private void View_PropertyChanged(object sender, PropertyChangedEventArgs e)

@@ -22,7 +22,7 @@ namespace LORRIRIA.Reports.Graph
         }
 
         /// <summary>The report view plotted.</summary>
-        public ViewStateBase View { get; protected set; }
+        public ViewStateBase View { get; }
 
         /// <summary>The normaliser reads the unit, resolution and range through this view.</summary>
         public DatasetNormalisedView UnitView
