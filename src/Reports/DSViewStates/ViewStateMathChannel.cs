@@ -121,7 +121,9 @@ namespace LORRIRIA.Reports.DSViewStates
             channelIndices.Add(channelIndex);
             dataset.DataPointsAdded += set_DataPointAdded;
             Unit channelUnit = dataset.Device.Channels[channelIndex].DisplayUnit;
+            IsUnitChanging = true;
             UpdateUnit(channelUnit, Unit ?? channelUnit);
+            IsUnitChanging = false;
             Recalculate();
             Modified = true;
         }
@@ -182,7 +184,10 @@ namespace LORRIRIA.Reports.DSViewStates
             OnDataPointAdded(sender, e);
         }
 
-        /// <summary>Whether the channel is changing its unit.</summary>
-        public bool IsUnitChanging { get; protected set; }
+        /// <summary>
+        /// Whether the channel is changing its unit to its input's, so that a graph takes it off
+        /// its old axis.
+        /// </summary>
+        public bool IsUnitChanging { get; private set; }
     }
 }
