@@ -152,7 +152,7 @@ namespace Microsoft.Research.DynamicDataDisplay.Charts
         }
 
         /// <summary>The ticks of the visible range.</summary>
-        public double[] GetTicks()
+        internal double[] GetTicks()
         {
             var plotter2D = Plotter as Plotter2D;
             if (plotter2D == null || AxisControl.TicksProvider == null)

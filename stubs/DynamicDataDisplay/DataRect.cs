@@ -28,14 +28,14 @@ namespace Microsoft.Research.DynamicDataDisplay
             set { XMin = value.X; YMin = value.Y; }
         }
 
-        public bool IsEmpty { get { return Width <= 0 || Height <= 0 || double.IsNaN(Width) || double.IsNaN(Height); } }
+        internal bool IsEmpty { get { return Width <= 0 || Height <= 0 || double.IsNaN(Width) || double.IsNaN(Height); } }
 
         public Rect ToRect()
         {
             return new Rect(XMin, YMin, Math.Max(0, Width), Math.Max(0, Height));
         }
 
-        public static DataRect Union(DataRect a, DataRect b)
+        internal static DataRect Union(DataRect a, DataRect b)
         {
             if (a.IsEmpty) return b;
             if (b.IsEmpty) return a;

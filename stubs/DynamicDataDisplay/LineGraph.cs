@@ -32,25 +32,18 @@ namespace Microsoft.Research.DynamicDataDisplay
         public static readonly DependencyProperty StrokeThicknessProperty = DependencyProperty.Register(
             "StrokeThickness", typeof(double), typeof(LineGraph), new FrameworkPropertyMetadata(1.0, FrameworkPropertyMetadataOptions.AffectsRender));
 
-        private IPointDataSource _dataSource;
+        private readonly IPointDataSource _dataSource;
 
         public LineGraph(IPointDataSource dataSource)
         {
-            DataSource = dataSource;
+            _dataSource = dataSource;
+            if (_dataSource != null)
+                _dataSource.DataChanged += DataSource_DataChanged;
         }
 
         public IPointDataSource DataSource
         {
             get { return _dataSource; }
-            set
-            {
-                if (_dataSource != null)
-                    _dataSource.DataChanged -= DataSource_DataChanged;
-                _dataSource = value;
-                if (_dataSource != null)
-                    _dataSource.DataChanged += DataSource_DataChanged;
-                DataSource_DataChanged(this, EventArgs.Empty);
-            }
         }
 
         public Brush Stroke

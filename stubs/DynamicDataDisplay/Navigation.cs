@@ -33,16 +33,6 @@ namespace Microsoft.Research.DynamicDataDisplay.Navigation
         public static readonly DependencyProperty PlotterContextMenuProperty = DependencyProperty.RegisterAttached(
             "PlotterContextMenu", typeof(object), typeof(DefaultContextMenu), new PropertyMetadata(null, OnMenuChanged));
 
-        public static object GetPlotterContextMenu(DependencyObject d)
-        {
-            return d.GetValue(PlotterContextMenuProperty);
-        }
-
-        public static void SetPlotterContextMenu(DependencyObject d, object value)
-        {
-            d.SetValue(PlotterContextMenuProperty, value);
-        }
-
         private static void OnMenuChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
             // The mouse navigation's menu is the whole plotter's.
@@ -268,7 +258,7 @@ namespace Microsoft.Research.DynamicDataDisplay.Charts.Navigation
         }
 
         /// <summary>The text shown for a point in data coordinates.</summary>
-        public string GetText(Point data)
+        private string GetText(Point data)
         {
             string x = XTextMapping != null ? XTextMapping(data.X) : data.X.ToString("F0");
             string y = YTextMapping != null ? YTextMapping(data.Y) : data.Y.ToString(CustomYFormat ?? "F3");

@@ -171,7 +171,7 @@ namespace Microsoft.Research.DynamicDataDisplay
 
         public DataRect ViewportRect { get; private set; }
 
-        public Rect ScreenRect { get; private set; }
+        private Rect ScreenRect { get; set; }
 
         public Point DataToScreen(Point data)
         {

@@ -18,10 +18,10 @@ namespace VelleNix.Cloud
         public string Username { get; private set; }
 
         /// <summary>The account's highest role on the server.</summary>
-        public string HighestClaim { get; private set; } = string.Empty;
+        public string HighestClaim { get; } = string.Empty;
 
         /// <summary>How many more instruments the account may add.</summary>
-        public int AvailableInstruments { get; private set; }
+        public int AvailableInstruments { get; }
 
         /// <summary>
         /// Logs in to the server at "host:port"; false when no server answers there.

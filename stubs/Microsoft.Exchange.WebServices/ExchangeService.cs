@@ -3,7 +3,6 @@
 // server is not there: sending fails as it does when no Exchange server answers.
 using System;
 using System.Collections.Generic;
-using System.Net;
 
 namespace Microsoft.Exchange.WebServices.Data
 {
@@ -17,10 +16,7 @@ namespace Microsoft.Exchange.WebServices.Data
     {
         public WebCredentials(string username, string password)
         {
-            Credentials = new NetworkCredential(username, password);
         }
-
-        internal NetworkCredential Credentials { get; }
     }
 
     public sealed class ExchangeService
@@ -33,20 +29,6 @@ namespace Microsoft.Exchange.WebServices.Data
     public sealed class MessageBody
     {
         public MessageBody(BodyType bodyType, string text)
-        {
-            BodyType = bodyType;
-            Text = text;
-        }
-
-        public BodyType BodyType { get; }
-
-        public string Text { get; }
-    }
-
-    public sealed class ServiceRequestException : Exception
-    {
-        public ServiceRequestException(string message)
-            : base(message)
         {
         }
     }
@@ -68,7 +50,7 @@ namespace Microsoft.Exchange.WebServices.Data
 
         public void Send()
         {
-            throw new ServiceRequestException("The request failed. No Exchange server answers at " + _service.Url + ".");
+            throw new InvalidOperationException("The request failed. No Exchange server answers at " + _service.Url + ".");
         }
     }
 }

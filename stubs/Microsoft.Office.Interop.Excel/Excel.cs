@@ -1,7 +1,8 @@
 // Stand-in for Office's Excel interop assembly (Microsoft.Office.Interop.Excel, not available): the
-// interfaces through which a program drives Excel, the host program, by automation. Excel itself
-// is started through COM (its class id), so these are declarations only, as in the interop
-// assembly; where Excel is not installed, starting it fails and nothing here is reached.
+// interfaces through which a program drives Excel, the host program, by automation, as declarations
+// only. Excel itself is started through COM (its class id); these interfaces carry none of the
+// interop assembly's COM interface ids, so the Excel object can't be cast to them: the export
+// through Excel fails at its start, whether Excel is installed or not.
 using System.Collections;
 
 namespace Microsoft.Office.Interop.Excel
@@ -84,7 +85,6 @@ namespace Microsoft.Office.Interop.Excel
         Range EntireRow { get; }
         RangeIndexer Resize { get; }
         RangeIndexer Offset { get; }
-        Application Application { get; }
         object Insert(object shift, object copyOrigin);
         object Merge(object across);
         object AddComment(object text);
@@ -176,14 +176,13 @@ namespace Microsoft.Office.Interop.Excel
         string Name { get; set; }
         object Values { get; set; }
         object XValues { get; set; }
-        object Delete();
     }
 
-    public enum XlInsertShiftDirection { xlShiftToRight = -4161, xlShiftDown = -4121 }
+    public enum XlInsertShiftDirection { xlShiftDown = -4121 }
 
     public enum XlHAlign { xlHAlignRight = -4152, xlHAlignLeft = -4131, xlHAlignCenter = -4108, xlHAlignGeneral = 1 }
 
-    public enum XlWindowView { xlNormalView = 1, xlPageBreakPreview = 2, xlPageLayoutView = 3 }
+    public enum XlWindowView { xlNormalView = 1 }
 
     public enum XlBordersIndex { xlEdgeBottom = 9 }
 
@@ -197,7 +196,7 @@ namespace Microsoft.Office.Interop.Excel
 
     public enum XlAxisGroup { xlPrimary = 1 }
 
-    public enum XlTickLabelOrientation { xlTickLabelOrientationUpward = -4171, xlTickLabelOrientationHorizontal = -4128 }
+    public enum XlTickLabelOrientation { }
 
     public enum XlTickLabelPosition { xlTickLabelPositionLow = -4134 }
 

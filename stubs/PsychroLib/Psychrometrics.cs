@@ -8,7 +8,6 @@ namespace PsychroLib
 {
     public enum UnitSystem
     {
-        IP,
         SI
     }
 
@@ -24,8 +23,6 @@ namespace PsychroLib
 
         public Psychrometrics(UnitSystem unitSystem)
         {
-            if (unitSystem != UnitSystem.SI)
-                throw new NotSupportedException("Only SI units are supported.");
         }
 
         /// <summary>

@@ -12,12 +12,12 @@ namespace ActiproSoftware.Windows.Data
     {
         public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {
-            DayOfWeek day;
-            if (!TryGetDay(value, out day))
+            if (!(value is DayOfWeek))
             {
                 return value;
             }
 
+            var day = (DayOfWeek)value;
             DateTimeFormatInfo format = (culture ?? CultureInfo.CurrentCulture).DateTimeFormat;
             string pattern = parameter as string;
             if (parameter == null || pattern == "dddd")
@@ -62,28 +62,6 @@ namespace ActiproSoftware.Windows.Data
         private static bool SameName(CultureInfo culture, string a, string b)
         {
             return culture.CompareInfo.Compare(a, b, CompareOptions.IgnoreCase) == 0;
-        }
-
-        /// <summary>Accepts a DayOfWeek, its number, or its name or number as text.</summary>
-        private static bool TryGetDay(object value, out DayOfWeek day)
-        {
-            day = DayOfWeek.Sunday;
-            if (value is DayOfWeek)
-            {
-                day = (DayOfWeek)value;
-                return true;
-            }
-            if (value is int)
-            {
-                day = (DayOfWeek)(int)value;
-                return Enum.IsDefined(typeof(DayOfWeek), day);
-            }
-            string text = value as string;
-            if (text != null && Enum.TryParse(text.Trim(), true, out day))
-            {
-                return Enum.IsDefined(typeof(DayOfWeek), day);
-            }
-            return false;
         }
     }
 }

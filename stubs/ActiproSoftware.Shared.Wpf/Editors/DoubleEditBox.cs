@@ -5,19 +5,13 @@
 using System;
 using System.Globalization;
 using System.Windows;
-using System.Windows.Controls;
-using System.Windows.Input;
 
 namespace ActiproSoftware.Windows.Controls.Editors
 {
-    public class DoubleEditBox : TextBox
+    public class DoubleEditBox : EditBoxBase<double>
     {
-        public static readonly DependencyProperty ValueProperty = DependencyProperty.Register(
-            "Value", typeof(double?), typeof(DoubleEditBox),
-            new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault, OnDisplayPropertyChanged));
-
         public static readonly DependencyProperty FormatProperty = DependencyProperty.Register(
-            "Format", typeof(string), typeof(DoubleEditBox), new PropertyMetadata(null, OnDisplayPropertyChanged));
+            "Format", typeof(string), typeof(DoubleEditBox), new PropertyMetadata(null, OnFormatChanged));
 
         public static readonly DependencyProperty MinimumProperty = DependencyProperty.Register(
             "Minimum", typeof(double), typeof(DoubleEditBox), new PropertyMetadata(double.MinValue));
@@ -30,17 +24,6 @@ namespace ActiproSoftware.Windows.Controls.Editors
 
         public static readonly DependencyProperty SpinnerVisibilityProperty = DependencyProperty.Register(
             "SpinnerVisibility", typeof(SpinnerVisibility), typeof(DoubleEditBox), new PropertyMetadata(SpinnerVisibility.Hidden));
-
-        public DoubleEditBox()
-        {
-            UpdateText();
-        }
-
-        public double? Value
-        {
-            get { return (double?)GetValue(ValueProperty); }
-            set { SetValue(ValueProperty, value); }
-        }
 
         public string Format
         {
@@ -72,14 +55,9 @@ namespace ActiproSoftware.Windows.Controls.Editors
             set { SetValue(SpinnerVisibilityProperty, value); }
         }
 
-        private static void OnDisplayPropertyChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        private static void OnFormatChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
             ((DoubleEditBox)d).UpdateText();
-        }
-
-        private void UpdateText()
-        {
-            Text = Value.HasValue ? Value.Value.ToString(Format, CultureInfo.CurrentCulture) : string.Empty;
         }
 
         private double Clamp(double value)
@@ -87,49 +65,26 @@ namespace ActiproSoftware.Windows.Controls.Editors
             return Math.Max(Minimum, Math.Min(Maximum, value));
         }
 
-        /// <summary>Parses the text into Value; empty text gives null, bad text restores the shown value.</summary>
-        private void Commit()
+        protected override string ToText(double value)
         {
-            string text = (Text ?? string.Empty).Trim();
-            double parsed;
-            if (text.Length == 0)
-            {
-                Value = null;
-            }
-            else if (double.TryParse(text, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.CurrentCulture, out parsed) && !double.IsNaN(parsed))
-            {
-                Value = Clamp(parsed);
-            }
-            UpdateText();
+            return value.ToString(Format, CultureInfo.CurrentCulture);
         }
 
-        private void Step(double delta)
+        protected override bool TryParse(string text, out double value)
         {
-            Commit();
-            Value = Clamp(Value.GetValueOrDefault() + delta);
-            SelectionStart = Text.Length;
+            bool ok = double.TryParse(text, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.CurrentCulture, out value) && !double.IsNaN(value);
+            value = Clamp(value);
+            return ok;
         }
 
-        protected override void OnLostFocus(RoutedEventArgs e)
+        protected override bool CanStep
         {
-            Commit();
-            base.OnLostFocus(e);
+            get { return true; }
         }
 
-        protected override void OnKeyDown(KeyEventArgs e)
+        protected override double Step(double value, int direction)
         {
-            if (e.Key == Key.Enter)
-            {
-                // Not marked handled, so a default button still sees the key.
-                Commit();
-            }
-            else if (e.Key == Key.Up || e.Key == Key.Down)
-            {
-                Step(e.Key == Key.Up ? SmallChange : -SmallChange);
-                e.Handled = true;
-                return;
-            }
-            base.OnKeyDown(e);
+            return Clamp(value + direction * SmallChange);
         }
     }
 }

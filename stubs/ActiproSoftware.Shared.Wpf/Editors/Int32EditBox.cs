@@ -5,32 +5,15 @@
 using System;
 using System.Globalization;
 using System.Windows;
-using System.Windows.Controls;
-using System.Windows.Input;
 
 namespace ActiproSoftware.Windows.Controls.Editors
 {
-    public class Int32EditBox : TextBox
+    public class Int32EditBox : EditBoxBase<int>
     {
-        public static readonly DependencyProperty ValueProperty = DependencyProperty.Register(
-            "Value", typeof(int?), typeof(Int32EditBox),
-            new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault, OnValueChanged));
-
         public static readonly DependencyProperty MinimumProperty = DependencyProperty.Register(
             "Minimum", typeof(int), typeof(Int32EditBox), new PropertyMetadata(int.MinValue));
 
         public event EventHandler ValueChanged;
-
-        public Int32EditBox()
-        {
-            UpdateText();
-        }
-
-        public int? Value
-        {
-            get { return (int?)GetValue(ValueProperty); }
-            set { SetValue(ValueProperty, value); }
-        }
 
         public int Minimum
         {
@@ -38,20 +21,14 @@ namespace ActiproSoftware.Windows.Controls.Editors
             set { SetValue(MinimumProperty, value); }
         }
 
-        private static void OnValueChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        protected override void OnValueChanged()
         {
-            var box = (Int32EditBox)d;
-            box.UpdateText();
-            EventHandler handler = box.ValueChanged;
+            base.OnValueChanged();
+            EventHandler handler = ValueChanged;
             if (handler != null)
             {
-                handler(box, EventArgs.Empty);
+                handler(this, EventArgs.Empty);
             }
-        }
-
-        private void UpdateText()
-        {
-            Text = Value.HasValue ? Value.Value.ToString(CultureInfo.CurrentCulture) : string.Empty;
         }
 
         private int Clamp(long value)
@@ -59,49 +36,27 @@ namespace ActiproSoftware.Windows.Controls.Editors
             return (int)Math.Max(Minimum, Math.Min(int.MaxValue, value));
         }
 
-        /// <summary>Parses the text into Value; empty text gives null, bad text restores the shown value.</summary>
-        private void Commit()
+        protected override string ToText(int value)
         {
-            string text = (Text ?? string.Empty).Trim();
+            return value.ToString(CultureInfo.CurrentCulture);
+        }
+
+        protected override bool TryParse(string text, out int value)
+        {
             long parsed;
-            if (text.Length == 0)
-            {
-                Value = null;
-            }
-            else if (long.TryParse(text, NumberStyles.Integer | NumberStyles.AllowThousands, CultureInfo.CurrentCulture, out parsed))
-            {
-                Value = Clamp(parsed);
-            }
-            UpdateText();
+            bool ok = long.TryParse(text, NumberStyles.Integer | NumberStyles.AllowThousands, CultureInfo.CurrentCulture, out parsed);
+            value = Clamp(parsed);
+            return ok;
         }
 
-        private void Step(int delta)
+        protected override bool CanStep
         {
-            Commit();
-            Value = Clamp((long)Value.GetValueOrDefault() + delta);
-            SelectionStart = Text.Length;
+            get { return true; }
         }
 
-        protected override void OnLostFocus(RoutedEventArgs e)
+        protected override int Step(int value, int direction)
         {
-            Commit();
-            base.OnLostFocus(e);
-        }
-
-        protected override void OnKeyDown(KeyEventArgs e)
-        {
-            if (e.Key == Key.Enter)
-            {
-                // Not marked handled, so a default button still sees the key.
-                Commit();
-            }
-            else if (e.Key == Key.Up || e.Key == Key.Down)
-            {
-                Step(e.Key == Key.Up ? 1 : -1);
-                e.Handled = true;
-                return;
-            }
-            base.OnKeyDown(e);
+            return Clamp((long)value + direction);
         }
     }
 }

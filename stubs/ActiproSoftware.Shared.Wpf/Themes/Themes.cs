@@ -1,9 +1,8 @@
 // Stand-in for the Actipro themes (ActiproSoftware.Windows.Themes, not available): theme catalogs,
 // the theme names and the theme manager they are registered with. The theme manager is a renderer:
-// the stand-in keeps the catalogs registered and applies no styles.
+// the stand-in takes the catalogs and applies no styles.
 using System;
 using System.Collections.Generic;
-using System.Linq;
 
 namespace ActiproSoftware.Windows.Themes
 {
@@ -36,19 +35,13 @@ namespace ActiproSoftware.Windows.Themes
     /// <summary>The resource dictionaries an assembly supplies to the themes.</summary>
     public abstract class ThemeCatalogBase
     {
-        public virtual IEnumerable<ThemedResourceDictionaryReference> DictionaryReferences
-        {
-            get { return Enumerable.Empty<ThemedResourceDictionaryReference>(); }
-        }
+        public abstract IEnumerable<ThemedResourceDictionaryReference> DictionaryReferences { get; }
     }
 
     public static class ThemeManager
     {
-        private static readonly List<ThemeCatalogBase> catalogs = new List<ThemeCatalogBase>();
-
         public static void RegisterThemeCatalog(ThemeCatalogBase catalog)
         {
-            catalogs.Add(catalog);
         }
     }
 }

@@ -20,13 +20,6 @@ namespace MTCommon.Extensions
             return Math.Sqrt(list.Sum(v => (v - mean) * (v - mean)) / list.Count);
         }
 
-        /// <summary>Adds the items in turn.</summary>
-        public static void AddMany<T>(this ICollection<T> collection, IEnumerable<T> items)
-        {
-            foreach (T item in items)
-                collection.Add(item);
-        }
-
         /// <summary>
         /// The text of the value's Description attribute, or its name when it has none.
         /// </summary>

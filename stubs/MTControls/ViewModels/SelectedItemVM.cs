@@ -1,5 +1,6 @@
 // Stand-in for MTControls.ViewModels.SelectedItemVM and SelectedItemCollectionVM (the maker's
-// control library, not available): items that can be selected, and a list of them.
+// control library, not available): an item of a list, and a list of them, whose subclasses say in
+// GetItemContainer what each item is listed in.
 using System.Collections.ObjectModel;
 using MTCommon;
 
@@ -7,7 +8,6 @@ namespace MTControls.ViewModels
 {
     public class SelectedItemVM<T> : NotifyPropertyChangedBase
     {
-        private bool _isSelected;
         private T _item;
 
         public T Item
@@ -19,28 +19,13 @@ namespace MTControls.ViewModels
                 OnPropertyChanged("Item");
             }
         }
-
-        public bool IsSelected
-        {
-            get { return _isSelected; }
-            set
-            {
-                if (_isSelected == value)
-                    return;
-                _isSelected = value;
-                OnPropertyChanged("IsSelected");
-            }
-        }
     }
 
-    public class SelectedItemCollectionVM<T> : ObservableCollection<SelectedItemVM<T>>
+    public abstract class SelectedItemCollectionVM<T> : ObservableCollection<SelectedItemVM<T>>
     {
         /// <summary>
         /// The container an item is listed in.
         /// </summary>
-        protected virtual SelectedItemVM<T> GetItemContainer(T item)
-        {
-            return new SelectedItemVM<T> { Item = item };
-        }
+        protected abstract SelectedItemVM<T> GetItemContainer(T item);
     }
 }

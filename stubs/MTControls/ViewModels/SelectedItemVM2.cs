@@ -55,13 +55,8 @@ namespace MTControls.ViewModels
     {
         private readonly ObservableCollection<SelectedItemVM2<T>> _items = new ObservableCollection<SelectedItemVM2<T>>();
 
-        public SelectedItemCollectionVM2(IEnumerable<T> items)
-            : this(items.Select(i => new SelectedItemVM2<T>(i)))
-        {
-        }
-
         public SelectedItemCollectionVM2(ObservableCollection<T> items)
-            : this((IEnumerable<T>)items)
+            : this(items.Select(i => new SelectedItemVM2<T>(i)))
         {
             items.CollectionChanged += Items_CollectionChanged;
         }
