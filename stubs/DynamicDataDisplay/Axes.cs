@@ -114,6 +114,7 @@ namespace Microsoft.Research.DynamicDataDisplay.Charts
 
         public AxisControl AxisControl { get; private set; }
 
+        /// <summary>Kept only: the stand-in draws every axis alike.</summary>
         public bool IsDefaultAxis { get; set; }
 
         public AxisPlacement Placement

@@ -45,7 +45,6 @@ namespace Microsoft.Research.DynamicDataDisplay
 
     public enum ViewportConjunctionMode
     {
-        None,
         AutoscaleOnly
     }
 
@@ -82,6 +81,7 @@ namespace Microsoft.Research.DynamicDataDisplay
 
         public AxisGrid AxisGrid { get; private set; }
 
+        /// <summary>Kept only: the stand-in's chart has no main vertical axis to show or hide.</summary>
         public Visibility MainVerticalAxisVisibility { get; set; }
 
         internal override DataRect ContentBounds
@@ -115,6 +115,7 @@ namespace Microsoft.Research.DynamicDataDisplay
         {
         }
 
+        /// <summary>Kept only: whatever the mode, the time range follows the chart's.</summary>
         public ViewportConjunctionMode ConjunctionMode { get; set; }
 
         /// <summary>The chart this plotter depends on.</summary>

@@ -1,5 +1,6 @@
 // Stand-in for MTControls.CultureAwareBinding (the maker's control library, not available): a
-// binding that formats in the interface language.
+// binding that formats in the current culture (a plain WPF binding formats in its element's
+// Language, en-US by default).
 using System.Windows.Data;
 using System.Globalization;
 
