@@ -114,6 +114,7 @@ namespace Microsoft.Research.DynamicDataDisplay.Charts
 
         public AxisControl AxisControl { get; private set; }
 
+        /// <summary>Kept only: the stand-in draws every axis alike.</summary>
         public bool IsDefaultAxis { get; set; }
 
         public AxisPlacement Placement
@@ -152,7 +153,7 @@ namespace Microsoft.Research.DynamicDataDisplay.Charts
         }
 
         /// <summary>The ticks of the visible range.</summary>
-        public double[] GetTicks()
+        internal double[] GetTicks()
         {
             var plotter2D = Plotter as Plotter2D;
             if (plotter2D == null || AxisControl.TicksProvider == null)
