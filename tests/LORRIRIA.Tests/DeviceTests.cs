@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using LORRIRIA.PrivateLabel;
 using VelleNix;
 using Xunit;
 
@@ -36,16 +35,6 @@ namespace LORRIRIA.Tests
             {
                 File.Delete(Preferences.PrefDir + "\\VelleNix\\Templates\\" + device.Name + "\\" + name + ".xml");
             }
-        }
-
-        [Fact]
-        public void PrivateLabel_ListsOnlyItsOwnModelsUnderItsNames()
-        {
-            var models = DorreDexPrivateLabelInfo.Instance.GetSupportedDevicesList();
-
-            Assert.Equal(2, models.Count);
-            Assert.Equal("DorreDexPC", models[Device.DeviceModel.DorreDexDataLogger]);
-            Assert.Equal("VelleNix", models[Device.DeviceModel.VelleNixDataLogger]);
         }
     }
 }

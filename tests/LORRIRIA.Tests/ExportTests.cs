@@ -3,7 +3,6 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using LORRIRIA.Exporters;
-using LORRIRIA.Reports;
 using LORRIRIA.Reports.Grid;
 using OfficeOpenXml;
 using OfficeOpenXml.Drawing.Chart;

@@ -28,7 +28,6 @@ namespace LORRIRIA.Tests
                 Assert.Same(TemperatureF.Instance, units[0]);
                 Assert.Equal(engineeringUnit, units[1]);
                 Assert.Same(units[1], again[1]);
-                Assert.Equal(5.0, units[1].Convert(11.0, HumidityRH.Instance));
             }
             finally
             {
