@@ -39,8 +39,8 @@ static class DeviceRegistry
         {
             LORRIRIA.PrivateLabel.PrivateLabel.LabelingInformation.LabelDevice(e.Device);
             LORRIRIA.UsageStatistics.StatisticsManager.UsageStats?.AppendConnectionStatistics(e.Device);
+            devices.Add(e.Device);
         });
-        CommManager.DeviceConnected += (s, e) => onStartingThread(() => devices.Add(e.Device));
         CommManager.DeviceDisconnected += (s, e) => onStartingThread(() => devices.Remove(e.Device));
         foreach (ICOMStreamProvider provider in CommManager.Providers)
             comStreamProviders.Add(provider);

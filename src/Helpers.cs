@@ -68,15 +68,15 @@ namespace LORRIRIA
             System.Diagnostics.Process.Start(url);
         }
 
-        /// <summary>
-        /// The nearest element of the type that holds the element, or null.
-        /// </summary>
         /// <summary>The element's parent: in the visual tree, or else in the logical tree.</summary>
         public static DependencyObject GetParentObject(DependencyObject element)
         {
             return element is Visual ? VisualTreeHelper.GetParent(element) : LogicalTreeHelper.GetParent(element);
         }
 
+        /// <summary>
+        /// The nearest element of the type that holds the element, or null.
+        /// </summary>
         public static T FindParent<T>(this DependencyObject element) where T : DependencyObject
         {
             DependencyObject parent = element;

@@ -169,18 +169,13 @@ namespace LORRIRIA
         /// </summary>
         private void OpenDownload(MTReport report)
         {
-            report.AddDataset(DownloadToDatabase());
+            report.AddDataset(DownloadToDatabase(SelectedDevice));
             OpenReport(report);
         }
 
         /// <summary>
         /// Downloads the logger's readings and keeps them in the database.
         /// </summary>
-        private VelleNix.Dataset DownloadToDatabase()
-        {
-            return DownloadToDatabase(SelectedDevice);
-        }
-
         private VelleNix.Dataset DownloadToDatabase(Device device)
         {
             VelleNix.Dataset dataset = device.Download();
@@ -209,7 +204,7 @@ namespace LORRIRIA
         /// </summary>
         private void DownloadGraph_Click(object sender, RoutedEventArgs e)
         {
-            OpenReport(new MTGraph(DownloadToDatabase()));
+            OpenReport(new MTGraph(DownloadToDatabase(SelectedDevice)));
         }
 
         private void NewGraph_Click(object sender, RoutedEventArgs e)
@@ -316,9 +311,6 @@ namespace LORRIRIA
             new PreferenceUI.PreferencesWindow { Owner = this }.ShowDialog();
         }
 
-        /// <summary>
-        /// Downloads the chosen loggers among those whose cloud behaviour is on into the database.
-        /// </summary>
         /// <summary>Shows the error in the log.</summary>
         internal void AppendLogError(Helper_Classes.MTError error)
         {
@@ -331,6 +323,9 @@ namespace LORRIRIA
             new Workflows.WorkflowsWindow { Owner = this }.ShowDialog();
         }
 
+        /// <summary>
+        /// Downloads the chosen loggers among those whose cloud behaviour is on into the database.
+        /// </summary>
         private void CloudDownload_Click(object sender, RoutedEventArgs e)
         {
             var cloudDevices = DeviceRegistry.devices.Where(d => d.IsCloudEnabled()).ToList();

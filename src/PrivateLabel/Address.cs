@@ -3,7 +3,7 @@ namespace LORRIRIA.PrivateLabel
     /// <summary>
     /// Helper class to represent an address.
     /// </summary>
-    public partial class Address
+    public class Address
     {
         #region Public Members
 

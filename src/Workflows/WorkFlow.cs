@@ -1,7 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Linq;
-using System.Threading;
 using LORRIRIA.Workflows.WorkFlowActions;
 using LORRIRIA.Workflows.WorkFlowTriggers;
 using MTCommon;
@@ -16,13 +14,7 @@ namespace LORRIRIA.Workflows
     [Serializable]
     public class WorkFlow : NotifyPropertyChangedBase
     {
-        /// <summary>How often a synchronous trigger is tested while the workflow runs.</summary>
-        private static readonly TimeSpan SyncTestInterval = TimeSpan.FromMinutes(1);
-
         private string _name;
-
-        [NonSerialized]
-        private Timer _syncTimer;
 
         public WorkFlow()
         {
@@ -60,8 +52,6 @@ namespace LORRIRIA.Workflows
             var asyncTrigger = Trigger as AsyncWorkFlowTrigger;
             if (asyncTrigger != null)
                 asyncTrigger.Triggered += Trigger_Triggered;
-            else
-                _syncTimer = new Timer(a => TestSyncTrigger(), null, SyncTestInterval, SyncTestInterval);
         }
 
         public void Stop()
@@ -69,27 +59,11 @@ namespace LORRIRIA.Workflows
             var asyncTrigger = Trigger as AsyncWorkFlowTrigger;
             if (asyncTrigger != null)
                 asyncTrigger.Triggered -= Trigger_Triggered;
-            _syncTimer?.Dispose();
-            _syncTimer = null;
         }
 
         private void Trigger_Triggered(object sender, DeviceTriggerEventArgs e)
         {
-            Execute(new TriggerExecutionResult(Trigger, new[] { e.Device }));
-        }
-
-        private void TestSyncTrigger()
-        {
-            var syncTrigger = (SyncWorkFlowTrigger)Trigger;
-            if (!syncTrigger.IsEnabled)
-                return;
-            TriggerExecutionResult result = syncTrigger.Test();
-            if (result.Devices.Any())
-                Execute(result);
-        }
-
-        private void Execute(TriggerExecutionResult trigger)
-        {
+            var trigger = new TriggerExecutionResult(Trigger, new[] { e.Device });
             Execute(new WorkFlowExecutionResult(this, new List<TriggerExecutionResult> { trigger }, DateTime.Now));
         }
 

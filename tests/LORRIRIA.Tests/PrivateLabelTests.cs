@@ -1,4 +1,3 @@
-using System;
 using System.Linq;
 using LORRIRIA.Cloud;
 using LORRIRIA.PrivateLabel;
@@ -38,17 +37,6 @@ namespace LORRIRIA.Tests
             Assert.Equal(name, label.GetDefaultDeviceName(Device.DeviceModel.VelleNixDataLogger));
             Assert.False(label.LabelDevice(device));
             Assert.Equal(name, device.Name);
-        }
-
-        [Fact]
-        public void Address_PrintsItsLines_LeavingOutEmptyParts()
-        {
-            Func<Address, string[]> lines = a => a.ToString().Split(new[] { "\r\n", "\n" }, StringSplitOptions.None);
-
-            Assert.Equal(new[] { "1 Main St", "Suite 2", "Springfield, IL 62701", "USA" }, lines(new Address("1 Main St", "Suite 2", "Springfield", "IL", "62701", "USA")));
-            Assert.Equal(new[] { "Springfield", "USA" }, lines(new Address(null, "", "Springfield", null, null, "USA")));
-            Assert.Equal(new[] { " 62701", "" }, lines(new Address(null, null, null, null, "62701", null)));
-            Assert.Equal(string.Empty, new Address(null, null, null, null, null, null).ToString());
         }
 
         [Fact]

@@ -1,5 +1,4 @@
 using System;
-using System.Runtime.Serialization;
 using LORRIRIA.Database;
 using LORRIRIA.Helper_Classes;
 using LORRIRIA.UsageStatistics;
@@ -13,14 +12,6 @@ namespace LORRIRIA.Workflows.WorkFlowActions
     [Serializable]
     public abstract class DeviceWorkFlowAction : WorkFlowAction
     {
-        protected DeviceWorkFlowAction()
-        {
-        }
-
-        protected DeviceWorkFlowAction(SerializationInfo info, StreamingContext context) : base(info, context)
-        {
-        }
-
         protected abstract void Execute(Device d, WorkFlow workflow);
 
         /// <summary>

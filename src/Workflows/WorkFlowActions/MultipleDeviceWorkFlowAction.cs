@@ -1,5 +1,4 @@
 using System;
-using System.Runtime.Serialization;
 using System.Threading.Tasks;
 
 namespace LORRIRIA.Workflows.WorkFlowActions
@@ -11,14 +10,6 @@ namespace LORRIRIA.Workflows.WorkFlowActions
     [Serializable]
     public abstract class MultipleDeviceWorkFlowAction : DeviceWorkFlowAction
     {
-        protected MultipleDeviceWorkFlowAction()
-        {
-        }
-
-        protected MultipleDeviceWorkFlowAction(SerializationInfo info, StreamingContext context) : base(info, context)
-        {
-        }
-
         public override void Execute(WorkFlowExecutionResult result)
         {
             Parallel.ForEach(result.DistinctDevices, device =>

@@ -19,7 +19,7 @@ namespace LORRIRIA.Workflows.WorkFlowActions
         {
         }
 
-        protected QuickStartDeviceWorkFlowAction(SerializationInfo info, StreamingContext context) : base(info, context)
+        protected QuickStartDeviceWorkFlowAction(SerializationInfo info, StreamingContext context) : this()
         {
         }
 

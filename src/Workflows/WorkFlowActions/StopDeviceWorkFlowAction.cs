@@ -16,7 +16,7 @@ namespace LORRIRIA.Workflows.WorkFlowActions
         {
         }
 
-        protected StopDeviceWorkFlowAction(SerializationInfo info, StreamingContext context) : base(info, context)
+        protected StopDeviceWorkFlowAction(SerializationInfo info, StreamingContext context) : this()
         {
         }
 

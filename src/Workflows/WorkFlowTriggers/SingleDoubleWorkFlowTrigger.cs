@@ -10,10 +10,6 @@ namespace LORRIRIA.Workflows.WorkFlowTriggers
 
         #region Constructors
 
-        protected SingleDoubleWorkFlowTrigger()
-        {
-        }
-
         /// <summary>
         /// Initializes a new instance of <see cref="SingleDoubleWorkFlowTrigger"/>.
         /// </summary>

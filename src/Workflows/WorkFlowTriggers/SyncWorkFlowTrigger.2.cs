@@ -6,10 +6,6 @@ namespace LORRIRIA.Workflows.WorkFlowTriggers
     [Serializable]
     public abstract partial class SyncWorkFlowTrigger
     {
-        protected SyncWorkFlowTrigger()
-        {
-        }
-
         protected SyncWorkFlowTrigger(SerializationInfo info, StreamingContext context) : base(info, context)
         {
         }
