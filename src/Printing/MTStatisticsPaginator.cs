@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using System.Windows;
-using System.Windows.Controls;
 using System.Windows.Documents;
 using LORRIRIA.Reports.Grid;
 using LORRIRIA.Reports.PrintTemplates;
