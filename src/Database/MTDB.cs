@@ -79,11 +79,6 @@ namespace LORRIRIA.Database
             get { return DatasetHiddenRoot.Children.OfType<DSRecycleDirectory>().First(); }
         }
 
-        public static DSSearchDirectory DatasetSearchFolder
-        {
-            get { return DatasetHiddenRoot.Children.OfType<DSSearchDirectory>().First(); }
-        }
-
         public static RPTHiddenRoot ReportHiddenRoot
         {
             get { return GetHiddenRoot(() => new RPTHiddenRoot(), () => new RPTRootDirectory(), () => new RPTRecycleDirectory(), () => new RPTSearchDirectory(), Resources.ReportsFolderName); }
@@ -97,11 +92,6 @@ namespace LORRIRIA.Database
         public static RPTRecycleDirectory ReportRecycleBin
         {
             get { return ReportHiddenRoot.Children.OfType<RPTRecycleDirectory>().First(); }
-        }
-
-        public static RPTSearchDirectory ReportSearchFolder
-        {
-            get { return ReportHiddenRoot.Children.OfType<RPTSearchDirectory>().First(); }
         }
 
         private static T GetHiddenRoot<T>(Func<T> hiddenRoot, Func<Directory> root, Func<Directory> recycleBin, Func<Directory> search, string rootName) where T : Directory
@@ -142,10 +132,16 @@ namespace LORRIRIA.Database
         /// </summary>
         public static void CreateFolder(Directory parent, string name)
         {
-            Directory folder = parent is DSDirectory ? (Directory)new DSDirectory() : new RPTDirectory();
+            NewFolder(parent, name);
+            Save();
+        }
+
+        private static Directory NewFolder(Directory parent, string name)
+        {
+            var folder = (Directory)Activator.CreateInstance(parent.GetBaseType());
             folder.Name = name;
             folder.Parent = parent;
-            Save();
+            return folder;
         }
 
         public static void RenameFolder(Directory dir, string name)
@@ -315,14 +311,7 @@ namespace LORRIRIA.Database
             {
                 if (folder.CanLoadChildren())
                     folder.Children.Load();
-                Directory child = folder.Children.FirstOrDefault(c => c.Name == name && !(c is DSRecycleDirectory || c is RPTRecycleDirectory));
-                if (child == null)
-                {
-                    child = folder is DSDirectory ? (Directory)new DSDirectory() : new RPTDirectory();
-                    child.Name = name;
-                    child.Parent = folder;
-                }
-                folder = child;
+                folder = folder.Children.FirstOrDefault(c => c.Name == name && !(c is DSRecycleDirectory || c is RPTRecycleDirectory)) ?? NewFolder(folder, name);
             }
             return folder;
         }
@@ -515,7 +504,6 @@ namespace LORRIRIA.Database
                 Save();
                 row = Report.CreateReport(0, collection, report.Comment ?? string.Empty, report.CreatedDate.ToUTCBinary(), report.ModifiedDate.ToUTCBinary(),
                     report.CreationUser ?? string.Empty, report.LastModifiedUser ?? string.Empty, report.Title ?? string.Empty, (folder ?? ReportRoot).DirectoryID, (long)report.Type, reportData.Index);
-                row.Signatures = report.SignedUser == null ? null : report.SignedUser.Serialize();
                 Entities.Reports.AddObject(row);
             }
             else
@@ -525,10 +513,10 @@ namespace LORRIRIA.Database
                 row.Modified = report.ModifiedDate.ToUTCBinary();
                 row.ModifiedUser = report.LastModifiedUser ?? string.Empty;
                 row.Type = (long)report.Type;
-                row.Signatures = report.SignedUser == null ? null : report.SignedUser.Serialize();
                 row.CollectionID = collection;
                 GetReportData(row).Data = data;
             }
+            row.Signatures = report.SignedUser == null ? null : report.SignedUser.Serialize();
             Save();
             return row;
         }

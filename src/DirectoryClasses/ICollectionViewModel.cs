@@ -1,5 +1,3 @@
-using LORRIRIA.Reports;
-
 namespace LORRIRIA.DirectoryClasses
 {
     /// <summary>
@@ -7,6 +5,5 @@ namespace LORRIRIA.DirectoryClasses
     /// </summary>
     public interface ICollectionViewModel
     {
-        MTReportCollection Collection { get; }
     }
 }

@@ -13,21 +13,21 @@ namespace LORRIRIA.Helper_Classes
     {
         /// <summary>
         /// Deletes the datasets once the user says yes: for good when <paramref name="permanent"/>,
-        /// else to the recycle bin. Returns whether they were deleted.
+        /// else to the recycle bin.
         /// </summary>
-        public static bool ConfirmDatasetDelete(IEnumerable<Dataset> sets, bool permanent)
+        public static void ConfirmDatasetDelete(IEnumerable<Dataset> sets, bool permanent)
         {
             Dataset[] list = sets.ToArray();
-            return ConfirmDelete(permanent, () => MTDB.DeleteDatasets(list), () => MTDB.MoveDatasetsToRecycle(list));
+            ConfirmDelete(permanent, () => MTDB.DeleteDatasets(list), () => MTDB.MoveDatasetsToRecycle(list));
         }
 
         /// <summary>
         /// Deletes the reports once the user says yes, as <see cref="ConfirmDatasetDelete"/> does.
         /// </summary>
-        public static bool ConfirmReportDelete(IEnumerable<Report> reports, bool permanent)
+        public static void ConfirmReportDelete(IEnumerable<Report> reports, bool permanent)
         {
             Report[] list = reports.ToArray();
-            return ConfirmDelete(permanent, () => MTDB.DeleteReports(list), () => MTDB.MoveReportsToRecycle(list));
+            ConfirmDelete(permanent, () => MTDB.DeleteReports(list), () => MTDB.MoveReportsToRecycle(list));
         }
 
         /// <summary>
@@ -53,17 +53,16 @@ namespace LORRIRIA.Helper_Classes
             return path != null;
         }
 
-        private static bool ConfirmDelete(bool permanent, Action delete, Action moveToRecycleBin)
+        private static void ConfirmDelete(bool permanent, Action delete, Action moveToRecycleBin)
         {
             string question = permanent ? Properties.Resources.PermDeleteConfirmation : Properties.Resources.MoveToRecycleBinConfirmation;
             if (MessageBox.Show(question, Properties.Resources.AreYouSure, MessageBoxButton.YesNo) != MessageBoxResult.Yes)
-                return false;
+                return;
 
             if (permanent)
                 delete();
             else
                 moveToRecycleBin();
-            return true;
         }
     }
 }
