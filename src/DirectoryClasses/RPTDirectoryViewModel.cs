@@ -7,7 +7,6 @@ using Microsoft.Win32;
 using MTControls.Helpers;
 using LORRIRIA.Database;
 using LORRIRIA.Helper_Classes;
-using LORRIRIA.Reports;
 using LORRIRIA.Security;
 
 namespace LORRIRIA.DirectoryClasses
@@ -149,9 +148,7 @@ namespace LORRIRIA.DirectoryClasses
                 var dialog = new SaveFileDialog { FileName = row.Title, Filter = Properties.Resources.ReportFileFilter };
                 if (dialog.ShowDialog() != true)
                     continue;
-                MTReport report = MTDB.LoadReport(row);
-                System.IO.File.WriteAllBytes(dialog.FileName, SerializerHelper.SerializeToFile(report));
-                report.LastSaveDestination = SaveDestination.File;
+                System.IO.File.WriteAllBytes(dialog.FileName, SerializerHelper.SerializeToFile(MTDB.LoadReport(row)));
             }
         }
 
