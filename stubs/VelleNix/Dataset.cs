@@ -9,16 +9,6 @@ namespace VelleNix
 {
     public sealed class DataPointsAddedEventArgs : EventArgs
     {
-        public DataPointsAddedEventArgs(int startIndex, int count)
-        {
-            StartIndex = startIndex;
-            Count = count;
-        }
-
-        /// <summary>The index of the first reading added.</summary>
-        public int StartIndex { get; }
-
-        public int Count { get; }
     }
 
     public delegate void DataPointsAddedEventHandler(Dataset sender, DataPointsAddedEventArgs e);
@@ -84,9 +74,8 @@ namespace VelleNix
         /// <summary>Appends readings that came in and tells the listeners.</summary>
         internal void AddReadings(IList<Device.ReadingValue> readings)
         {
-            int start = _readings.Count;
             _readings.AddRange(readings);
-            DataPointsAdded?.Invoke(this, new DataPointsAddedEventArgs(start, readings.Count));
+            DataPointsAdded?.Invoke(this, new DataPointsAddedEventArgs());
         }
     }
 }

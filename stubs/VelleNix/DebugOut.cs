@@ -6,10 +6,7 @@ namespace VelleNix
 {
     public enum DebugLevel
     {
-        Debug,
-        Info,
-        Warning,
-        Error
+        Debug
     }
 
     public static class DebugOut

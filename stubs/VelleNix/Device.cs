@@ -81,7 +81,6 @@ namespace VelleNix
         private readonly object _busy = new object();
         private readonly SynchronizationContext _context = SynchronizationContext.Current;
         private string _name;
-        private string _description;
         private string _id = string.Empty;
         private int _readingRateSeconds = 60;
         private bool _isWrapEnabled;
@@ -100,7 +99,6 @@ namespace VelleNix
             {
                 case DeviceModel.VelleNixDataLogger:
                     _name = "VelleNix";
-                    _description = "Temperature and thermocouple data logger";
                     _features = new DeviceFeatures(true, TriggerType.None);
                     _thermocoupleType = ThermocoupleTypes.K;
                     _channels = new List<Channel>
@@ -111,7 +109,6 @@ namespace VelleNix
                     break;
                 case DeviceModel.DorreDexDataLogger:
                     _name = "DorreDexPC";
-                    _description = "Temperature and humidity data logger";
                     _features = new DeviceFeatures(true, TriggerType.None);
                     _channels = new List<Channel>
                     {
@@ -121,7 +118,6 @@ namespace VelleNix
                     break;
                 default:
                     _name = "RFC1000";
-                    _description = "Wireless manager";
                     _features = new DeviceFeatures(false, TriggerType.None) { IsWireless = true };
                     _channels = new List<Channel>();
                     break;
@@ -181,21 +177,18 @@ namespace VelleNix
             get { return _name; }
         }
 
-        internal string Description
-        {
-            get { return _description; }
-        }
-
         public void SetName(string name)
         {
             _name = name;
             OnPropertyChanged(nameof(Name));
         }
 
+        /// <summary>
+        /// Gives the logger a description; nothing of LORRIRIA reads it back, so the stand-in keeps
+        /// none.
+        /// </summary>
         public void SetDescription(string description)
         {
-            _description = description;
-            OnPropertyChanged(nameof(Description));
         }
 
         public string SerialNumber
@@ -249,16 +242,12 @@ namespace VelleNix
         }
 
         /// <summary>
-        /// Whether this program may work with the logger; a wireless logger may belong to another.
+        /// Whether this program may work with the logger; a wireless logger may belong to another,
+        /// but the stand-in reaches none.
         /// </summary>
         public bool IsMine()
         {
-            return IsMineCore;
-        }
-
-        protected virtual bool IsMineCore
-        {
-            get { return true; }
+            return true;
         }
 
         public bool IsCloudEnabled()
@@ -469,7 +458,6 @@ namespace VelleNix
                 _loggingStart = DateTime.UtcNow;
                 _loggingStop = null;
             }
-            OnPropertyChanged(nameof(IsLogging));
         }
 
         /// <summary>Stops logging; the readings stay in memory.</summary>
@@ -483,7 +471,6 @@ namespace VelleNix
                 if (IsLogging)
                     _loggingStop = DateTime.UtcNow;
             }
-            OnPropertyChanged(nameof(IsLogging));
         }
 
         /// <summary>Starts logging in real time, one reading every given number of seconds.</summary>
@@ -506,7 +493,6 @@ namespace VelleNix
                     OnContext(() => dataset.AddReadings(new[] { reading }));
                 }, null, TimeSpan.FromSeconds(seconds), TimeSpan.FromSeconds(seconds));
             }
-            OnPropertyChanged(nameof(IsLogging));
         }
 
         /// <summary>

@@ -5,7 +5,6 @@ namespace VelleNix
     public enum TriggerType
     {
         None,
-        StartStop,
         ReadingPerTrigger
     }
 

@@ -19,7 +19,7 @@ namespace VelleNix
         /// </summary>
         public static DateTime ToActualLocalTime(this DateTime date, TimeSpan offset)
         {
-            return new DateTimeOffset(DateTime.SpecifyKind(date, DateTimeKind.Unspecified), offset).LocalDateTime;
+            return MTCommon.Extensions.DateTimeExtensions.ToActualLocalTime(date, offset);
         }
 
         /// <summary>Whether the number is a place in a list of the given length.</summary>

@@ -1,5 +1,5 @@
 // Stand-in for VelleNix.MiWiDevice (the VelleNix device SDK, not available): a logger reached
-// wirelessly, which may be claimed by another host.
+// wirelessly, which may be claimed by another host. The stand-in's base station reaches none.
 using VelleNix.ModelInformation;
 
 namespace VelleNix
@@ -12,11 +12,6 @@ namespace VelleNix
         }
 
         /// <summary>Whether this host has claimed the logger.</summary>
-        public new bool IsMine { get; internal set; }
-
-        protected override bool IsMineCore
-        {
-            get { return IsMine; }
-        }
+        public new bool IsMine { get; }
     }
 }

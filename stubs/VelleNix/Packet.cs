@@ -5,7 +5,6 @@ using System.Linq;
 
 namespace VelleNix
 {
-    [Serializable]
     public class Packet
     {
         public int PackNumber { get; set; }

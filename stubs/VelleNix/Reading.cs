@@ -8,8 +8,6 @@ namespace VelleNix
     public enum ReadingStatus
     {
         Normal,
-        OverRange,
-        UnderRange,
         SensorError
     }
 

@@ -23,8 +23,11 @@ namespace VelleNix.Communications
 
         public event BootloaderProgressChangedEventHandler ProgressChanged;
 
-        /// <summary>The model and revision the image is built for, when the image names them.</summary>
-        public DeviceModelInformation SupportedModel { get; protected set; }
+        /// <summary>
+        /// The model and revision the image is built for, when the image names them; the
+        /// stand-in reads no image that does.
+        /// </summary>
+        public DeviceModelInformation SupportedModel { get; }
 
         /// <summary>
         /// Reads the image: each line a record ":LLAAAATT…CC" whose bytes sum to zero, up to the

@@ -8,7 +8,7 @@ namespace VelleNix.Communications
 {
     public sealed class DeviceEventArgs : EventArgs
     {
-        public DeviceEventArgs(Device device)
+        internal DeviceEventArgs(Device device)
         {
             Device = device;
         }

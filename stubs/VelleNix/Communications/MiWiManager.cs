@@ -60,7 +60,7 @@ namespace VelleNix.Communications
     {
         private readonly byte[] _bytes;
 
-        public MacAddress(byte[] bytes)
+        internal MacAddress(byte[] bytes)
         {
             _bytes = bytes;
         }

@@ -1,17 +1,14 @@
 // Stand-in for VelleNix.Configuration.Scale (the VelleNix device SDK, not available): a low and a
 // high value, as the two points of a calibration.
-using System;
 using System.ComponentModel;
 
 namespace VelleNix.Configuration
 {
-    [Serializable]
     public class Scale : INotifyPropertyChanged
     {
         private double _low;
         private double _high;
 
-        [field: NonSerialized]
         public event PropertyChangedEventHandler PropertyChanged;
 
         public double Low

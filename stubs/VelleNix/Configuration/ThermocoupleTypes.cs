@@ -5,7 +5,6 @@ namespace VelleNix.Configuration
     public enum ThermocoupleTypes
     {
         None,
-        J,
         K
     }
 }

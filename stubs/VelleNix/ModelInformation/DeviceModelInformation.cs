@@ -8,7 +8,7 @@ namespace VelleNix.ModelInformation
 {
     public sealed class ModelRevision
     {
-        public ModelRevision(int major, int minor)
+        internal ModelRevision(int major, int minor)
         {
             Major = major;
             Minor = minor;

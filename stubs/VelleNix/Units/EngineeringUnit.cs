@@ -59,16 +59,6 @@ namespace VelleNix.Units
             get { return _referenceUnit; }
         }
 
-        public double Gain
-        {
-            get { return _gain; }
-        }
-
-        public double Offset
-        {
-            get { return _offset; }
-        }
-
         public override UnitBase Base
         {
             get { return _referenceUnit.Base; }

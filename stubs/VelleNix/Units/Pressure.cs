@@ -11,6 +11,9 @@ namespace VelleNix.Units
     {
         internal const double StandardAtmosphere = 101325.0;
 
+        // One pound-force (0.45359237 kg at 9.80665 m/s²) per square inch: 6894.757293168 Pa.
+        internal const double PoundPerSquareInch = 0.45359237 * 9.80665 / (0.0254 * 0.0254);
+
         internal PressureUnit(UnitBase unitBase, bool absolute, string label, string description, double pascals)
             : base(unitBase, absolute ? UnitType.Absolute : UnitType.Pressure, Kind.Pressure, label, description, pascals, absolute ? 0.0 : StandardAtmosphere)
         {
@@ -60,8 +63,7 @@ namespace VelleNix.Units
     {
         public static PSIA Instance { get; } = new PSIA();
 
-        // One pound-force (0.45359237 kg at 9.80665 m/s²) per square inch: 6894.757293168 Pa.
-        private PSIA() : base(UnitBase.PSIA, true, "psi(a)", "Pounds per square inch absolute", 0.45359237 * 9.80665 / (0.0254 * 0.0254)) { }
+        private PSIA() : base(UnitBase.PSIA, true, "psi(a)", "Pounds per square inch absolute", PoundPerSquareInch) { }
     }
 
     [Serializable]
@@ -69,8 +71,7 @@ namespace VelleNix.Units
     {
         public static PSIG Instance { get; } = new PSIG();
 
-        // One pound-force (0.45359237 kg at 9.80665 m/s²) per square inch: 6894.757293168 Pa.
-        private PSIG() : base(UnitBase.PSIG, false, "psi(g)", "Pounds per square inch gauge", 0.45359237 * 9.80665 / (0.0254 * 0.0254)) { }
+        private PSIG() : base(UnitBase.PSIG, false, "psi(g)", "Pounds per square inch gauge", PoundPerSquareInch) { }
     }
 
     [Serializable]

@@ -1,6 +1,6 @@
-// Part of the VelleNix device SDK stand-in: the thermoelectric voltage of thermocouples from the
-// ITS-90 reference functions (NIST Monograph 175), in millivolts against a 0 °C junction, and its
-// inverse.
+// Part of the VelleNix device SDK stand-in: the thermoelectric voltage of type K thermocouples,
+// the one type its loggers take, from the ITS-90 reference functions (NIST Monograph 175), in
+// millivolts against a 0 °C junction, and its inverse.
 using System;
 using VelleNix.Configuration;
 
@@ -14,23 +14,16 @@ namespace VelleNix.Units
             public double[] C;
         }
 
-        private static readonly Segment[] TypeJ =
-        {
-            new Segment { Low = -210, High = 760, C = new[] { 0.0, 5.0381187815E-02, 3.0475836930E-05, -8.5681065720E-08, 1.3228195295E-10, -1.7052958337E-13, 2.0948090697E-16, -1.2538395336E-19, 1.5631725697E-23 } }
-        };
-
         private static readonly Segment[] TypeK =
         {
             new Segment { Low = -270, High = 0, C = new[] { 0.0, 3.9450128025E-02, 2.3622373598E-05, -3.2858906784E-07, -4.9904828777E-09, -6.7509059173E-11, -5.7410327428E-13, -3.1088872894E-15, -1.0451609365E-17, -1.9889266878E-20, -1.6322697486E-23 } },
             new Segment { Low = 0, High = 1372, C = new[] { -1.7600413686E-02, 3.8921204975E-02, 1.8558770032E-05, -9.9457592874E-08, 3.1840945719E-10, -5.6072844889E-13, 5.6075059059E-16, -3.2020720003E-19, 9.7151147152E-23, -1.2104721275E-26 } }
         };
 
-
         private static Segment[] Segments(ThermocoupleTypes type)
         {
             switch (type)
             {
-                case ThermocoupleTypes.J: return TypeJ;
                 case ThermocoupleTypes.K: return TypeK;
                 default: throw new ArgumentException("A thermocouple type is needed to convert between voltage and temperature.", nameof(type));
             }
@@ -60,7 +53,8 @@ namespace VelleNix.Units
                 emf += c * power;
                 power *= celsius;
             }
-            if (type == ThermocoupleTypes.K && celsius >= 0)
+            // Type K adds an exponential term above 0 °C.
+            if (celsius >= 0)
                 emf += 0.1185976 * Math.Exp(-1.183432E-04 * (celsius - 126.9686) * (celsius - 126.9686));
             return emf;
         }
