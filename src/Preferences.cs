@@ -65,11 +65,12 @@ namespace LORRIRIA
         }
 
         /// <summary>
-        /// The user's e-mail contacts.
+        /// The user's e-mail contacts; saved when set.
         /// </summary>
         public static List<Contact> Contacts
         {
             get { return contacts ?? (contacts = Load<List<Contact>>("Contacts")); }
+            set { Save("Contacts", contacts = value); }
         }
 
         private static Cloud.CloudConfiguration cloudConfiguration;

@@ -19,6 +19,7 @@ namespace LORRIRIA.PreferenceUI
     {
         private readonly EmailTestNotificationSettingsVM _emailTest;
         private readonly InteropVM _interop = new InteropVM();
+        private readonly ContactsVM _contacts = new ContactsVM();
         private readonly CloudConfiguration _cloud = new CloudConfiguration
         {
             Username = Preferences.CloudConfiguration.Username,
@@ -34,8 +35,10 @@ namespace LORRIRIA.PreferenceUI
             _emailTest = new EmailTestNotificationSettingsVM(new ViewService(this));
             _emailTest.LoadSettings();
             _interop.LoadSettings();
+            _contacts.LoadSettings();
             tabEmail.DataContext = _emailTest;
             tabInterop.DataContext = _interop;
+            tabContacts.DataContext = _contacts;
             tabCloud.DataContext = _cloud;
             cloudLogin.DataContext = CloudService.Session;
             lstProviders.ItemsSource = DeviceRegistry.comStreamProviders.OfType<DeviceProviderBase>().Select(DeviceProviderVMFactory.GetVM).ToList();
@@ -47,6 +50,7 @@ namespace LORRIRIA.PreferenceUI
                 Settings.Default.MailPassword = pwdMail.Password.Encrypt();
             _emailTest.SaveChanges();
             _interop.SaveChanges();
+            _contacts.SaveChanges();
             Preferences.CloudConfiguration = _cloud;
             Settings.Default.Save();
             DialogResult = true;
