@@ -270,6 +270,7 @@ namespace LORRIRIA
         private void SecurityMenu_SubmenuOpened(object sender, RoutedEventArgs e)
         {
             bool loggedIn = Secure.IsEnabled && Secure.CurrentUser != null;
+            miAuditTrail.IsEnabled = loggedIn;
             miEnableSecurity.IsEnabled = !Secure.IsEnabled;
             miAccount.IsEnabled = miChangePassword.IsEnabled = loggedIn;
         }
@@ -283,6 +284,12 @@ namespace LORRIRIA
             dialog.txtUsername.Text = Secure.AdminUsername;
             if (dialog.ShowDialog() == true)
                 Secure.EnableSecurity(dialog.Password, dialog.FirstName, dialog.LastName, dialog.Email);
+        }
+
+        /// <summary>Shows the audit trail's entries, newest first, to read and print.</summary>
+        private void AuditTrail_Click(object sender, RoutedEventArgs e)
+        {
+            new MTControls.IconlessWindow { Title = Properties.Resources.AuditTrail, Content = new Security.Legacy.AuditTrailGrid(), Width = 640, Height = 480, Owner = this }.ShowDialog();
         }
 
         private void Account_Click(object sender, RoutedEventArgs e)

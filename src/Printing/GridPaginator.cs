@@ -64,7 +64,7 @@ namespace LORRIRIA.Printing
         }
 
         /// <summary>
-        /// How many rows and columns fit a page below the report's panels; the base constructor
+        /// How many rows and columns fit a page around the table; the base constructor
         /// calls this before the source is known.
         /// </summary>
         private void Paginate()
@@ -72,9 +72,9 @@ namespace LORRIRIA.Printing
             if (_source == null)
                 return;
             Size content = ContentSize;
-            FrameworkElement panels = CreateReportPanels(Report);
-            panels.Measure(new Size(content.Width, double.PositiveInfinity));
-            _rowsPerPage = Math.Max(1, (int)((content.Height - panels.DesiredSize.Height) / GridDataSource<T>.RowHeight) - 1);
+            FrameworkElement frame = CreatePageContent(new Grid(), 0);
+            frame.Measure(new Size(content.Width, double.PositiveInfinity));
+            _rowsPerPage = Math.Max(1, (int)((content.Height - frame.DesiredSize.Height) / GridDataSource<T>.RowHeight) - 1);
             _columnsPerPage = Math.Max(1, (int)(content.Width / GridDataSource<T>.ColumnWidth) - _source.ReoccurringProperties.Count);
             PageCountHorizontal = Math.Max(1, (_source.Properties.Count + _columnsPerPage - 1) / _columnsPerPage);
             PageCountVertical = Math.Max(1, (_source.DataObject.Count + _rowsPerPage - 1) / _rowsPerPage);
@@ -87,14 +87,23 @@ namespace LORRIRIA.Printing
             int across = pageNumber % PageCountHorizontal, down = pageNumber / PageCountHorizontal;
             var rows = _source.DataObject.Skip(down * _rowsPerPage).Take(_rowsPerPage).ToList();
             var columns = _source.ReoccurringProperties.Concat(_source.Properties.Skip(across * _columnsPerPage).Take(_columnsPerPage)).ToList();
+            Grid table = new GridDataSource<T>(rows, columns).CreateTable(CanBeBold ? _source.ReoccurringProperties.Count : 0);
+            return CreatePage(CreatePageContent(table, pageNumber));
+        }
+
+        /// <summary>
+        /// A page of the table: the report's panels above it. A paginator made without a report
+        /// lays out its own page.
+        /// </summary>
+        protected virtual FrameworkElement CreatePageContent(Grid table, int pageNumber)
+        {
             var page = new DockPanel { DataContext = DataContext, LastChildFill = false };
             FrameworkElement panels = CreateReportPanels(Report);
             DockPanel.SetDock(panels, Dock.Top);
             page.Children.Add(panels);
-            Grid table = new GridDataSource<T>(rows, columns).CreateTable(CanBeBold ? _source.ReoccurringProperties.Count : 0);
             DockPanel.SetDock(table, Dock.Top);
             page.Children.Add(table);
-            return CreatePage(page);
+            return page;
         }
     }
 }

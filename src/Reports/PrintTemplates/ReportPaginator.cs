@@ -69,10 +69,10 @@ namespace LORRIRIA.Reports.PrintTemplates
             get { return new Size(Math.Max(0, PageSize.Width - Padding.Left - Padding.Right), Math.Max(0, PageSize.Height - Padding.Top - Padding.Bottom)); }
         }
 
-        /// <summary>Whether the report has time markers, which get a summary page.</summary>
+        /// <summary>Whether there is a report with time markers, which get a summary page.</summary>
         protected bool HasTimeMarkerPage
         {
-            get { return Report.TimeMarkerCollections.Any(c => c.Markers.Count > 0); }
+            get { return Report != null && Report.TimeMarkerCollections.Any(c => c.Markers.Count > 0); }
         }
 
         public override IDocumentPaginatorSource Source
