@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 
 /// <summary>
-/// The base of the ways e-mail leaves the program (SMTP, Exchange).
+/// The base of the way e-mail leaves the program (SMTP).
 /// </summary>
 internal abstract class MailSenderBase
 {

@@ -271,7 +271,7 @@ namespace LORRIRIA
         {
             bool loggedIn = Secure.IsEnabled && Secure.CurrentUser != null;
             miEnableSecurity.IsEnabled = !Secure.IsEnabled;
-            miAccount.IsEnabled = miChangePassword.IsEnabled = loggedIn;
+            miAccount.IsEnabled = loggedIn;
         }
 
         /// <summary>
@@ -289,13 +289,6 @@ namespace LORRIRIA
         {
             if (new AccountSetupDialog(Secure.CurrentUser) { Owner = this }.ShowDialog() == true)
                 Secure.SaveChanges();
-        }
-
-        private void ChangePassword_Click(object sender, RoutedEventArgs e)
-        {
-            var prompt = new UserPasswordDialog { Owner = this };
-            if (prompt.ShowDialog() == true)
-                Secure.UpdateCurrentUserPassword(prompt.Password);
         }
 
         private void SaveTemplate_Click(object sender, RoutedEventArgs e)

@@ -6,6 +6,7 @@ using System.Threading;
 using System.Security.Cryptography.X509Certificates;
 using LORRIRIA.Properties;
 using LORRIRIA.Helper_Classes;
+using LORRIRIA.Database;
 using System.Windows.Threading;
 using System.Windows;
 using Microsoft.Exchange.WebServices.Data;
@@ -18,7 +19,7 @@ namespace LORRIRIA.Email
     /// </summary>
     public static class EmailSettingsTestTimer
     {
-        public static EmailTestInformation EmailTestTimes { get { return Preferences.EmailTestTimes; } }
+        public static EmailTestInformation EmailTestTimes { get; private set; }
 
         const int TimerIntervalMilliseconds = 100;
 
@@ -28,6 +29,7 @@ namespace LORRIRIA.Email
 
         static EmailSettingsTestTimer()
         {
+            EmailTestTimes = Preferences.EmailTestTimes;
             // Created without a due time, so nothing runs until Start.
             _testTimer = new Timer(new TimerCallback(OnTimerElapsed));
         }

@@ -18,12 +18,6 @@ namespace LORRIRIA.Helper_Classes
             Settings settings = Settings.Default;
             var email = new OutgoingMail(recipients, subject, body, isHtml);
             string password = settings.MailPassword.Decrypt();
-
-            if (settings.MailUseExchange)
-            {
-                new ExchangeMailSender(settings.ExchangeUrl, settings.MailUserName, password).Send(email);
-                return;
-            }
             using (var sender = new SmtpMailSender(settings.SmtpHost, settings.SmtpPort, settings.SmtpEnableSsl, settings.MailUserName, password))
                 sender.Send(email);
         }

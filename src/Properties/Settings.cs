@@ -41,14 +41,6 @@ namespace LORRIRIA.Properties
             set { this["MailFrom"] = value; }
         }
 
-        /// <summary>Whether e-mail goes through an Exchange server instead of an SMTP server.</summary>
-        [UserScopedSetting, DefaultSettingValue("False")]
-        public bool MailUseExchange
-        {
-            get { return (bool)this["MailUseExchange"]; }
-            set { this["MailUseExchange"] = value; }
-        }
-
         [UserScopedSetting, DefaultSettingValue("")]
         public string SmtpHost
         {
@@ -68,14 +60,6 @@ namespace LORRIRIA.Properties
         {
             get { return (bool)this["SmtpEnableSsl"]; }
             set { this["SmtpEnableSsl"] = value; }
-        }
-
-        /// <summary>The address of the Exchange Web Services, e.g. https://mail.example.com/EWS/Exchange.asmx.</summary>
-        [UserScopedSetting, DefaultSettingValue("")]
-        public string ExchangeUrl
-        {
-            get { return (string)this["ExchangeUrl"]; }
-            set { this["ExchangeUrl"] = value; }
         }
 
         /// <summary>The user name of the mail server; blank sends without logging in.</summary>

@@ -8,6 +8,7 @@ using LORRIRIA.Properties;
 using MTCommon;
 using LORRIRIA.Helper_Classes;
 using MTCommon.Extensions;
+using LORRIRIA.Database;
 
 namespace LORRIRIA.Reports
 {

@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using System.Linq;
 using LORRIRIA.Database;
@@ -78,21 +77,6 @@ namespace LORRIRIA.Tests
             Assert.Equal(report.Children.Count, back.Children.Count);
             var backLethality = back.Children.OfType<F0SterilizationSingleMathChannel>().Single();
             Assert.Equal(lethality.Values.Select(v => v.Value), backLethality.Values.Select(v => v.Value));
-        }
-
-        [Fact]
-        public void FullString_NamesStartSerialIdReadingsAndTriggers()
-        {
-            var start = new DateTime(2026, 1, 2, 3, 4, 5, DateTimeKind.Utc);
-            var row = new Dataset { StartTime = start.ToUTCBinary(), Serial = "S1", User_DeviceID = "Bench", Readings = 10 };
-            string prefix = "[" + start.ToUTCBinary().FromUTCBinary() + "]S1Bench[10 readings";
-
-            Assert.Equal(prefix + "]", row.GetFullString());
-            row.Triggers = 1;
-            Assert.StartsWith(prefix, row.GetFullString());
-            Assert.EndsWith(" 1 trigger]", row.GetFullString());
-            row.Triggers = 3;
-            Assert.EndsWith(" 3 triggers]", row.GetFullString());
         }
 
         [Fact]

@@ -33,7 +33,7 @@ namespace LORRIRIA.Tests
             }
             finally
             {
-                File.Delete(Preferences.PrefDir + "\\VelleNix\\Templates\\" + device.Name + "\\" + name + ".xml");
+                File.Delete(Path.Combine(Preferences.PrefDir, "VelleNix", "Templates", device.Name, name + ".xml"));
             }
         }
     }

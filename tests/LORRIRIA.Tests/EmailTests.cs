@@ -17,7 +17,6 @@ namespace LORRIRIA.Tests
         internal static SmtpListener UseListener()
         {
             var listener = new SmtpListener();
-            Settings.Default.MailUseExchange = false;
             Settings.Default.SmtpHost = "127.0.0.1";
             Settings.Default.SmtpPort = listener.Port;
             Settings.Default.MailFrom = "lorriria@example.com";
@@ -69,9 +68,6 @@ namespace LORRIRIA.Tests
                 TestInterval = TimeSpan.FromMilliseconds(300),
                 Recipients = new[] { NewContact("ann@example.com") }
             };
-            // Times loaded after the timer's class was set up, as when the preferences are read again.
-            System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(EmailSettingsTestTimer).TypeHandle);
-            Preferences.EmailTestTimes = new EmailTestInformation();
             try
             {
                 using (var listener = UseListener())

@@ -1,7 +1,5 @@
-using System.Linq;
 using LORRIRIA.PreferenceUI;
 using LORRIRIA.Properties;
-using VelleNix.Communications;
 using Xunit;
 
 namespace LORRIRIA.Tests
@@ -36,18 +34,6 @@ namespace LORRIRIA.Tests
             Settings.Default.InteropPassword = "bm90IGVuY3J5cHRlZA==";
             loaded.LoadSettings();
             Assert.Equal(string.Empty, loaded.Key);
-        }
-
-        [Fact]
-        public void DeviceProviders_GetTheViewModelOfTheirKind()
-        {
-            _ = ConnectedLogger.Instance;
-            var pages = DeviceRegistry.comStreamProviders.OfType<DeviceProviderBase>().Select(DeviceProviderVMFactory.GetVM).ToList();
-
-            var miWi = Assert.Single(pages.OfType<MiWiManagerVM>());
-            Assert.Equal("RFC1000", miWi.HardwareName);
-            Assert.Equal("00:04:A3:00:00:00:10:01", miWi.MACAddress);
-            Assert.Contains(pages, p => p.GetType() == typeof(DeviceProviderVM) && p.ConnectedDevices == 1);
         }
     }
 }

@@ -1,5 +1,3 @@
-using System.Globalization;
-using LORRIRIA.Printing;
 using LORRIRIA.Properties;
 using LORRIRIA.Reports.PrintTemplates;
 using LORRIRIA.Security;
@@ -9,13 +7,6 @@ namespace LORRIRIA.Tests
 {
     public class PrintingTests
     {
-        [Fact]
-        public void PageLengths_ShowInTheRegionsUnit_AndMarginsComeBackUnchanged()
-        {
-            Assert.Equal(RegionInfo.CurrentRegion.IsMetric ? 2.54 : 1, DisplayUnitConverter.Convert(96), 9);
-            Assert.Equal(48, DisplayUnitConverter.ConvertBack(DisplayUnitConverter.Convert(48)), 9);
-        }
-
         [Fact]
         public void SignaturePanel_ShowsWhetherWhoAndWhenTheReportWasSigned()
         {

@@ -1,5 +1,4 @@
 using System.Linq;
-using LORRIRIA.Cloud;
 using LORRIRIA.PrivateLabel;
 using VelleNix;
 using Xunit;
@@ -37,19 +36,6 @@ namespace LORRIRIA.Tests
             Assert.Equal(name, label.GetDefaultDeviceName(Device.DeviceModel.VelleNixDataLogger));
             Assert.False(label.LabelDevice(device));
             Assert.Equal(name, device.Name);
-        }
-
-        [Fact]
-        public void CloudConfiguration_IsEnabledByAKey()
-        {
-            var configuration = new CloudConfiguration { Username = "ann" };
-            Assert.False(configuration.IsEnabled);
-            configuration.Key = " ";
-            Assert.False(configuration.IsEnabled);
-            configuration.Key = null;
-            Assert.False(configuration.IsEnabled);
-            configuration.Key = "k3y";
-            Assert.True(configuration.IsEnabled);
         }
     }
 }

@@ -146,7 +146,7 @@ namespace LORRIRIA.Tests
             workflow.Settings.ActionRetryCount = 2;
             var all = new WorkFlow { Name = "Any" };
             all.Trigger.Target = new AllDevicesWorkFlowTarget();
-            string path = Path.Combine(Path.GetTempPath(), "wt16-workflows-" + Guid.NewGuid().ToString("N") + ".bin");
+            string path = Path.Combine(Path.GetTempPath(), "saved-workflows-" + Guid.NewGuid().ToString("N") + ".bin");
 
             SerializerHelper.SerializePreferencesFile(path, new List<WorkFlow> { workflow, all }, true);
             List<WorkFlow> back;

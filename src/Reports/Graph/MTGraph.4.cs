@@ -13,6 +13,7 @@ namespace LORRIRIA.Reports.Graph
 	using MTCommon;
 	using LORRIRIA.Reports.DSViewStates;
 	using LORRIRIA.Security;
+	using PsychroLib;
 	using System;
 	using System.Collections.Generic;
 	using System.Data;

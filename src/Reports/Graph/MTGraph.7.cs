@@ -12,6 +12,7 @@ using Microsoft.Research.DynamicDataDisplay.Charts.Navigation;
 using VelleNix;
 using VelleNix.Units;
 using System.Windows.Ink;
+using VelleNix.Properties;
 using LORRIRIA.Helper_Classes;
 using LORRIRIA.Reports.DSViewStates;
 

@@ -1,4 +1,5 @@
 using VelleNix.Units;
+using VelleNix.Utilities;
 using LORRIRIA.Reports;
 using LORRIRIA.Reports.Statistics;
 using System;

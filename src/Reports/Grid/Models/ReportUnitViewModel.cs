@@ -12,6 +12,7 @@ using VelleNix;
 using VelleNix.Units;
 using MTControls.Helpers;
 using LORRIRIA.Reports.DSViewStates;
+using Microsoft.Research.DynamicDataDisplay.Navigation;
 using LORRIRIA.Helper_Classes;
 using MTCommon;
 
