@@ -272,7 +272,7 @@ namespace LORRIRIA
             bool loggedIn = Secure.IsEnabled && Secure.CurrentUser != null;
             miAuditTrail.IsEnabled = loggedIn;
             miEnableSecurity.IsEnabled = !Secure.IsEnabled;
-            miAccount.IsEnabled = miChangePassword.IsEnabled = loggedIn;
+            miAccount.IsEnabled = loggedIn;
         }
 
         /// <summary>
@@ -296,13 +296,6 @@ namespace LORRIRIA
         {
             if (new AccountSetupDialog(Secure.CurrentUser) { Owner = this }.ShowDialog() == true)
                 Secure.SaveChanges();
-        }
-
-        private void ChangePassword_Click(object sender, RoutedEventArgs e)
-        {
-            var prompt = new UserPasswordDialog { Owner = this };
-            if (prompt.ShowDialog() == true)
-                Secure.UpdateCurrentUserPassword(prompt.Password);
         }
 
         private void SaveTemplate_Click(object sender, RoutedEventArgs e)
