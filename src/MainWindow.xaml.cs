@@ -270,9 +270,8 @@ namespace LORRIRIA
         private void SecurityMenu_SubmenuOpened(object sender, RoutedEventArgs e)
         {
             bool loggedIn = Secure.IsEnabled && Secure.CurrentUser != null;
-            miAuditTrail.IsEnabled = loggedIn;
             miEnableSecurity.IsEnabled = !Secure.IsEnabled;
-            miAccount.IsEnabled = loggedIn;
+            miAccount.IsEnabled = miAuditTrail.IsEnabled = loggedIn;
         }
 
         /// <summary>
