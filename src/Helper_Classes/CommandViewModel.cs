@@ -11,7 +11,7 @@ namespace LORRIRIA.Helper_Classes
     public class CommandViewModel : NotifyPropertyChangedBase
     {
         private string _text;
-        private ObservableCollection<CommandViewModel> _childCommands;
+        private ObservableCollection<CommandViewModel> _childCommands = new ObservableCollection<CommandViewModel>();
 
         public CommandViewModel(ICommand command, string text)
         {
@@ -41,7 +41,7 @@ namespace LORRIRIA.Helper_Classes
         /// <summary>The parameter the command is run with.</summary>
         public object Parameter { get; }
 
-        /// <summary>The commands of the submenu; null when there is none.</summary>
+        /// <summary>The commands of the submenu; empty when there is none.</summary>
         public virtual ObservableCollection<CommandViewModel> ChildCommands
         {
             get { return _childCommands; }
