@@ -174,14 +174,22 @@ namespace LORRIRIA.Database
 
         #region Recycle bins
 
+        /// <summary>
+        /// A recycle bin holds no folders: the datasets of the folder and of its subfolders go to
+        /// the bin, each remembering the path of its folder, and the folders are deleted.
+        /// </summary>
         public static void MoveDSFolderToRecycle(DSDirectory dir)
         {
-            MoveFolder(dir, DatasetRecycleBin);
+            MoveDatasetsToRecycle(FolderTree(dir).OfType<DSDirectory>().SelectMany(f => f.Datasets));
+            DeleteFolder(dir);
+            Save();
         }
 
         public static void MoveReportFolderToRecycleBin(RPTDirectory dir)
         {
-            MoveFolder(dir, ReportRecycleBin);
+            MoveReportsToRecycle(FolderTree(dir).OfType<RPTDirectory>().SelectMany(f => f.Reports));
+            DeleteFolder(dir);
+            Save();
         }
 
         /// <summary>
@@ -227,7 +235,7 @@ namespace LORRIRIA.Database
         }
 
         /// <summary>
-        /// Deletes for good all the recycle bin holds: its datasets and its folders with theirs.
+        /// Deletes for good all the recycle bin holds.
         /// </summary>
         public static void EmptyDeletedDatasets()
         {
@@ -237,14 +245,13 @@ namespace LORRIRIA.Database
 
         /// <summary>
         /// Puts the datasets back in the folders they were deleted from, making again the folders
-        /// that are gone; with no datasets given, all the recycle bin holds, folders included,
-        /// which go back to the root folder.
+        /// that are gone; with no datasets given, all the recycle bin holds.
         /// </summary>
         public static void RestoreDeletedDatasets(params Dataset[] sets)
         {
             DSRecycleDirectory bin = DatasetRecycleBin;
             RefreshDir(bin);
-            foreach (Dataset set in Restorable(bin, bin.Datasets, sets, DatasetRoot))
+            foreach (Dataset set in Restorable(bin.Datasets, sets))
             {
                 set.Directory = (DSDirectory)FindOrMakeFolder(DatasetHiddenRoot, set.OldDirectory, DatasetRoot);
                 set.OldDirectory = null;
@@ -262,7 +269,7 @@ namespace LORRIRIA.Database
         {
             RPTRecycleDirectory bin = ReportRecycleBin;
             RefreshDir(bin);
-            foreach (Report report in Restorable(bin, bin.Reports, reports, ReportRoot))
+            foreach (Report report in Restorable(bin.Reports, reports))
             {
                 report.Directory = (RPTDirectory)FindOrMakeFolder(ReportHiddenRoot, report.OldDirectory, ReportRoot);
                 report.OldDirectory = null;
@@ -271,16 +278,11 @@ namespace LORRIRIA.Database
         }
 
         /// <summary>
-        /// The items chosen; with none chosen, all the bin holds, and its folders go back to the
-        /// root folder.
+        /// The items chosen; with none chosen, all the bin holds.
         /// </summary>
-        private static List<T> Restorable<T>(Directory bin, IEnumerable<T> held, T[] chosen, Directory root)
+        private static List<T> Restorable<T>(IEnumerable<T> held, T[] chosen)
         {
-            if (chosen != null && chosen.Length > 0)
-                return chosen.ToList();
-            foreach (Directory folder in bin.Children.ToList())
-                folder.Parent = root;
-            return held.ToList();
+            return (chosen != null && chosen.Length > 0 ? chosen : held).ToList();
         }
 
         /// <summary>The report folder at the path, made when gone; the root folder when there is no path.</summary>
@@ -292,9 +294,15 @@ namespace LORRIRIA.Database
         /// <summary>The paths of the folder and of all the folders below it.</summary>
         public static IEnumerable<string> GetFolderPaths(Directory folder)
         {
+            return FolderTree(folder).Select(f => f.GetFullDirectoryPath());
+        }
+
+        /// <summary>The folder and all the folders below it.</summary>
+        private static IEnumerable<Directory> FolderTree(Directory folder)
+        {
             if (folder.CanLoadChildren())
                 folder.Children.Load();
-            return new[] { folder.GetFullDirectoryPath() }.Concat(folder.Children.ToList().SelectMany(GetFolderPaths));
+            return new[] { folder }.Concat(folder.Children.ToList().SelectMany(FolderTree));
         }
 
         /// <summary>
