@@ -440,8 +440,9 @@ namespace LORRIRIA
         }
 
         /// <summary>
-        /// A folder, or the selected rows of the dataset or report list, dropped on a folder move
-        /// there; reports dropped on a collection are copied into it.
+        /// A folder dropped on a folder of its own tree, or the selected rows of the dataset or
+        /// report list dropped on a folder, move there; reports dropped on a collection are copied
+        /// into it.
         /// </summary>
         private void Tree_Drop(object sender, DragEventArgs e)
         {
@@ -453,7 +454,7 @@ namespace LORRIRIA
             var folder = e.Data.GetData(typeof(DirectoryViewModel)) as DirectoryViewModel;
             if (folder != null)
             {
-                if (target.CanCopyHere(folder))
+                if (target.CanCopyHere(folder) && (folder is DSDirectoryViewModel) == (target is DSDirectoryViewModel))
                     target.CopyFolderHere(folder);
                 return;
             }
