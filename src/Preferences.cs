@@ -26,10 +26,16 @@ namespace LORRIRIA
         /// </summary>
         public static List<EngineeringUnit> EngineeringUnits { get; } = new List<EngineeringUnit>();
 
+        private static CoolingFlagCollection coolingFlags;
+
         /// <summary>
-        /// The cooling flags new reports start with.
+        /// The cooling flags new reports start with; saved when set.
         /// </summary>
-        public static CoolingFlagCollection CoolingFlags { get; set; } = new CoolingFlagCollection(TemperatureC.Instance);
+        public static CoolingFlagCollection CoolingFlags
+        {
+            get { return coolingFlags ?? (coolingFlags = Load("CoolingFlags", () => new CoolingFlagCollection(TemperatureC.Instance))); }
+            set { Save("CoolingFlags", coolingFlags = value); }
+        }
 
         /// <summary>
         /// The statistics new statistics reports start with; saved when set.
@@ -107,8 +113,13 @@ namespace LORRIRIA
 
         private static T Load<T>(string name) where T : new()
         {
+            return Load(name, () => new T());
+        }
+
+        private static T Load<T>(string name, Func<T> made)
+        {
             string path = Path.Combine(PrefDir, name + ".bin");
-            return File.Exists(path) ? (T)SerializerHelper.DeserializePreferencesFile(path, true) : new T();
+            return File.Exists(path) ? (T)SerializerHelper.DeserializePreferencesFile(path, true) : made();
         }
 
         private static void Save(string name, object value)
