@@ -57,7 +57,8 @@ namespace LORRIRIA
             if (noReadingsTimer == null)
             {
                 context = SynchronizationContext.Current;
-                noReadingsTimer = new Timer(_ => OnContext(() => CheckAlarms(DateTime.Now, false)), null, 1000, 1000);
+                // The time is taken when the timer fires, so readings queued ahead of the check count.
+                noReadingsTimer = new Timer(_ => { DateTime fired = DateTime.Now; OnContext(() => CheckAlarms(fired, false)); }, null, 1000, 1000);
             }
         }
 

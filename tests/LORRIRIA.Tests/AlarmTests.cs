@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
@@ -123,6 +124,46 @@ namespace LORRIRIA.Tests
 
             Assert.False(Raises(_start.AddSeconds(50)));
             Assert.True(Raises(_start.AddSeconds(60)));
+        }
+
+        /// <summary>A UI thread too busy to run what is posted to it until the test says so.</summary>
+        private sealed class BusyContext : SynchronizationContext
+        {
+            public readonly BlockingCollection<Action> Posted = new BlockingCollection<Action>();
+
+            public override void Post(SendOrPostCallback d, object state)
+            {
+                Posted.Add(() => d(state));
+            }
+        }
+
+        [Fact]
+        public void NoReadingsTimer_ChecksAtTheTimeItFired_NotWhenTheBusyUIThreadRunsTheCheck()
+        {
+            DateTime last = DateTime.Now;
+            Dataset dataset = new Dataset(Device.CreateVirtualDevice(Device.DeviceModel.DorreDexDataLogger), new Device.ReadingRateInfo(10),
+                new List<Device.ReadingValue> { Reading((last - _start).TotalSeconds, 20) }, true);
+            AlarmCondition noReadings = Condition(dataset, AlarmRuleThreshold.Above, 0, 3);
+            noReadings.ConditionIndex = dataset.Channels.Count;
+            Rule(true, noReadings);
+            var ui = new BusyContext();
+            SynchronizationContext previous = SynchronizationContext.Current;
+            SynchronizationContext.SetSynchronizationContext(ui);
+            try
+            {
+                RealtimeAlarming.Add(dataset, DateTimeExtensions.MinValueUTC);
+                Assert.True(ui.Posted.TryTake(out Action firstCheck, TimeSpan.FromSeconds(2)));
+                Thread.Sleep(last.AddSeconds(3.5) - DateTime.Now);
+                firstCheck();
+            }
+            finally
+            {
+                SynchronizationContext.SetSynchronizationContext(previous);
+                RealtimeAlarming.Remove(dataset);
+            }
+
+            Assert.NotEmpty(dataset.Channels);
+            Assert.Empty(_triggered);
         }
 
         [Fact]
