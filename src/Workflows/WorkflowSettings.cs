@@ -20,7 +20,7 @@ namespace LORRIRIA.Workflows
         private bool _IsActionRetryEnabled;
         private int _ActionRetryCount;
         private bool _IsFailureEmailEnabled;
-        private IEnumerable<Contact> _EmailRecipients;
+        private IEnumerable<Contact> _EmailRecipients = new List<Contact>();
 
         public WorkflowSettings()
         {
@@ -29,7 +29,7 @@ namespace LORRIRIA.Workflows
         private WorkflowSettings(SerializationInfo info, StreamingContext context)
         {
             // Entries are matched by name, so a stream missing one leaves that setting at its
-            // default (false, 0 or null), and unknown names are ignored.
+            // default (false, 0 or no recipients), and unknown names are ignored.
             foreach(SerializationEntry item in info)
             {
                 switch(item.Name)

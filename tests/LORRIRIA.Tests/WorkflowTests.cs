@@ -119,6 +119,18 @@ namespace LORRIRIA.Tests
         }
 
         [Fact]
+        public void FailureEmail_WithNoContactChosen_LeavesTheRunReportedOnScreenOnly()
+        {
+            var workflow = new WorkFlow { Name = "Nightly" };
+            workflow.Actions.Add(new FailingAction());
+            workflow.Settings.IsFailureEmailEnabled = true;
+
+            workflow.Execute(new WorkFlowExecutionResult(workflow, new List<TriggerExecutionResult> { new TriggerExecutionResult(workflow.Trigger, new[] { OtherDevice("SIM0004") }) }, DateTime.Now));
+
+            Assert.Same(workflow.Actions[0], workflow.LastFailedAction);
+        }
+
+        [Fact]
         public void EmailSubstitutions_ListTheDevicesAndTheTrigger()
         {
             var trigger = new DeviceConnectedWorkFlowTrigger { Target = new SerialWorkFlowTarget { Serial = "A1" } };

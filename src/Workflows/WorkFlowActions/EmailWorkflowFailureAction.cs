@@ -16,6 +16,9 @@ namespace LORRIRIA.Workflows.WorkFlowActions
         public override void Execute(WorkFlowExecutionResult result)
         {
             WorkFlow workflow = result.WorkFlow;
+            // With no contact chosen there is no one to mail: a message without recipients is refused.
+            if (!workflow.Settings.EmailRecipients.Any())
+                return;
             string subject = string.Format(WorkflowsRes.ActionFailedErrorFormat, workflow.Name, workflow.LastFailedAction.Name);
             var messages = new List<string>();
             ProcessException(workflow.LastException, (ex, message) => messages.Add(message));
