@@ -318,6 +318,16 @@ namespace LORRIRIA.Reports
             return rounded;
         }
 
+        /// <summary>
+        /// A collection read back whole holds the date range it was stored with, which is tied to
+        /// it again.
+        /// </summary>
+        [System.Runtime.Serialization.OnDeserialized]
+        private void OnDeserialized(System.Runtime.Serialization.StreamingContext context)
+        {
+            _dateRangeViewModel?.Tie(this);
+        }
+
         #endregion
     }
 

@@ -18,6 +18,7 @@ namespace LORRIRIA.Reports
         private readonly Dataset _dataset;
         private readonly int _channelIndex;
         private readonly SortedList<int, CoolingFlagCrossing> _coolingFlags = new SortedList<int, CoolingFlagCrossing>();
+        [NonSerialized]
         private IList<DateTime> _time;
 
         public DatasetViewState(Dataset dataset, int channelIndex)

@@ -64,7 +64,7 @@ namespace LORRIRIA.Tests
         }
 
         [Fact]
-        public void ReportFile_ComesBackWithItsChannelsAndMathChannel()
+        public void ReportFile_ComesBackWithItsChannelsAndMathChannelAndIsWrittenAgainWithItsRangeMoved()
         {
             VelleNix.Dataset download = ConnectedLogger.Instance.Download();
             var report = new Reports.Grid.MTGrid();
@@ -72,12 +72,20 @@ namespace LORRIRIA.Tests
             var lethality = new F0SterilizationSingleMathChannel();
             lethality.AddDataset(download, 0);
             report.Children.Add(lethality);
+            double[] temperatures = report.Children[0].Values.Select(v => v.Value).ToArray();
 
-            var back = (Reports.Grid.MTGrid)SerializerHelper.SerializeToFile(report).DeserializeFromFile();
+            var back = (MTReport)SerializerHelper.SerializeToFile(report).DeserializeFromFile();
 
             Assert.Equal(report.Children.Count, back.Children.Count);
+            Assert.Equal(temperatures, back.Children[0].Values.Select(v => v.Value));
             var backLethality = back.Children.OfType<F0SterilizationSingleMathChannel>().Single();
             Assert.Equal(lethality.Values.Select(v => v.Value), backLethality.Values.Select(v => v.Value));
+            DateTime moved = back.Children.StartTime.AddMinutes(10);
+            back.Children.DateRangeVM.StartDate = moved;
+            Assert.Equal(moved, back.Children.StartTime);
+            var again = (MTReport)SerializerHelper.SerializeToFile(back).DeserializeFromFile();
+            Assert.Equal(moved, again.Children.DateRangeVM.StartDate);
+            Assert.NotNull(again.Children.DateRangeVM.ZoomSliceToExtents);
         }
 
         [Fact]

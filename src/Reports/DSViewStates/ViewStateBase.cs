@@ -19,8 +19,10 @@ namespace LORRIRIA.Reports.DSViewStates
         private const int DefaultPrecision = 2;
 
         /// <summary>
-        /// The values, in Unit; made by PrepareValues when first read.
+        /// The values, in Unit; made by PrepareValues when first read. Not stored: a view state
+        /// read back makes them again.
         /// </summary>
+        [NonSerialized]
         protected ObservableCollection<DBox> _values;
 
         private Unit _unit;

@@ -21,7 +21,7 @@ namespace LORRIRIA.Reports.Grid
         /// The children and observer are excluded from the serialized state.
         /// </summary>
         [NonSerialized]
-        private readonly DataViewChildrenCollection _children;
+        private DataViewChildrenCollection _children;
 
         [NonSerialized]
         private PropertyObserver<DataViewChildrenCollection> _observer;
@@ -44,6 +44,16 @@ namespace LORRIRIA.Reports.Grid
         /// <param name="children">The <see cref="DataViewChildrenCollection"/> that is associated with this range.</param>
         public DateRangeViewModel(DataViewChildrenCollection children)
         {
+            Tie(children);
+            // The range starts out matching the children's current times.
+            UpdateTimes();
+        }
+
+        /// <summary>
+        /// Ties the range to its children, when it is made and when it is read back with them.
+        /// </summary>
+        internal void Tie(DataViewChildrenCollection children)
+        {
             _children = children;
             // Any change to the children's start, end or visibility re-syncs this range.
             _observer = new PropertyObserver<DataViewChildrenCollection>(children)
@@ -52,8 +62,6 @@ namespace LORRIRIA.Reports.Grid
                 .RegisterHandler(o => o.TimeVisibility, nullObj => UpdateTimes());
             // The command can execute only while the range is visible.
             ZoomSliceToExtents = new RelayCommand(ZoomToExtents, x => Visible);
-            // The range starts out matching the children's current times.
-            UpdateTimes();
         }
 
         /// <summary>
