@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Collections.Specialized;
+using System.ComponentModel;
+using System.IO;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
@@ -11,6 +13,7 @@ using LORRIRIA.Database;
 using LORRIRIA.DirectoryClasses;
 using LORRIRIA.Exporters;
 using LORRIRIA.Files;
+using LORRIRIA.Helper_Classes;
 using LORRIRIA.Reports;
 using LORRIRIA.Reports.DSViewStates;
 using LORRIRIA.Reports.Graph;
@@ -225,10 +228,61 @@ namespace LORRIRIA
         private void CloseReport_Click(object sender, RoutedEventArgs e)
         {
             var reportVM = tabReports.SelectedItem as ReportViewModel;
-            if (reportVM == null)
+            if (reportVM == null || !SaveModifiedReports(new[] { reportVM.Report }))
                 return;
             _viewModel.ReportVMs.Remove(reportVM);
             reportVM.Report.Dispose();
+        }
+
+        /// <summary>
+        /// The window stays open when the user cancels saving its changed reports.
+        /// </summary>
+        protected override void OnClosing(CancelEventArgs e)
+        {
+            e.Cancel = !SaveModifiedReports(_viewModel.ReportVMs.Select(a => a.Report));
+            base.OnClosing(e);
+        }
+
+        /// <summary>
+        /// Asks whether to save the changed reports among those given, and where each goes, and
+        /// saves them so: to a new row of the report root, or to a file the user names. False when
+        /// the user cancels, in the question or in a file's save dialog.
+        /// </summary>
+        private bool SaveModifiedReports(IEnumerable<MTReport> reports)
+        {
+            List<SaveItem> items = reports.Where(r => r.Modified).Select(r => new SaveItem(r)).ToList();
+            if (items.Count == 0)
+                return true;
+            var dialog = new SaveReportsDialog(items) { Owner = this };
+            if (dialog.ShowDialog() != true)
+                return false;
+            if (!dialog.SaveChosen)
+                return true;
+            foreach (SaveItem item in items)
+            {
+                if (item.Decision == SaveDecision.SaveToDB)
+                {
+                    MTDB.SaveReport(item.Report, null, null);
+                    item.Report.LastSaveDestination = SaveDestination.Database;
+                    continue;
+                }
+                var file = new Microsoft.Win32.SaveFileDialog { FileName = item.Report.Title, Filter = Properties.Resources.ReportFileFilter };
+                if (file.ShowDialog(this) != true)
+                    return false;
+                File.WriteAllBytes(file.FileName, SerializerHelper.SerializeToFile(item.Report));
+                item.Report.LastSaveDestination = SaveDestination.File;
+            }
+            return true;
+        }
+
+        /// <summary>
+        /// Opens a report file in a report tab.
+        /// </summary>
+        private void OpenReportFile_Click(object sender, RoutedEventArgs e)
+        {
+            var dialog = new Microsoft.Win32.OpenFileDialog { Filter = Properties.Resources.ReportFileFilter };
+            if (dialog.ShowDialog(this) == true)
+                OpenReport((MTReport)File.ReadAllBytes(dialog.FileName).DeserializeFromFile());
         }
 
         /// <summary>The grid report of the selected tab, if it is one.</summary>
