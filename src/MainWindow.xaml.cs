@@ -276,10 +276,12 @@ namespace LORRIRIA
         }
 
         /// <summary>
-        /// Opens a report file in a report tab.
+        /// Opens a report file in a report tab; as in the report explorer, not once the trial has expired.
         /// </summary>
         private void OpenReportFile_Click(object sender, RoutedEventArgs e)
         {
+            if (Secure.IsTrialExpired)
+                return;
             var dialog = new Microsoft.Win32.OpenFileDialog { Filter = Properties.Resources.ReportFileFilter };
             if (dialog.ShowDialog(this) == true)
                 OpenReport((MTReport)File.ReadAllBytes(dialog.FileName).DeserializeFromFile());

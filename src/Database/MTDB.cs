@@ -512,7 +512,6 @@ namespace LORRIRIA.Database
                 Save();
                 row = Report.CreateReport(0, collection, report.Comment ?? string.Empty, report.CreatedDate.ToUTCBinary(), report.ModifiedDate.ToUTCBinary(),
                     report.CreationUser ?? string.Empty, report.LastModifiedUser ?? string.Empty, report.Title ?? string.Empty, (folder ?? ReportRoot).DirectoryID, (long)report.Type, reportData.Index);
-                Entities.Reports.AddObject(row);
             }
             else
             {
@@ -525,6 +524,9 @@ namespace LORRIRIA.Database
                 GetReportData(row).Data = data;
             }
             row.Signatures = report.SignedUser == null ? null : report.SignedUser.Serialize();
+            // A new row is added once it is filled in: until then no change of it is tracked.
+            if (row.EntityState == System.Data.EntityState.Detached)
+                Entities.Reports.AddObject(row);
             Save();
             return row;
         }
