@@ -80,7 +80,7 @@ namespace LORRIRIA.Tests
             Assert.Equal(temperatures, back.Children[0].Values.Select(v => v.Value));
             var backLethality = back.Children.OfType<F0SterilizationSingleMathChannel>().Single();
             Assert.Equal(lethality.Values.Select(v => v.Value), backLethality.Values.Select(v => v.Value));
-            DateTime moved = back.Children.StartTime.AddMinutes(10);
+            DateTime moved = back.Children.StartTime.AddMinutes(-10);
             back.Children.DateRangeVM.StartDate = moved;
             Assert.Equal(moved, back.Children.StartTime);
             var again = (MTReport)SerializerHelper.SerializeToFile(back).DeserializeFromFile();
