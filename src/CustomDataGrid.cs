@@ -165,6 +165,8 @@ namespace LORRIRIA
         /// <param name="newValue">The new value.</param>
         protected override void OnItemsSourceChanged(IEnumerable oldValue, IEnumerable newValue)
         {
+            base.OnItemsSourceChanged(oldValue, newValue);
+
             // Stored layout is reapplied on every new non-null source. Selection is cleared in
             // every case, including when the source becomes null.
             if (newValue != null)
@@ -285,10 +287,11 @@ namespace LORRIRIA
                     var pos = SelectedIndex;
 
                     // This mirrors Shift+Home. With 10 items and pos 6, row 9 is set first, then
-                    // rows 8, 7 and 6 are added. The bound i >= 0 stops the loop when pos is -1.
+                    // rows 8, 7 and 6 are added. With no selection, pos is -1, so only the last row
+                    // ends up selected.
                     SelectedIndex = Items.Count - 1;
                     BeginUpdateSelectedItems();
-                    for (int i = Items.Count - 2; i >= pos && i >= 0; i--)
+                    for (int i = Items.Count - 2; i >= pos && pos >= 0; i--)
                         SelectedItems.Add(Items[i]);
 
                     EndUpdateSelectedItems();

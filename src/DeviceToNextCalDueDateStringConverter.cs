@@ -1,4 +1,5 @@
 using VelleNix;
+using MTCommon.Extensions;
 using System;
 using System.Globalization;
 using System.Windows.Data;
@@ -29,7 +30,7 @@ namespace LORRIRIA
 
             var calDate = device.CalibrationDate;
             // Compared after converting to UTC, as the last-calibration converter does.
-            if (calDate.ToUniversalTime() == VelleNix.Extensions.MTEPOCH)
+            if (calDate.ToUniversalTime() == VelleNix.Extensions.MTEPOCH || calDate.ToUniversalTime() == DateTimeExtensions.MinValueUTC)
                 return Properties.Resources.Required;
 
             // The next due date is one year after calibration, so 2 March gives 2 March of the

@@ -59,7 +59,7 @@ namespace LORRIRIA
         }
         /// <summary>
         /// When the device returns no image, a message is shown and the previous picture stays.
-        /// Dispatcher.Invoke is used because the timer callback also calls this from a pool thread.
+        /// The timer callback calls this on the window's thread too, through the Dispatcher.
         /// </summary>
         private void LoadImage()
         {
@@ -136,9 +136,9 @@ namespace LORRIRIA
                 return;
 
 
-            // The larger ratio is applied to both sides so the 404:212 shape is kept. A factor of
-            // 1.5 gives 606 x 318.
-            var scaleFactor = Math.Max(e.NewSize.Height / this.loadedHeight, e.NewSize.Width / this.loadedWidth);
+            // The smaller ratio is applied to both sides so the 404:212 shape is kept and the
+            // image fits the window. A factor of 1.5 gives 606 x 318.
+            var scaleFactor = Math.Min(e.NewSize.Height / this.loadedHeight, e.NewSize.Width / this.loadedWidth);
 
 
             this.imgScreenshot.Width = this.border.Width = this.defaultWidth * scaleFactor;
@@ -180,9 +180,16 @@ namespace LORRIRIA
         private void refreshCallback(object sender)
         {
             // Re-arms the one-shot timer on every tick and reads refreshTime then, so an edit
-            // applies from the next interval.
-            this.timer.Change(this.refreshTime * 1000, Timeout.Infinite);
-            this.LoadImage();
+            // applies from the next interval. The tick runs on the window's thread, where
+            // unchecking auto refresh or closing the window stops the timer, so a tick that comes
+            // after that does nothing.
+            this.Dispatcher.Invoke(new Action(() =>
+            {
+                if (this.timer == null)
+                    return;
+                this.timer.Change(this.refreshTime * 1000, Timeout.Infinite);
+                this.LoadImage();
+            }));
         }
 
         private void refreshTime_ValueChanged(object sender, EventArgs e)

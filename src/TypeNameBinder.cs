@@ -24,8 +24,9 @@ internal sealed class TypeNameBinder : SerializationBinder
         if( versionReplacer.IsMatch( typeName ) )
             typeName = versionReplacer.Replace( typeName, @", Version=" + oldAssemblyName.Version.ToString() );
 
-        // Any versioned assembly name is mapped to the assembly that holds AssemblyReferenceDummy.
-        if( versionReplacer.IsMatch( assemblyName ) )
+        // A versioned name of the assembly that holds AssemblyReferenceDummy is mapped to the
+        // version loaded now.
+        if( assemblyName.StartsWith( oldAssemblyName.Name + "," ) && versionReplacer.IsMatch( assemblyName ) )
             assemblyName = oldAssemblyFullName;
 
         typeName = typeName.Replace( ", Vers", ", Vers" );

@@ -120,13 +120,12 @@ namespace LORRIRIA.DirectoryClasses
             {
                 DateTime now = DateTime.Now;
 
-                // The Yesterday check fails across a year boundary, so 1 January does not match 31
-                // December.
+                // Yesterday is the day before today's date, so on 1 January it is 31 December.
                 if (now.Year == Start_Time.Year && now.DayOfYear == Start_Time.DayOfYear)
                 {
                     return DatasetRelativeDate.Today;
                 }
-                else if (now.Year == Start_Time.Year && now.DayOfYear == Start_Time.DayOfYear + 1)
+                else if (now.Date.AddDays(-1) == Start_Time.Date)
                 {
                     return DatasetRelativeDate.Yesterday;
                 }

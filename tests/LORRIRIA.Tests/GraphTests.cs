@@ -79,6 +79,8 @@ namespace LORRIRIA.Tests
             Type type = new TypeNameBinder().BindToType("mscorlib", typeName);
 
             Assert.Equal(typeof(System.Collections.Generic.Dictionary<TemperatureC, HumidityRH>), type);
+            // A framework type stored with its versioned assembly name stays in that assembly.
+            Assert.Equal(typeof(string), new TypeNameBinder().BindToType(typeof(string).Assembly.FullName, "System.String"));
         }
     }
 }
