@@ -124,9 +124,9 @@ namespace LORRIRIA.Alarming
             {
                 ConditionDevice cd = obj as ConditionDevice;
                 // Two condition devices match when they have the same model and the same serial.
-                // The ID is not compared.
+                // The ID is not compared; two blank serials of any device match.
                 if (this.device.ModelInformation.Model == cd.device.ModelInformation.Model)
-                    return cd.Serial.Equals(Serial);
+                    return string.Equals(cd.Serial, Serial);
             }
             else if (obj is Device)
             {
@@ -149,7 +149,8 @@ namespace LORRIRIA.Alarming
         /// <returns>A hash code for this instance, suitable for use in hashing algorithms and data structures like a hash table. </returns>
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            // From the model and serial, as Equals compares them.
+            return device.ModelInformation.Model.GetHashCode() ^ (Serial ?? string.Empty).GetHashCode();
         }
 
         /// <summary>

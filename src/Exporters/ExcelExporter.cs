@@ -310,7 +310,7 @@ namespace LORRIRIA.Exporters
             }
 
             // Adds the block after the last marker.
-            if (prevStartRow < endRow) { ranges.Add(getCellRange(prevStartRow, endRow)); }
+            if (prevStartRow <= endRow) { ranges.Add(getCellRange(prevStartRow, endRow)); }
 
             #endregion
 
@@ -388,7 +388,13 @@ namespace LORRIRIA.Exporters
         }
 
         private void CloseApplication()
-        { this.app.Quit(); }
+        {
+            // Nothing is quit when the instance never started. A hidden instance may hold an
+            // unsaved workbook when the export failed, so alerts go off and quitting asks nothing.
+            if (this.app == null) { return; }
+            this.app.DisplayAlerts = false;
+            this.app.Quit();
+        }
 
         private void ToggleAppInteractive(bool interactive)
         {

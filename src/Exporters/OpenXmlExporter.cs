@@ -253,7 +253,8 @@ namespace LORRIRIA.Exporters
             var dateTimeFormat = Helpers.GetDateTimeFormat().Replace(" : K", " : Z");
 
             chart.Title.Text = grid.Title;
-            chart.Title.Font.SetFromFont(new Font(HEADER_NAME_FONT_NAME, 16f, FontStyle.Bold));
+            using (var titleFont = new Font(HEADER_NAME_FONT_NAME, 16f, FontStyle.Bold))
+                chart.Title.Font.SetFromFont(titleFont);
             chart.XAxis.Font.Size = 8;
             chart.XAxis.Format = dateTimeFormat;
             chart.XAxis.TickLabelPosition = eTickLabelPosition.Low;
@@ -264,6 +265,7 @@ namespace LORRIRIA.Exporters
             chart.YAxis.Font.Size = 8;
             chart.YAxis.Title.Text = Resources.Value;
             chart.YAxis.Title.Font.SetFromFont(e);
+            e.Dispose();
             chart.YAxis.MajorTickMark = eAxisTickMark.Out;
             chart.YAxis.MinorTickMark = eAxisTickMark.None;
 

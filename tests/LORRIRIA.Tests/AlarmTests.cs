@@ -181,6 +181,17 @@ namespace LORRIRIA.Tests
         }
 
         [Fact]
+        public void ConditionDevices_OfOneModelAndSerial_AreOneKey_AndAnyDeviceConditionIsRemovedFromItsRule()
+        {
+            var any = new AlarmCondition { ConditionDevice = new ConditionDevice(Device.DeviceModel.DorreDexDataLogger) };
+            AlarmRule rule = Rule(true, Condition(Logged("A5", 30), AlarmRuleThreshold.Above, 25, 0), any);
+
+            rule.AlarmConditions.Remove(any);
+            Assert.Single(rule.AlarmConditions);
+            Assert.Contains(new ConditionDevice(Device.DeviceModel.DorreDexDataLogger, "A5"), new HashSet<ConditionDevice> { rule.AlarmConditions[0].ConditionDevice });
+        }
+
+        [Fact]
         public void TriggeredRule_RepeatsItsActionsAsItsFrequencySays()
         {
             Dataset dataset = Logged("A6", 30);

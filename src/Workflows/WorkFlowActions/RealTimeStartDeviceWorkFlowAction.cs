@@ -126,8 +126,8 @@ namespace LORRIRIA.Workflows.WorkFlowActions
         protected override void Execute(VelleNix.Device device, WorkFlow workflow)
         {
             device.WaitUntilNotBusy();
-            // Only the Seconds component of ReadingRate is used, with a floor of 1. A rate of 0.5
-            // s becomes 1, and a rate of 2 min 5 s becomes 5.
+            // ReadingRate.Seconds is the whole rate in seconds, taken in whole seconds with a floor
+            // of 1. A rate of 0.5 s becomes 1, and a rate of 2 min 5 s becomes 125.
             var seconds = (int)Math.Max(device.ReadingRate.Seconds, 1);
             device.StartRealtime(seconds);
             var now = DateTime.Now;

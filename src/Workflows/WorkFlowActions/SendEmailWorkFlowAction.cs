@@ -177,10 +177,10 @@ namespace LORRIRIA.Workflows.WorkFlowActions
         public override void Execute(WorkFlowExecutionResult results)
         {
             var fd = new FlowDocument();
-            // Substitutions run on the XAML text before it is parsed. A substituted value that
-            // contains XAML markup characters can therefore change or break the parse. The text
-            // must parse to a Section, because anything else gives a null block here.
-            Block block = XamlReader.Parse(PerformSubstitutions(EmailText, results.Triggers)) as Block;
+            // Substitutions run on the XAML text before it is parsed, so each substituted value is
+            // escaped as XML text. The text must parse to a Section, because anything else gives a
+            // null block here.
+            Block block = XamlReader.Parse(PerformSubstitutions(EmailText, results.Triggers, true)) as Block;
             fd.Blocks.Add(block as Section);
             // The document is turned back into XAML and then converted to HTML for the mail body.
             string message = MTControls.Helpers.XAMLtoHTML.HtmlFromXamlConverter.ConvertXamlToHtml(XamlWriter.Save(fd));
@@ -210,13 +210,14 @@ namespace LORRIRIA.Workflows.WorkFlowActions
             return action;
         }
 
-        public string PerformSubstitutions(string s, IList<TriggerExecutionResult> triggers)
+        public string PerformSubstitutions(string s, IList<TriggerExecutionResult> triggers, bool escapeXml = false)
         {
             foreach (var sub in Replacements)
             {
                 // Every token is replaced everywhere it appears. Each value is computed even when
                 // its token is absent, so date and time are read once per call.
-                s = s.Replace(sub.Name, sub.GetSub(triggers));
+                string value = sub.GetSub(triggers);
+                s = s.Replace(sub.Name, escapeXml ? System.Security.SecurityElement.Escape(value) : value);
             }
 
             return s;

@@ -101,6 +101,7 @@ namespace LORRIRIA.Workflows.WorkFlowTargets
 
                 _Serial = value;
                 OnPropertyChanged(SerialPropertyString);
+                OnPropertyChanged(NamePropertyString);
             }
         }
 
@@ -144,7 +145,7 @@ namespace LORRIRIA.Workflows.WorkFlowTargets
             if (target is DeviceAndSerialWorkFlowTarget)
             {
                 var dasT = target as DeviceAndSerialWorkFlowTarget;
-                if (dasT.Serial.Equals(Serial, StringComparison.OrdinalIgnoreCase) && dasT.Model == Model)
+                if (String.Equals(dasT.Serial, Serial, StringComparison.OrdinalIgnoreCase) && dasT.Model == Model)
                 {
                     return true;
                 }
@@ -160,7 +161,7 @@ namespace LORRIRIA.Workflows.WorkFlowTargets
             else if (target is SerialWorkFlowTarget)
             {
                 var sT = target as SerialWorkFlowTarget;
-                if (sT.Serial.Equals(Serial, StringComparison.OrdinalIgnoreCase))
+                if (String.Equals(sT.Serial, Serial, StringComparison.OrdinalIgnoreCase))
                 {
                     return true;
                 }

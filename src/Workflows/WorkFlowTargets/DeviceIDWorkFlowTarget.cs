@@ -92,8 +92,7 @@ namespace LORRIRIA.Workflows.WorkFlowTargets
             var deviceIdTarget = target as DeviceIDWorkFlowTarget;
             if (deviceIdTarget != null)
             {
-                // This throws if the other target's DeviceID is null.
-                if (deviceIdTarget.DeviceID.Equals(DeviceID, StringComparison.OrdinalIgnoreCase))
+                if (String.Equals(deviceIdTarget.DeviceID, DeviceID, StringComparison.OrdinalIgnoreCase))
                 {
                     return true;
                 }

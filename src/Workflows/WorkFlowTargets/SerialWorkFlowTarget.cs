@@ -103,11 +103,11 @@ namespace LORRIRIA.Workflows.WorkFlowTargets
             {
                 return true;
             }
-            else if (target is DeviceAndSerialWorkFlowTarget && (target as DeviceAndSerialWorkFlowTarget).Serial.Equals(Serial, StringComparison.OrdinalIgnoreCase))
+            else if (target is DeviceAndSerialWorkFlowTarget && string.Equals((target as DeviceAndSerialWorkFlowTarget).Serial, Serial, StringComparison.OrdinalIgnoreCase))
             {
                 return true;
             }
-            else if (target is SerialWorkFlowTarget && (target as SerialWorkFlowTarget).Serial.Equals(Serial, StringComparison.OrdinalIgnoreCase))
+            else if (target is SerialWorkFlowTarget && string.Equals((target as SerialWorkFlowTarget).Serial, Serial, StringComparison.OrdinalIgnoreCase))
             {
                 return true;
             }
