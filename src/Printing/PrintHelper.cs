@@ -26,9 +26,10 @@ namespace LORRIRIA.Printing
         /// </returns>
         public static Size GetPrintSize(PrintTicket printTicket)
         {
-            // Any orientation other than Portrait, including an unset one, swaps width and height;
-            // missing media dimensions become 0.
-            if (printTicket.PageOrientation == System.Printing.PageOrientation.Portrait)
+            // Any orientation other than Portrait or ReversePortrait, including an unset one, swaps
+            // width and height; missing media dimensions become 0.
+            if (printTicket.PageOrientation == System.Printing.PageOrientation.Portrait
+                || printTicket.PageOrientation == System.Printing.PageOrientation.ReversePortrait)
                 return new Size(printTicket.PageMediaSize.Width.GetValueOrDefault(),
                             printTicket.PageMediaSize.Height.GetValueOrDefault());
             
@@ -49,42 +50,47 @@ namespace LORRIRIA.Printing
 
                 Uri docType = new Uri(mangledUri);
                 // Registering the package under this pack URI lets the XPS document and viewer
-                // resolve its parts; it is removed again once the dialog closes.
+                // resolve its parts; it is removed again once the dialog closes or the writing
+                // fails.
                 PackageStore.AddPackage(docType, package);
-
-                XpsDocument doc = new XpsDocument(package,
-                                                  CompressionOption.Maximum,
-                                                  mangledUri);
+                try
+                {
+                    XpsDocument doc = new XpsDocument(package,
+                                                      CompressionOption.Maximum,
+                                                      mangledUri);
                 
-                XpsDocumentWriter writer = XpsDocument.CreateXpsDocumentWriter(doc);
+                    XpsDocumentWriter writer = XpsDocument.CreateXpsDocumentWriter(doc);
                 
-                PrintTicket ticket = new PrintTicket();
-                double w = data.PageSize.Width;
-                double h = data.PageSize.Height;
-                // Ticket media size is taken from the paginator's page size so the written pages
-                // keep its dimensions.
-                ticket.PageMediaSize = new PageMediaSize(w, h);
-                // Grid paginators for MTDataGridRow are written through a wrapper; every other
-                // paginator is written as it is.
-                if (data is GridPaginator<MTDataGridRow>)
-                    writer.Write(new GridPaginatorWrapper<MTDataGridRow>(data as GridPaginator<MTDataGridRow>), ticket);
-                else
-                    writer.Write(data, ticket);
+                    PrintTicket ticket = new PrintTicket();
+                    double w = data.PageSize.Width;
+                    double h = data.PageSize.Height;
+                    // Ticket media size is taken from the paginator's page size so the written pages
+                    // keep its dimensions.
+                    ticket.PageMediaSize = new PageMediaSize(w, h);
+                    // Grid paginators for MTDataGridRow are written through a wrapper; every other
+                    // paginator is written as it is.
+                    if (data is GridPaginator<MTDataGridRow>)
+                        writer.Write(new GridPaginatorWrapper<MTDataGridRow>(data as GridPaginator<MTDataGridRow>), ticket);
+                    else
+                        writer.Write(data, ticket);
 
-                // The sequence is read before Close and stays usable from the still-registered
-                // package while the viewer shows it.
-                FixedDocumentSequence fds = doc.GetFixedDocumentSequence();
+                    // The sequence is read before Close and stays usable from the still-registered
+                    // package while the viewer shows it.
+                    FixedDocumentSequence fds = doc.GetFixedDocumentSequence();
 
-                doc.Close();
+                    doc.Close();
 
-                Window window = new Window();
-                window.Content = new DocumentViewer { Document = fds };
-                window.Owner = owner;
-                // Modal, so the package is kept open and registered until the user closes the
-                // preview.
-                window.ShowDialog();
-
-                PackageStore.RemovePackage(docType);
+                    Window window = new Window();
+                    window.Content = new DocumentViewer { Document = fds };
+                    window.Owner = owner;
+                    // Modal, so the package is kept open and registered until the user closes the
+                    // preview.
+                    window.ShowDialog();
+                }
+                finally
+                {
+                    PackageStore.RemovePackage(docType);
+                }
 
             }
         }

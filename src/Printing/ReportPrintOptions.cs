@@ -142,8 +142,8 @@ namespace LORRIRIA.Printing
         [System.Runtime.Serialization.OnDeserialized]
         private void OnDeserialized(StreamingContext context)
         {
-            // Deserialize our settings.
-            foreach (var settings in _deserializedSettings)
+            // Deserialize our settings; data without them keeps the defaults.
+            foreach (var settings in _deserializedSettings ?? Enumerable.Empty<ReportSettingsItem>())
             {
                 // Runs after the constructor, so stored entries override the defaults that it
                 // added.

@@ -120,8 +120,8 @@ namespace LORRIRIA.Reports
         private void DoAdd(object obj)
         {
             List<TItem> newItems = new List<TItem>();
-            // A choice dialog appears only when more than one type is available; otherwise a TItem
-            // is created directly, which needs a public parameterless constructor.
+            // A choice dialog appears only when more than one type is available; otherwise the one
+            // available type is added, even where TItem itself is abstract.
             if (_allAvailableItems.Count() > 1)
             {
                 ///Attempt to get the ItemManagementDialog from the Arguments.
@@ -136,7 +136,7 @@ namespace LORRIRIA.Reports
                 }
             }
             else
-                newItems.Add(Activator.CreateInstance(typeof(TItem)) as TItem);
+                newItems.AddRange(_allAvailableItems);
 
             foreach (var t in newItems)
             {

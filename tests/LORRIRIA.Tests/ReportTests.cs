@@ -55,6 +55,13 @@ namespace LORRIRIA.Tests
             Assert.Same(TemperatureF.Instance, temperature.Unit);
             Assert.Equal(new[] { 32.0, 212.0 }, temperature.Values.Select(v => Math.Round(v.Value, 9)));
             Assert.Same(HumidityRH.Instance, report.Children[1].Unit);
+
+            // Series cleared and added again are followed as before.
+            var series = report.Children.ToList();
+            report.Children.Clear();
+            series.ForEach(report.Children.Add);
+            report.Children.UnitView.Unit = TemperatureC.Instance;
+            Assert.Same(TemperatureC.Instance, temperature.Unit);
         }
 
         [Fact]

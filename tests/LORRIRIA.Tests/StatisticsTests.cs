@@ -105,6 +105,8 @@ namespace LORRIRIA.Tests
             report.Children.DateRangeVM.StartDate = Start.AddSeconds(30);
 
             Assert.Equal(TimeSpan.FromMinutes(2), Result(report, toHalf));
+
+            Assert.Equal(TimeSpan.Zero, Result(Report(Readings(25, 20, 24), toHalf), toHalf));
         }
 
         [Fact]

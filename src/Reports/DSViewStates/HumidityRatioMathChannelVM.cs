@@ -42,9 +42,9 @@ namespace LORRIRIA.Reports.DSViewStates
             DryBulbChannelsView.Filter = WetBulbChannelsView.Filter = a => a is DatasetViewState ds && ds.ViewBaseUnit.ConversionTypes.Contains(UnitType.Temperature);
             PressureChannelsView.Filter = a => a is DatasetViewState ds && new[] { UnitType.Pressure, UnitType.Atmosphere }.Contains(ds.ViewBaseUnit.Type);
 
-            // Distinct is applied to datasets, not devices, so a device with several datasets can
-            // appear more than once in the list.
-            IEnumerable<Device> devices = ReportChannels.Select(a => a.Dataset).Distinct().Select(a => a.Device);
+            // Distinct is applied to the devices, so a device with several datasets or channels is
+            // listed once.
+            IEnumerable<Device> devices = ReportChannels.Select(a => a.Dataset.Device).Distinct();
             LCSDevices = devices.Where(a => a.ModelInformation.Model == ModelNumber.LCS4_Desiccant).ToList();
 
             PressureUnitsView = CollectionViewSource.GetDefaultView(Unit.AllUnits.Where(a => a.Type == UnitType.Pressure || a.ConversionTypes.Contains(UnitType.Pressure)).ToList());

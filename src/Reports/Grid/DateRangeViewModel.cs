@@ -73,7 +73,7 @@ namespace LORRIRIA.Reports.Grid
         /// <param name="isVisible">if set to <c>true</c> this range will be visible.</param>
         public DateRangeViewModel(DataViewChildrenCollection children, DateTime start, DateTime end, bool isVisible)
         {
-            _children = children;
+            Tie(children);
             _StartDate = start;
             _EndDate = end;
             _Visible = isVisible;

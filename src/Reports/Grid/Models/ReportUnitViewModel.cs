@@ -197,7 +197,16 @@ namespace LORRIRIA.Reports.Grid.Models
                         break;
                     }
 
-                // Reset, Replace and Move are not handled. Observers stay as they were.
+                // The collection was cleared or refilled at once: its views are observed afresh.
+                case NotifyCollectionChangedAction.Reset:
+                    {
+                        RemoveProviders(_observer.Keys.ToList());
+                        AddProviders(_report);
+
+                        break;
+                    }
+
+                // Replace and Move are not handled. Observers stay as they were.
                 default:
                     if (Debugger.IsAttached) Debugger.Break();
                     break;
@@ -293,11 +302,12 @@ namespace LORRIRIA.Reports.Grid.Models
                     list.AddRange(euUnits);
                 }
 
-                // No common unit: the list is cleared and marked invalid, and Unit becomes null
-                // without touching any view.
+                // No common unit: the list and its commands are cleared and marked invalid, and
+                // Unit becomes null without touching any view.
                 if (list.Count == 0)
                 {
                     rPotentialUnits = new Collection<VelleNix.Units.Unit>(list);
+                    PotentialUnitCommands.Clear();
                     UnitValid = false;
                     Unit = null;
                     Console.WriteLine("Cannot find matching units");

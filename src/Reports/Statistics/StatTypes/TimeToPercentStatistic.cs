@@ -35,9 +35,8 @@ namespace LORRIRIA.Reports.Statistics.StatTypes
             var difference = max - min;
             var localThreshold = difference * (this.Threshold / 100) + min;
 
-            // The scan starts one past StartIndex, so the first reading in the window is never
-            // tested.
-            for (int i = set.StartIndex + 1; i < set.EndIndex; i++)
+            // The scan starts at StartIndex, so a window that starts at the target gives zero.
+            for (int i = set.StartIndex; i < set.EndIndex; i++)
             {
                 if (set.ViewState.Values[i].Value >= localThreshold)
                 {
