@@ -345,10 +345,15 @@ namespace LORRIRIA.Reports
 
         #region Constructor
 
+        /// <summary>
+        /// One generator for every annotation, so annotations made in quick succession get
+        /// different offsets.
+        /// </summary>
+        private static readonly Random rnd = new Random();
+
         public DGPAnnotation(VSAnnotation annotation)
         {
             _VSAnnotation = annotation;
-            var rnd = new Random();
             // Places the label at a random offset from -100 to 100 on each axis, so new
             // annotations do not stack on top of each other.
             AnnotationLocation = new Point((rnd.NextDouble() * 200) - 100, (rnd.NextDouble() * 200) - 100);

@@ -249,7 +249,7 @@ namespace LORRIRIA.Reports.Graph
                         ProcessRemoveItem(item);
                     }
 
-                    CommandViewModel cvm = commands.FirstOrDefault(s => s.Tag == (object)item);
+                    CommandViewModel cvm = commands.FirstOrDefault(s => s != null && s.Tag == (object)item);
                     if (cvm != null)
                         commands.Remove(cvm);
                 }

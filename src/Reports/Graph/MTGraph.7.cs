@@ -118,7 +118,7 @@ namespace LORRIRIA.Reports.Graph
 				{
 					plotter = viewport?.Plotter as ChartPlotter;
 				}
-				if( plotter == null || ( plotter.DataContext as MTGraph )?.Children == null || plotter.MainHorizontalAxis == null )
+				if( plotter == null || ( plotter.DataContext as MTGraph )?.Children?.Any() != true || plotter.MainHorizontalAxis == null )
 					return newDataRect;
 
 				// A child with no times contributes DateTime.MinValue.

@@ -141,9 +141,10 @@ namespace LORRIRIA.Reports.Graph
 		protected override void ProcessReportDetached()
 		{
 			base.ProcessReportDetached();
-			// Clearing raises a Reset while the handler is still attached, so visibility and
-			// precision are recomputed with no channels.
-			Channels.Clear();
+			// Each channel is removed on its own while the handler is still attached, so it
+			// unsubscribes from each, and visibility and precision are recomputed with no channels.
+			while( Channels.Count > 0 )
+				Channels.RemoveAt( Channels.Count - 1 );
 			Channels.CollectionChanged -= Channels_CollectionChanged;
 		}
 

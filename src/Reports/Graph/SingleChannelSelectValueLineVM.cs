@@ -17,7 +17,7 @@ namespace LORRIRIA.Reports.Graph
                 if (_selectedChannel == value)
                     return;
                 _selectedChannel = value;
-                (Item as SingleChannelCalculatedValueLine).Channel = _selectedChannel.Item;
+                (Item as SingleChannelCalculatedValueLine).Channel = _selectedChannel?.Item;
                 OnPropertyChanged("SelectedChannel");
             }
         }

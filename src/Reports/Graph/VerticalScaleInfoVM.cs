@@ -102,11 +102,12 @@ namespace LORRIRIA.Reports.Graph
             get { return _scale.Max; }
             set
             {
-                // Max rebases only when conversion fails. Otherwise only _fromMax follows the new
-                // value.
-                if (!TryConvertValue(value, ref _fromMax))
-                    UpdateDefaultUnit();
+                // Max rebases only when conversion fails, after the new value is set, so the From
+                // values keep it. Otherwise only _fromMax follows the new value.
+                bool converted = TryConvertValue(value, ref _fromMax);
                 _scale.Max = value;
+                if (!converted)
+                    UpdateDefaultUnit();
                 OnPropertyChanged("Max");
             }
         }
