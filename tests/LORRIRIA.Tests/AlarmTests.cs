@@ -266,12 +266,13 @@ namespace LORRIRIA.Tests
         {
             Device logger = ConnectedLogger.Instance;
             Dataset dataset = null;
-            Action<Device, Dataset> started = (d, set) => RealtimeAlarming.Add(dataset = set, DateTimeExtensions.MinValueUTC);
+            // The logger's thread adds the dataset; it is looked at only once it has been added.
+            Action<Device, Dataset> started = (d, set) => { RealtimeAlarming.Add(set, DateTimeExtensions.MinValueUTC); dataset = set; };
             logger.RealtimeStarted += started;
             try
             {
                 logger.StartRealtime(1);
-                Assert.True(SpinWait.SpinUntil(() => RealtimeAlarming.RealtimeDatasets.Any(a => a.AlarmInfo.State != AlarmStatus.NoStatus), TimeSpan.FromSeconds(5)));
+                Assert.True(SpinWait.SpinUntil(() => dataset != null && RealtimeAlarming.RealtimeDatasets.Any(a => a.AlarmInfo.State != AlarmStatus.NoStatus), TimeSpan.FromSeconds(5)));
             }
             finally
             {
