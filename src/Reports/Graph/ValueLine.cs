@@ -89,8 +89,8 @@ namespace LORRIRIA.Reports.Graph
             set
             {
                 // Matches decides equality, so a unit that matches the current one changes nothing
-                // and fires no notifications. This dereferences _unit, so the first assignment
-                // needs _unit to be non-null already.
+                // and fires no notifications. Matches also takes no unit, so a fresh line's first
+                // unit is set.
                 if (_unit.Matches(value))
                 {
                     return;
