@@ -32,8 +32,7 @@ internal sealed class EngineeringUnitSurrogate : ISerializationSurrogate
     /// </summary>
     public object SetObjectData(Object obj, SerializationInfo info, StreamingContext context, ISurrogateSelector selector)
     {
-        // The unit is rebuilt as the type being read, so a rate unit stays a rate unit.
-        var engUnit = obj is RateUnit ? new RateUnit(info, context) : new EngineeringUnit(info, context);
+        var engUnit = new EngineeringUnit(info, context);
 
         if (!Preferences.EngineeringUnits.Contains(engUnit))
         {

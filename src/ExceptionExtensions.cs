@@ -9,11 +9,5 @@ namespace LORRIRIA
         {
             return exception.GetBaseException().Message;
         }
-
-        /// <summary>Whether the exception leaves the process in a state nothing should go on in.</summary>
-        public static bool IsCriticalException(this Exception exception)
-        {
-            return VelleNix.Utils.IsCriticalException(exception);
-        }
     }
 }

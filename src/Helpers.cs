@@ -54,7 +54,7 @@ namespace LORRIRIA
                     return true;
                 }
             }
-            catch (Exception ex) when (!ex.IsCriticalException())
+            catch (Exception ex) when (!VelleNix.Utils.IsCriticalException(ex))
             {
                 return false;
             }

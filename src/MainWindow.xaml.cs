@@ -440,8 +440,11 @@ namespace LORRIRIA
                 folder.SelectedSets.Add(row);
         }
 
+        /// <summary>Opens the report of a row; as in the report explorer, not once the trial has expired.</summary>
         private void gridReports_MouseDoubleClick(object sender, MouseButtonEventArgs e)
         {
+            if (Secure.IsTrialExpired)
+                return;
             var dbRow = gridReports.SelectedItem as ReportDBPreviewViewModel;
             var fileRow = gridReports.SelectedItem as ReportFilePreviewViewModel;
             if (dbRow != null)

@@ -225,7 +225,7 @@ namespace LORRIRIA
                             break;
                         case AlarmRuleAction.Email:
                             if (action.Contact != null)
-                                EmailHelper.Send(new[] { action.Contact.Email }, rule.Name, body, false);
+                                EmailHelper.Send(action.Contact.Email, rule.Name, body, false);
                             break;
                         case AlarmRuleAction.ExecuteFile:
                             if (!string.IsNullOrWhiteSpace(action.ExecutablePath))

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Media;
 using MTCommon.Extensions;
+using VelleNix;
 using VelleNix.Units;
 
 namespace LORRIRIA
@@ -47,7 +48,7 @@ namespace LORRIRIA
         /// <summary>The chosen unit; none when the choice is not a unit.</summary>
         public Unit GetUnit()
         {
-            return PrefIndex >= 0 && PrefIndex < Subitems.Count ? Subitems[PrefIndex] as Unit : null;
+            return PrefIndex.IsValidArrayIndex(Subitems.Count) ? Subitems[PrefIndex] as Unit : null;
         }
     }
 }

@@ -26,23 +26,18 @@ namespace LORRIRIA.DirectoryClasses
             InitializeCommands();
         }
 
-        protected DSDirectoryViewModel()
-            : this(PendingFolder.Directory, PendingFolder.Parent)
-        {
-        }
-
         /// <summary>
         /// The view model of the folder: the special folders get their own kinds.
         /// </summary>
         public static DSDirectoryViewModel Create(Directory directory, DirectoryViewModel parent)
         {
             if (directory is DSHiddenRoot)
-                return PendingFolder.Create<DSHiddenRootDirectoryViewModel>(directory, parent);
+                return new DSHiddenRootDirectoryViewModel(directory, parent);
             if (directory is DSRecycleDirectory)
-                return PendingFolder.Create<DSRecycleDirectoryViewModel>(directory, parent);
+                return new DSRecycleDirectoryViewModel(directory, parent);
             if (directory is DSSearchDirectory)
             {
-                var search = PendingFolder.Create<DSSearchResultsViewModel>(directory, parent);
+                var search = new DSSearchResultsViewModel(directory, parent);
                 search.Name = directory.Name;
                 search.SearchSets = new ObservableCollection<DatasetPreviewViewModel>();
                 return search;

@@ -15,7 +15,7 @@ using ActiproSoftware.Windows.Controls.Docking;
 
 namespace LORRIRIA.DirectoryClasses
 {
-    public class DSHiddenRootDirectoryViewModel : DSDirectoryViewModel
+    public partial class DSHiddenRootDirectoryViewModel : DSDirectoryViewModel
     {
         protected override Uri IconURI
         {
@@ -28,7 +28,7 @@ namespace LORRIRIA.DirectoryClasses
         }
     }
 
-    public class DSRecycleDirectoryViewModel : DSDirectoryViewModel
+    public partial class DSRecycleDirectoryViewModel : DSDirectoryViewModel
     {
         protected override void InitializeCommandsInternal()
         {
@@ -162,7 +162,7 @@ namespace LORRIRIA.DirectoryClasses
         }
     }
 
-    public class DSSearchResultsViewModel : DSDirectoryViewModel
+    public partial class DSSearchResultsViewModel : DSDirectoryViewModel
     {
 
 

@@ -27,21 +27,16 @@ namespace LORRIRIA.DirectoryClasses
             InitializeCommands();
         }
 
-        protected RPTDirectoryViewModel()
-            : this(PendingFolder.Directory, PendingFolder.Parent)
-        {
-        }
-
         /// <summary>
         /// The view model of the folder: the special folders get their own kinds.
         /// </summary>
         public static RPTDirectoryViewModel Create(Directory directory, DirectoryViewModel parent)
         {
             if (directory is RPTRecycleDirectory)
-                return PendingFolder.Create<RPTRecycleDirectoryViewModel>(directory, parent);
+                return new RPTRecycleDirectoryViewModel(directory, parent);
             if (directory is RPTSearchDirectory)
             {
-                var search = PendingFolder.Create<RPTSearchResultsViewModel>(directory, parent);
+                var search = new RPTSearchResultsViewModel(directory, parent);
                 search.Name = directory.Name;
                 search.SearchReports = new ObservableCollection<ReportDBPreviewViewModel>();
                 return search;

@@ -17,7 +17,7 @@ namespace LORRIRIA.DirectoryClasses
     /// Recycle-bin folder. Reports here cannot be opened, moved or saved to file, and no subfolders
     /// can be added or created.
     /// </summary>
-    public class RPTRecycleDirectoryViewModel : RPTDirectoryViewModel
+    public partial class RPTRecycleDirectoryViewModel : RPTDirectoryViewModel
     {
         protected override void InitializeCommandsInternal()
         {
@@ -113,7 +113,7 @@ namespace LORRIRIA.DirectoryClasses
     /// Flat, read-only folder showing search hits from SearchReports. It has no children, accepts
     /// no copies, and exposes no Directory.
     /// </summary>
-    public class RPTSearchResultsViewModel : RPTDirectoryViewModel
+    public partial class RPTSearchResultsViewModel : RPTDirectoryViewModel
     {
         private string _Name;
         private ObservableCollection<ReportDBPreviewViewModel> _SearchReports;

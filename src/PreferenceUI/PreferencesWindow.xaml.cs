@@ -6,6 +6,7 @@ using LORRIRIA.Helper_Classes;
 using LORRIRIA.Properties;
 using LORRIRIA.Reports;
 using LORRIRIA.Reports.Statistics;
+using MTCommon.Extensions;
 using MTControls;
 using VelleNix.Communications;
 
@@ -20,14 +21,7 @@ namespace LORRIRIA.PreferenceUI
         private readonly EmailTestNotificationSettingsVM _emailTest;
         private readonly InteropVM _interop = new InteropVM();
         private readonly ContactsVM _contacts = new ContactsVM();
-        private readonly CloudConfiguration _cloud = new CloudConfiguration
-        {
-            Username = Preferences.CloudConfiguration.Username,
-            Key = Preferences.CloudConfiguration.Key,
-            UseCustomServer = Preferences.CloudConfiguration.UseCustomServer,
-            CustomServerAndPort = Preferences.CloudConfiguration.CustomServerAndPort,
-            UnlimitedUploadRetries = Preferences.CloudConfiguration.UnlimitedUploadRetries
-        };
+        private readonly CloudConfiguration _cloud = Preferences.CloudConfiguration.DeepCopy();
 
         public PreferencesWindow()
         {

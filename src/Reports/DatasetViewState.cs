@@ -36,6 +36,12 @@ namespace LORRIRIA.Reports
             get { return _dataset; }
         }
 
+        /// <summary>The logger of the dataset; the math channel's input lists group by it.</summary>
+        public Device Device
+        {
+            get { return _dataset.Device; }
+        }
+
         public int ChannelIndex
         {
             get { return _channelIndex; }

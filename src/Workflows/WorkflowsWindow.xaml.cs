@@ -23,6 +23,7 @@ namespace LORRIRIA.Workflows
     {
         private readonly ObservableCollection<WorkFlow> _workflows = new ObservableCollection<WorkFlow>(Preferences.Workflows);
         private readonly ViewService _viewService;
+        private readonly WorkFlowActionVM _actionVMs;
 
         public WorkflowsWindow()
         {
@@ -31,7 +32,8 @@ namespace LORRIRIA.Workflows
             foreach (WorkFlow workflow in _workflows)
                 workflow.Stop();
             lstWorkflows.ItemsSource = _workflows;
-            cmbNewAction.ItemsSource = new WorkFlowActionVM(null, _viewService).AvailableActions;
+            _actionVMs = new WorkFlowActionVM(null, _viewService);
+            cmbNewAction.ItemsSource = _actionVMs.AvailableActions;
             Closed += (s, e) =>
             {
                 Preferences.Workflows = _workflows.ToList();
@@ -93,7 +95,7 @@ namespace LORRIRIA.Workflows
 
         private void AddRecipients_Click(object sender, RoutedEventArgs e)
         {
-            IEnumerable<Contact> recipients = SelectedWorkflow.Settings.EmailRecipients ?? Enumerable.Empty<Contact>();
+            IEnumerable<Contact> recipients = SelectedWorkflow.Settings.EmailRecipients;
             var dialog = new ListSelectionDialog(Preferences.Contacts.Except(recipients), Properties.Resources.AddContacts);
             if (_viewService.ShowDialog(dialog) == true)
                 SetRecipients(recipients.Concat(dialog.SelectedItems.Cast<Contact>()));
@@ -135,7 +137,7 @@ namespace LORRIRIA.Workflows
         private void lstActions_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
             var action = lstActions.SelectedItem as WorkFlowAction;
-            ccActionEditor.Content = action == null ? null : new WorkFlowActionVM(action, _viewService).SelectedAction;
+            ccActionEditor.Content = action == null ? null : _actionVMs.GetActionPropertiesVM(action);
         }
     }
 }

@@ -65,10 +65,5 @@ namespace Microsoft.Research.DynamicDataDisplay
 
         public static bool operator ==(DataRect a, DataRect b) { return a.Equals(b); }
         public static bool operator !=(DataRect a, DataRect b) { return !a.Equals(b); }
-
-        public override string ToString()
-        {
-            return string.Format("{0};{1};{2};{3}", XMin, YMin, Width, Height);
-        }
     }
 }

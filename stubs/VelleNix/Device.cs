@@ -455,8 +455,7 @@ namespace VelleNix
             lock (_busy)
             {
                 SendPacket(CommandStart, BitConverter.GetBytes(_readingRateSeconds));
-                _loggingStart = DateTime.UtcNow;
-                _loggingStop = null;
+                LoggingSince(DateTime.UtcNow);
             }
         }
 
@@ -482,8 +481,7 @@ namespace VelleNix
             {
                 SendPacket(CommandStartRealtime, BitConverter.GetBytes(seconds));
                 _readingRateSeconds = seconds;
-                _loggingStart = DateTime.UtcNow;
-                _loggingStop = null;
+                LoggingSince(DateTime.UtcNow);
                 var dataset = new Dataset(this, ReadingRate, new List<ReadingValue>(), true);
                 OnContext(() => RealtimeStarted?.Invoke(this, dataset));
                 _realtimeTimer?.Dispose();
@@ -501,7 +499,7 @@ namespace VelleNix
         /// </summary>
         internal double[] GetCurrentValues()
         {
-            return TakeReading(DateTime.UtcNow).ChannelValues.Select((v, i) => _channels[i].Enabled ? v.Value : double.NaN).ToArray();
+            return TakeReading(DateTime.UtcNow).ChannelValues.Select(v => v.Value).ToArray();
         }
 
         /// <summary>

@@ -7,7 +7,7 @@ namespace VelleNix
     public static class Utils
     {
         /// <summary>Whether the exception leaves the process in a state nothing should go on in.</summary>
-        public static bool IsCriticalException(Exception ex)
+        public static bool IsCriticalException(this Exception ex)
         {
             return ex is OutOfMemoryException || ex is StackOverflowException || ex is ThreadAbortException || ex is AccessViolationException;
         }

@@ -14,9 +14,7 @@ namespace LORRIRIA.Reports.DSViewStates
         public MathChannelProperties(ViewStateMathChannel channel, IEnumerable<DatasetViewState> channels)
         {
             InitializeComponent();
-            var titleFormatProxy = (StringFormatProxy)Resources["titleFormatProxy"];
-            titleFormatProxy.Value = channel.ChannelHeaderText;
-            Title = titleFormatProxy.ToString();
+            Title = channel.ChannelHeaderText;
             if (channel is SingleMathChannel single)
             {
                 var vm = new SingleChannelMathChannelVM(single, channels);

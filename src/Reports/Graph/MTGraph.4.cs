@@ -485,7 +485,7 @@ namespace LORRIRIA.Reports.Graph
 		{
 			// Each vertical axis is labelled in its own unit, through the gain and offset of its
 			// own ticks.
-			return string.Format("{0:F2}", value / ticks.Gain - ticks.Offset);
+			return string.Format("{0:F2}", new GraphDatasetNormaliser.GainOffset(ticks.Gain, ticks.Offset).Denormalise(value));
 		}
 
 		private string GetCursorValueMappingString(double value)

@@ -25,10 +25,10 @@ namespace LORRIRIA.Reports.Graph
             if (Gain == 0)
                 return new double[0];
             // The visible range back in the unit; the round ticks found there, normalised again.
-            double unitMin = min / Gain - Offset, unitMax = max / Gain - Offset;
-            double[] ticks = NumericTicksProvider.RoundTicks(unitMin, unitMax, ticksCount, MinStep);
+            var scale = new GraphDatasetNormaliser.GainOffset(Gain, Offset);
+            double[] ticks = NumericTicksProvider.RoundTicks(scale.Denormalise(min), scale.Denormalise(max), ticksCount, MinStep);
             for (int i = 0; i < ticks.Length; i++)
-                ticks[i] = (ticks[i] + Offset) * Gain;
+                ticks[i] = scale.Normalise(ticks[i]);
             return ticks;
         }
     }

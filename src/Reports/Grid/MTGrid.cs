@@ -43,8 +43,8 @@ namespace LORRIRIA.Reports.Grid
         /// <summary>Whether the grid shows an alarms column; its view has none.</summary>
         public bool ColVisibleAlarms { get; set; }
 
-        /// <summary>The rows, by time.</summary>
-        public ObservableCollection<MTGridRow> Rows
+        /// <summary>The rows, by time, as the view and the exporters read them.</summary>
+        public ObservableCollection<MTGridRow> List
         {
             get
             {
@@ -56,9 +56,6 @@ namespace LORRIRIA.Reports.Grid
                 return _rows;
             }
         }
-
-        /// <summary>The rows, by time, as the exporters read them.</summary>
-        public IList<MTGridRow> List => Rows;
 
         /// <summary>
         /// Builds the rows again from the channels and the markers.

@@ -61,11 +61,11 @@ namespace LORRIRIA.Reports.Grid
         /// </summary>
         private void UpdateTimeDeltas()
         {
-            MTGridRow epoch = grid.SelectedItem as MTGridRow ?? _report.Rows.FirstOrDefault();
+            MTGridRow epoch = grid.SelectedItem as MTGridRow ?? _report.List.FirstOrDefault();
             if (epoch == null)
                 return;
-            _timeDeltas.StartTime = _report.Rows.First().Time;
-            _timeDeltas.EndTime = _report.Rows.Last().Time;
+            _timeDeltas.StartTime = _report.List.First().Time;
+            _timeDeltas.EndTime = _report.List.Last().Time;
             _timeDeltas.Epoch = epoch.Time;
             _timeDeltas.MinTimeDeltaSeconds = _report.Children.Datasets.Select(d => d.ReadingRate.Seconds).DefaultIfEmpty(1).Min();
             _timeDeltaColumn.Refresh();

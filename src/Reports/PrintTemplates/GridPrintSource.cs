@@ -26,7 +26,7 @@ namespace LORRIRIA.Reports.PrintTemplates
                 columns.Add(new PropertyDescription("Values[" + index + "]", view.ChannelHeaderText, a => (a as MTGridReadingRow)?.Values[index]));
             }
             Properties = new ReadOnlyCollection<PropertyDescription>(columns);
-            DataObject = grid.Rows.Where(r => r.Visibility == Visibility.Visible).ToList();
+            DataObject = grid.List.Where(r => r.Visibility == Visibility.Visible).ToList();
         }
 
         public ReadOnlyCollection<PropertyDescription> Properties { get; }

@@ -9,9 +9,6 @@ namespace VelleNix.Communications
 {
     public sealed class MiWiManager : DeviceProviderBase
     {
-        /// <summary>The firmware image last written, record by record.</summary>
-        private readonly List<byte[]> _flash = new List<byte[]>();
-
         public override string HardwareName
         {
             get { return "RFC1000"; }
@@ -39,12 +36,10 @@ namespace VelleNix.Communications
         public void ResetRFC101A()
         {
             InBootloader = true;
-            _flash.Clear();
         }
 
         internal void WriteFlash(byte[] record, bool last)
         {
-            _flash.Add(record);
             if (last)
                 InBootloader = false;
         }

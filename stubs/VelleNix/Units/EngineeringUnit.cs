@@ -117,8 +117,7 @@ namespace VelleNix.Units
         public override bool Equals(object obj)
         {
             var other = obj as EngineeringUnit;
-            return other != null && other.GetType() == GetType() && other.Label == Label
-                && Equals(other._referenceUnit, _referenceUnit) && other._gain == _gain && other._offset == _offset;
+            return other != null && other.GetType() == GetType() && IsSimilar(other, true);
         }
 
         public override int GetHashCode()

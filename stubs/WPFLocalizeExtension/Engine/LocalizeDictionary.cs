@@ -1,24 +1,16 @@
 // Stand-in for WPFLocalizeExtension.Engine.LocalizeDictionary: the one shared holder of the
-// interface language (Culture). LORRIRIA never changes the language, so no listener is ever told
-// of a change.
-using System.ComponentModel;
+// interface language (Culture). LORRIRIA never changes the language.
 using System.Globalization;
 
 namespace WPFLocalizeExtension.Engine
 {
-    public sealed class LocalizeDictionary : INotifyPropertyChanged
+    public sealed class LocalizeDictionary
     {
         private static readonly LocalizeDictionary instance = new LocalizeDictionary();
         private readonly CultureInfo culture = CultureInfo.CurrentUICulture;
 
         private LocalizeDictionary()
         {
-        }
-
-        public event PropertyChangedEventHandler PropertyChanged
-        {
-            add { }
-            remove { }
         }
 
         public static LocalizeDictionary Instance
