@@ -9,7 +9,6 @@ using Xunit;
 
 namespace LORRIRIA.Tests
 {
-    [Collection("Mail server settings")]
     public class EmailTests
     {
         private static readonly TimeSpan Wait = TimeSpan.FromSeconds(10);
@@ -23,14 +22,6 @@ namespace LORRIRIA.Tests
             Settings.Default.MailUserName = string.Empty;
             Settings.Default.MailPassword = string.Empty;
             return listener;
-        }
-
-        private static bool WaitFor(Func<bool> condition)
-        {
-            DateTime deadline = DateTime.UtcNow + Wait;
-            while (!condition() && DateTime.UtcNow < deadline)
-                System.Threading.Thread.Sleep(50);
-            return condition();
         }
 
         private static Contact NewContact(string email)
@@ -80,13 +71,13 @@ namespace LORRIRIA.Tests
                     Assert.Contains("RCPT TO:<ann@example.com>", mail);
                     Assert.Contains("Subject: " + OptionsRes.TestEmail, mail);
                     EmailTestInformation times = EmailSettingsTestTimer.EmailTestTimes;
-                    Assert.True(WaitFor(() => times.LastSuccessfulTestUtc >= started.AddMilliseconds(300)));
+                    Assert.True(System.Threading.SpinWait.SpinUntil(() => times.LastSuccessfulTestUtc >= started.AddMilliseconds(300), Wait));
                     Assert.Null(times.ExceptionMessage);
                 }
 
                 // No server listens any more: the next attempt records its error and leaves the
                 // last success as it was.
-                Assert.True(WaitFor(() => EmailSettingsTestTimer.EmailTestTimes.ExceptionMessage != null));
+                Assert.True(System.Threading.SpinWait.SpinUntil(() => EmailSettingsTestTimer.EmailTestTimes.ExceptionMessage != null, Wait));
                 EmailTestInformation failed = EmailSettingsTestTimer.EmailTestTimes;
                 Assert.True(failed.LastTestAttemptUtc > failed.LastSuccessfulTestUtc);
             }

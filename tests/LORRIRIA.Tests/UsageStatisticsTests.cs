@@ -21,7 +21,7 @@ namespace LORRIRIA.Tests
         /// The constructor reads the screens through WPF, which Mono lacks, so the counters are
         /// reached on an instance made without it.
         /// </summary>
-        private static Stats NewStatistics()
+        internal static Stats NewStatistics()
         {
             var stats = (Stats)FormatterServices.GetUninitializedObject(typeof(Stats));
             stats.SerialHashes = new List<string>();

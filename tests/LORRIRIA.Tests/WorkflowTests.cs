@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Runtime.Serialization;
 using System.Threading;
 using LORRIRIA.Email;
 using LORRIRIA.Helper_Classes;
@@ -18,7 +17,6 @@ using Xunit;
 
 namespace LORRIRIA.Tests
 {
-    [Collection("Mail server settings")]
     public class WorkflowTests
     {
         private static readonly TimeSpan Wait = TimeSpan.FromSeconds(10);
@@ -64,7 +62,7 @@ namespace LORRIRIA.Tests
         {
             Device logger = ConnectedLogger.Instance;
             if (StatisticsManager.UsageStats == null)
-                typeof(StatisticsManager).GetProperty("UsageStats").SetValue(null, FormatterServices.GetUninitializedObject(typeof(UsageStatistics.UsageStatistics)));
+                typeof(StatisticsManager).GetProperty("UsageStats").SetValue(null, UsageStatisticsTests.NewStatistics());
             var workflow = new WorkFlow { Name = "Start the bench logger" };
             workflow.Trigger.Target = new SerialWorkFlowTarget { Serial = "sim0001" };
             workflow.Actions.Add(new QuickStartDeviceWorkFlowAction());
@@ -75,9 +73,7 @@ namespace LORRIRIA.Tests
             {
                 DeviceRegistry.devices.Add(other);
                 DeviceRegistry.devices.Add(logger);
-                DateTime deadline = DateTime.UtcNow + Wait;
-                while (StartPackets(logger) == startsBefore && DateTime.UtcNow < deadline)
-                    Thread.Sleep(50);
+                SpinWait.SpinUntil(() => StartPackets(logger) != startsBefore, Wait);
             }
             finally
             {
