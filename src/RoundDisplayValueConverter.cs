@@ -16,9 +16,9 @@ namespace LORRIRIA
         /// </summary>
         public object Convert(object[] values, Type targetType, object parameter, CultureInfo culture)
         {
-            if (double.TryParse(values[0].ToString(), out double result) && double.TryParse(values[1].ToString(), out double num2))
+            if (double.TryParse(values[0].ToString(), out double value) && double.TryParse(values[1].ToString(), out double step))
             {
-                return string.Format(values[2].ToString(), Math.Round(result / num2) * num2);
+                return string.Format(values[2].ToString(), Math.Round(value / step) * step);
             }
             // An unparsable value or step returns the raw value without formatting.
             return values[0];
