@@ -33,9 +33,7 @@ namespace LORRIRIA
 			
 			
                 // Math.Round uses banker's rounding here, so 2.5 with multiple 1 gives 2.
-                double rounded = Math.Round(rawValue / multiple) * multiple;
-                
-                return rounded;
+                return Math.Round(rawValue / multiple) * multiple;
            
         }
 
