@@ -21,12 +21,12 @@ namespace LORRIRIA
 
         public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {
-            var defaultOpacity = 1.0;
+            var opacity = 1.0;
             // The value must be a bool. Null or another type throws on the cast.
             if (!(bool)value)
-                defaultOpacity = .4;
+                opacity = .4;
 
-            return defaultOpacity;
+            return opacity;
         }
 
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
