@@ -39,12 +39,12 @@ namespace LORRIRIA
 
         public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {
-            DayOfWeekFormatPatternConverter localClass = new DayOfWeekFormatPatternConverter();
+            DayOfWeekFormatPatternConverter dayNameConverter = new DayOfWeekFormatPatternConverter();
             // The converter uses the LocalizeDictionary culture, the user's chosen interface
             // language, in place of the culture WPF passes in, so day names follow the UI
             // language.
-            CultureInfo culture2 = LocalizeDictionary.Instance.Culture;
-            return localClass.Convert(value, targetType, parameter, culture2);
+            CultureInfo uiCulture = LocalizeDictionary.Instance.Culture;
+            return dayNameConverter.Convert(value, targetType, parameter, uiCulture);
         }
     }
 
@@ -61,16 +61,16 @@ namespace LORRIRIA
 
         public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {
-            CultureInfo culture2 = value as CultureInfo;
+            CultureInfo language = value as CultureInfo;
             // A bound value that is not a CultureInfo, including null, shows as empty rather than
             // throwing.
-            if (culture2 == null)
+            if (language == null)
             {
                 return null;
             }
 
             // Title casing uses the language's own TextInfo, so casing rules follow that language.
-            return culture2.TextInfo.ToTitleCase(culture2.NativeName);
+            return language.TextInfo.ToTitleCase(language.NativeName);
         }
     }
 }
