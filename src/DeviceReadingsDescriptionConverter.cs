@@ -28,8 +28,8 @@ namespace LORRIRIA
             if (values.Length == 0)
                 return null;
 
-            Device obj = values[0] as Device;
-            if (obj == null || !obj.IsMine())
+            Device device = values[0] as Device;
+            if (device == null || !device.IsMine())
                 return null;
 
             //defaults to true if any value other than false is includes
@@ -43,9 +43,9 @@ namespace LORRIRIA
 
             List<string> subDescriptions = new List<string>();
 
-            int readings = obj.Readings;
-            int triggerCount = obj.TriggerCount;
-            int wraps = obj.Wraps;
+            int readings = device.Readings;
+            int triggerCount = device.TriggerCount;
+            int wraps = device.Wraps;
 
             // Picks the singular or plural resource by count, so 1 gives the single-trigger format
             // and 0 or 2 the plural one.
@@ -54,7 +54,7 @@ namespace LORRIRIA
 
             // When the trigger type displays a trigger count, the trigger text takes the place of
             // the reading count and is not repeated in the parentheses.
-            if (!(obj.Features.TriggerFeatures.HasTrigger && obj.Features.TriggerFeatures.TriggerType.DisplaysTriggerCount()))
+            if (!(device.Features.TriggerFeatures.HasTrigger && device.Features.TriggerFeatures.TriggerType.DisplaysTriggerCount()))
             {
                 readingsStr = readings.ToString();
 
