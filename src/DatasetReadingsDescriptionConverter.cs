@@ -32,9 +32,6 @@ namespace LORRIRIA
 
             string readingsStr = preview.Readings.ToString();
 
-            List<string> compareStr = new List<string>();
-            compareStr.Add(preview.Readings.ToString());
-
             // E.g. Readings 120 with Triggers 3 gives "120 (" + TriggersNumFormat filled with 3 +
             // ")". Only exactly 1 uses the singular format. Zero or fewer gives just "120".
             if (preview.Triggers > 1)
