@@ -38,7 +38,7 @@ namespace LORRIRIA
             if (group == null)
                 return null;
 
-            int totalCount = (int)group.ItemCount;
+            int totalCount = group.ItemCount;
 
             // Every item must be a ViewStateBase; for any other item the Visible access throws
             // NullReferenceException.
