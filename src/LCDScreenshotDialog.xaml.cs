@@ -63,8 +63,8 @@ namespace LORRIRIA
         /// </summary>
         private void LoadImage()
         {
-            var bm = currentDevice.GetDisplayImage();
-            if (bm == null)
+            var bitmap = currentDevice.GetDisplayImage();
+            if (bitmap == null)
             {
                 MessageBox.Show(LORRIRIA.Properties.Resources.UnableToGenerateDisplay);
                 return;
@@ -72,7 +72,7 @@ namespace LORRIRIA
             this.Dispatcher.Invoke(new Action(() =>
             {
                 // The bitmap handle is a GDI object of its own, freed once the image is copied.
-                IntPtr hBitmap = bm.GetHbitmap();
+                IntPtr hBitmap = bitmap.GetHbitmap();
                 try
                 {
                     this.imgScreenshot.Source = Imaging.CreateBitmapSourceFromHBitmap(hBitmap, IntPtr.Zero, Int32Rect.Empty, BitmapSizeOptions.FromEmptyOptions());
@@ -80,7 +80,7 @@ namespace LORRIRIA
                 finally
                 {
                     NativeMethods.DeleteObject(hBitmap);
-                    bm.Dispose();
+                    bitmap.Dispose();
                 }
             }));
 
@@ -177,7 +177,7 @@ namespace LORRIRIA
         /// <summary>
         /// Callback for refresh screenshot auto logic
         /// </summary>
-        private void refreshCallback(object sender)
+        private void refreshCallback(object state)
         {
             // Re-arms the one-shot timer on every tick and reads refreshTime then, so an edit
             // applies from the next interval. The tick runs on the window's thread, where
