@@ -76,10 +76,10 @@ namespace LORRIRIA
                 txtLabel.Padding = labelPadding;
             }
 
-            Thickness tempThickness = txtEditBox.Padding;
+            Thickness editBoxPadding = txtEditBox.Padding;
             // Right padding is the label width without its spinner padding, plus a 5 px gap. For
             // example, a label 60 wide with 20 of padding gives 45.
-            txtEditBox.Padding = new Thickness(tempThickness.Left, tempThickness.Top, txtLabel.ActualWidth - txtLabel.Padding.Right + 5, txtEditBox.Padding.Bottom);
+            txtEditBox.Padding = new Thickness(editBoxPadding.Left, editBoxPadding.Top, txtLabel.ActualWidth - txtLabel.Padding.Right + 5, txtEditBox.Padding.Bottom);
         }
 
         private void OnLoaded(object sender, RoutedEventArgs e)

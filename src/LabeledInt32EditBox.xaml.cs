@@ -37,9 +37,9 @@ namespace LORRIRIA
         /// </summary>
         private void UpdateInputSize()
         {
-            Thickness tempThickness = txtEditBox.Padding;
+            Thickness editBoxPadding = txtEditBox.Padding;
 
-            txtEditBox.Padding = new Thickness(tempThickness.Left, tempThickness.Top, txtLabel.ActualWidth - txtLabel.Padding.Right + 5, txtEditBox.Padding.Bottom);
+            txtEditBox.Padding = new Thickness(editBoxPadding.Left, editBoxPadding.Top, txtLabel.ActualWidth - txtLabel.Padding.Right + 5, txtEditBox.Padding.Bottom);
         }
 
         private void OnLoaded(object sender, RoutedEventArgs e)
