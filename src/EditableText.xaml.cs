@@ -138,9 +138,8 @@ namespace LORRIRIA
         {
             get
             {
-                string tempFormat = TextFormat;
                 // With TextFormat "*{0}" and Text "Log1", this gives "*Log1".
-                return string.Format(tempFormat, Text);
+                return string.Format(TextFormat, Text);
             }
         }
 
@@ -184,10 +183,10 @@ namespace LORRIRIA
             txt = sender as TextBox;
             
             // Prevent text from being dragged out of this control
-            DataObject.AddCopyingHandler (txt, delegate (object a, DataObjectCopyingEventArgs b)
+            DataObject.AddCopyingHandler (txt, delegate (object source, DataObjectCopyingEventArgs args)
             {
-                if (b.IsDragDrop)
-                    b.CancelCommand();
+                if (args.IsDragDrop)
+                    args.CancelCommand();
             });
             
             // Focusing and selecting everything lets typing replace the whole text.
