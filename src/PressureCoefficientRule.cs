@@ -12,9 +12,9 @@ namespace LORRIRIA
     {
         public override ValidationResult Validate(object value, CultureInfo cultureInfo)
         {
-            double temp;
+            double number;
             // The culture passed to the rule is ignored.
-            if (!double.TryParse((value != null) ? value.ToString() : null, out temp))
+            if (!double.TryParse((value != null) ? value.ToString() : null, out number))
             {
                 return new ValidationResult(false, ExceptionsRes.ValueIsNotANumber);
             }
