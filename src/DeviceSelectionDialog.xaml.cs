@@ -52,9 +52,9 @@ namespace LORRIRIA
 
             // Serials are exactly 7 uppercase letters or digits for model values below 256, and 8
             // for the rest.
-            Regex rgx = new Regex(String.Format(@"^[0-9A-Z]{{{0}}}$", ((int)Model < 256 ? 7 : 8)));
+            Regex serialPattern = new Regex(String.Format(@"^[0-9A-Z]{{{0}}}$", ((int)Model < 256 ? 7 : 8)));
             // Serial is only checked when its box is ticked; the ID text is never checked here.
-            if (UseSerial && !rgx.IsMatch(Serial))
+            if (UseSerial && !serialPattern.IsMatch(Serial))
             {
                 MessageBox.Show(Properties.Resources.SerialIncorrectFormat, Properties.Resources.InvalidSerialNumber);
                 return;
