@@ -135,15 +135,15 @@ namespace LORRIRIA
 
         public static void SaveTemplate(Device device, string fileName)
         {
-            string filepath = Path.Combine(templatePath, device.Name);
+            string folder = Path.Combine(templatePath, device.Name);
 
-            if (!Directory.Exists(filepath))
+            if (!Directory.Exists(folder))
             {
-                Directory.CreateDirectory(filepath);
+                Directory.CreateDirectory(folder);
             }
 
             // Saving with a name already in use overwrites that template file.
-            SerializerHelper.SerializePreferencesFile(Path.Combine(filepath, fileName + ".xml"), new DevTemplate() { Name = fileName, Device = device }, false);
+            SerializerHelper.SerializePreferencesFile(Path.Combine(folder, fileName + ".xml"), new DevTemplate() { Name = fileName, Device = device }, false);
         }
     }
 }
