@@ -103,7 +103,6 @@ namespace LORRIRIA.PreferenceUI
             // Only contacts not already listed are offered, so the same contact cannot be added
             // twice through this dialog.
             var dialog = new ListSelectionDialog(Preferences.Contacts.Except(Recipients), Resources.AddContacts, false);
-            var dialogService = new LORRIRIA.Helper_Classes.ViewService(dialog);
 
             bool? success = ViewService.ShowDialog(dialog);
 
