@@ -131,7 +131,7 @@ namespace LORRIRIA.PreferenceUI
 
             // This must be read before the stored flag is overwritten; it decides whether the
             // timer is started or stopped.
-            bool saveChanged = (emailTestSettings.IsAutoTestEnabled != IsAutoTestEnabled);
+            bool enabledChanged = (emailTestSettings.IsAutoTestEnabled != IsAutoTestEnabled);
             emailTestSettings.IsAutoTestEnabled = IsAutoTestEnabled;
             emailTestSettings.TestIntervalType = TestIntervalType;
             // Each unit is converted to a TimeSpan. For example, 3 with Hours gives 3:00:00. An
@@ -154,7 +154,7 @@ namespace LORRIRIA.PreferenceUI
 
             // The timer is touched only when the enable flag actually changed, so an interval
             // change alone does not restart it.
-            if (saveChanged)
+            if (enabledChanged)
             {
                 if (IsAutoTestEnabled)
                     EmailSettingsTestTimer.Start();
