@@ -258,8 +258,8 @@ namespace LORRIRIA.PreferenceUI
             BackgroundWorker worker = currentWorker;
             if (worker != null)
             {
-                double diff = (double)(max - min);
-                double percent = (((double)progress) / diff) * 100;
+                double diff = max - min;
+                double percent = (progress / diff) * 100;
                 worker.ReportProgress((int)percent);
             }
         }
