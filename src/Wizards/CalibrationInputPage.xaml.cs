@@ -106,14 +106,14 @@ namespace LORRIRIA.Wizards
                 if (hasTC && !wizard.CalibrationSettings[wizard.CurrentIndex].IsGainOffset && wizard.Device.ThermocoupleType.IsTemperature())
                 {
 
-                    var range = wizard.CalibrationSettings[wizard.CurrentIndex].ReferenceChannel as VelleNix.Channels.ThermocoupleChannel;
+                    var channel = wizard.CalibrationSettings[wizard.CurrentIndex].ReferenceChannel as VelleNix.Channels.ThermocoupleChannel;
                     var calibrationSetting = wizard.CalibrationSettings[wizard.CurrentIndex].Setting;
                     // All four readings must convert into the channel's temperature range, or the
                     // move is cancelled and the page stays on this channel.
-                    if (!IsInRange(range, calibrationSetting.ActualScale.High, calibrationSetting.Unit, calibrationSetting.AmbientTemperature, calibrationSetting.AmbientTemperatureUnit) ||
-                        !IsInRange(range, calibrationSetting.ActualScale.Low, calibrationSetting.Unit, calibrationSetting.AmbientTemperature, calibrationSetting.AmbientTemperatureUnit) ||
-                        !IsInRange(range, calibrationSetting.ExpectedScale.High, calibrationSetting.Unit, calibrationSetting.AmbientTemperature, calibrationSetting.AmbientTemperatureUnit) ||
-                        !IsInRange(range, calibrationSetting.ExpectedScale.Low, calibrationSetting.Unit, calibrationSetting.AmbientTemperature, calibrationSetting.AmbientTemperatureUnit))
+                    if (!IsInRange(channel, calibrationSetting.ActualScale.High, calibrationSetting.Unit, calibrationSetting.AmbientTemperature, calibrationSetting.AmbientTemperatureUnit) ||
+                        !IsInRange(channel, calibrationSetting.ActualScale.Low, calibrationSetting.Unit, calibrationSetting.AmbientTemperature, calibrationSetting.AmbientTemperatureUnit) ||
+                        !IsInRange(channel, calibrationSetting.ExpectedScale.High, calibrationSetting.Unit, calibrationSetting.AmbientTemperature, calibrationSetting.AmbientTemperatureUnit) ||
+                        !IsInRange(channel, calibrationSetting.ExpectedScale.Low, calibrationSetting.Unit, calibrationSetting.AmbientTemperature, calibrationSetting.AmbientTemperatureUnit))
                     {
 
                         e.Handled = true;
