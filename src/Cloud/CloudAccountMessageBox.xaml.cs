@@ -35,7 +35,7 @@ namespace LORRIRIA.Cloud
 
             // The url is captured by the lambda, so the browser opens the address given at
             // construction even though no property exposes it.
-            _urlCommand = new RelayCommand(new Action<object>(arg => Helpers.OpenBrowser(url)));
+            _urlCommand = new RelayCommand(arg => Helpers.OpenBrowser(url));
             // Closing with true lets the caller tell the OK path apart from other ways the window
             // closes.
             _okCommand = new RelayCommand(arg => ViewService.Close(true));
