@@ -292,8 +292,7 @@ namespace LORRIRIA.UsageStatistics
         {
             try
             {
-                string statValue = statistic.GetType().Name;
-                StatisticUsages.AddOrUpdate(statValue);
+                StatisticUsages.AddOrUpdate(statistic.GetType().Name);
             }
             catch (Exception ex)
             {
@@ -507,8 +506,7 @@ namespace LORRIRIA.UsageStatistics
             DLLVersionString = Assembly.GetAssembly(typeof(VelleNix.AssemblyReferenceDummy)).GetName().Version.ToString();
             CLRVersionString = Environment.Version.ToString();
             ProcessorCount = Environment.ProcessorCount;
-            PlatformID osplat = Environment.OSVersion.Platform;
-            OSPlatform = osplat.ToString();
+            OSPlatform = Environment.OSVersion.Platform.ToString();
             OSVersionString = Environment.OSVersion.Version.ToString();
             // OSFullName can throw on some systems. A failure leaves OSName at its previous value,
             // which is null on a fresh instance.
