@@ -49,8 +49,8 @@ namespace LORRIRIA.Workflows.WorkFlowActions
 
             // Throws InvalidCastException when obj is not a WorkFlowAction. Actions are ordered by
             // culture-sensitive comparison of their display names.
-            WorkFlowAction context = (WorkFlowAction)obj;
-            return string.Compare(Name, context.Name);
+            WorkFlowAction other = (WorkFlowAction)obj;
+            return string.Compare(Name, other.Name);
         }
 
         /// <summary>
