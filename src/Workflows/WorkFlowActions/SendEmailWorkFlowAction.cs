@@ -183,8 +183,7 @@ namespace LORRIRIA.Workflows.WorkFlowActions
             Block block = XamlReader.Parse(PerformSubstitutions(EmailText, results.Triggers, true)) as Block;
             fd.Blocks.Add(block as Section);
             // The document is turned back into XAML and then converted to HTML for the mail body.
-            string message = MTControls.Helpers.XAMLtoHTML.HtmlFromXamlConverter.ConvertXamlToHtml(XamlWriter.Save(fd));
-            string html = message;
+            string html = MTControls.Helpers.XAMLtoHTML.HtmlFromXamlConverter.ConvertXamlToHtml(XamlWriter.Save(fd));
             // Recipient must not be null here. IsValid is the check that guarantees it.
             EmailHelper.Send(Recipient.Email, PerformSubstitutions(Subject, results.Triggers), html, true);
         }
