@@ -173,19 +173,19 @@ namespace LORRIRIA.Workflows.WorkFlowActions
         /// <summary>
         /// Executes this <see cref="WorkFlowAction"/>.
         /// </summary>
-        /// <param name="results"></param>
-        public override void Execute(WorkFlowExecutionResult results)
+        /// <param name="result"></param>
+        public override void Execute(WorkFlowExecutionResult result)
         {
             var fd = new FlowDocument();
             // Substitutions run on the XAML text before it is parsed, so each substituted value is
             // escaped as XML text. The text must parse to a Section, because anything else gives a
             // null block here.
-            Block block = XamlReader.Parse(PerformSubstitutions(EmailText, results.Triggers, true)) as Block;
+            Block block = XamlReader.Parse(PerformSubstitutions(EmailText, result.Triggers, true)) as Block;
             fd.Blocks.Add(block as Section);
             // The document is turned back into XAML and then converted to HTML for the mail body.
             string html = MTControls.Helpers.XAMLtoHTML.HtmlFromXamlConverter.ConvertXamlToHtml(XamlWriter.Save(fd));
             // Recipient must not be null here. IsValid is the check that guarantees it.
-            EmailHelper.Send(Recipient.Email, PerformSubstitutions(Subject, results.Triggers), html, true);
+            EmailHelper.Send(Recipient.Email, PerformSubstitutions(Subject, result.Triggers), html, true);
         }
 
         public override bool IsValid()
