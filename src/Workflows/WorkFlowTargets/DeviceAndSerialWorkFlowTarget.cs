@@ -144,24 +144,24 @@ namespace LORRIRIA.Workflows.WorkFlowTargets
 
             if (target is DeviceAndSerialWorkFlowTarget)
             {
-                var dasT = target as DeviceAndSerialWorkFlowTarget;
-                if (String.Equals(dasT.Serial, Serial, StringComparison.OrdinalIgnoreCase) && dasT.Model == Model)
+                var deviceAndSerialTarget = target as DeviceAndSerialWorkFlowTarget;
+                if (String.Equals(deviceAndSerialTarget.Serial, Serial, StringComparison.OrdinalIgnoreCase) && deviceAndSerialTarget.Model == Model)
                 {
                     return true;
                 }
             }
             else if(target is DeviceTypeWorkFlowTarget)
             {
-                var dtT = target as DeviceTypeWorkFlowTarget;
-                if(dtT.DeviceModel == Model)
+                var deviceTypeTarget = target as DeviceTypeWorkFlowTarget;
+                if(deviceTypeTarget.DeviceModel == Model)
                 {
                     return true;
                 }
             }
             else if (target is SerialWorkFlowTarget)
             {
-                var sT = target as SerialWorkFlowTarget;
-                if (String.Equals(sT.Serial, Serial, StringComparison.OrdinalIgnoreCase))
+                var serialTarget = target as SerialWorkFlowTarget;
+                if (String.Equals(serialTarget.Serial, Serial, StringComparison.OrdinalIgnoreCase))
                 {
                     return true;
                 }
