@@ -18,9 +18,9 @@ namespace LORRIRIA.Workflows.WorkFlowTriggers
             {
                 // The handler list is copied first so an unsubscribe on another thread between the
                 // check and the call cannot make it null.
-                var t = this.Triggered;
+                var handler = this.Triggered;
 
-                if (t != null)
+                if (handler != null)
                 {
                     // Handlers run on a pool thread, which is given the localization culture so
                     // resource lookups there use the chosen language.
@@ -28,7 +28,7 @@ namespace LORRIRIA.Workflows.WorkFlowTriggers
                     {
                         Thread.CurrentThread.CurrentUICulture = WPFLocalizeExtension.Engine.LocalizeDictionary.Instance.Culture;
 
-                        t(this, new DeviceTriggerEventArgs(d));
+                        handler(this, new DeviceTriggerEventArgs(d));
                     });
                 }
             }
