@@ -63,7 +63,7 @@ namespace LORRIRIA.Workflows.WorkFlowTargets
                 {
                     this._Serial = value;
 
-                    base.OnPropertyChanged("Serial");
+                    base.OnPropertyChanged(SerialPropertyString);
                 }
             }
         }

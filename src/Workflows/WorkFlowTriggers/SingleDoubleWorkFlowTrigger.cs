@@ -21,7 +21,7 @@ namespace LORRIRIA.Workflows.WorkFlowTriggers
             // Scanning entries keeps Value at 0 when the saved data has no "Value" key.
             foreach (var entry in info)
             {
-                if (entry.Name == "Value")
+                if (entry.Name == ValuePropertyString)
                 {
                     this.Value = info.GetDouble(entry.Name);
                 }
@@ -47,7 +47,7 @@ namespace LORRIRIA.Workflows.WorkFlowTriggers
                 {
                     this._Value = value;
 
-                    base.OnPropertyChanged("Value");
+                    base.OnPropertyChanged(ValuePropertyString);
                     // The description includes the threshold, so it is rebuilt each time the value
                     // changes.
                     this.UpdateDescription();
