@@ -12,7 +12,7 @@ namespace LORRIRIA
 
         private Dataset set;
         private DateTime scheduledEndTime;
-        private Timer ded;
+        private Timer stopTimer;
 
         public RealtimeDataset(Dataset dataset, DateTime endTime)
         {
@@ -31,7 +31,7 @@ namespace LORRIRIA
         /// <summary>
         /// Null until assigned by the caller; this class never creates or disposes the timer.
         /// </summary>
-        public Timer StopTimer { get { return ded; } set { ded = value; } }
+        public Timer StopTimer { get { return stopTimer; } set { stopTimer = value; } }
 
     }
 }
