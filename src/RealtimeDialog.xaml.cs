@@ -101,7 +101,7 @@ namespace LORRIRIA
                 else
                 {
                     foreach (int i in new int[] { 1, 2, 5, 10, 15, 30, 60, 120, 180, 240, 300, 600, 900, 1800, 3600, 7200, 14400, 21600, 28800, 43200, 86400 })
-                        if (!currentDevices.Any(a => (double)i < a.Features.RealTime.MinInterval) && !currentDevices.Any(a => (double)i > a.Features.RealTime.MaxInterval))
+                        if (!currentDevices.Any(a => i < a.Features.RealTime.MinInterval) && !currentDevices.Any(a => i > a.Features.RealTime.MaxInterval))
                             rateInfoList.Add(new VelleNix.Device.ReadingRateInfo(i));
                 }
                 comboReadingRate.ItemsSource = rateInfoList;
