@@ -410,9 +410,9 @@ namespace LORRIRIA.Alarming
             AlarmCondition condition = new AlarmCondition();
             // A device with an ID is copied from its live Device. Without an ID, a virtual device
             // is rebuilt from model and serial.
-            ConditionDevice temp = (ConditionDevice == null) ? null : (!string.IsNullOrWhiteSpace(ConditionDevice.ID) ? new ConditionDevice(ConditionDevice.Device) : new ConditionDevice(ConditionDevice.Device.ModelInformation.Model, ConditionDevice.Serial));
+            ConditionDevice deviceCopy = (ConditionDevice == null) ? null : (!string.IsNullOrWhiteSpace(ConditionDevice.ID) ? new ConditionDevice(ConditionDevice.Device) : new ConditionDevice(ConditionDevice.Device.ModelInformation.Model, ConditionDevice.Serial));
 
-            condition.ConditionDevice = temp;
+            condition.ConditionDevice = deviceCopy;
             condition.ChannelUnits = new ObservableCollection<VelleNix.Units.Unit>(ChannelUnits);
             // The index is set after the device so its range check runs against the copied
             // device's channels. Amount and Reading are not copied here, and a caller that needs
