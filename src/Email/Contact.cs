@@ -90,14 +90,14 @@ namespace LORRIRIA.Email
         public object Clone()
         {
             // Strings are immutable, so copying the references gives a fully independent contact.
-            Contact tmp = new Contact();
-            tmp.First = this.First;
-            tmp.Last = this.Last;
-            tmp.Display = this.Display;
-            tmp.Email = this.Email;
-            tmp.Phone = this.Phone;
+            Contact clone = new Contact();
+            clone.First = this.First;
+            clone.Last = this.Last;
+            clone.Display = this.Display;
+            clone.Email = this.Email;
+            clone.Phone = this.Phone;
 
-            return tmp;
+            return clone;
         }
         #endregion ICloneable Members
     }
