@@ -11,7 +11,7 @@ namespace LORRIRIA
     {
         private DataTemplate _boardWTemplate;
         private DataTemplate _standardTemplate;
-        private static DataTemplate sTemplate;
+        private static DataTemplate emptyTemplate;
 
 
         /// <summary>
@@ -59,9 +59,9 @@ namespace LORRIRIA
             }
 
             // One empty template is created lazily and shared by all instances.
-            if (sTemplate == null)
-                sTemplate = new DataTemplate();
-            return sTemplate;
+            if (emptyTemplate == null)
+                emptyTemplate = new DataTemplate();
+            return emptyTemplate;
         }
     }
 }
