@@ -11,7 +11,7 @@ using LORRIRIA.PrivateLabel;
 internal sealed class SmtpMailSender : MailSenderBase, IDisposable
 {
     SmtpClient m_smtpClient;
-    readonly string m_softwareTitle;
+    readonly string m_senderName;
 
     public SmtpMailSender(string host, int port, bool enableSsl, string username, string password)
     {
@@ -22,14 +22,14 @@ internal sealed class SmtpMailSender : MailSenderBase, IDisposable
         if (!string.IsNullOrWhiteSpace(username))
             m_smtpClient.Credentials = new NetworkCredential(username, password);
         // The display name shown to recipients is the software title with a fixed domain appended.
-        m_softwareTitle = PrivateLabel.LabelingInformation.SoftwareTitle + "@vellenix.com";
+        m_senderName = PrivateLabel.LabelingInformation.SoftwareTitle + "@vellenix.com";
     }
 
     public void Send(OutgoingMail email)
     {
         var mailMsg = new MailMessage();
         // The sender address comes from user settings and only the display name from the label.
-        mailMsg.From = new MailAddress(Settings.Default.MailFrom, m_softwareTitle);
+        mailMsg.From = new MailAddress(Settings.Default.MailFrom, m_senderName);
 
         foreach (string recipient in email.Recipients)
             mailMsg.To.Add(recipient);
