@@ -1,5 +1,4 @@
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Globalization;
@@ -88,7 +87,7 @@ namespace LORRIRIA
         public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {
             var device = value as ConditionDevice;
-            return device == null ? null : (IEnumerable)device.Device.Channels.Select(c => c.Name).Concat(new[] { AlarmRuleRes.NoReadings }).ToList();
+            return device == null ? null : device.Device.Channels.Select(c => c.Name).Concat(new[] { AlarmRuleRes.NoReadings }).ToList();
         }
 
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
