@@ -21,8 +21,7 @@ internal sealed class RateUnitSurrogate : ISerializationSurrogate
     /// <param name="context">The context.</param>
     public void GetObjectData(Object obj, SerializationInfo info, StreamingContext context)
     {
-        Object tmpObj = obj;
-        var myRateUnit = tmpObj as VelleNix.Units.RateUnit;
+        var myRateUnit = obj as VelleNix.Units.RateUnit;
 
         // The cast uses as, so a non-RateUnit object reaches this call as null and throws.
         myRateUnit.GetObjectData(info, context);
@@ -76,11 +75,11 @@ internal sealed class UnitSurrogate : ISerializationSurrogate
     /// <returns></returns>
     public Object SetObjectData(Object obj, SerializationInfo info, StreamingContext context, ISurrogateSelector selector)
     {
-        var type = (VelleNix.Units.UnitBase)info.GetValue("BaseUnit", typeof(VelleNix.Units.UnitBase));
+        var baseUnit = (VelleNix.Units.UnitBase)info.GetValue("BaseUnit", typeof(VelleNix.Units.UnitBase));
         // Units are restored from their base, so the same base always maps back to the unit
         // GetUnitFromBase returns rather than a new copy; None is special-cased to its single
         // instance.
-        return (type == UnitBase.None) ? (Unit)None.Instance : Unit.GetUnitFromBase(type);
+        return (baseUnit == UnitBase.None) ? None.Instance : Unit.GetUnitFromBase(baseUnit);
     }
 
     #endregion Methods 
