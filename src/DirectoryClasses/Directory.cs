@@ -64,7 +64,7 @@ namespace LORRIRIA.DirectoryClasses
             _menuItems.Add(restoreAll);
 
             CommandViewModel restoreMembersCVC = new CommandViewModel(new RelayCommand(
-               var =>
+               parameter =>
                {
                    var sets = SelectedSets.Select(a => a.Dataset).ToArray();
 
@@ -340,11 +340,11 @@ namespace LORRIRIA.DirectoryClasses
             _collection = collection;
             // First throws InvalidOperationException unless the collection holds a
             // CollectionHeader preview. _header is set only when that report is a PhantomReport.
-            var val = collection.Previews.First(a => a.Type == ReportType.CollectionHeader).GetReport() as PhantomReport;
-            if (val == null)
+            var header = collection.Previews.First(a => a.Type == ReportType.CollectionHeader).GetReport() as PhantomReport;
+            if (header == null)
                 return;
 
-            _header = val;
+            _header = header;
         }
 
         public virtual ReadOnlyObservableCollection<ReportFilePreviewViewModel> Reports
@@ -376,12 +376,12 @@ namespace LORRIRIA.DirectoryClasses
                 case NotifyCollectionChangedAction.Add:
                     // Header entries are filtered out here, as in the first build, so _sets only
                     // ever holds ordinary reports.
-                    var val = from v in e.NewItems.Cast<ReportFileDB>()
-                              where v.Type != ReportType.CollectionHeader
-                              select v;
+                    var added = from v in e.NewItems.Cast<ReportFileDB>()
+                                where v.Type != ReportType.CollectionHeader
+                                select v;
 
-                    foreach (var vat in val)
-                        _sets.Add(new ReportFilePreviewViewModel(vat));
+                    foreach (var report in added)
+                        _sets.Add(new ReportFilePreviewViewModel(report));
 
                     break;
                 case NotifyCollectionChangedAction.Remove: //remove the collection element
@@ -389,11 +389,11 @@ namespace LORRIRIA.DirectoryClasses
                     {
                         // The view model is matched to the removed report by reference. First
                         // throws InvalidOperationException if none matches.
-                        ReportFilePreviewViewModel a = (from x in _sets
-                                                        where x.Report == report
-                                                        select x).First();
+                        ReportFilePreviewViewModel preview = (from x in _sets
+                                                              where x.Report == report
+                                                              select x).First();
 
-                        _sets.Remove(a);
+                        _sets.Remove(preview);
                     }
                     break;
                 // Replace, Move and Reset are not copied into _sets. When a debugger is attached
@@ -428,7 +428,7 @@ namespace LORRIRIA.DirectoryClasses
             _header.Save();
         }
 
-        public override int Offset { get { return 6; } }
+        public override int Offset { get { return ICON_OFFSET; } }
 
         public override bool CanCopyHere(DirectoryViewModel folder)
         {
@@ -444,15 +444,14 @@ namespace LORRIRIA.DirectoryClasses
 
         public override void CopyObjectsHere(IEnumerable<object> o)
         {
-            object val;
-            foreach (var val2 in o)
+            foreach (var item in o)
             {
                 // Items that are not ReportDBPreviewViewModel are skipped, so mixed drops add only
                 // the reports.
-                if ((val = val2) as ReportDBPreviewViewModel == null)
+                if (item as ReportDBPreviewViewModel == null)
                     continue;
 
-                _collection.AddReport(val as ReportDBPreviewViewModel);
+                _collection.AddReport(item as ReportDBPreviewViewModel);
             }
         }
 
