@@ -275,13 +275,13 @@ namespace LORRIRIA.DirectoryClasses
 
         protected virtual void InitializeCommandsInternal()
         {
-            var AAEditCommand = new CommandViewModel(
+            var renameCommand = new CommandViewModel(
                 new RelayCommand(nullObj => IsInEditMode = true,
                     nullObj2 => !IsReadOnly), Resources.RenameFolder);
 
-            LocalizationHelpers.BindLocalizedStringToObject(AAEditCommand, "Header", "Name");
+            LocalizationHelpers.BindLocalizedStringToObject(renameCommand, "Header", "Name");
 
-            _menuItems.Add(AAEditCommand);
+            _menuItems.Add(renameCommand);
         }
         protected override void InitializeCommandBindings()
         {
