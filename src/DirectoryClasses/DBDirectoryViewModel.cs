@@ -151,8 +151,8 @@ namespace LORRIRIA.DirectoryClasses
                     }
 
                     _children = new ObservableCollection<DirectoryViewModel>(
-                        (from Directory val in _directory.Children
-                         select CreateViewModelChild(val)
+                        (from child in _directory.Children
+                         select CreateViewModelChild(child)
                         ).ToList());
 
                     // These subscriptions are never detached, so the directory keeps this view

@@ -164,8 +164,7 @@ namespace LORRIRIA.DirectoryClasses
             {
                 if (_previewImage == null)
                 {
-                    BitmapImage lDragPreviewImage = new BitmapImage(new Uri(@"/LORRIRIA;component/Resources/file_24x24.png", UriKind.Relative));
-                    _previewImage = lDragPreviewImage;
+                    _previewImage = new BitmapImage(new Uri(@"/LORRIRIA;component/Resources/file_24x24.png", UriKind.Relative));
                 }
 
                 return _previewImage;
