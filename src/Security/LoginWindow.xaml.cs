@@ -243,12 +243,12 @@ namespace LORRIRIA.Security
         /// </summary>
         /// <param name="sender">The sender.</param>
         /// <param name="e">The <see cref="RoutedEventArgs"/> instance containing the event data.</param>
-        private void IconlessWindow_Loaded(object sender, RoutedEventArgs e)
+        private void Window_Loaded(object sender, RoutedEventArgs e)
         {
             if (this.IsAdminLogin)
             {
                 // Admin login fixes the username, so the admin only needs to type the password.
-                this.txtUsername.Text = "Admin";
+                this.txtUsername.Text = Secure.AdminUsername;
                 this.txtUsername.IsReadOnly = true;
                 this.txtPassword.Focus();
             }
