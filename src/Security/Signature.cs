@@ -233,17 +233,17 @@ namespace LORRIRIA.Security
         /// <summary>
         /// Deserializes the data into a Signature object.
         /// </summary>
-        public static Signature Deserialize(byte[] datas)
+        public static Signature Deserialize(byte[] data)
         {
             // No blob means no signature. A null column reads back as a null Signature rather than
             // an error.
-            if (datas == null)
+            if (data == null)
             {
                 return null;
             }
             // If the blob holds some other type, `as` turns it into null rather than throwing, so
             // callers must check for null.
-            return SerializerHelper.DeserializeFromDB(datas) as Signature;
+            return SerializerHelper.DeserializeFromDB(data) as Signature;
         }
 
         /// <summary>
