@@ -72,193 +72,193 @@ namespace LORRIRIA.Security.Legacy
             // The code is a 4-byte little-endian Int32. Casting it to the enum never fails, even
             // for numbers the enum does not define, so an unknown code falls through to the
             // default case.
-            LegacyColorCode unit = (LegacyColorCode)BitConverter.ToInt32(bytes, 0);
+            LegacyUnitCode code = (LegacyUnitCode)BitConverter.ToInt32(bytes, 0);
             // This stays null unless a case below matches, so callers must handle null for any
             // code that is not listed.
             VelleNix.Units.Unit type = null;
 
             // Each case returns the shared Instance of the unit type rather than a new object, so
             // callers can compare results by reference.
-            switch (unit)
+            switch (code)
             {
-                case LegacyColorCode.Pulses:
+                case LegacyUnitCode.Pulses:
                     type = Pulse.Instance;
                     break;
-                case LegacyColorCode.State:
+                case LegacyUnitCode.State:
                     type = State.Instance;
                     break;
-                case LegacyColorCode.Kelvin:
+                case LegacyUnitCode.Kelvin:
                     type = TemperatureK.Instance;
                     break;
-                case LegacyColorCode.DegreesCelsius:
+                case LegacyUnitCode.DegreesCelsius:
                     type = TemperatureC.Instance;
                     break;
-                case LegacyColorCode.DegreesRankine:
+                case LegacyUnitCode.DegreesRankine:
                     type = TemperatureR.Instance;
                     break;
-                case LegacyColorCode.DegreesFahrenheit:
+                case LegacyUnitCode.DegreesFahrenheit:
                     type = TemperatureF.Instance;
                     break;
-                case LegacyColorCode.PercentRH:
+                case LegacyUnitCode.PercentRH:
                     type = HumidityRH.Instance;
                     break;
-                case LegacyColorCode.WaterVaporConcenration:
+                case LegacyUnitCode.WaterVaporConcenration:
                     type = HumidityA.Instance;
                     break;
-                case LegacyColorCode.DewPointKelvin:
+                case LegacyUnitCode.DewPointKelvin:
                     type = DewPointDegreesK.Instance;
                     break;
-                case LegacyColorCode.DewPointDegreesCelsius:
+                case LegacyUnitCode.DewPointDegreesCelsius:
                     type = DewPointDegreesC.Instance;
                     break;
-                case LegacyColorCode.DewPointDegreesRankine:
+                case LegacyUnitCode.DewPointDegreesRankine:
                     type = DewPointDegreesR.Instance;
                     break;
-                case LegacyColorCode.DewPointDegreesFahrenheit:
+                case LegacyUnitCode.DewPointDegreesFahrenheit:
                     type = DewPointDegreesF.Instance;
                     break;
-                case LegacyColorCode.TCVolts:
+                case LegacyUnitCode.TCVolts:
                     type = TCVolts.Instance;
                     break;
-                case LegacyColorCode.TCMillivolts:
+                case LegacyUnitCode.TCMillivolts:
                     type = TCMillivolts.Instance;
                     break;
-                case LegacyColorCode.TCMicrovolts:
+                case LegacyUnitCode.TCMicrovolts:
                     type = TCMicrovolts.Instance;
                     break;
-                case LegacyColorCode.Volts:
+                case LegacyUnitCode.Volts:
                     type = Volts.Instance;
                     break;
-                case LegacyColorCode.Millivolts:
+                case LegacyUnitCode.Millivolts:
                     type = Millivolts.Instance;
                     break;
-                case LegacyColorCode.Microvolts:
+                case LegacyUnitCode.Microvolts:
                     type = Microvolts.Instance;
                     break;
-                case LegacyColorCode.Amps:
+                case LegacyUnitCode.Amps:
                     type = Amperes.Instance;
                     break;
-                case LegacyColorCode.Milliamps:
+                case LegacyUnitCode.Milliamps:
                     type = Milliamperes.Instance;
                     break;
-                case LegacyColorCode.Microamps:
+                case LegacyUnitCode.Microamps:
                     type = Microamperes.Instance;
                     break;
-                case LegacyColorCode.PSIA:
+                case LegacyUnitCode.PSIA:
                     type = PSIA.Instance;
                     break;
-                case LegacyColorCode.BarA:
+                case LegacyUnitCode.BarA:
                     type = BarA.Instance;
                     break;
-                case LegacyColorCode.MillibarA:
+                case LegacyUnitCode.MillibarA:
                     type = MillibarA.Instance;
                     break;
-                case LegacyColorCode.AtmospheresA:
+                case LegacyUnitCode.AtmospheresA:
                     type = AtmospheresA.Instance;
                     break;
-                case LegacyColorCode.TorrA:
+                case LegacyUnitCode.TorrA:
                     type = TorrsA.Instance;
                     break;
-                case LegacyColorCode.PascalsA:
+                case LegacyUnitCode.PascalsA:
                     type = PascalsA.Instance;
                     break;
-                case LegacyColorCode.KiloPascalsA:
+                case LegacyUnitCode.KiloPascalsA:
                     type = KilopascalsA.Instance;
                     break;
-                case LegacyColorCode.MegaPascalsA:
+                case LegacyUnitCode.MegaPascalsA:
                     type = MegapascalsA.Instance;
                     break;
-                case LegacyColorCode.MillimetersMercuryA:
+                case LegacyUnitCode.MillimetersMercuryA:
                     type = MillimetersMercuryA.Instance;
                     break;
-                case LegacyColorCode.InchesMercuryA:
+                case LegacyUnitCode.InchesMercuryA:
                     type = InchesMercuryA.Instance;
                     break;
-                case LegacyColorCode.InchesWaterA:
+                case LegacyUnitCode.InchesWaterA:
                     type = InchesWaterA.Instance;
                     break;
-                case LegacyColorCode.MetersWaterA:
+                case LegacyUnitCode.MetersWaterA:
                     type = MetersWaterA.Instance;
                     break;
-                case LegacyColorCode.AltitudeFeetA:
+                case LegacyUnitCode.AltitudeFeetA:
                     type = AltitudeFeet.Instance;
                     break;
-                case LegacyColorCode.AltitudeMetersA:
+                case LegacyUnitCode.AltitudeMetersA:
                     type = AltitudeMeters.Instance;
                     break;
-                case LegacyColorCode.PSIG:
+                case LegacyUnitCode.PSIG:
                     type = PSIG.Instance;
                     break;
-                case LegacyColorCode.BarG:
+                case LegacyUnitCode.BarG:
                     type = BarG.Instance;
                     break;
-                case LegacyColorCode.MillibarG:
+                case LegacyUnitCode.MillibarG:
                     type = MillibarG.Instance;
                     break;
-                case LegacyColorCode.AtmospheresG:
+                case LegacyUnitCode.AtmospheresG:
                     type = AtmospheresG.Instance;
                     break;
-                case LegacyColorCode.TorrG:
+                case LegacyUnitCode.TorrG:
                     type = TorrsG.Instance;
                     break;
-                case LegacyColorCode.PascalsG:
+                case LegacyUnitCode.PascalsG:
                     type = PascalsG.Instance;
                     break;
-                case LegacyColorCode.KiloPascalsG:
+                case LegacyUnitCode.KiloPascalsG:
                     type = KilopascalsG.Instance;
                     break;
-                case LegacyColorCode.MegaPascalsG:
+                case LegacyUnitCode.MegaPascalsG:
                     type = MegapascalsG.Instance;
                     break;
-                case LegacyColorCode.MillimetersMercuryG:
+                case LegacyUnitCode.MillimetersMercuryG:
                     type = MillimetersMercuryG.Instance;
                     break;
-                case LegacyColorCode.InchesMercuryG:
+                case LegacyUnitCode.InchesMercuryG:
                     type = InchesMercuryG.Instance;
                     break;
-                case LegacyColorCode.InchesWaterG:
+                case LegacyUnitCode.InchesWaterG:
                     type = InchesWaterG.Instance;
                     break;
-                case LegacyColorCode.MetersWaterG:
+                case LegacyUnitCode.MetersWaterG:
                     type = MetersWaterG.Instance;
                     break;
-                case LegacyColorCode.WaterPSI:
+                case LegacyUnitCode.WaterPSI:
                     type = WaterPSI.Instance;
                     break;
-                case LegacyColorCode.WaterMils:
+                case LegacyUnitCode.WaterMils:
                     type = WaterMils.Instance;
                     break;
-                case LegacyColorCode.WaterInches:
+                case LegacyUnitCode.WaterInches:
                     type = WaterInches.Instance;
                     break;
-                case LegacyColorCode.WaterFeet:
+                case LegacyUnitCode.WaterFeet:
                     type = WaterFeet.Instance;
                     break;
-                case LegacyColorCode.WaterMillimeters:
+                case LegacyUnitCode.WaterMillimeters:
                     type = WaterMillimeters.Instance;
                     break;
-                case LegacyColorCode.WaterCentimeters:
+                case LegacyUnitCode.WaterCentimeters:
                     type = WaterCentimeters.Instance;
                     break;
-                case LegacyColorCode.WaterMeters:
+                case LegacyUnitCode.WaterMeters:
                     type = WaterMeters.Instance;
                     break;
-                case LegacyColorCode.ShockGravities:
+                case LegacyUnitCode.ShockGravities:
                     type = Gravities.Instance;
                     break;
-                case LegacyColorCode.ShockMicrogravities:
+                case LegacyUnitCode.ShockMicrogravities:
                     type = Microgravities.Instance;
                     break;
-                case LegacyColorCode.TemperatureOhms:
+                case LegacyUnitCode.TemperatureOhms:
                     type = TempOhms.Instance;
                     break;
-                case LegacyColorCode.pHVolts:
+                case LegacyUnitCode.pHVolts:
                     type = pHVolts.Instance;
                     break;
-                case LegacyColorCode.pHMilliVolts:
+                case LegacyUnitCode.pHMilliVolts:
                     type = pHMillivolts.Instance;
                     break;
-                case LegacyColorCode.pH:
+                case LegacyUnitCode.pH:
                     type = pH.Instance;
                     break;
                 // Unknown codes, including 0, are deliberately left mapped to null.
@@ -275,7 +275,7 @@ namespace LORRIRIA.Security.Legacy
         /// and 304, dew point at 320, and so on. The gap between 397 and 400 separates absolute (A)
         /// pressure from gauge (G) pressure.
         /// </summary>
-        private enum LegacyColorCode
+        private enum LegacyUnitCode
         {
             Pulses = 258,
             State = 259,
