@@ -136,21 +136,21 @@ internal static class DatabaseExtensions
 
     internal static string GetFullString( this LORRIRIA.Database.Dataset dataset )
     {
-        System.Collections.Generic.List<string> readingFormatter = new System.Collections.Generic.List<string>
+        System.Collections.Generic.List<string> parts = new System.Collections.Generic.List<string>
         {
             string.Format(Resources.ReadingsFormat, dataset.Readings)
         };
 
         // A count of 1 uses the singular format and 0 adds no trigger text.
         if( dataset.Triggers > 1 )
-            readingFormatter.Add( string.Format( Resources.TriggersNumFormat, dataset.Triggers ) );
+            parts.Add( string.Format( Resources.TriggersNumFormat, dataset.Triggers ) );
         else if( dataset.Triggers == 1 )
-            readingFormatter.Add( string.Format( Resources.TriggerNumFormat, dataset.Triggers ) );
+            parts.Add( string.Format( Resources.TriggerNumFormat, dataset.Triggers ) );
 
         // Items are joined with the current UI culture's list separator plus a space, e.g. "120
         // readings, 3 triggers" where the separator is a comma.
         string joinStr = WPFLocalizeExtension.Engine.LocalizeDictionary.Instance.Culture.TextInfo.ListSeparator + " ";
-        return string.Format( "[{0}]{1}{2}[{3}]", dataset.StartTime.FromUTCBinary(), dataset.Serial, dataset.User_DeviceID, string.Join( joinStr, readingFormatter ) );
+        return string.Format( "[{0}]{1}{2}[{3}]", dataset.StartTime.FromUTCBinary(), dataset.Serial, dataset.User_DeviceID, string.Join( joinStr, parts ) );
 
     }
 
