@@ -44,10 +44,10 @@ namespace LORRIRIA.Reports.DSViewStates
         {
             // defaults
             var roundDigits = ((Unit == null) ? 2 : Unit.RoundDigits);
-            ViewStateBase.re re20th = new ViewStateBase.re(roundDigits);
+            ViewStateBase.PrecisionResolution digits = new ViewStateBase.PrecisionResolution(roundDigits);
 
-            Precision = re20th.fdh();
-            Resolution = re20th.dml();
+            Precision = digits.GetPrecision();
+            Resolution = digits.GetResolution();
         }
 
         /// <summary>

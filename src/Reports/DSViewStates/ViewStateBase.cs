@@ -179,9 +179,9 @@ namespace LORRIRIA.Reports.DSViewStates
         /// </summary>
         protected virtual void UpdatePrecisionResolution()
         {
-            var digits = new re(Unit == null ? DefaultPrecision : Unit.RoundDigits);
-            Precision = digits.fdh();
-            Resolution = digits.dml();
+            var digits = new PrecisionResolution(Unit == null ? DefaultPrecision : Unit.RoundDigits);
+            Precision = digits.GetPrecision();
+            Resolution = digits.GetResolution();
             ValueStringFormat = GetValueStringFormat(Precision);
         }
 
@@ -189,25 +189,25 @@ namespace LORRIRIA.Reports.DSViewStates
         /// The precision and resolution of a number of round digits: 2 gives 2 decimals and a
         /// resolution of 0.01.
         /// </summary>
-        public class re
+        public class PrecisionResolution
         {
             private readonly int _roundDigits;
 
-            public re(int roundDigits)
+            public PrecisionResolution(int roundDigits)
             {
                 _roundDigits = roundDigits;
             }
 
             /// <summary>The precision: the decimal places.</summary>
-            public int fdh()
+            public int GetPrecision()
             {
                 return Math.Max(0, _roundDigits);
             }
 
             /// <summary>The resolution: the step of the last decimal place.</summary>
-            public double dml()
+            public double GetResolution()
             {
-                return Math.Pow(10, -fdh());
+                return Math.Pow(10, -GetPrecision());
             }
         }
 
