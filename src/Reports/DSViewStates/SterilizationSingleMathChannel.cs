@@ -159,7 +159,7 @@ namespace LORRIRIA.Reports.DSViewStates
         protected override bool UpdateUnit(Unit baseUnit, Unit viewUnit)
         {
             // The unit is fixed by GetUnit regardless of the requested units.
-            var myUnit = ((Unit)GetUnit());
+            var myUnit = GetUnit();
             var changed = ViewBaseUnit != myUnit || Unit != myUnit;
 
             if (changed)
@@ -196,7 +196,7 @@ namespace LORRIRIA.Reports.DSViewStates
                 return;
 
             TimeSpan deltaTime, trefSpan = new TimeSpan(0, 0, trefSeconds);
-            double integratedPoint, previousPoint;
+            double integratedPoint, lowerPoint;
 
             var resolution = Dataset.Device.Channels[ChannelIndex].Resolution;
             // Resumes accumulation from the last stored value; starts at 0 when nothing has been
@@ -204,7 +204,7 @@ namespace LORRIRIA.Reports.DSViewStates
             double currentTime = (_values.Count > 0) ? _values.Last().Value : 0;
             for (int ind = startIndex + 1; ind < d.Readings.Count; ind++)
             {
-                var status = d.Readings[ind].ChannelValues[ChannelIndex];
+                var channelValue = d.Readings[ind].ChannelValues[ChannelIndex];
                 double pointTMinus1, pointT;
 
                 // Rounding to 12 digits removes conversion noise so a reading exactly at Tmin
@@ -213,7 +213,7 @@ namespace LORRIRIA.Reports.DSViewStates
                 pointT = System.Math.Round(DatasetConversionHelper.ConvertSingleReading(ind, Dataset, ChannelIndex, TemperatureC.Instance, resolution), 12);
                 // The lower of the two endpoint temperatures is used for the interval, giving a
                 // conservative value.
-                previousPoint = System.Math.Min(pointTMinus1, pointT);
+                lowerPoint = System.Math.Min(pointTMinus1, pointT);
                 deltaTime = d.Time[ind] - d.Time[ind - 1];
 
                 // Crossing upward through Tmin restarts accumulation, so each heating cycle is
@@ -223,11 +223,11 @@ namespace LORRIRIA.Reports.DSViewStates
 
                 // Example with defaults: at 131.11 °C for 1 minute, lethality is
                 // 10^((131.11-121.11)/10) = 10, adding 10 reference periods of 60 s.
-                integratedPoint = currentTime + (GetLethality(previousPoint) * (deltaTime.TotalMinutes / trefSpan.TotalMinutes));
+                integratedPoint = currentTime + (GetLethality(lowerPoint) * (deltaTime.TotalMinutes / trefSpan.TotalMinutes));
                 currentTime = integratedPoint;
                 // The point is stored against index ind - 1, so output index i covers the interval
                 // ending at reading i + 1.
-                AddPoint(integratedPoint, status.Status, d.Time[ind], ind - 1);
+                AddPoint(integratedPoint, channelValue.Status, d.Time[ind], ind - 1);
             }
 
             // Only the points produced in this pass are reported to listeners.

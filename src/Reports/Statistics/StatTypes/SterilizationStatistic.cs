@@ -110,7 +110,7 @@ namespace LORRIRIA.Reports.Statistics.StatTypes
             TimeSpan span;
             // trefSeconds sets the time base; 60 gives one-minute steps, and zero would divide by
             // zero below.
-            var oneMinute = new TimeSpan(0, 0, this.trefSeconds);
+            var trefSpan = new TimeSpan(0, 0, this.trefSeconds);
 
             var lethalityMinutes = 0.0;
 
@@ -126,7 +126,7 @@ namespace LORRIRIA.Reports.Statistics.StatTypes
                 span = set.ViewState.Time[i] - set.ViewState.Time[i - 1];
                 // For example, Tref 121.1, Z 10 and a 2-minute step at 121.1 °C add 10^0 × 2 = 2
                 // units.
-                lethalityMinutes += Lethality(temp) * (span.TotalMinutes / oneMinute.TotalMinutes);
+                lethalityMinutes += Lethality(temp) * (span.TotalMinutes / trefSpan.TotalMinutes);
             }
 
             var strResult = Math.Round(lethalityMinutes, 2).ToString();
