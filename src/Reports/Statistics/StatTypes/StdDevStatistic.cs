@@ -29,10 +29,9 @@ namespace LORRIRIA.Reports.Statistics.StatTypes
             if (set.Values.Count == 0)
                 return "--";
 
-            // The variable holds the standard deviation even though it is named variance.
-            var variance = set.Values.Select(a => a.Value).StandardDeviation();
+            var standardDeviation = set.Values.Select(a => a.Value).StandardDeviation();
 
-            return FormatHighPrecisionDouble(set.ViewState, variance, appendUnit);
+            return FormatHighPrecisionDouble(set.ViewState, standardDeviation, appendUnit);
         }
     }
 }
