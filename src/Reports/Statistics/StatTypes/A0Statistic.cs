@@ -42,13 +42,13 @@ namespace LORRIRIA.Reports.Statistics.StatTypes
         /// </summary>
         public override object Clone()
         {
-            var obj = new A0Statistic();
-            obj.Tmin = Tmin;
-            obj.Tref = Tref;
-            obj.Z = Z;
-            obj.trefSeconds = trefSeconds;
-            obj.OnCalculationChanged();
-            return obj;
+            var clone = new A0Statistic();
+            clone.Tmin = Tmin;
+            clone.Tref = Tref;
+            clone.Z = Z;
+            clone.trefSeconds = trefSeconds;
+            clone.OnCalculationChanged();
+            return clone;
         }
     }
 }

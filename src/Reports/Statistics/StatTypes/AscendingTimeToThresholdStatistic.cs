@@ -33,10 +33,10 @@ namespace LORRIRIA.Reports.Statistics.StatTypes
         /// </summary>
         public override object Clone()
         {
-            var obj = new AscendingTimeToThresholdStatistic();
-            obj.Threshold = Threshold;
-            obj.Unit = Unit;
-            return obj;
+            var clone = new AscendingTimeToThresholdStatistic();
+            clone.Threshold = Threshold;
+            clone.Unit = Unit;
+            return clone;
         }
     }
 }

@@ -112,11 +112,11 @@ namespace LORRIRIA.Reports.Statistics.StatTypes
 
         public override object Clone()
         {
-            var obj = new ChangeOverTimeStatistic();
-            obj.LineFitMethod = LineFitMethod;
-            obj.TimeDuration = TimeDuration;
-            obj.OnCalculationChanged();
-            return obj;
+            var clone = new ChangeOverTimeStatistic();
+            clone.LineFitMethod = LineFitMethod;
+            clone.TimeDuration = TimeDuration;
+            clone.OnCalculationChanged();
+            return clone;
         }
 
         /// <summary>
