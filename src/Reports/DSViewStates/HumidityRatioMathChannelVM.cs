@@ -52,8 +52,8 @@ namespace LORRIRIA.Reports.DSViewStates
 
             // Both saved selections are looked up in the dry-bulb view, so a saved channel only
             // comes back if it passes the temperature filter.
-            _selectedDryBulbChannel = DryBulbChannelsView.OfType<DatasetViewState>().FirstOrDefault(ds => ds.Dataset == MathChannel.Datasets[0] && ds.ChannelIndex == MathChannel.ChannelIndices[0]);
-            _selectedWetBulbChannel = DryBulbChannelsView.OfType<DatasetViewState>().FirstOrDefault(ds => ds.Dataset == MathChannel.Datasets[1] && ds.ChannelIndex == MathChannel.ChannelIndices[1]);
+            _selectedDryBulbChannel = DryBulbChannelsView.OfType<DatasetViewState>().FirstOrDefault(ds => ds.Dataset == MathChannel.Datasets[HumidityRatioMathChannel.DryBulbIndex] && ds.ChannelIndex == MathChannel.ChannelIndices[HumidityRatioMathChannel.DryBulbIndex]);
+            _selectedWetBulbChannel = DryBulbChannelsView.OfType<DatasetViewState>().FirstOrDefault(ds => ds.Dataset == MathChannel.Datasets[HumidityRatioMathChannel.WetBulbIndex] && ds.ChannelIndex == MathChannel.ChannelIndices[HumidityRatioMathChannel.WetBulbIndex]);
 
             if (MathChannel.TemperatureSource == TemperatureSource.LCSDevice)
             {
@@ -70,7 +70,7 @@ namespace LORRIRIA.Reports.DSViewStates
             {
                 // If the saved pressure channel is no longer among the report channels, the source
                 // falls back to a fixed value.
-                _selectedPressureChannel = ReportChannels.FirstOrDefault(ds => ds.Dataset == MathChannel.Datasets[2] && ds.ChannelIndex == MathChannel.ChannelIndices[2]);
+                _selectedPressureChannel = ReportChannels.FirstOrDefault(ds => ds.Dataset == MathChannel.Datasets[HumidityRatioMathChannel.PressureIndex] && ds.ChannelIndex == MathChannel.ChannelIndices[HumidityRatioMathChannel.PressureIndex]);
                 if (_selectedPressureChannel == null)
                 {
                     MathChannel.PressureSource = PressureSource.Value;
@@ -128,11 +128,11 @@ namespace LORRIRIA.Reports.DSViewStates
                 // restores the last chosen pressure channel, or index -1 if there is none.
                 if (value == PressureSource.Channel)
                 {
-                    MathChannel.AssignDataset(_selectedPressureChannel?.Dataset, _selectedPressureChannel?.ChannelIndex ?? -1, 2);
+                    MathChannel.AssignDataset(_selectedPressureChannel?.Dataset, _selectedPressureChannel?.ChannelIndex ?? -1, HumidityRatioMathChannel.PressureIndex);
                 }
                 else
                 {
-                    MathChannel.ClearDataset(2);
+                    MathChannel.ClearDataset(HumidityRatioMathChannel.PressureIndex);
                 }
 
                 MathChannel.PressureSource = value;
@@ -156,7 +156,7 @@ namespace LORRIRIA.Reports.DSViewStates
                 // Refreshes the other list so its filter is re-run after this selection changes.
                 WetBulbChannelsView.Refresh();
 
-                MathChannel.AssignDataset(_selectedDryBulbChannel?.Dataset, _selectedDryBulbChannel?.ChannelIndex ?? -1, 0);
+                MathChannel.AssignDataset(_selectedDryBulbChannel?.Dataset, _selectedDryBulbChannel?.ChannelIndex ?? -1, HumidityRatioMathChannel.DryBulbIndex);
             }
         }
 
@@ -175,7 +175,7 @@ namespace LORRIRIA.Reports.DSViewStates
 
                 DryBulbChannelsView.Refresh();
 
-                MathChannel.AssignDataset(_selectedWetBulbChannel?.Dataset, _selectedWetBulbChannel?.ChannelIndex ?? -1, 1);
+                MathChannel.AssignDataset(_selectedWetBulbChannel?.Dataset, _selectedWetBulbChannel?.ChannelIndex ?? -1, HumidityRatioMathChannel.WetBulbIndex);
             }
         }
 
@@ -193,7 +193,7 @@ namespace LORRIRIA.Reports.DSViewStates
 
                 _selectedPressureChannel = value;
                 OnPropertyChanged(nameof(SelectedPressureChannel));
-                MathChannel.AssignDataset(_selectedPressureChannel?.Dataset, _selectedPressureChannel?.ChannelIndex ?? -1, 2);
+                MathChannel.AssignDataset(_selectedPressureChannel?.Dataset, _selectedPressureChannel?.ChannelIndex ?? -1, HumidityRatioMathChannel.PressureIndex);
             }
         }
 
