@@ -163,7 +163,7 @@ namespace LORRIRIA.Reports.Grid.Models
         {
             if (!_isUpdating)
             {
-                var v = RecalculateUnits();
+                RecalculateUnits();
             }
         }
 
@@ -251,9 +251,9 @@ namespace LORRIRIA.Reports.Grid.Models
                     {
                         // Skips engineering units that Preferences already holds with the same
                         // reference unit instance and a similar definition.
-                        var englishUnits = datasets.Select(a => a.Channel.EngineeringUnit).
+                        var engineeringUnits = datasets.Select(a => a.Channel.EngineeringUnit).
                             Where(a => !Preferences.EngineeringUnits.Any(b => ReferenceEquals(b.ReferenceUnit, a.ReferenceUnit) && b.IsSimilar(a, false)));
-                        foreach (var unit in englishUnits)
+                        foreach (var unit in engineeringUnits)
                         {
                             if (!euUnits.Any(a => a.Equals(unit)))
                                 euUnits.Add(unit);
@@ -328,15 +328,15 @@ namespace LORRIRIA.Reports.Grid.Models
                 PotentialUnitCommands.Clear();
                 foreach (VelleNix.Units.Unit unit in rPotentialUnits)
                 {
-                    var fdaCommand = new CommandViewModel(new RelayCommand(_ => Unit = unit), unit.Description);
-                    PotentialUnitCommands.Add(fdaCommand);
+                    var command = new CommandViewModel(new RelayCommand(_ => Unit = unit), unit.Description);
+                    PotentialUnitCommands.Add(command);
                 }
                 UnitValid = true;
 
-                var c = new TypeComparer<VelleNix.Units.Unit>();
+                var comparer = new TypeComparer<VelleNix.Units.Unit>();
                 // The displayed unit is derived from the units the selected series currently hold.
-                c.Recalculate(SelectedItems.Select(a => a.Unit));
-                Unit = c.Value;
+                comparer.Recalculate(SelectedItems.Select(a => a.Unit));
+                Unit = comparer.Value;
 
                 Console.WriteLine("Updating Units to: " + Unit);
                 return true;
@@ -349,7 +349,7 @@ namespace LORRIRIA.Reports.Grid.Models
 
         public void RefreshLocalization()
         {
-            bool b = RecalculateUnits();
+            RecalculateUnits();
             // Raised explicitly so that bindings re-read the unit descriptions.
             OnPropertyChanged("rPotentialUnits");
         }
@@ -357,7 +357,7 @@ namespace LORRIRIA.Reports.Grid.Models
         public bool ReceiveWeakEvent(Type managerType, object sender, EventArgs e)
         {
             // Any weak event triggers a recalculation and is always reported as handled.
-            bool b = RecalculateUnits();
+            RecalculateUnits();
             return true;
         }
     }
