@@ -31,11 +31,11 @@ namespace LORRIRIA.Reports.Grid.Models {
         }
 
         private void GetMoarColors(object nullObj) {
-            MTControls.ColorPickerDialog Form = new MTControls.ColorPickerDialog(this.LineColor);
-            Form.Owner = System.Windows.Application.Current.MainWindow;
+            MTControls.ColorPickerDialog dialog = new MTControls.ColorPickerDialog(this.LineColor);
+            dialog.Owner = System.Windows.Application.Current.MainWindow;
             // Cancelling leaves the colour unchanged.
-            if (Form.ShowDialog() == true) {
-                this.LineColor = Form.SelectedColor;
+            if (dialog.ShowDialog() == true) {
+                this.LineColor = dialog.SelectedColor;
             }
         }
 
@@ -59,8 +59,7 @@ namespace LORRIRIA.Reports.Grid.Models {
         }
         private void RemoveProviders(IEnumerable<LORRIRIA.Reports.DSViewStates.ViewStateBase> children) {
             foreach (var View in children) {
-                var View1 = View;
-                LORRIRIA.Reports.Graph.DataGraphProvider cachedProvider = _observer.Keys.FirstOrDefault(a => a.View == View1);
+                LORRIRIA.Reports.Graph.DataGraphProvider cachedProvider = _observer.Keys.FirstOrDefault(a => a.View == View);
                 if (cachedProvider != null) {
                     _observer[cachedProvider].UnregisterHandler(a => a.LineThickness);
                     _observer[cachedProvider].UnregisterHandler(a => a.LineColor);
@@ -109,8 +108,8 @@ namespace LORRIRIA.Reports.Grid.Models {
                 if (LineColor != Colors.Transparent) {
                     IsUpdating = true;
                     try {
-                        foreach (var View in Selected) {
-                            View.LineColor = value;
+                        foreach (var provider in Selected) {
+                            provider.LineColor = value;
                         }
                     }
                     finally {
@@ -131,8 +130,8 @@ namespace LORRIRIA.Reports.Grid.Models {
                 if (LineThickness != null) {
                     IsUpdating = true;
                     try {
-                        foreach (var View in Selected) {
-                            View.LineThickness = value.Value;
+                        foreach (var provider in Selected) {
+                            provider.LineThickness = value.Value;
                         }
                     }
                     finally {
