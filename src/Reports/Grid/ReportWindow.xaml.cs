@@ -43,11 +43,11 @@ namespace LORRIRIA.Reports.Grid
                     var addItems = e.Data.GetData(typeof(DatasetPreviewViewModel)) as IList;
                     List<UnitType> altUnits = new List<UnitType>();
 
-                    foreach (DatasetPreviewViewModel user in addItems)
+                    foreach (DatasetPreviewViewModel preview in addItems)
                     {
                         // Reloads each dataset by ID from the store rather than using the dragged
                         // preview object.
-                        var dataset = DataStores.Dataset.Fetch(user.Dataset.DatasetID);
+                        var dataset = DataStores.Dataset.Fetch(preview.Dataset.DatasetID);
 
                         //search if add unit already exists
                         var unitsToAdd = dataset.Device.Channels.Select(x => x.SensorUnit).Where(u => !ReportItem.Children.Any(a => a.ViewBaseUnit.Type == u.Type));
