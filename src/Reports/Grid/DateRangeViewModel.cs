@@ -164,7 +164,7 @@ namespace LORRIRIA.Reports.Grid
                 // ReadingRate seconds times 10,000,000 ticks per second gives the smallest
                 // interval across the datasets in view; e.g. rates of 5 s and 60 s give 50,000,000
                 // ticks.
-                long minReadingRateInTicks = (long)(datasetsInView.Distinct().Min(a => (double)a.Device.ReadingRate.Seconds) * 10000000);
+                long minReadingRateInTicks = (long)(datasetsInView.Distinct().Min(a => (double)a.Device.ReadingRate.Seconds) * TimeSpan.TicksPerSecond);
 
                 // The start is pushed back one fastest interval only when rounding would move it
                 // later, so the first reading stays inside the range.
@@ -287,8 +287,7 @@ namespace LORRIRIA.Reports.Grid
                 // The ticks are read as UTC, since a DateTime built from ticks has Unspecified
                 // kind, which ToLocalTime treats as UTC; this mirrors how the setter of EndDate
                 // derives them.
-                var dateTime = new DateTime((long)_EndTicks);
-                EndDate = (dateTime).ToLocalTime();
+                EndDate = new DateTime((long)_EndTicks).ToLocalTime();
                 OnPropertyChanged("EndTicks");
             }
         }
@@ -305,8 +304,7 @@ namespace LORRIRIA.Reports.Grid
                     return;
                 _StartTicks = value;
                 // Same UTC-to-local reading as for EndTicks.
-                var dateTime = new DateTime((long)_StartTicks);
-                StartDate = (dateTime).ToLocalTime();
+                StartDate = new DateTime((long)_StartTicks).ToLocalTime();
                 OnPropertyChanged("StartTicks");
             }
         }
