@@ -7,7 +7,6 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
-using System.Windows.Controls;
 
 namespace LORRIRIA.Reports.Statistics
 {
@@ -58,7 +57,7 @@ namespace LORRIRIA.Reports.Statistics
         {
             // The first two grid columns are fixed and are not statistic columns, so the columns
             // after them map to Report.Statistics by position.
-            var columns = ((DataGrid)(Report.Content as StatisticsWindow).StatGrid).Columns.ToList();
+            var columns = (Report.Content as StatisticsWindow).StatGrid.Columns.ToList();
 
             var oldDisplayIndices = new List<Tuple<int, int>>();
             // Display indices of the two fixed columns, used so that statistic display positions
@@ -101,8 +100,7 @@ namespace LORRIRIA.Reports.Statistics
         {
             // Only visible datasets count, and each unit appears once.
             var unitGroup = Report.Children.OfType<DatasetViewState>().Where(a => a.Visible).Select(a => a.Unit).Distinct();
-            var unitList = new List<Unit>(unitGroup);
-            Units = new ObservableCollection<Unit>(unitList);
+            Units = new ObservableCollection<Unit>(unitGroup);
         }
 
         protected override IEnumerable<Statistic> GetCurrentReportItems()
@@ -128,7 +126,7 @@ namespace LORRIRIA.Reports.Statistics
         {
             // Moves only the grid column's display position; the order of Report.Statistics stays
             // as it is.
-            var columns = ((DataGrid)(Report.Content as StatisticsWindow).StatGrid).Columns.ToList();
+            var columns = (Report.Content as StatisticsWindow).StatGrid.Columns.ToList();
             var preservedIndices = new[] { columns[0].DisplayIndex, columns[1].DisplayIndex };
             columns = columns.Skip(2).ToList();
 
