@@ -22,7 +22,7 @@ namespace LORRIRIA.Reports.Grid
                 if (_epoch != value)
                 {
                     _epoch = value;
-                    UpdateTSS();
+                    UpdateTimeFormatString();
                 }
             }
         }
@@ -35,7 +35,7 @@ namespace LORRIRIA.Reports.Grid
                 if (_startTime != value)
                 {
                     _startTime = value;
-                    UpdateTSS();
+                    UpdateTimeFormatString();
                 }
             }
         }
@@ -48,7 +48,7 @@ namespace LORRIRIA.Reports.Grid
                 if (_endTime != value)
                 {
                     _endTime = value;
-                    UpdateTSS();
+                    UpdateTimeFormatString();
                 }
             }
         }
@@ -66,7 +66,7 @@ namespace LORRIRIA.Reports.Grid
                 if (_timeDelta != value)
                 {
                     _timeDelta = value;
-                    UpdateTSS();
+                    UpdateTimeFormatString();
                 }
             }
         }
@@ -93,7 +93,7 @@ namespace LORRIRIA.Reports.Grid
         /// Adds only the units the range reaches, e.g. a 90 minute range gives "{0:hh\:mm\:ss\.}"
         /// plus fraction digits from MinTimeDeltaSeconds.
         /// </summary>
-        private void UpdateTSS()
+        private void UpdateTimeFormatString()
         {
             TimeSpan range = MaxFromEpoch;
             StringBuilder tsBuilder = new StringBuilder("{0:");
