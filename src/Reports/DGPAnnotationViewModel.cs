@@ -42,8 +42,8 @@ namespace LORRIRIA.Reports
 
             // The relative index and target line are found once here. Later data changes re-read
             // that same slot and do not look the sample up again.
-            RelativeIndex = state.IndexAbsoluteToRelative(_index, out var targetTitle);
-            TargetGraph = targetTitle;
+            RelativeIndex = state.IndexAbsoluteToRelative(_index, out var targetGraph);
+            TargetGraph = targetGraph;
             _Position = ((IPointDataSource<Point>)TargetGraph.DataSource)[RelativeIndex];
 
             ((IPointDataSource<Point>)TargetGraph.DataSource).DataChanged += DataSource_DataChanged;
@@ -152,7 +152,7 @@ namespace LORRIRIA.Reports
 
             public void Execute(object parameter)
             {
-                var removed = _annotationCollection.Remove(_index);
+                _annotationCollection.Remove(_index);
             }
         }
 
