@@ -148,13 +148,13 @@ namespace LORRIRIA.Reports
                 if (_TimeVisibility)
                 {
                     // Put the X-axis range back in range if it's out of range (i.e. The view was moved forward before turning in time visibility on)
-                    var validMathChannelViewStates = Items.Where(a => a.Time.Count > 0 && a.Visible);
+                    var validViewStates = Items.Where(a => a.Time.Count > 0 && a.Visible);
                     // Only visible children that hold at least one time sample can bound the
                     // range; with none, the window is left as it is.
-                    if (validMathChannelViewStates.Count() > 0)
+                    if (validViewStates.Count() > 0)
                     {
-                        var minDate = validMathChannelViewStates.Min(a => a.Time.First().ToUniversalTime());
-                        var maxDate = validMathChannelViewStates.Max(a => a.Time.Last().ToUniversalTime());
+                        var minDate = validViewStates.Min(a => a.Time.First().ToUniversalTime());
+                        var maxDate = validViewStates.Max(a => a.Time.Last().ToUniversalTime());
                         var startTime = StartTime.ToUniversalTime();
                         var endTime = EndTime.ToUniversalTime();
                         // These two checks shrink the data extent to its overlap with the current
@@ -167,7 +167,7 @@ namespace LORRIRIA.Reports
                         // Zooms only when the window reaches past the data, as in the 13:00 end
                         // above; a window inside the data is left alone.
                         if (startTime < minDate || endTime > maxDate)
-                            DateRangeVM.Zoom(minDate, maxDate, validMathChannelViewStates);
+                            DateRangeVM.Zoom(minDate, maxDate, validViewStates);
                     }
                 }
                 OnPropertyChanged("TimeVisibility");
