@@ -230,12 +230,10 @@ namespace LORRIRIA.Reports
         /// </summary>
         private void SelectedItems_CollectionChanged(object sender, System.Collections.Specialized.NotifyCollectionChangedEventArgs e)
         {
-            ViewStateBase viewState;
             if (e.NewItems != null)
             {
-                foreach (ViewStateBase vs in e.NewItems)
+                foreach (ViewStateBase viewState in e.NewItems)
                 {
-                    viewState = vs;
                     if (viewState.IsSelected) continue;
                     viewState.IsSelected = true;
                 }
@@ -243,9 +241,8 @@ namespace LORRIRIA.Reports
 
             if (e.OldItems != null)
             {
-                foreach (ViewStateBase vs in e.OldItems)
+                foreach (ViewStateBase viewState in e.OldItems)
                 {
-                    viewState = vs;
                     if (viewState.IsSelected)
                         viewState.IsSelected = false;
                 }
