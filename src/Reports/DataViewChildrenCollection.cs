@@ -304,12 +304,12 @@ namespace LORRIRIA.Reports
             DateTime rounded = utcTime;
             // 10,000,000 ticks make one second, so this is the fraction of the second. For
             // example, 0.46 s with 1 digit rounds to 0.5.
-            double milliseconds = (rounded.Ticks % 10000000) / 10000000d;
-            var roundedMillis = Math.Round(milliseconds, _millisecondRoundDigits);
-            rounded = rounded.AddTicks(-(rounded.Ticks % 10000000));
+            double fraction = (rounded.Ticks % TimeSpan.TicksPerSecond) / (double)TimeSpan.TicksPerSecond;
+            var roundedFraction = Math.Round(fraction, _millisecondRoundDigits);
+            rounded = rounded.AddTicks(-(rounded.Ticks % TimeSpan.TicksPerSecond));
             // A fraction that rounds to 1.0 adds a whole second. For example, 12:00:00.96 with 1
             // digit becomes 12:00:01.0.
-            rounded = rounded.AddTicks((long)(roundedMillis * 10000000));
+            rounded = rounded.AddTicks((long)(roundedFraction * TimeSpan.TicksPerSecond));
             if (!wasUTC)
                 rounded = rounded.ToLocalTime();
             return rounded;
