@@ -77,7 +77,7 @@ namespace LORRIRIA.Reports
                 // The data position is mapped to screen space, moved by the offset, and mapped
                 // back to data coordinates. This way a drag of pixels moves the note the same
                 // visual distance at any zoom level.
-                var chart = ((Plotter2D)_graph.Chart);
+                var chart = _graph.Chart;
                 var viewport = chart.Viewport;
                 var transform = viewport.Transform;
                 var screen = Position.DataToScreen(transform);
