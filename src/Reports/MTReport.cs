@@ -109,7 +109,7 @@ namespace LORRIRIA.Reports
         /// </summary>
         public string Title
         {
-            get { return UserDefaultTitle ? DefaultTitle : _title; }
+            get { return UseDefaultTitle ? DefaultTitle : _title; }
             set
             {
                 if (_title == value)
@@ -120,7 +120,7 @@ namespace LORRIRIA.Reports
         }
 
         /// <summary>Whether the report has no title of the user's, and so shows its own.</summary>
-        public bool UserDefaultTitle
+        public bool UseDefaultTitle
         {
             get { return string.IsNullOrWhiteSpace(_title); }
         }

@@ -671,7 +671,7 @@ namespace LORRIRIA.Reports.Graph
         {
             SetDefaults();
 
-            if (UserDefaultTitle)
+            if (UseDefaultTitle)
             {
                 _title = Properties.Resources.UntitledGraph;
             }
