@@ -162,7 +162,7 @@ namespace LORRIRIA.Reports
         {
             // Dates are stored as UTC binary values and converted back here; Type is a plain
             // numeric cast, so unknown values pass through unchecked.
-            var getter = new ReportFileDB(parent)
+            return new ReportFileDB(parent)
             {
                 Comment = report.Comment,
                 Created = report.Created.FromUTCBinary(),
@@ -176,7 +176,6 @@ namespace LORRIRIA.Reports
                 SignedUser = Signature.Deserialize(report.Signatures)
                 
             };
-            return getter;
         }
         /// <summary>
         /// Refreshes the editable fields from an open report; ReportID, SeriesCount and SignedUser
