@@ -45,10 +45,9 @@ namespace LORRIRIA.Reports
 			// becomes null when no items were added.
 			if (items != null)
 			{
-				foreach (var f in items)
+				foreach (var item in items)
 				{
-					var temp = GetItemVM(f);
-					this.Items.Add(temp);
+					this.Items.Add(GetItemVM(item));
 				}
 			}
 			PopulateItemsOverride();
