@@ -26,7 +26,7 @@ namespace LORRIRIA.Printing
         /// OK: converts each box from display units back to device-independent units; an empty box
         /// counts as zero.
         /// </summary>
-        private void Button_Click(object sender, RoutedEventArgs e)
+        private void OkButton_Click(object sender, RoutedEventArgs e)
         {
             double topMargin = DisplayUnitConverter.ConvertBack(TopBox.Value.GetValueOrDefault());
             double bottomMargin = DisplayUnitConverter.ConvertBack(BottomBox.Value.GetValueOrDefault());
@@ -43,7 +43,7 @@ namespace LORRIRIA.Printing
         /// Cancel: resets the result to zero margins so callers that read it anyway get no stale
         /// values.
         /// </summary>
-        private void Button_Click_1(object sender, RoutedEventArgs e)
+        private void CancelButton_Click(object sender, RoutedEventArgs e)
         {
             DialogResult = false;
             MarginResult = new Thickness(0);
