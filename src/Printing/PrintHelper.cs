@@ -48,11 +48,11 @@ namespace LORRIRIA.Printing
             {
                 string mangledUri = "pack://mtreport.xps";
 
-                Uri docType = new Uri(mangledUri);
+                Uri packageUri = new Uri(mangledUri);
                 // Registering the package under this pack URI lets the XPS document and viewer
                 // resolve its parts; it is removed again once the dialog closes or the writing
                 // fails.
-                PackageStore.AddPackage(docType, package);
+                PackageStore.AddPackage(packageUri, package);
                 try
                 {
                     XpsDocument doc = new XpsDocument(package,
@@ -89,7 +89,7 @@ namespace LORRIRIA.Printing
                 }
                 finally
                 {
-                    PackageStore.RemovePackage(docType);
+                    PackageStore.RemovePackage(packageUri);
                 }
 
             }
