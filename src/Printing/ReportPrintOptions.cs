@@ -43,9 +43,9 @@ namespace LORRIRIA.Printing
             // A new instance always holds a landscape entry for graphs, so graphs print landscape
             // until the caller replaces that entry.
             _settings = new Dictionary<ReportType, PrintOptions>();
-            PrintOptions graphVertical = new PrintOptions();
-            graphVertical.PrintTicket.PageOrientation = PageOrientation.Landscape;
-            _settings.Add(ReportType.Graph, graphVertical);
+            PrintOptions graphLandscape = new PrintOptions();
+            graphLandscape.PrintTicket.PageOrientation = PageOrientation.Landscape;
+            _settings.Add(ReportType.Graph, graphLandscape);
 
             // The legend is shown by default; a stored ShowLegend value overrides this on load.
             ShowLegend = true;
