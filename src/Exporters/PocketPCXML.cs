@@ -41,7 +41,7 @@ namespace LORRIRIA.Exporters
         {
             XmlSerializer serializer = new XmlSerializer(typeof(PocketPCXML));
 
-            PocketPCXML pçxml = new PocketPCXML();
+            PocketPCXML pocketPcXml = new PocketPCXML();
             string str = string.Empty;
             int bytesumation = 0;
 
@@ -53,9 +53,9 @@ namespace LORRIRIA.Exporters
                 str += ((byte)b).ToString() + ",";
                 bytesumation += b;
             }
-            pçxml.ModelInfoBytes = str;
-            pçxml.ModelCheck = bytesumation & 0xff;
-            pçxml.ModelLength = aryReceivedModelInfo.Length;
+            pocketPcXml.ModelInfoBytes = str;
+            pocketPcXml.ModelCheck = bytesumation & 0xff;
+            pocketPcXml.ModelLength = aryReceivedModelInfo.Length;
 
             str = string.Empty;
             bytesumation = 0;
@@ -65,9 +65,9 @@ namespace LORRIRIA.Exporters
                 bytesumation += b;
             }
 
-            pçxml.ConfigurationBytes = str;
-            pçxml.ConfigCheck = bytesumation & 0xff;
-            pçxml.ConfigLength = aryReceivedConfiguration.Length;
+            pocketPcXml.ConfigurationBytes = str;
+            pocketPcXml.ConfigCheck = bytesumation & 0xff;
+            pocketPcXml.ConfigLength = aryReceivedConfiguration.Length;
 
             bytesumation = 0;
             Packet packet = default(Packet);
@@ -85,13 +85,13 @@ namespace LORRIRIA.Exporters
             packet.PackData = sb.ToString();
             packet.PackDataCheck = bytesumation & 0xff;
 
-            pçxml.TotalDataLength = aryDataStream.Length;
-            pçxml.DataLengthPerPack = aryDataStream.Length;
-            pçxml.TotalPacks = 1;
+            pocketPcXml.TotalDataLength = aryDataStream.Length;
+            pocketPcXml.DataLengthPerPack = aryDataStream.Length;
+            pocketPcXml.TotalPacks = 1;
 
-            pçxml.Packets = new Packet[] { packet };
+            pocketPcXml.Packets = new Packet[] { packet };
 
-            pçxml.DataStreamCheck = packet.PackDataCheck;
+            pocketPcXml.DataStreamCheck = packet.PackDataCheck;
 
             XmlSerializerNamespaces ns = new XmlSerializerNamespaces();
             // Mapping the empty prefix stops the serializer from adding xsi and xsd namespace
@@ -99,7 +99,7 @@ namespace LORRIRIA.Exporters
             ns.Add("", "");
             using (StreamWriter writer = new StreamWriter(FileName))
             {
-                serializer.Serialize(writer, pçxml, ns);
+                serializer.Serialize(writer, pocketPcXml, ns);
             }
         }
 
