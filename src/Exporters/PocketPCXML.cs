@@ -50,7 +50,7 @@ namespace LORRIRIA.Exporters
             // 0xff = 44.
             foreach (byte b in aryReceivedModelInfo)
             {
-                str += ((byte)b).ToString() + ",";
+                str += b.ToString() + ",";
                 bytesumation += b;
             }
             pocketPcXml.ModelInfoBytes = str;
@@ -61,7 +61,7 @@ namespace LORRIRIA.Exporters
             bytesumation = 0;
             foreach (byte b in aryReceivedConfiguration)
             {
-                str += ((byte)b).ToString() + ",";
+                str += b.ToString() + ",";
                 bytesumation += b;
             }
 
@@ -75,7 +75,7 @@ namespace LORRIRIA.Exporters
             StringBuilder sb = new StringBuilder(aryDataStream.Length * 4);
             foreach (byte b in aryDataStream)
             {
-                sb.Append(((byte)b).ToString() + ",");
+                sb.Append(b.ToString() + ",");
                 bytesumation += b;
             }
 
