@@ -155,16 +155,16 @@ namespace LORRIRIA.Exporters
         {
             /* we know how long the output should be, so we can instantiate
              * the output container with a specific size */
-            string[] hexVals = inStr.Split(',');
-            var bytes = new System.Collections.Generic.List<byte>(hexVals.Length);
+            string[] entries = inStr.Split(',');
+            var bytes = new System.Collections.Generic.List<byte>(entries.Length);
 
-            foreach (string hexVal in hexVals)
+            foreach (string entry in entries)
             {
                 // The trailing comma leaves an empty last entry, which is skipped; an empty string
                 // yields an empty array. Entries are parsed as decimal, and a value above 255 or a
                 // non-numeric entry throws.
-                if (!string.IsNullOrEmpty(hexVal))
-                    bytes.Add(byte.Parse(hexVal));
+                if (!string.IsNullOrEmpty(entry))
+                    bytes.Add(byte.Parse(entry));
             }
 
             return bytes.ToArray();
