@@ -249,7 +249,7 @@ namespace LORRIRIA.Exporters
             var chart = this.currentChart.Chart;
 
             const string HEADER_NAME_FONT_NAME = "Segoe UI";
-            var e = new Font(HEADER_NAME_FONT_NAME, 9f, FontStyle.Bold);
+            var axisTitleFont = new Font(HEADER_NAME_FONT_NAME, 9f, FontStyle.Bold);
             var dateTimeFormat = Helpers.GetDateTimeFormat().Replace(" : K", " : Z");
 
             chart.Title.Text = grid.Title;
@@ -259,13 +259,13 @@ namespace LORRIRIA.Exporters
             chart.XAxis.Format = dateTimeFormat;
             chart.XAxis.TickLabelPosition = eTickLabelPosition.Low;
             chart.XAxis.Title.Text = Resources.DateAndTime;
-            chart.XAxis.Title.Font.SetFromFont(e);
+            chart.XAxis.Title.Font.SetFromFont(axisTitleFont);
             chart.XAxis.MajorTickMark = eAxisTickMark.Out;
             chart.XAxis.MinorTickMark = eAxisTickMark.None;
             chart.YAxis.Font.Size = 8;
             chart.YAxis.Title.Text = Resources.Value;
-            chart.YAxis.Title.Font.SetFromFont(e);
-            e.Dispose();
+            chart.YAxis.Title.Font.SetFromFont(axisTitleFont);
+            axisTitleFont.Dispose();
             chart.YAxis.MajorTickMark = eAxisTickMark.Out;
             chart.YAxis.MinorTickMark = eAxisTickMark.None;
 
