@@ -197,7 +197,7 @@ namespace LORRIRIA.Exporters
         }
 
         protected override void AutofitAllColumns()
-        { dynamic result = this.currentWorksheet.Columns.AutoFit(); }
+        { this.currentWorksheet.Columns.AutoFit(); }
 
         protected override void PopulateSelectedCells(object value)
         { this.currentCells.Value = value; }
@@ -303,8 +303,7 @@ namespace LORRIRIA.Exporters
                 {
                     // Closes the block of data rows before this marker. The next block starts
                     // after the marker row, so marker rows are never plotted.
-                    string value = getCellRange(prevStartRow, markRow - 1);
-                    ranges.Add(value);
+                    ranges.Add(getCellRange(prevStartRow, markRow - 1));
                     prevStartRow = markRow + 1;
                 }
             }
@@ -437,7 +436,7 @@ namespace LORRIRIA.Exporters
                 // or negative input gives an empty name.
                 modulo = (dividend - 1) % 26;
                 columnName = Convert.ToChar(65 + modulo).ToString() + columnName;
-                dividend = (int)((dividend - modulo) / 26);
+                dividend = (dividend - modulo) / 26;
             }
 
             return columnName;
