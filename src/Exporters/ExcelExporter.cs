@@ -259,7 +259,7 @@ namespace LORRIRIA.Exporters
             #region Combine visible rows into list
 
             // Only visible rows were written, so positions in this list match worksheet rows.
-            List<LORRIRIA.Reports.Grid.MTGridRow> rows = grid.List.Where(dlg => dlg.Visibility == System.Windows.Visibility.Visible).ToList();
+            List<LORRIRIA.Reports.Grid.MTGridRow> rows = grid.List.Where(row => row.Visibility == System.Windows.Visibility.Visible).ToList();
 
             #endregion
 
@@ -317,7 +317,7 @@ namespace LORRIRIA.Exporters
             string fmtStringX = string.Join(",", ranges);
 
             //iterate selected channels and create x,y series.
-            string s = string.Format(fmtStringX, "B");
+            string seriesXValues = string.Format(fmtStringX, "B");
             string newSeriesYValues = string.Empty;
 
             // Channel i sits in worksheet column predefinedColumns + 1 + i. With 3 predefined
@@ -349,7 +349,7 @@ namespace LORRIRIA.Exporters
                 // 7.
                 series.Name = dsList[i].ChannelHeaderText + "-" + this.currentWorksheet.Range[col + "7", Type.Missing].Value2;
                 series.Values = this.currentWorksheet.Range[newSeriesYValues, Type.Missing]; //Value Axis
-                series.XValues = this.currentWorksheet.Range[s, Type.Missing]; //Category Axis
+                series.XValues = this.currentWorksheet.Range[seriesXValues, Type.Missing]; //Category Axis
                 this.currentChart.Refresh();
             }
 
