@@ -70,7 +70,7 @@ internal sealed class CsvViewState : ViewStateBase
             if (_status == null)
             {
                 // Created on first access; its length follows the value count via GetSetLength.
-                _status = new IteratorHelper<ReadingStatus>(_statusValues, new Func<int>(GetSetLength));
+                _status = new IteratorHelper<ReadingStatus>(_statusValues, GetSetLength);
             }
             return _status;
         }
