@@ -425,11 +425,9 @@ namespace LORRIRIA
             //we have to keep removing it because it will not let you Add something that is already there
             if (!allowSelectionChange && _lastGridMouseDown != Mouse.GetPosition(this))
             {
-                object selectedItem = null;
                 foreach (var item in e.AddedItems)
                 {
-                    selectedItem = item;
-                    SelectedItems.Remove(selectedItem);
+                    SelectedItems.Remove(item);
                 }
             }
         }
