@@ -456,8 +456,8 @@ namespace LORRIRIA
 
             if (e.LeftButton == MouseButtonState.Pressed && allowDrag)
             {
-                var dist = e.GetPosition(this);
-                var diff = _lastGridMouseDown - dist;
+                var position = e.GetPosition(this);
+                var diff = _lastGridMouseDown - position;
 
                 // A drag starts only after the pointer travels past the system drag distance from
                 // the press point.
