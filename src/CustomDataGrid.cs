@@ -669,22 +669,22 @@ namespace LORRIRIA
                 return;
 
             // Only the first column of an Add notification gets a menu item.
-            var col2 = e.NewItems[0] as DataGridColumn;
-            var resource = DataGridColumnHeaderResource.GetHeaderResource(col2);
+            var addedColumn = e.NewItems[0] as DataGridColumn;
+            var resource = DataGridColumnHeaderResource.GetHeaderResource(addedColumn);
 
             // Headers are prepended, for example "B;A;" after adding A and then B.
-            AllColumnsHeaders = string.Format("{0};{1}", DataGridColumnHeaderResource.GetHeaderResource(col2), AllColumnsHeaders);
+            AllColumnsHeaders = string.Format("{0};{1}", DataGridColumnHeaderResource.GetHeaderResource(addedColumn), AllColumnsHeaders);
 
-            MenuItem item2 = new MenuItem();
-            item2.IsCheckable = true;
-            item2.IsChecked = col2.Visibility == Visibility.Visible;
-            item2.Click += MenuItem_Click;
+            MenuItem menuItem = new MenuItem();
+            menuItem.IsCheckable = true;
+            menuItem.IsChecked = addedColumn.Visibility == Visibility.Visible;
+            menuItem.Click += MenuItem_Click;
             // The Tag holds the header resource. It is the key used for lookup, removal and check
             // state elsewhere.
-            item2.Tag = resource;
+            menuItem.Tag = resource;
             // The menu label is bound to the localized string "HEADER_LABEL_" plus the resource.
-            LocalizationHelpers.BindLocalizedStringToObject(item2, "HEADER_LABEL_" + resource, BindingMode.OneWay);
-            theContextMenu.Items.Add(item2);
+            LocalizationHelpers.BindLocalizedStringToObject(menuItem, "HEADER_LABEL_" + resource, BindingMode.OneWay);
+            theContextMenu.Items.Add(menuItem);
         }
 
         /// <summary>
