@@ -155,7 +155,7 @@ sealed class WraparoundGridEntry : GridEntryGenerator<VelleNix.Device>
 
         // The wrap count appears only when wraparound is on, e.g. "On, 3 wraps".
         if (device.IsWrapEnabled)
-            entry.Value = string.Format("{0}, {1}", Resources.On, (string)WrapCountToStringConverter.Instance.Convert(device.Wraps, typeof(string), null, CultureInfo.CurrentCulture));
+            entry.Value = string.Format("{0}, {1}", Resources.On, WrapCountToStringConverter.Instance.Convert(device.Wraps, typeof(string), null, CultureInfo.CurrentCulture));
         else
             entry.Value = Resources.Off;
 
