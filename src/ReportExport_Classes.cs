@@ -174,14 +174,14 @@ sealed class TriggerGridEntry : GridEntryGenerator<VelleNix.Device>
     /// </summary>
     public GridListEntry GenerateEntry(VelleNix.Device device)
     {
-        GridListEntry readingsEntry;
+        GridListEntry entry;
 
         if (device.Features.TriggerFeatures.HasTrigger && device.Features.TriggerFeatures.TriggerType.DisplaysTriggerCount())
-            readingsEntry = new GridListEntry(Resources.TriggersColon, device.TriggerCount.ToString());
+            entry = new GridListEntry(Resources.TriggersColon, device.TriggerCount.ToString());
         else
-            readingsEntry = new GridListEntry(Resources.ReadingsColon, device.Readings.ToString());
+            entry = new GridListEntry(Resources.ReadingsColon, device.Readings.ToString());
 
-        return readingsEntry;
+        return entry;
     }
 }
 
