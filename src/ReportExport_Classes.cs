@@ -211,11 +211,9 @@ sealed class DoubleUnitGridEntry : PairGridEntryGenerator<double, VelleNix.Units
 /// </summary>
 internal static class ChannelHeadingExtensions
 {
-    internal static string ToHeadingFormat(this VelleNix.Channels.Channel channel, int i)
+    internal static string ToHeadingFormat(this VelleNix.Channels.Channel channel, int number)
     {
-        string heading = Resources.ChannelTitleFormat;
-
         // The name is added in parentheses after the description only when it is not blank.
-        return string.Format(heading, i, channel.Description + (string.IsNullOrWhiteSpace(channel.Name) ? string.Empty : string.Format("({0})", channel.Name)));
+        return string.Format(Resources.ChannelTitleFormat, number, channel.Description + (string.IsNullOrWhiteSpace(channel.Name) ? string.Empty : string.Format("({0})", channel.Name)));
     }
 }
