@@ -138,11 +138,11 @@ namespace LORRIRIA.Reports
             else
                 newItems.AddRange(_allAvailableItems);
 
-            foreach (var t in newItems)
+            foreach (var template in newItems)
             {
                 // Fresh instances are created so the shared templates are never placed in the
                 // list.
-                var item = CreateNewItem(t);
+                var item = CreateNewItem(template);
                 ProcessAddItem(item);
                 var newItem = GetItemVM(item);
                 
