@@ -195,23 +195,23 @@ namespace LORRIRIA.Exporters
 
         protected override void SetHorizontalAlignmentSelectedCells(CellHorizontalAlignment alignment)
         {
-            ExcelHorizontalAlignment a;
+            ExcelHorizontalAlignment align;
             switch (alignment)
             {
                 case CellHorizontalAlignment.Center:
-                    a = ExcelHorizontalAlignment.Center;
+                    align = ExcelHorizontalAlignment.Center;
                     break;
                 case CellHorizontalAlignment.Left:
-                    a = ExcelHorizontalAlignment.Left;
+                    align = ExcelHorizontalAlignment.Left;
                     break;
                 case CellHorizontalAlignment.Right:
-                    a = ExcelHorizontalAlignment.Right;
+                    align = ExcelHorizontalAlignment.Right;
                     break;
                 default:
-                    a = ExcelHorizontalAlignment.General;
+                    align = ExcelHorizontalAlignment.General;
                     break;
             }
-            this.currentCells.Style.HorizontalAlignment = a;
+            this.currentCells.Style.HorizontalAlignment = align;
         }
 
         protected override void AutofitAllColumns()
