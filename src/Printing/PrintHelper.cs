@@ -62,11 +62,9 @@ namespace LORRIRIA.Printing
                     XpsDocumentWriter writer = XpsDocument.CreateXpsDocumentWriter(doc);
                 
                     PrintTicket ticket = new PrintTicket();
-                    double w = data.PageSize.Width;
-                    double h = data.PageSize.Height;
                     // Ticket media size is taken from the paginator's page size so the written pages
                     // keep its dimensions.
-                    ticket.PageMediaSize = new PageMediaSize(w, h);
+                    ticket.PageMediaSize = new PageMediaSize(data.PageSize.Width, data.PageSize.Height);
                     // Grid paginators for MTDataGridRow are written through a wrapper; every other
                     // paginator is written as it is.
                     if (data is GridPaginator<MTDataGridRow>)
