@@ -145,23 +145,23 @@ namespace LORRIRIA.Reports.Graph
 
 			var axis = new NumericAxis();
 			axis.Background = Brushes.Transparent;
-			var titleProvider = new MTNumericTicksProvider();
+			var ticksProvider = new MTNumericTicksProvider();
 			var title = new VerticalAxisTitle() { Background = Brushes.Transparent };
 			var navigation = new AxisNavigation() { };
 
 			// Set the ticks provider
-			axis.LabelProvider.SetCustomFormatter(tick => GetAxisValueMappingString(titleProvider, tick.Tick));
+			axis.LabelProvider.SetCustomFormatter(tick => GetAxisValueMappingString(ticksProvider, tick.Tick));
 
 			axis.Foreground = graph.LineBrush;
-			axis.AxisControl.TicksProvider = titleProvider;
+			axis.AxisControl.TicksProvider = ticksProvider;
 
 			// Here we need to update tick spacing
 			graph.UpdateGainOffset();
 			if (graph.View != null && Normaliser.ContainsUnit(graph.View.Unit))
 			{
-				titleProvider.MinStep = this.Normaliser[graph.View.Unit.Base].Resolution;
-				titleProvider.Gain = this.Normaliser[graph.View.Unit.Base].Gain;
-				titleProvider.Offset = this.Normaliser[graph.View.Unit.Base].Offset;
+				ticksProvider.MinStep = this.Normaliser[graph.View.Unit.Base].Resolution;
+				ticksProvider.Gain = this.Normaliser[graph.View.Unit.Base].Gain;
+				ticksProvider.Offset = this.Normaliser[graph.View.Unit.Base].Offset;
 			}
 
 			title.Foreground = axis.Foreground;
@@ -175,18 +175,18 @@ namespace LORRIRIA.Reports.Graph
 				// Add the axes with positions given
 				lastPlacement = tempPlaces[0].Item1;
 				newAxisPlotter = AddAxisToPlotter(axis, title, navigation, lastPlacement);
-				int temp = tempPlaces[0].Item2;
+				int panelIndex = tempPlaces[0].Item2;
 				tempPlaces.RemoveAt(0);
 				if (lastPlacement == AxisPlacement.Left)
 				{
 					// PositionAxis puts its second element before its first. Left gives title then
 					// axis; right (arguments swapped) gives axis then title, so the title sits
 					// outermost on both sides.
-					this.PositionAxis(axis, title, newAxisPlotter.LeftPanel, temp, leftNums);
+					this.PositionAxis(axis, title, newAxisPlotter.LeftPanel, panelIndex, leftNums);
 				}
 				else
 				{
-					this.PositionAxis(title, axis, newAxisPlotter.RightPanel, temp, rightNums);
+					this.PositionAxis(title, axis, newAxisPlotter.RightPanel, panelIndex, rightNums);
 				}
 			}
 			else
@@ -203,10 +203,10 @@ namespace LORRIRIA.Reports.Graph
 			newAxisPlotter.Viewport.Constraints.Add(new MaxSizeRestrictionMT());
 			newAxisPlotter.Viewport.Constraints.Add(new MinimalSizeXRestriction());
 
-			ViewStateMathChannel dsvs = graph.View as ViewStateMathChannel;
+			ViewStateMathChannel mathChannel = graph.View as ViewStateMathChannel;
 			// Plotter, axis, title and main axis share one visibility. A math channel with no
 			// datasets stays collapsed even when its graph is visible.
-			newAxisPlotter.Visibility = (axis.Visibility = (title.Visibility = (newAxisPlotter.MainVerticalAxisVisibility = graph.Visible && (dsvs == null || dsvs.Datasets.Count > 0) ? Visibility.Visible : Visibility.Collapsed)));
+			newAxisPlotter.Visibility = (axis.Visibility = (title.Visibility = (newAxisPlotter.MainVerticalAxisVisibility = graph.Visible && (mathChannel == null || mathChannel.Datasets.Count > 0) ? Visibility.Visible : Visibility.Collapsed)));
 
 			graph.Plotter = newAxisPlotter;
 			// New plotters start without vertical ticks; only one plotter draws them at a time.
@@ -220,12 +220,12 @@ namespace LORRIRIA.Reports.Graph
 			graph.View.IsSelected = true;
 			graph.View.IsSelected = false;
 
-			TextBlock blocky = new TextBlock();
+			TextBlock titleText = new TextBlock();
 
-			blocky.DataContext = info;
-			blocky.TextAlignment = TextAlignment.Center;
-			blocky.SetBinding(TextBlock.TextProperty, new CultureAwareBinding("BaseViewState.Label"));
-			title.Content = blocky;
+			titleText.DataContext = info;
+			titleText.TextAlignment = TextAlignment.Center;
+			titleText.SetBinding(TextBlock.TextProperty, new CultureAwareBinding("BaseViewState.Label"));
+			title.Content = titleText;
 			title.Refresh();
 
 			// add to axes, in proper ordering based off of display ordering
@@ -258,10 +258,10 @@ namespace LORRIRIA.Reports.Graph
 			}
 			else
 			{
-				DependentPlotter compVis = this.Chart.Children.OfType<DependentPlotter>().FirstOrDefault();
-				if (compVis != null && compVis != newAxisPlotter)
+				DependentPlotter firstPlotter = this.Chart.Children.OfType<DependentPlotter>().FirstOrDefault();
+				if (firstPlotter != null && firstPlotter != newAxisPlotter)
 				{
-					newAxisPlotter.Visible = compVis.Visible;
+					newAxisPlotter.Visible = firstPlotter.Visible;
 				}
 			}
 		}
