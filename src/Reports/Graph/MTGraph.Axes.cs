@@ -42,11 +42,9 @@ namespace LORRIRIA.Reports.Graph
 
 		private void AutoscaleAllAxes()
 		{
-			var unitPreferences = Preferences.Units;
-			foreach (Unit potential in axes.Select(a => a.BaseUnit))
+			foreach (Unit baseUnit in axes.Select(a => a.BaseUnit))
 			{
-				UnitType current = potential.Type;
-				AutoscaleAxisOfType(current);
+				AutoscaleAxisOfType(baseUnit.Type);
 			}
 		}
 
@@ -509,15 +507,14 @@ namespace LORRIRIA.Reports.Graph
 			}
 			// The interval text is built from the reading rates of all datasets.
 			timeBaseString = MTReport.GetTimeBaseString(Children.Datasets.Select(a => a.ReadingRate.Seconds));
-			string TimeBaseString = timeBaseString;
 			// Every horizontal label shows its tick's local time in this format, for example
 			// "<time> | <date> (<zone>)".
-			string TimeDateString = string.Format(timeDateString, TimeBaseString, Helpers.GetShortDateFormat());
+			string labelFormat = string.Format(timeDateString, timeBaseString, Helpers.GetShortDateFormat());
 			((HorizontalAxis)(_chart.MainHorizontalAxis)).LabelProvider.CustomFormatter = (a =>
 			{
-				return new DateTime((long)a.Tick, DateTimeKind.Utc).ToLocalTime().ToString(TimeDateString);
+				return new DateTime((long)a.Tick, DateTimeKind.Utc).ToLocalTime().ToString(labelFormat);
 			});
-			_chart.MouseCursor.XTextMapping = (a => MTReport.GetTimeString(new DateTime((long)a, DateTimeKind.Utc).ToLocalTime(), TimeBaseString, null));
+			_chart.MouseCursor.XTextMapping = (a => MTReport.GetTimeString(new DateTime((long)a, DateTimeKind.Utc).ToLocalTime(), timeBaseString, null));
 		}
 
 		internal void ForceUpdateTimeLabels()
