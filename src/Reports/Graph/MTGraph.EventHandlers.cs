@@ -66,10 +66,10 @@ namespace LORRIRIA.Reports.Graph
                             info.TicksProvider.Offset = Normaliser[info.DisplayUnit.Base].Offset;
                         }
 
-                        foreach (DataGraphProvider prov2 in axisProviders)
+                        foreach (DataGraphProvider axisProvider in axisProviders)
                         {
-                            prov2.UpdateGainOffset();
-                            prov2.Refresh();
+                            axisProvider.UpdateGainOffset();
+                            axisProvider.Refresh();
                         }
                     }
 
@@ -90,7 +90,7 @@ namespace LORRIRIA.Reports.Graph
                             axProv.Plotter.Visible = plotter.Visible;
                         }
                     }
-                    ((UIElement)info.Plotter).UpdateLayout();
+                    info.Plotter.UpdateLayout();
                 }//  end foreach for plotters of info
 
                 //  Remove any empty axes
@@ -326,11 +326,11 @@ namespace LORRIRIA.Reports.Graph
         private void InitializeCommands()
         {
             //  initialize sub items
-            CommandViewModel addAnnotationToPontCommand = new CommandViewModel(
+            CommandViewModel addAnnotationToPointCommand = new CommandViewModel(
                new RelayCommand(AddAnnotationToPointCommand_Executed, AddAnnotationToPointCommand_CanExecute),
                string.Empty,
                Resources.Icon_AddAnnotation_Point);
-            LocalizationHelpers.BindLocalizedStringToObject(addAnnotationToPontCommand, Resources.GraphStrings.AddAnnotationToPointCommand_Header, GraphAssemblyName);
+            LocalizationHelpers.BindLocalizedStringToObject(addAnnotationToPointCommand, Resources.GraphStrings.AddAnnotationToPointCommand_Header, GraphAssemblyName);
 
             CommandViewModel addAnnotationToGraphCommand = new CommandViewModel(
               new RelayCommand(AddAnnotationToGraphCommand_Executed, AddAnnotationToGraphCommand_CanExecute),
@@ -387,7 +387,7 @@ namespace LORRIRIA.Reports.Graph
             LocalizationHelpers.BindLocalizedStringToObject(horizontalAutoscrollCommand, Resources.GraphStrings.ToggleHorizontalAutoscrollcommand_Header, GraphAssemblyName);
 
             //  add all graph commands
-            GraphCommands.AddMany(addAnnotationToPontCommand,
+            GraphCommands.AddMany(addAnnotationToPointCommand,
                                   addAnnotationToGraphCommand,
                                   selectModeCommand,
                                   boxZoomCommand,

@@ -239,7 +239,7 @@ namespace LORRIRIA.Reports.Graph
             foreach (var axis in axes) {
                 // A title without TextBlock content or a text binding is skipped. UpdateTarget
                 // re-reads the bound text so that the translated title appears.
-                var tb = ((ContentControl)axis.Title).Content as TextBlock;
+                var tb = axis.Title.Content as TextBlock;
                 if (tb == null) continue;
                 var be = tb.GetBindingExpression(TextBlock.TextProperty);
                 if (be == null) continue;
