@@ -57,10 +57,10 @@ namespace LORRIRIA.Reports.Graph
 
 		private void ToggleTimeMarkerCollectionCommand_Executed(object sender)
 		{
-			TimeMarkerCollection line = sender as TimeMarkerCollection;
-			if (line != null)
+			TimeMarkerCollection collection = sender as TimeMarkerCollection;
+			if (collection != null)
 			{
-				line.IsVisible = !line.IsVisible;
+				collection.IsVisible = !collection.IsVisible;
 			}
 		}
 

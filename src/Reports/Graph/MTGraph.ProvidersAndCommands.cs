@@ -174,14 +174,14 @@ namespace LORRIRIA.Reports.Graph
                 {
                     // The color comes from the first unit preference whose Name occurs in the view
                     // name. Black is used when none matches and for every non-dataset view.
-                    var units = Preferences.Units.FirstOrDefault(a => view.Name.Contains(a.Name));
-                    if (units == null)
+                    var unitPreference = Preferences.Units.FirstOrDefault(a => view.Name.Contains(a.Name));
+                    if (unitPreference == null)
                     {
                         color = Colors.Black;
                     }
                     else
                     {
-                        color = units.Color.Color;
+                        color = unitPreference.Color.Color;
                     }
                 }
                 else
@@ -615,9 +615,8 @@ namespace LORRIRIA.Reports.Graph
 
         private void SetScaleCommand_Executed(object sender)
         {
-            MTGraph graph = this;
-            Window window = new GraphScaleDialog(graph) { Owner = Application.Current.MainWindow };
-            bool? dialogResult = window.ShowDialog();
+            Window window = new GraphScaleDialog(this) { Owner = Application.Current.MainWindow };
+            window.ShowDialog();
         }
 
         private bool ToggleLockVerticalCommand_CanExecute(object sender)
