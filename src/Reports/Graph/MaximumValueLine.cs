@@ -35,7 +35,7 @@ namespace LORRIRIA.Reports.Graph
         {
             // Max over every value of every visible channel with data. An empty sequence makes Max
             // throw, so callers must pass at least one value in total.
-            return visibleChannelsWithData.SelectMany(a => a.View.Values.Select(e => e.Value)).Max(); ;
+            return visibleChannelsWithData.SelectMany(a => a.View.Values.Select(e => e.Value)).Max();
         }
     }
 }

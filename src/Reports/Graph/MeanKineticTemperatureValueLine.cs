@@ -97,15 +97,15 @@ namespace LORRIRIA.Reports.Graph
                 return double.NaN;
             }
 
-            var t1 = 0.0;
+            var kelvin = 0.0;
             var sum1 = 0.0;
             foreach (var temp in view.Values.Select(a => a.Value))
             {
                 // The exponent needs an absolute temperature, so every sample is converted to
                 // kelvin first.
-                t1 = view.Unit.Convert(temp, TemperatureK.Instance);
+                kelvin = view.Unit.Convert(temp, TemperatureK.Instance);
                 // With the defaults E/R is about 10000 K. A sample at 293.15 K adds exp(-34.1).
-                sum1 += Math.Exp(-ActivationEnergy / (GasConstant * t1));
+                sum1 += Math.Exp(-ActivationEnergy / (GasConstant * kelvin));
             }
 
             // A sum that is zero or less, such as from no samples or from underflow, would make

@@ -35,7 +35,7 @@ namespace LORRIRIA.Reports.Graph
         {
             // Min over every value of every visible channel with data. An empty sequence makes Min
             // throw, so callers must pass at least one value in total.
-            return visibleChannelsWithData.SelectMany(a => a.View.Values.Select(e => e.Value)).Min(); ;
+            return visibleChannelsWithData.SelectMany(a => a.View.Values.Select(e => e.Value)).Min();
         }
     }
 }

@@ -359,8 +359,7 @@ namespace LORRIRIA.Reports.Graph
         {
             // Resolution is 10 to the power of minus precision; for example, precision 2 gives
             // 0.01 and precision 0 gives 1.
-            double n = 10;
-            return Math.Pow(n, -precision);
+            return Math.Pow(10, -precision);
         }
 
 
