@@ -51,13 +51,13 @@ namespace LORRIRIA.Reports.Graph
             get { return (Item as FixedValueLine).Unit; }
             set 
             { 
-                FixedValueLine fvsimple = (Item as FixedValueLine); 
+                FixedValueLine line = (Item as FixedValueLine); 
                 // A unit outside the current base unit's conversions becomes the new base unit.
                 // Only then is the unit itself set.
-                if (fvsimple.BaseUnit != null)
-                    if (!fvsimple.BaseUnit.AllConversionsEU().Contains(value))
-                        fvsimple.BaseUnit = value;
-                fvsimple.Unit = value;
+                if (line.BaseUnit != null)
+                    if (!line.BaseUnit.AllConversionsEU().Contains(value))
+                        line.BaseUnit = value;
+                line.Unit = value;
             }
         }
 

@@ -78,12 +78,12 @@ namespace LORRIRIA.Reports.Graph
                 return;
             }
 
-            var channelType = selectedChannel.Item.View;
+            var selectedView = selectedChannel.Item.View;
 
             foreach (var channel in ChannelsVM.Items)
             {
-                var dsvs = channel.Item.View;
-                (channel as DGPSelectEnableItemVM).IsEnabled = dsvs.ViewBaseUnit.Type == channelType.ViewBaseUnit.Type;
+                var view = channel.Item.View;
+                (channel as DGPSelectEnableItemVM).IsEnabled = view.ViewBaseUnit.Type == selectedView.ViewBaseUnit.Type;
             }
         }
 

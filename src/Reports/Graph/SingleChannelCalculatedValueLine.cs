@@ -18,8 +18,8 @@ namespace LORRIRIA.Reports.Graph
         {
             // The channel view is fetched by serial number now, but the provider can only be found
             // after a report is attached, so it is held in _tempChannel until then.
-            var tempDsvs = info.GetInt64("ChannelSerialNumber");
-            _tempChannel = (context.Context as ISerializerDestination).FetchDSVS(tempDsvs);
+            var channelId = info.GetInt64("ChannelSerialNumber");
+            _tempChannel = (context.Context as ISerializerDestination).FetchDSVS(channelId);
         }
         
         public DataGraphProvider Channel
@@ -96,8 +96,8 @@ namespace LORRIRIA.Reports.Graph
         {
             base.GetObjectData(info, context);
             // DataChannel
-            long tempDSVSNum = this.Channel == null ? -1 : (context.Context as ISerializerDestination).StoreObject(this.Channel.View);
-            info.AddValue("ChannelSerialNumber", tempDSVSNum);
+            long channelId = this.Channel == null ? -1 : (context.Context as ISerializerDestination).StoreObject(this.Channel.View);
+            info.AddValue("ChannelSerialNumber", channelId);
         }
     }
 }

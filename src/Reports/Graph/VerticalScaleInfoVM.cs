@@ -54,12 +54,12 @@ namespace LORRIRIA.Reports.Graph
         {            
             get 
             {
-                var sensor = string.Empty;
+                var unitLabel = string.Empty;
                 if (SelectedItem != null)
                 {
-                    sensor = SelectedItem.Label;
+                    unitLabel = SelectedItem.Label;
                 }
-                return string.Format("{0} ({1})", UnitType.GetDescription(), sensor);
+                return string.Format("{0} ({1})", UnitType.GetDescription(), unitLabel);
             }
         }
 
