@@ -50,22 +50,22 @@ namespace LORRIRIA.Reports.Graph
 		{
 			if( e.NewItems != null )
 			{
-				foreach( DataGraphProvider dvs in e.NewItems )
+				foreach( DataGraphProvider channel in e.NewItems )
 				{
-					dvs.PropertyChanged += provider_PropertyChanged;
+					channel.PropertyChanged += provider_PropertyChanged;
 
-					dvs.View.ViewPointsChanged += channel_ViewPointsChanged;
-					dvs.View.PropertyChanged += channel_PropertyChanged;
+					channel.View.ViewPointsChanged += channel_ViewPointsChanged;
+					channel.View.PropertyChanged += channel_PropertyChanged;
 				}
 			}
 			if( e.OldItems != null )
 			{
-				foreach( DataGraphProvider dvs in e.OldItems )
+				foreach( DataGraphProvider channel in e.OldItems )
 				{
-					dvs.PropertyChanged -= provider_PropertyChanged;
+					channel.PropertyChanged -= provider_PropertyChanged;
 
-					dvs.View.ViewPointsChanged -= channel_ViewPointsChanged;
-					dvs.View.PropertyChanged -= channel_PropertyChanged;
+					channel.View.ViewPointsChanged -= channel_ViewPointsChanged;
+					channel.View.PropertyChanged -= channel_PropertyChanged;
 				}
 			}
 

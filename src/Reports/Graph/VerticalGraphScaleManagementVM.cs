@@ -21,33 +21,33 @@ namespace LORRIRIA.Reports.Graph
             _isEnabled = enabled;
 
             // Only axes whose plotter is visible get a scale entry.
-            foreach (var element in graph.Axes.Where(a => a.Plotter.Visibility == Visibility.Visible))
+            foreach (var axis in graph.Axes.Where(a => a.Plotter.Visibility == Visibility.Visible))
             {
                 // Skip general purpose axes.
                 // These do not, and will not ever have, controls that can allow sliding and resizing.
-                if (element.Providers.ListFirstOrDefault() == null)
+                if (axis.Providers.ListFirstOrDefault() == null)
                 {
                     continue;
                 }
                 
-                var baseUnit = element.BaseUnit;
-                var displayUnit = element.DisplayUnit;
+                var baseUnit = axis.BaseUnit;
+                var displayUnit = axis.DisplayUnit;
                 // For temperature axes where no dataset uses a temperature thermocouple type,
                 // every temperature unit is offered; otherwise only the conversions of the base
                 // unit are offered.
-                var displayUnits = baseUnit.Type == VelleNix.Units.UnitType.Temperature && element.Providers.Select(a => a.View).OfType<DatasetViewState>().All(a=>!a.Dataset.Device.ThermocoupleType.IsTemperature())
+                var displayUnits = baseUnit.Type == VelleNix.Units.UnitType.Temperature && axis.Providers.Select(a => a.View).OfType<DatasetViewState>().All(a=>!a.Dataset.Device.ThermocoupleType.IsTemperature())
                     //temp unit but not thermocouple type
                     ? VelleNix.Units.Unit.GetUnitsByType(baseUnit.Type)
                     : baseUnit.AllConversionsEU();
 
                 // The visible range is stored normalised, so it is converted into the display unit
                 // before the user edits it.
-                double min = _graph.Normaliser[displayUnit.Base].Denormalise(element.Plotter.Visible.YMin);
-                double max = _graph.Normaliser[displayUnit.Base].Denormalise(element.Plotter.Visible.YMax);
+                double min = _graph.Normaliser[displayUnit.Base].Denormalise(axis.Plotter.Visible.YMin);
+                double max = _graph.Normaliser[displayUnit.Base].Denormalise(axis.Plotter.Visible.YMax);
 
                 VerticalScaleInfo info = new VerticalScaleInfo(displayUnit, min, max);
 
-                _items.Add(new VerticalScaleInfoVM(info, element, displayUnits));
+                _items.Add(new VerticalScaleInfoVM(info, axis, displayUnits));
             }
 
             // The first axis is preselected; when there are no axes the selection stays null.
