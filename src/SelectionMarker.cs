@@ -37,7 +37,7 @@ internal sealed class SelectionMarker : MTCommon.NotifyPropertyChangedBase
         set
         {
             // Reference comparison, so an equal but distinct brush instance still raises a change.
-            if ((object)value == (object)_brush)
+            if (value == _brush)
                 return;
             _brush = value;
             base.OnPropertyChanged(StringLookup.A(1974610513));

@@ -21,7 +21,7 @@ namespace LORRIRIA.Reports.Graph
     public class DataGraphProvider : DatasetNormalisedView, ISerializable, IReportModifications
     {
         // Kept packed, so the class holds no WPF value and loads where WPF does not.
-        private int _lineColor = unchecked((int)0x000000FF);
+        private int _lineColor = 0x000000FF;
         private double _lineThickness = 1;
         [NonSerialized] private MTGraph _parentGraph;
         [NonSerialized] private NormalisedDataSource _dataSeries;

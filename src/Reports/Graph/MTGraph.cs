@@ -717,15 +717,15 @@ namespace LORRIRIA.Reports.Graph
 
             _cursor.Foreground = Brushes.Black;
 
-            var ha = (HorizontalAxis) _chart.MainHorizontalAxis;
+            var horizontalAxis = (HorizontalAxis) _chart.MainHorizontalAxis;
 
-            ha.Foreground = Brushes.Black;
+            horizontalAxis.Foreground = Brushes.Black;
 
             // Centres each horizontal tick label. Each label element is expected to be a
             // TextBlock.
-            ha.LabelProvider.CustomView = (a, b) =>
+            horizontalAxis.LabelProvider.CustomView = (tick, label) =>
             {
-                (b as System.Windows.Controls.TextBlock).TextAlignment = TextAlignment.Center;
+                (label as System.Windows.Controls.TextBlock).TextAlignment = TextAlignment.Center;
             };
 
 
