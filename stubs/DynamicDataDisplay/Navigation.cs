@@ -166,12 +166,12 @@ namespace Microsoft.Research.DynamicDataDisplay.Navigation
             {
                 Point center = viewport.Transform.ScreenToData(at);
                 DataRect rect = viewport.Visible;
-                bool x = MouseFunction != eMouseFunction.VertZoom, y = MouseFunction != eMouseFunction.HorZoom;
+                bool zoomX = MouseFunction != eMouseFunction.VertZoom, zoomY = MouseFunction != eMouseFunction.HorZoom;
                 viewport.Visible = new DataRect(
-                    x ? center.X - (center.X - rect.XMin) * factor : rect.XMin,
-                    y ? center.Y - (center.Y - rect.YMin) * factor : rect.YMin,
-                    x ? rect.Width * factor : rect.Width,
-                    y ? rect.Height * factor : rect.Height);
+                    zoomX ? center.X - (center.X - rect.XMin) * factor : rect.XMin,
+                    zoomY ? center.Y - (center.Y - rect.YMin) * factor : rect.YMin,
+                    zoomX ? rect.Width * factor : rect.Width,
+                    zoomY ? rect.Height * factor : rect.Height);
             }
             e.Handled = true;
         }
