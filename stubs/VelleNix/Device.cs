@@ -386,8 +386,7 @@ namespace VelleNix
         {
             get
             {
-                long taken = ReadingsTaken;
-                return (int)Math.Min(taken, MemoryCapacity);
+                return (int)Math.Min(ReadingsTaken, MemoryCapacity);
             }
         }
 
