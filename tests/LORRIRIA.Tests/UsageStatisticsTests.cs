@@ -75,10 +75,9 @@ namespace LORRIRIA.Tests
         [Fact]
         public void Posted_OnlyWhenCollectionIsAllowed_ToTheAddressOfTheSettings()
         {
-            int port;
             var probe = new TcpListener(IPAddress.Loopback, 0);
             probe.Start();
-            port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
             probe.Stop();
             var posts = new BlockingCollection<string>();
             using (var listener = new HttpListener())
